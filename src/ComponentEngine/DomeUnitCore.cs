@@ -1,0 +1,7 @@
+using DataTable;
+using Unity.Collections.LowLevel.Unsafe;
+using UnityEngine;
+
+namespace ComponentEngine
+{
+}

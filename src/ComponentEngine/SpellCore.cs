@@ -1,0 +1,8 @@
+using UnityEngine;
+
+using DataTable;
+using Unity.Collections.LowLevel.Unsafe;
+
+namespace ComponentEngine
+{
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class OpenHomeBossAsk : IGUIEvent
+{
+    public void ProcessOK()
+    {
+        GuildManager.OpenGuildHomeBoss(true, null);
+        // Closes GUI 2 after sending the request, without waiting for the server reply.
+        Control.guiManager.CloseGUI(2);
+    }
+
+    public void ProcessCancel()
+    {
+        Control.guiManager.CloseGUI(2);
+    }
+}

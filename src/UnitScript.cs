@@ -1,0 +1,7 @@
+public class UnitScript
+{
+	public UnitScript()
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+public class UnitState
+{
+	public UnitState()
+	{
+
+	}
+}
