@@ -1,6 +1,4 @@
 using System;
-using GarvobexTools;
-using ProtoBuf;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GarvobexTools;
 
 /// <summary>
 /// Modal window for entering an account activation code.

@@ -1,5 +1,4 @@
 using System;
-using ARPG.Manager;
 using UnityEngine;
 
 

@@ -1,6 +1,4 @@
 using System;
-using ARPG.Manager;
-using GameCommon;
 using UnityEngine;
 
 /// <summary>

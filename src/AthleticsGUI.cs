@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Engine;
-using Engine.Utility;
 using System.Text;
 
 public class AthleticsGUI : IGUI

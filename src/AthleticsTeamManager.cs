@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using System.Text;
 using ComponentEngine;
-using flatbuffers;
 using flatmsg;
 using flatmsg.battlemsg;
-using FrameWork;
-using FrameWork.ActionScriptTools;
-using GameCache;
-using GameMsg;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ui;
 using System.Collections.Generic;
 /// <summary>
 /// Battle preparation window: shows both team grids of four per row, the rules text, the state and

@@ -1,14 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GF.Game;
-using Mogo.Util;
-using GF.ModelCharacter;
-using ModelCharacter.Character.Player;
-using ModelCharacter.ItemSlot;
-using ModelCharacter.Character;
-using GF.Description;
-using HordeManager.Horde;
 
 /// <summary>
 /// Chat window for the main game screen; a single instance is kept in a static field and message

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using GF.ProtoBuf;
-using GF.Debug;
-using XMLDataManager;
-using Assets.Script.GameRoomPlaying;
 
 public class DailyFirstPayGUI : IGUI
 {

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using XMLDataManager;
-using GF.Debug;
-using GF.ProtoBuf;
 
 public class DeleteRoleGUI : IGUI
 {

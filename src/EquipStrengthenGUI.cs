@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Engine;
-using Engine.Utility;
 
 public class EquipStrengthenGUI : IGUI
 {

@@ -648,8 +648,3 @@ public enum TransmitType : byte
 	Jump = 1,
 }
 
-public enum ViewMode
-{
-	ViewPortMode = 0,
-	RenderBufferMode = 1,
-}

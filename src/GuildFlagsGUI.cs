@@ -1,5 +1,4 @@
 using UnityEngine;
-using Images.MoverImageManager;
 
 /// <summary>
 /// Window listing the guild flags, one row per flag, with a capture button that asks for

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Net;
 
 /** 称号系统界面 */
 public class HonorGUI : IGUI

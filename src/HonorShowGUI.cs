@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Net;
 using UnityEngine;
 
 /** 称号展示系统界面 */

@@ -1,7 +1,5 @@
 using System;
-using MyCommon;
 using UnityEngine;
-using Callavio.GUI;
 public class HordeOverViewGUI : IGUI
 {
 //================================================================

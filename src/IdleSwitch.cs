@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Debuger;
 using System.Collections.Generic;
 
 

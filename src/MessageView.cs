@@ -1,7 +1,6 @@
 using ComponentEngine;
 using ComponentEngine.Visual;
 using System;
-using Facility;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Script.Battle;
 
 
 public class Military : BaseObject

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ComponentEngine;
 
-using ResCfg.Tables;
 
 /// <summary>
 /// Rotating minimap drawn with IMGUI; Init must run before SetData or any Add call, since those use

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ResCfg.Tables;
 /// <summary>
 /// 怪物主状态
 /// </summary>

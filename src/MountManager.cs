@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameInit;
-using Network;
 using UnityEngine;
 
 

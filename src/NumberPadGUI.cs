@@ -1,16 +1,5 @@
 using UnityEngine;
 /// <summary>
-/// CalculationMax and CalculationMin are read once in Init; ProcessOK receives the value when the
-/// player confirms.
-/// </summary>
-public interface INumPadEvent
-{
-	int CalculationMax();
-	int CalculationMin();
-	void ProcessOK(int iInput);
-}
-
-/// <summary>
 /// Numeric keypad that clamps typed input to a maximum and passes the result to an INumPadEvent.
 /// </summary>
 public class NumberPadGUI : IGUI 

@@ -1,8 +1,4 @@
 using UnityEngine;
-using MyCommon;
-using CamaraManager;
-using MessageTypeGs;
-using MyGame;
 
 public class PlayerEquipGUI : IGUI
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GUIInfo;
 // VIP特权副本
 public class PrerogativeFuBenGUI : IGUI
 {

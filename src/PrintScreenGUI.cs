@@ -1,5 +1,4 @@
 using UnityEngine;
-using GUIInfo;
 using ComponentEngine;
 using System.IO;
 

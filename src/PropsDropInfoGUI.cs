@@ -1,6 +1,5 @@
 using UnityEngine;
 using ComponentEngine;
-using GUIInfo;
 using System.Collections.Generic;
 using System;
 

@@ -1,11 +1,6 @@
 using System;
 using UnityEngine;
-using Arpg.E;
-using Arpg.Shared.Message;
-using Arpg.S;
 using Newtonsoft.Json;
-using Debuger;
-using DG.Tweening;
 using System.Security.Cryptography;
 
 /// <summary>

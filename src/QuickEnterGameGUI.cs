@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
-using Arpg.Shared.Message;
 using Newtonsoft.Json;
-using Debuger;
-using DG.Tweening;
 
 /// <summary>
 /// Shows the generated guest account and the chosen password. Pressing "登录" registers the account

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
-using Arpg.Shared.Message;
 using Newtonsoft.Json;
-using Debuger;
-using DG.Tweening;
 
 /// <summary>
 /// Guest registration step. It takes a password, checks its format, and then hands it to

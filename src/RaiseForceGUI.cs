@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
-using Arpg.Shared.Message;
-using Arpg.S;
 using Newtonsoft.Json;
-using Debuger;
-using DG.Tweening;
 
 // 战力提升GUI
 public class RaiseForceGUI : IGUI

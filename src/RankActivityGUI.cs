@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Net;
 
 /// <summary>
 /// Panel for one timed ranking event, drawn inside the child rect of the owning PayActivityMainGUI;

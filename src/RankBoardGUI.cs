@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Net;
 
 /// <summary>
 /// Leaderboard window: categories and sub-categories in a two-level button list, rows for the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using Prinobex_Common_Message;
 
 public class RechargeRankingGUI : IGUI
 {

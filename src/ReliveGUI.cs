@@ -1,5 +1,4 @@
 using UnityEngine;
-using ComponentAce.Compression.Libs.zlib;
 
 public class ReliveGUI : IGUI
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ComponentAce.Compression.Libs.zlib;
 /// <summary>
 /// Scrollable list of optional resource packs, one row per entry in Control.usrManager.resRewards,
 /// each with a reward box and a download or claim button. Only one pack downloads at a time;

@@ -1,5 +1,4 @@
 using System;
-using Sdk;
 using UnityEngine;
 
 //选择宠物技能书界面

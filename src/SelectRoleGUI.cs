@@ -1,6 +1,4 @@
 using System;
-using Net;
-using Net.NetData;
 using UnityEngine;
 
 //选择角色界面

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Braravo;
-using ProtoBuf;
 
 /// <summary>
 /// Settings window with two layouts picked by page_type: 0 shows in-game buttons (stuck, customer

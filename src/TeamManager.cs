@@ -1,5 +1,4 @@
 using UnityEngine;
-using Engine.Utility;
 using System.Collections.Generic;
 
 public class TeamManager

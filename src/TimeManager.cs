@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using flatmsg.sharemsg;
-using flatmsg.sharemsg.Type;
 using UnityEngine;
 
 public static class TimeManager{    

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using ComponentEngine;
-using Engine.Utility;
 using flatmsg.battlemsg;
 
 public class TowerManager

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppDto;
 using System.Collections.Generic;
 
 /// <summary>

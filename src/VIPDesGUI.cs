@@ -1,6 +1,4 @@
 using UnityEngine;
-using OTE_NET;
-using Debuger;
 using System;
 
 /// <summary>

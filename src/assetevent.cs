@@ -1,6 +1,5 @@
 using UnityEngine;
 using ComponentEngine;
-using FastMobileShadow;
 
 /**
  * 物品掉落资源事件

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MarsSDK;
 using UnityEngine;
-using PB;
-using ExcelConfig;
 
 namespace ComponentEngine
 {

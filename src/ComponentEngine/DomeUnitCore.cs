@@ -1,5 +1,4 @@
 using DataTable;
-using Unity.Collections.LowLevel.Unsafe;
 using UnityEngine;
 
 namespace ComponentEngine

@@ -1,5 +1,4 @@
 using System;
-using Debuger;
 using UnityEngine;
 
 namespace ComponentEngine

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using DataTable;
-using Unity.Collections.LowLevel.Unsafe;
 
 namespace ComponentEngine
 {
