@@ -32,7 +32,7 @@ public class AllServeFastestPassGUI : IGUI
     {
         gData = new GuiData();
         gData.isShow = false;
-        gData.id = (int)EnumGuiTag.AllServeFastestPassTag;
+        gData.id = GUIDef.GUI_AllServeFastestPassGUI;
         gData.isSingleUI = true;
 
         // gData.isSingleUI marks this popup as single-instance for the GUI manager.

@@ -109,7 +109,7 @@ public class AnimationControl : MonoBehaviour
 	public void DisplayIdle(bool isFighting, EActorState state)
 	{
 		//注意要在这里切换状态,在doing里面切换会产生逻辑错误
-		if (state != EActorState.EIdle)
+		if (state != EActorState.EStand)
 		{
 			StopAll();
 		}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using System.Collections;
-using ComponentEngine.MonoGame;
 
 public class ArenaManager
 {
@@ -44,7 +43,7 @@ public class ArenaManager
             if (result == 0)
             {
                 Debuger.Log("获取擂台信息成功");
-                ArenaGUI lei = (ArenaGUI)Control.guiManager.FindGUI((int)GUIType.ARENA);
+                ArenaGUI lei = (ArenaGUI)Control.guiManager.FindGUI(GUIDef.GUI_ArenaGUI);
                 if (lei != null)
                 {
                     lei.InitArenaData(reMsg);
@@ -78,7 +77,7 @@ public class ArenaManager
             switch (result)
             {
                 case (int)MessageResult.OK:
-                    GUIEventQuestion signUpLeitai = new SignUpLeiTaiQuestion();
+                    IGUIEvent signUpLeitai = new SignUpLeiTaiQuestion();
                     string str = "擂台争霸即将开始，参与有机会获得丰厚奖励，是否报名参加？";
                     Control.guiManager.OpenGUI(new QuestionGUI(str, signUpLeitai, "报名", "放弃", false, 30));
                     break;
@@ -149,7 +148,7 @@ public class ArenaManager
             {
                 case (int)MessageResult.ARENA_LUNKONG:
                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "您在本次擂台匹配中轮空，请等待！", false));
-                    ChatSystemManager.HandleLoaclMessage("您在本次擂台匹配中轮空，请等待！", ChatMessageChannel.SERVER, false);
+                    ChatSystemManager.HandleLoaclMessage("您在本次擂台匹配中轮空，请等待！", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 
                     break;
                 case (int)MessageResult.OK:
@@ -265,15 +264,15 @@ public class ArenaManager
                 // opponent did not show up.
                 case (int)MessageResult.OUT:
                      byte replaceType = 0;
-                    ArenaGUI gui = (ArenaGUI)Control.guiManager.FindGUI((int)GUIType.ARENA);
+                    ArenaGUI gui = (ArenaGUI)Control.guiManager.FindGUI(GUIDef.GUI_ArenaGUI);
                     if (gui != null)
                     {
                         // When the arena window is open, it parses the message itself, so the
                         // inline parsing below runs only when that window is closed.
                         gui.AddBattleLog(reMsg);
-                        if (Control.guiManager.FindGUI((int)GUIType.ARENAEND) != null)
+                        if (Control.guiManager.FindGUI(GUIDef.GUI_ArenaCalcGUI) != null)
                         {
-                            Control.guiManager.CloseGUI((int)GUIType.ARENAEND);
+                            Control.guiManager.CloseGUI(GUIDef.GUI_ArenaCalcGUI);
                         }
                     }
                     else
@@ -334,7 +333,7 @@ public class ArenaManager
                             {
                                 ArenaCalcGUI.isWiner = true;
                                 Control.guiManager.OpenGUI(new ArenaCalcGUI());
-                                ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.SERVER, (byte)0);
+                                ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                             }
                             else if (log.loseRoleID == PlayerManager.player.id)
                             {
@@ -342,11 +341,11 @@ public class ArenaManager
                                 Control.guiManager.OpenGUI(new ArenaCalcGUI());
                                 if (replaceType == 1)
                                 {
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.SERVER, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                                 }
                                 else
                                 {
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.SERVER, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                                 }
                             }    
                         }
@@ -358,18 +357,18 @@ public class ArenaManager
                                 if (result == 0)
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中取得一场胜利！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.SERVER, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                                 }
                                 else
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "由于对手未敢应战，您获得一场胜利！", false));
-                                    ChatSystemManager.HandleLoaclMessage("因对手未敢应战，您获得一场胜利！", ChatMessageChannel.SERVER, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("因对手未敢应战，您获得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                                 }
                             }
                             else if (flag == 2)
                             {
                                 Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中为你取得一场胜利！", false));
-                                ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中为你取得一场胜利！", ChatMessageChannel.SERVER, (byte)0);
+                                ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中为你取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                             }
                         }
                         else if (log.loseRoleID == PlayerManager.player.id)
@@ -379,12 +378,12 @@ public class ArenaManager
                                 if (replaceType == 1)
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中落败！你已被淘汰！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.SERVER, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                                 }
                                 else
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中落败！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.SERVER, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                                 }
                             }
                             else if (flag == 2)
@@ -392,18 +391,18 @@ public class ArenaManager
                                 if (replaceType == 1)
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中落败！你已被淘汰！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.SERVER, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                                 }
                                 else
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中落败！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！", ChatMessageChannel.SERVER, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
                                 }
                             }
                         }
                         if (replaceType == 0)
                         {
-                            ChatSystemManager.HandleLoaclMessage("请等待下轮匹配！", ChatMessageChannel.SERVER, false);
+                            ChatSystemManager.HandleLoaclMessage("请等待下轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
                         }
                     }
                     break;

@@ -19,7 +19,7 @@ public class ArenaCalcGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)EnumGuiTag.ArenaCalcTag;
+        gdata.id = GUIDef.GUI_ArenaCalcGUI;
         guiRes = new GUIResource("ArenaCalcGUI");
         // Centred on screen once at Init.
         gdata.x = (int)(Screen.width * 0.5f - guiRes.width * 0.5f);
@@ -93,7 +93,7 @@ public class ArenaCalcGUI : IGUI
         Control.audioManager.PlaySound("yx_ui_dianji", 0, 0);
         if (eventType == (int)OnCalc.CloseWindow)
         {
-            Control.guiManager.CloseGUI((int)EnumGuiTag.ArenaCalcTag);
+            Control.guiManager.CloseGUI(GUIDef.GUI_ArenaCalcGUI);
         }
         else if (eventType == (int)OnCalc.ExitCalc)
         {
@@ -105,7 +105,7 @@ public class ArenaCalcGUI : IGUI
             }
             else
             {
-                Control.guiManager.CloseGUI((int)EnumGuiTag.ArenaCalcTag);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ArenaCalcGUI);
             }
 
 

@@ -64,7 +64,7 @@ public class ArenaGUI : IGUI
 
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)GUIType.ARENA;
+        gdata.id = GUIDef.GUI_ArenaGUI;
         guiRes = new GUIResource("ArenaGUI", true, -1, -1);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;
@@ -446,7 +446,7 @@ public class ArenaGUI : IGUI
             }
             if (eventType == (int)GUIEventType.BUTTON_CLOSE)
             {
-                Control.guiManager.CloseGUI((int)GUIType.ARENA);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ArenaGUI);
             }
             if (eventType == (int)GUIEventType.SWITCH_TAB)
             {
@@ -837,7 +837,7 @@ public class ArenaGUI : IGUI
             {
                 ArenaCalcGUI.isWiner = true;
                 Control.guiManager.OpenGUI(new ArenaCalcGUI());
-                ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
             }
             else if (log.loseRoleID == PlayerManager.player.id)
             {
@@ -845,11 +845,11 @@ public class ArenaGUI : IGUI
                 Control.guiManager.OpenGUI(new ArenaCalcGUI());
                 if (isEliminated == 1)
                 {
-                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                 }
                 else
                 {
-                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                 }
             }
         }
@@ -860,12 +860,12 @@ public class ArenaGUI : IGUI
                 if (reflag_self == 1)
                 {
                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中取得一场胜利！"));
-                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                 }
                 else if (reflag_self == 2)
                 {
                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中为你取得一场胜利！"));
-                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中为你取得一场胜利！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中为你取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                 }
             }
             else if (log.loseRoleID == PlayerManager.player.id)
@@ -875,12 +875,12 @@ public class ArenaGUI : IGUI
                     if (isEliminated == 1)
                     {
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中落败！你已被淘汰！"));
-                        ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                        ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                     }
                     else
                     {
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中落败！"));
-                        ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                        ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                     }
                 }
                 else if (reflag_self == 2)
@@ -888,12 +888,12 @@ public class ArenaGUI : IGUI
                     if (isEliminated == 1)
                     {
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中落败！你已被淘汰！"));
-                        ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                        ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                     }
                     else
                     {
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中落败！"));
-                        ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！", ChatMessageChannel.CHANNEL_SYSTEM, 0);
+                        ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                     }
                 }
             }
@@ -903,7 +903,7 @@ public class ArenaGUI : IGUI
         // players.
         if (isEliminated == 0)
         {
-            ChatSystemManager.HandleLoaclMessage("请等待下轮匹配！", ChatMessageChannel.CHANNEL_SYSTEM, false);
+            ChatSystemManager.HandleLoaclMessage("请等待下轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
         }
 
     }
@@ -923,12 +923,12 @@ public class SignUpLeiTaiQuestion : IGUIEvent
     {
         //发送报名包
         Control.arenaManager.HandleSignupLeiTai(true, null);
-        Control.guiManager.CloseGUI((int)GUIType.QUESTION);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI((int)GUIType.QUESTION);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
 }
@@ -943,12 +943,12 @@ public class NotifyJoinLeitai : IGUIEvent
     {
         // Accepting joins in person (mode 1).
         Control.arenaManager.HandleJoinLeiTai(true, 1, null);
-        Control.guiManager.CloseGUI((int)GUIType.QUESTION);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI((int)GUIType.QUESTION);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         if (PlayerManager.player.iTiShenLeftDay > 0)
         {
             Control.arenaManager.HandleJoinLeiTai(true, 2, null);

@@ -49,7 +49,7 @@ public class AthleticsTeamManager
 	/// Sends opcode 1500 with flag. Callers pass 1 once isHadGetInfo is set and 0 before that. A
 	/// reply resets local state before its result is read, even when reMsg is null.
 	/// </summary>
-	public void HandleGetArenaInfo(bool isReq, byte flag, Message reMsg)
+	public void HandleGetArenaInfo(bool isReq, byte flag, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -90,7 +90,7 @@ public class AthleticsTeamManager
 		}
 	}
 
-	public void HandleCreateArena(bool isReq, string name, Message reMsg)
+	public void HandleCreateArena(bool isReq, string name, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -138,7 +138,7 @@ public class AthleticsTeamManager
 			Control.guiManager.CloseGUI(452);
 			// The creation cost is deducted on the client to match the server's charge. The amount
 			// comes from the static config's requirement type and count.
-			PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)AthleticsGUI.staticInfo.xuQiuVType, -AthleticsGUI.staticInfo.xuQiuVCount, 1L);
+			PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)AthleticsGUI.staticInfo.xuQiuVType, -AthleticsGUI.staticInfo.xuQiuVCount, 1);
 			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(451);
 			// A fresh info request is sent only when the arena window is open, and that refreshes
 			// it with the new team.
@@ -199,7 +199,7 @@ public class AthleticsTeamManager
 		}
 	}
 
-	public void HandleInviteArena(bool isReq, int joinID, Message reMsg)
+	public void HandleInviteArena(bool isReq, int joinID, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -381,7 +381,7 @@ public class AthleticsTeamManager
 					}
 				}
 			}
-			ChatSystemManager.HandleLoaclMessage(text + "加入战队", ChatMessageChannel.EMSGTYPE_ARENA, false);
+			ChatSystemManager.HandleLoaclMessage(text + "加入战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, text + "加入竞技队伍!", false));
 			break;
 		case 2:
@@ -390,7 +390,7 @@ public class AthleticsTeamManager
 			{
 				text = "你";
 			}
-			ChatSystemManager.HandleLoaclMessage(text + "离开战队", ChatMessageChannel.EMSGTYPE_ARENA, false);
+			ChatSystemManager.HandleLoaclMessage(text + "离开战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, text + "离开竞技队伍!", false));
 			break;
 		case 3:
@@ -408,7 +408,7 @@ public class AthleticsTeamManager
 					return;
 				}
 			}
-			ChatSystemManager.HandleLoaclMessage(text + "被请出了战队", ChatMessageChannel.EMSGTYPE_ARENA, false);
+			ChatSystemManager.HandleLoaclMessage(text + "被请出了战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("{0}已被移出竞技队伍！", text), false));
 			break;
 		case 4:
@@ -417,7 +417,7 @@ public class AthleticsTeamManager
 			{
 				text = "你";
 			}
-			ChatSystemManager.HandleLoaclMessage(text + "被任命为队长", ChatMessageChannel.EMSGTYPE_ARENA, false);
+			ChatSystemManager.HandleLoaclMessage(text + "被任命为队长", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("{0}现成为竞技队伍的队长！", text), false));
 			break;
 		case 5:
@@ -426,7 +426,7 @@ public class AthleticsTeamManager
 			{
 				text = "你";
 			}
-			ChatSystemManager.HandleLoaclMessage(text + string.Format("段位升级为{0}段", duanwei), ChatMessageChannel.EMSGTYPE_ARENA, false);
+			ChatSystemManager.HandleLoaclMessage(text + string.Format("段位升级为{0}段", duanwei), ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 			break;
 		}
 		AthleticsGUI athleticsGUI3 = (AthleticsGUI)Control.guiManager.FindGUI(451);
@@ -436,7 +436,7 @@ public class AthleticsTeamManager
 		}
 	}
 
-	public void HandleMatchArena(bool isReq, byte flag, Message reMsg)
+	public void HandleMatchArena(bool isReq, byte flag, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -504,7 +504,7 @@ public class AthleticsTeamManager
 		if (num == -1)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "晋级赛本次匹配轮空，恭喜您直接晋级下轮匹配，请等待！", false));
-			ChatSystemManager.HandleLoaclMessage("晋级赛本次匹配轮空，恭喜您直接晋级下轮匹配，请等待！", ChatMessageChannel.EMSGTYPE_ARENA, false);
+			ChatSystemManager.HandleLoaclMessage("晋级赛本次匹配轮空，恭喜您直接晋级下轮匹配，请等待！", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 		}
 		else if (num == 0)
 		{
@@ -671,7 +671,7 @@ public class AthleticsTeamManager
 				for (int k = 0; k < num4; k++)
 				{
 					AthleticsAwards athleticsAwards = new AthleticsAwards();
-					athleticsAwards.type = (int)reMsg.GetByte();
+					athleticsAwards.type = reMsg.GetByte();
 					athleticsAwards.count = reMsg.GetInt();
 					Debuger.LogError("竞技结算type： " + athleticsAwards.type);
 					this.athleticsAwards[k] = athleticsAwards;
@@ -686,7 +686,7 @@ public class AthleticsTeamManager
 					});
 					// Each award is credited to the player as it is read, and its text is appended
 					// to the summary, e.g. "<name>x50.".
-					PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)athleticsAwards.type, athleticsAwards.count, 1L);
+					PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)athleticsAwards.type, athleticsAwards.count, 1);
 					if (athleticsAwards.type == (int)EnumManager.iEnumEconomicValue[12])
 					{
 						Statistics.OnReward((double)athleticsAwards.count, "竞技奖励:金币");
@@ -735,17 +735,17 @@ public class AthleticsTeamManager
 			{
 				if (this.isWin == 0)
 				{
-					ChatSystemManager.HandleLoaclMessage("很遗憾，您的战队在竞技晋级赛中被淘汰！", ChatMessageChannel.EMSGTYPE_ARENA, (byte)1);
+					ChatSystemManager.HandleLoaclMessage("很遗憾，您的战队在竞技晋级赛中被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)1);
 				}
 				else if (this.isWin == 1)
 				{
 					if (num == 0)
 					{
-						ChatSystemManager.HandleLoaclMessage("恭喜，您的战队在竞技晋级赛中晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_ARENA, (byte)1);
+						ChatSystemManager.HandleLoaclMessage("恭喜，您的战队在竞技晋级赛中晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)1);
 					}
 					else
 					{
-						ChatSystemManager.HandleLoaclMessage("由于对手放弃战斗，您所在战队顺利晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_ARENA, (byte)1);
+						ChatSystemManager.HandleLoaclMessage("由于对手放弃战斗，您所在战队顺利晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)1);
 					}
 				}
 			}
@@ -774,7 +774,7 @@ public class AthleticsTeamManager
 		if (num == 0)
 		{
 			string text = reMsg.GetString();
-			ChatSystemManager.HandleLoaclMessage(string.Format("恭喜，您的战队获得竞技晋级赛资格！晋级赛将于{0}开始！", text), ChatMessageChannel.EMSGTYPE_ARENA, (byte)1);
+			ChatSystemManager.HandleLoaclMessage(string.Format("恭喜，您的战队获得竞技晋级赛资格！晋级赛将于{0}开始！", text), ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)1);
 		}
 	}
 

@@ -55,7 +55,7 @@ public class BattleResultGUI : IGUI
 		guiData.isShow = false;
         guiData.ForceShowScene = true;
         guiData.isShowBlack = true;
-		guiData.id = (int)GUIID.BATTLE_RESULT;
+		guiData.id = GUIDef.GUI_BattleResultGUI;
 		guiData.x = (int)guiRes.ox;
 		guiData.y = (int)guiRes.oy;
 		guiData.width = guiRes.width;

@@ -37,7 +37,7 @@ public class BindingAccountGUI : IGUI
 	public void Init()
 	{
 		gdata = new GuiData();
-		gdata.id = (int)GUIID.BINDINGACCOUNT;
+		gdata.id = GUIDef.GUI_BindingAccountGUI;
 
 		guiRes = new GUIResource("BindingAccountGUI", true, -1, -1);
 		gdata.x = (int)guiRes.ox;
@@ -254,7 +254,7 @@ public class BindingAccountGUI : IGUI
 		switch (eventType)
 		{
 			case (int)BINDINGACCOUNT_GUIDEFINE.BINDINGACCOUNT_BTCLOSE:
-				Control.guiManager.CloseGUI((int)GUIID.BINDINGACCOUNT);
+				Control.guiManager.CloseGUI(GUIDef.GUI_BindingAccountGUI);
 				break;
 			case (int)BINDINGACCOUNT_GUIDEFINE.BINDINGACCOUNT_YEW_YEB_YZBUTTON:
 				// An empty code asks the server to send a code. A code is only passed on submit.

@@ -28,6 +28,15 @@ public class BusinessManager
 		LuckyStore
 	}
 
+	/// <summary>
+	/// businessAttr.iNeedLevelType: 1 needs a player level, 2 a VIP level (CheckBuyLevelEnable).
+	/// </summary>
+	public enum EnumNeedLevelType
+	{
+		NotNeedLevel = 0
+	}
+
+
 	public class LuckyStoreData
 	{
 		public int iCurYuanNeng;
@@ -126,7 +135,7 @@ public class BusinessManager
 	/// with reMsg). The waiting status is set under the request code plus 10000, which is the reply
 	/// code.
 	/// </summary>
-	public void RequestNPCSellList(bool isReq, int npcID, Message reMsg)
+	public void RequestNPCSellList(bool isReq, int npcID, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)
@@ -372,7 +381,7 @@ public class BusinessManager
 		}
 	}
 
-	public void SoldToNPC(bool isReq, long guid, List<long> listRemove, Message reMsg)
+	public void SoldToNPC(bool isReq, long guid, List<long> listRemove, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)
@@ -457,7 +466,7 @@ public class BusinessManager
 		}
 	}
 
-	public void RequestStoreSellList(bool isReq, EnumStoreType iSellType, Message reMsg)
+	public void RequestStoreSellList(bool isReq, EnumStoreType iSellType, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)
@@ -710,7 +719,7 @@ public class BusinessManager
 		}
 	}
 
-	public void RequestAuctionList(bool isReq, int bigType, int secondType, int thirdType, int pinzhi, int level, string name, int minCount, int maxCount, Message reMsg)
+	public void RequestAuctionList(bool isReq, int bigType, int secondType, int thirdType, int pinzhi, int level, string name, int minCount, int maxCount, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)
@@ -838,7 +847,7 @@ public class BusinessManager
 		}
 	}
 
-	public void PutOnTheShelf(bool isReq, long guid, int iPrice, string strPlayerName, int iPlayerID, Message reMsg)
+	public void PutOnTheShelf(bool isReq, long guid, int iPrice, string strPlayerName, int iPlayerID, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)
@@ -931,7 +940,7 @@ public class BusinessManager
 		}
 	}
 
-	public void RemovedFromTheShelf(bool isReq, int iBianHao, Message reMsg)
+	public void RemovedFromTheShelf(bool isReq, int iBianHao, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)
@@ -1057,7 +1066,7 @@ public class BusinessManager
 		}
 	}
 
-	public void RequestMyAuctionList(bool isReq, Message reMsg)
+	public void RequestMyAuctionList(bool isReq, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)
@@ -1138,7 +1147,7 @@ public class BusinessManager
 		}
 	}
 
-	public void ViewAuctionProps(bool isReq, int iID, Message reMsg)
+	public void ViewAuctionProps(bool isReq, int iID, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)
@@ -1476,7 +1485,7 @@ public class BusinessManager
 		}
 	}
 
-	public void GetLuckyLogs(bool isReq, Message reMsg)
+	public void GetLuckyLogs(bool isReq, Message reMsg = null)
 	{
 		Message message;
 		if (isReq)

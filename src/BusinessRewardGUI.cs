@@ -60,7 +60,7 @@ public class BusinessRewardGUI : IGUI {
     }
     public void Init() {
         gdata = new GuiData();
-        gdata.id = (int)GUIType.REWARD_BUSINESS;
+        gdata.id = GUIDef.GUI_BusinessRewardGUI;
         guiRes = new GUIResource("RewardGUI", true, -1, -1);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;
@@ -289,7 +289,7 @@ public class BusinessRewardGUI : IGUI {
                 // carried over between the four reward loops, so all rewards share one grid.
                 Rect tempRect = new Rect(xtemp + c * X_92, Ytemp + ytemp + l * X_92, X_92, X_92);
                 GUI.DrawTexture(tempRect, (Texture)CommonTexture2.PropsBGSquare);
-                GUI.DrawTexture(tempRect, (Texture)CommonIcon.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
+                GUI.DrawTexture(tempRect, (Texture)CommonTexture2.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
                 GUI.Label(tempRect, showTask.jiangli_shuzhi[i].iNum.ToString(), CommonText.str20lowerrightStyles[0]);
                 xtemp += X_10;
                 c++;
@@ -438,7 +438,7 @@ public class BusinessRewardGUI : IGUI {
         if (!gdata.isFocus) return;
         switch (eventType) {
             case (int)GUIEventType.BUTTON1:
-                Control.guiManager.CloseGUI(GUIType.REWARD_BUSINESS);
+                Control.guiManager.CloseGUI(GUIDef.GUI_BusinessRewardGUI);
                 break;
             case (int)GUIEventType.BUTTON2:     //按下选中
                 taskIndicator = tempCount;

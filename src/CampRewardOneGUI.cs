@@ -301,7 +301,7 @@ public class CampRewardOneGUI:IGUI
                 // so spacing differs by reward kind until the line wraps.
                 Rect rect = new Rect(tempX + j * X_92, tempY + tempY2 + i2 * X_92, X_92, X_92);
                 GUI.DrawTexture(rect, CommonTexture2.PropsBGSquare);
-                GUI.DrawTexture(rect, CommonIcon.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
+                GUI.DrawTexture(rect, CommonTexture2.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
                 GUI.Label(rect, showTask.jiangli_shuzhi[i].iNum.ToString(), CommonText.str20lowerrightStyles[0]);
                 tempX += X_10;
                 j++;

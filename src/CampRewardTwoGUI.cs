@@ -304,7 +304,7 @@ public class CampRewardTwoGUI : IGUI {
 						// square.
 						Rect lrect = new Rect(columnX + columnIndex * X_92, tempY + lineY + lineIndex * X_92, X_92, X_92);
 						GUI.DrawTexture(lrect, CommonTexture2.PropsBGSquare);
-						GUI.DrawTexture(lrect, CommonIcon.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
+						GUI.DrawTexture(lrect, CommonTexture2.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
 						GUI.Label(lrect, showTask.jiangli_shuzhi[i].iNum.ToString(), CommonText.str20lowerrightStyles[0]);
 						columnX += X_10;
 						columnIndex++;

@@ -80,7 +80,7 @@ public class ChangeRoleNameGUI : IGUI
 		// Each frame the input is cut to 12 and revalidated, so isNicknameTrue tracks the current
 		// text; it keeps its last value while the text is empty.
 		if (rolename != string.Empty) {
-			rolename = Utils.HandleCutString(rolename, 12);
+			rolename = ChatSystemGUI.CutStringEN(rolename, 12);
 			isNicknameTrue = Utils.CheckRoleName(rolename);
 		}
 	}

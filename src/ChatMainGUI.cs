@@ -174,7 +174,7 @@ public class ChatMainGUI : IGUI
 				var members = GuildManager.GuildsMemberCache[GuildManager.PlayerGuild.id];
 				var member = members.Find((item) => { return item.id == chatMessage.senderID; });
 				if ((bool)member
-					&& member.duty_type != duty_type.DUTY_TYPE_MEMBER
+					&& member.duty_type != GuildDutyType.ChengYuan
 					&& (bool)member.duty)
 				{
 					extension_string = string.Format("<color={0}>[{1}]</color>", 

@@ -33,7 +33,7 @@ public static class ChatSystemGUI
         {ChatMessageChannel.EMSGTYPE_CAMP,new Color32(63,174,76,255)}, // 阵营 绿色
         {ChatMessageChannel.EMSGTYPE_SYSTEM,new Color32(245,128,3,255)}, // 系统 橙色
         {ChatMessageChannel.EMSGTYPE_ACTIVITY,new Color32(255,213,16,255)}, // 活动 金色
-        {ChatMessageChannel.EMSGTYPE_HORN,new Color32(255,213,16,255)}, // 喇叭 金色
+        {ChatMessageChannel.EMSGTYPE_TRUMPET,new Color32(255,213,16,255)}, // 喇叭 金色
         {ChatMessageChannel.EMSGTYPE_NOTICE,new Color32(255,213,16,255)}, // 公告 金色
         {(ChatMessageChannel)(-1),Color.white} // 多频道聊天显示时 前面显示的 频道标志[聊天]  显示颜色
     };
@@ -48,7 +48,7 @@ public static class ChatSystemGUI
         {ChatMessageChannel.EMSGTYPE_SYSTEM,ViewBlock.ColorCode(messageChannelColor[ChatMessageChannel.EMSGTYPE_SYSTEM])},
         {ChatMessageChannel.EMSGTYPE_NOTICE,ViewBlock.ColorCode(messageChannelColor[ChatMessageChannel.EMSGTYPE_NOTICE])},
         {ChatMessageChannel.EMSGTYPE_ACTIVITY,ViewBlock.ColorCode(messageChannelColor[ChatMessageChannel.EMSGTYPE_ACTIVITY])},
-        {ChatMessageChannel.EMSGTYPE_HORN,ViewBlock.ColorCode(messageChannelColor[ChatMessageChannel.EMSGTYPE_ACTIVITY])},
+        {ChatMessageChannel.EMSGTYPE_TRUMPET,ViewBlock.ColorCode(messageChannelColor[ChatMessageChannel.EMSGTYPE_ACTIVITY])},
         {(ChatMessageChannel)(-1),ViewBlock.ColorCode(messageChannelColor[(ChatMessageChannel)(-1)])}
     };
 
@@ -62,7 +62,7 @@ public static class ChatSystemGUI
         {ChatMessageChannel.EMSGTYPE_SYSTEM,"系统"},
         {ChatMessageChannel.EMSGTYPE_NOTICE,"公告"},
         {ChatMessageChannel.EMSGTYPE_ACTIVITY,"活动"},
-        {ChatMessageChannel.EMSGTYPE_HORN,"喇叭"},        
+        {ChatMessageChannel.EMSGTYPE_TRUMPET,"喇叭"},        
         {(ChatMessageChannel)(-1),"综合"},
     };
 
@@ -356,7 +356,7 @@ public static class ChatSystemGUI
     /// 这里 生成的 每个块数据是以 宽度剩余 为条件的。也就是说块的划分十分密集
     /// 这样生成的视图数据  就将原来的一个字符串分割开来，便于在绘制的时候 将不同部分的字符串 用不同的颜色进行处理
     /// </summary>
-    public static MessageView GenerateMessageView(ChatMessage chatMessage, float rowWidth, bool attachChannel, bool indentation, bool attachName, string player_title, GUIStyle text_style = null)
+    public static MessageView GenerateMessageView(ChatMessage chatMessage, float rowWidth, bool attachChannel = false, bool indentation = false, bool attachName = false, string player_title = null, GUIStyle text_style = null)
     {
         if (null == chatMessage) 
             return null;			

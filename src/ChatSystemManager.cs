@@ -160,6 +160,12 @@ public static class ChatSystemManager
 
     private static List<ChatHyperlinkEvent> chat_hyperlink_events = new List<ChatHyperlinkEvent>();
     public static List<ChatHyperlinkEvent> ChatHyperlinkEvents { get { return chat_hyperlink_events; } }
+
+    /// <summary>
+    /// TAG_HEAD of the player link (PlayerHyperlinkEvent) that ChatMessage.PlayerString writes.
+    /// </summary>
+    public static readonly string player_tag_head = "<player>";
+
     /// <summary>
     /// Registrations without both tags are ignored. A second registration with an existing TAG_HEAD
     /// is dropped, so the first one wins.
@@ -259,7 +265,7 @@ public static class ChatSystemManager
     /// <summary>
     /// 获取设置短语
     /// </summary>
-    public static void GetPhrases(bool isReq, Message reMsg)
+    public static void GetPhrases(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -311,7 +317,7 @@ public static class ChatSystemManager
     /// <summary>
     /// 编辑设置短语
     /// </summary>
-    public static void EditPhrases(bool isReq, short index, string phrase, Message reMsg)
+    public static void EditPhrases(bool isReq, short index, string phrase, Message reMsg = null)
     {
         if (isReq)
         {
@@ -405,7 +411,7 @@ public static class ChatSystemManager
         ChatSystemGUI.AddMessage(chatMessage);
     }
 
-    public static void HandleLoaclMessage(string sMsg, ChatMessageChannel channel, byte billBoardLevel = 0)
+    public static void HandleLoaclMessage(string sMsg, ChatMessageChannel channel = ChatMessageChannel.EMSGTYPE_SYSTEM, byte billBoardLevel = 0)
     {
         ChatMessage chatMessage = new ChatMessage();
         chatMessage.channel = channel;
@@ -654,7 +660,7 @@ public static class ChatSystemManager
 
             if(chatMessage.channel == ChatMessageChannel.EMSGTYPE_PRIVATE)
             {
-                SocialManager.Add(true, chatMessage.recverName, (int) chatMessage.recverID, SocialGUIManager.FriendType.RECENT,null);
+                SocialManager.Add(true, chatMessage.recverName, (int) chatMessage.recverID, (byte)SocialType.Contact,null);
             }
 
             return true;

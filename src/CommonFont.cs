@@ -16,6 +16,9 @@ public class CommonFont
     public static int Size18 = 18;
     public static int Size16 = 16;
     public static int Size14 = 14;
+    // 小号 2，不随屏幕缩放（MyTextView 的参数）
+    public static int Small2 = 2;
+
 
   
 

@@ -345,10 +345,10 @@ public class CommonTexture2
                 // Dictionary.Add throws on a key that is already present. This step runs only
                 // while the counter is 0, and the release path clears the dictionary before the
                 // counter can return to 0, so each key is added once per load cycle.
-                MonsterColorBGSquare.Add(EMonsterType.White, PropsColorBGSquare[0]);
-                MonsterColorBGSquare.Add(EMonsterType.Purple, PropsColorBGSquare[3]);
-                MonsterColorBGSquare.Add(EMonsterType.Orange, PropsColorBGSquare[4]);
-                MonsterColorBGSquare.Add(EMonsterType.Gold, PropsColorBGSquare[5]);
+                MonsterColorBGSquare.Add(EMonsterType.ENormal, PropsColorBGSquare[0]);
+                MonsterColorBGSquare.Add(EMonsterType.EElite, PropsColorBGSquare[3]);
+                MonsterColorBGSquare.Add(EMonsterType.EBoss, PropsColorBGSquare[4]);
+                MonsterColorBGSquare.Add(EMonsterType.EWorldBoss, PropsColorBGSquare[5]);
 			}
 			
 			propsColorBGSquareCount = propsColorBGSquareCount + 1;
@@ -394,10 +394,10 @@ public class CommonTexture2
 
                 // Same rule as the square map: Add runs only at counter 0 and Clear runs at the
                 // last release, so no key is added twice.
-                MonsterColorBGCircle.Add(EMonsterType.White, PropsColorBGCircle[0]);
-                MonsterColorBGCircle.Add(EMonsterType.Purple, PropsColorBGCircle[3]);
-                MonsterColorBGCircle.Add(EMonsterType.Orange, PropsColorBGCircle[4]);
-                MonsterColorBGCircle.Add(EMonsterType.Gold, PropsColorBGCircle[5]);
+                MonsterColorBGCircle.Add(EMonsterType.ENormal, PropsColorBGCircle[0]);
+                MonsterColorBGCircle.Add(EMonsterType.EElite, PropsColorBGCircle[3]);
+                MonsterColorBGCircle.Add(EMonsterType.EBoss, PropsColorBGCircle[4]);
+                MonsterColorBGCircle.Add(EMonsterType.EWorldBoss, PropsColorBGCircle[5]);
 			}
 			
 			propsColorBGCircleCount = propsColorBGCircleCount + 1;

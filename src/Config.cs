@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ComponentEngine;
 using Newtonsoft.Json;
-using Debuger = PELog.Debuger;
 
 
 public class Config

@@ -88,7 +88,7 @@ public class Control: MonoBehaviour {
 	public static UpdateManager updateManager;
 	public static UpdateSectionResourceManager usrManager;
 	public static NoviceGuideManager noviceGuideManager;
-	public static ShowFps fps;
+	public static DisplayFPS fps;
     public static VoiceManager voiceManager;
     public static GuideManager guideManager;
     public static MyGuideManager myGuideManager;
@@ -244,7 +244,7 @@ public class Control: MonoBehaviour {
 
 		cameraAnimationManager = gameObject.AddComponent<CameraAnimationManager>();
 		
-		fps = gameObject.AddComponent<ShowFps>();
+		fps = gameObject.AddComponent<DisplayFPS>();
 		
 		installManager = gameObject.AddComponent<InstallManager>();
 		installManager.SetControl(this);
@@ -436,7 +436,16 @@ public class Control: MonoBehaviour {
 		sceneManager.FadeInOut(false);
 	}
 	
+	/// <summary>
+	/// The status before the load is the current one.
+	/// </summary>
+	public void SetLoadingData(int loadtype, string name)
+	{
+		SetLoadingData(loadtype, name, gameStatus);
+	}
+	
 	public void SetLoadingData(int loadtype, int id, int laststatus)
+
 	{
 		loadType = loadtype;
 		lastGameStatus = laststatus;
@@ -496,7 +505,7 @@ public class Control: MonoBehaviour {
 		if(current_scene_info)
 		{
 			// 150f is passed through as SetScene's third argument.
-			current_scene_info.SetScene(DomeSceneCore.Instance.bornPos, isLoadSelectRoleScene?SceneLoadMode.SelectRoleScene:SceneLoadMode.LoadResourceFromWWW, 150f);
+			current_scene_info.SetScene(DomeSceneCore.Instance.bornPos, isLoadSelectRoleScene?SceneLoadMode.Once:SceneLoadMode.BaseArea, 150f);
 		}
 		else
 		{

@@ -219,7 +219,7 @@ public class CreateRoleGUI : IGUI
         // ShowWindow.
         if (rolename != string.Empty)
         {
-            rolename = Utils.HandleCutString(rolename, 12);
+            rolename = ChatSystemGUI.CutStringEN(rolename, 12);
         }
 
         if (PlayerManager.curShowRoleGameObj != null)

@@ -46,7 +46,7 @@ public class DailyFirstPayGUI : IGUI
 	{
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)GuiIdConstant.GUI_DAILY_FIRST_PAY;
+        gdata.id = GUIDef.GUI_DailyFirstPayGUI;
         
         guiRes = new GUIResource("DailyFirstPayGUI", true, 0, 0);
         gdata.x = (int)guiRes.ox;

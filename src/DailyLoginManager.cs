@@ -46,7 +46,7 @@ public class DailyLoginManager
                         {
                             if (PlayerManager.player.iLevel > NoviceGuideManager.iAutoOpenRewardGUILevel
                                 && !Control.myGuideManager.IsGuiding && PlayerManager.isInScene
-                                && Control.guiManager.FindGUI(GUIDef.EnumGUI.RewardMainGUI) == null)
+                                && Control.guiManager.FindGUI(GUIDef.GUI_RewardMainGUI) == null)
                             {
                                 RewardMainGUI rewardDaily = new RewardMainGUI(RewardMainGUI.enumSonGUIType.T_rewardDailySign);
 
@@ -442,7 +442,7 @@ public class DailyLoginManager
                 PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)bCostType, iCostNum, 1);
             }
 
-            ChatSystemManager.HandleLoaclMessage(strText, ChatMessageChannel.ChatMessageChannel_SYSTEM, false);
+            ChatSystemManager.HandleLoaclMessage(strText, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
         }
     }
     //读取离线错过活动数据
@@ -506,7 +506,7 @@ public class DailyLoginManager
     }
 
     //处理每日签到
-    public void HandleSign(bool isReq, Message reMsg)
+    public void HandleSign(bool isReq = true, Message reMsg = null)
     {
         if (isReq)//请求处理每日签到
         {
@@ -615,7 +615,7 @@ public class DailyLoginManager
     }
 
     //处理补签
-    public void HandleRepairSign(bool isReq, int iDay, Message reMsg)
+    public void HandleRepairSign(bool isReq, int iDay, Message reMsg = null)
     {
         if (isReq)//请求处理补签
         {
@@ -808,7 +808,7 @@ public class DailyLoginManager
     }
 
     //领取月度登陆奖励
-    public void GetMonthLoginReward(bool isReq, byte bDays, Message reMsg)
+    public void GetMonthLoginReward(bool isReq, byte bDays, Message reMsg = null)
     {
         if (isReq)//请求领取奖励
         {
@@ -896,7 +896,7 @@ public class DailyLoginManager
     }
 
     //领取每日登陆奖励
-    public void GetDailyLoginReward(bool isReq, byte bDays, Message reMsg)
+    public void GetDailyLoginReward(bool isReq, byte bDays, Message reMsg = null)
     {
         if (isReq)//请求领取奖励
         {
@@ -1488,7 +1488,7 @@ public class DailyLoginManager
     }
 
     //发送兑换码,获取道具奖励
-    public void SendCDKeyGetRewards(bool isReq, string strCDKey, Message reMsg)
+    public void SendCDKeyGetRewards(bool isReq, string strCDKey, Message reMsg = null)
     {
         if (isReq)//发送兑换信息
         {
@@ -1526,7 +1526,7 @@ public class DailyLoginManager
                         }
 
                         // Clears the input box only if the redeem-code page is open.
-                        RewardMainGUI curGUI = (RewardMainGUI)Control.guiManager.FindGUI(GUIDef.EnumGUI.RewardMainGUI);
+                        RewardMainGUI curGUI = (RewardMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_RewardMainGUI);
                         if (curGUI != null && curGUI.rewardCDKEYGUI != null)
                         {
                             curGUI.rewardCDKEYGUI.ResetInput();
@@ -1576,7 +1576,7 @@ public class DailyLoginManager
     }
 
     //获取奖励展示信息
-    public void GetRewardsShowInfo(bool isReq, int flag, int iRewardId, Message reMsg)
+    public void GetRewardsShowInfo(bool isReq, int flag, int iRewardId, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1666,7 +1666,7 @@ public class DailyLoginManager
             case EnumRewardShow.zhanduijingji:
             case EnumRewardShow.wuziyayun:
 
-                PlayEntranceGUI curG1 = (PlayEntranceGUI)Control.guiManager.FindGUI(GUIDef.EnumGUI.PlayEntranceGUI);
+                PlayEntranceGUI curG1 = (PlayEntranceGUI)Control.guiManager.FindGUI(GUIDef.GUI_PlayEntranceGUI);
                 if (curG1 != null)
                 {
                     curG1.SetRewards(showType, rewardID, aRewards);
@@ -1875,7 +1875,7 @@ public class DailyLoginManager
                             }
                         }
 
-                        RewardMainGUI curGUI = (RewardMainGUI)Control.guiManager.FindGUI(GUIDef.EnumGUI.RewardMainGUI);
+                        RewardMainGUI curGUI = (RewardMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_RewardMainGUI);
                         if (curGUI != null && curGUI.rewardInviteGUI != null)
                         {
                             curGUI.rewardInviteGUI.InitToShow();

@@ -17,7 +17,7 @@ public class DeleteRoleGUI : IGUI
 	{
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)GuiIdConstant.GUI_DELETE_ROLE;
+        gdata.id = GUIDef.GUI_DeleteRoleGUI;
 
         guiRes = new GUIResource("DeleteRoleGUI", true, -1, -1);
         gdata.width = guiRes.width;
@@ -137,7 +137,7 @@ public class DeleteRoleGUI : IGUI
         if (eventType == (int)GuiEventType.Close)
         {
 			Debuger.Log ("关闭删除角色界面");
-            Control.guiManager.CloseGUI((int)GuiIdConstant.GUI_DELETE_ROLE);
+            Control.guiManager.CloseGUI(GUIDef.GUI_DeleteRoleGUI);
         }
 		else if(eventType == (int)GuiEventType.DeleteSure)
 		{
@@ -151,12 +151,12 @@ public class DeleteRoleGUI : IGUI
 
 			// The role to delete is whichever one the select-role panel is showing; if that panel
 			// is missing, no delete request is sent, but this panel still closes.
-			SelectRoleGUI selectRoleGUI = (SelectRoleGUI)Control.guiManager.FindGUI((int)GuiIdConstant.GUI_SELECT_ROLE);
+			SelectRoleGUI selectRoleGUI = (SelectRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_SelectRoleGUI);
 			if (selectRoleGUI != null)
 			{
 				Control.playerManager.DeleteRole(true, PlayerManager.AlreadyCreateRoleList[selectRoleGUI.curShowIndex].iRoleID, null);
 			}
-            Control.guiManager.CloseGUI((int)GuiIdConstant.GUI_DELETE_ROLE);
+            Control.guiManager.CloseGUI(GUIDef.GUI_DeleteRoleGUI);
 		}
 	}
 

@@ -11,7 +11,7 @@ public class DigTreasureManager
     /// With isReq true this sends request 2700 carrying 1 for refresh or 0 otherwise, and reMsg is
     /// not read, so null is fine. With isReq false it handles the reply.
     /// </summary>
-    public void HandleInitDig(bool isReq, bool refresh, Message reMsg)
+    public void HandleInitDig(bool isReq, bool refresh, Message reMsg = null)
     {
         if (isReq)
         {
@@ -53,7 +53,7 @@ public class DigTreasureManager
     /// <summary>
     /// Only sends request 2701. A call with isReq false does nothing.
     /// </summary>
-    public void HandleExitDig(bool isReq, Message reMsg)
+    public void HandleExitDig(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -63,7 +63,7 @@ public class DigTreasureManager
         }
     }
 
-    public void HandleDig(bool isReq, int iCurrRound, byte type, Message reMsg)
+    public void HandleDig(bool isReq, int iCurrRound, byte type, Message reMsg = null)
     {
         if (isReq)
         {

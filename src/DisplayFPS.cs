@@ -4,6 +4,11 @@ public class DisplayFPS : MonoBehaviour
 {
 
     public float updateInterval = 0.5F;
+    /// <summary>
+    /// Whether the rate is drawn: in debug builds (as the log console), and PrintScreenGUI turns
+    /// it off while the UI is hidden.
+    /// </summary>
+    public bool IsShowFPS = Debuger.EnableLog;
     private float Y40 = 40 * Utils.scaleY;
     private float Y400 = 400 * Utils.scaleY;
     private float X100 = 100 * Utils.scaleX;
@@ -60,6 +65,8 @@ public class DisplayFPS : MonoBehaviour
 
     void OnGUI()
     {
+        if (!IsShowFPS)
+            return;
         GUI.matrix = GUIManager.gui_matrix;
         GUI.Label(new Rect(X350, Y400, X100, Y40), strfps, textStyle);
     }

@@ -118,6 +118,136 @@ public class EnumManager {
 		BuKeJiaoYi
 	}
 
+	/// <summary>
+	/// Window ids (GUIDef) the managers look windows up by.
+	/// </summary>
+	public enum EnumGUIType
+	{
+		XingDong = GUIDef.GUI_FullScreenGUI,
+		XingDong_ZhuangBeiDaZao = GUIDef.GUI_EquipStrengthenGUI,
+		XingDong_StonesCompose = GUIDef.GUI_StonesComposeGUI
+	}
+
+	public enum GUIName
+	{
+		FullScreenGUI = GUIDef.GUI_FullScreenGUI
+	}
+
+	/// <summary>
+	/// Index into iEnumPackage: 0 all, 1 bag, 2 warehouse.
+	/// </summary>
+	public enum EnumPackType
+	{
+		MainPackage = 1
+	}
+
+	/// <summary>
+	/// The type argument of PackageManager.GetPropsNumByID: 1 bag, 2 warehouse, 3 both.
+	/// </summary>
+	public enum PackageType
+	{
+		Normal = 1
+	}
+
+	public enum PropType
+	{
+		Ignore = 1
+	}
+
+	/// <summary>
+	/// Keys of iEnumQuality: 4 orange, 5 gold.
+	/// </summary>
+	public enum EnumQuality
+	{
+		Silver = 4,
+		Gold = 5
+	}
+
+	/// <summary>
+	/// Equipment slots run 1 to 8; iEmpty follows the last one.
+	/// </summary>
+	public enum EnumDress
+	{
+		iEmpty = 9
+	}
+
+	/// <summary>
+	/// The tab TiLiMainGUI opens on.
+	/// </summary>
+	public enum EnumFastBuyType
+	{
+		JinBi = 0,
+		YinBi = 1,
+		Tili = 2
+	}
+
+	/// <summary>
+	/// Indices into CommonText.textColors / strTextColors.
+	/// </summary>
+	public enum TextColor
+	{
+		TextColorRed = 7
+	}
+
+	public enum EnumTextBgColor
+	{
+		White = 0,
+		Orange = 4,
+		Red = 7
+	}
+
+	public enum EnumTextColor
+	{
+		White1 = 1,
+		Text5 = 5,
+		White9 = 9
+	}
+
+	/// <summary>
+	/// Fashions.hecheng_falg as the server sends it.
+	/// </summary>
+	public enum FashionHeChengFlag
+	{
+		noHeCheng = -1,
+		isHeCheng = 1,
+		isEquiped = 2
+	}
+
+	/// <summary>
+	/// Why an economic value changes, given as the tipsType of Player.AddOrReduceEconomicValue
+	/// (0 none, 1 soft tip, 2 floating text, 3 both).
+	/// </summary>
+	public enum EnumEconomicValueChange
+	{
+		FINISH_DAILY = 1,
+		TASK = 3
+	}
+
+	public enum EconomicValueFlowPath
+	{
+		Strengthen = 1
+	}
+
+	public static class EconomicValueFrom
+	{
+		public const int eEVF_Award_Checkpoint = 1;
+	}
+
+	public static class AddOrReduceEconomicReasonEnum
+	{
+		public const int EAOREO_GM = 3;
+	}
+
+	/// <summary>
+	/// Entries one finished run uses up (the time argument of ReduceEnterTime).
+	/// </summary>
+	public static class ConsumeFrom
+	{
+		public const int eCF_Fuben_Complete = 1;
+		public const int eCF_Trial_Complete = 1;
+	}
+
+
 	public EnumManager()
 	{
 		InitData();

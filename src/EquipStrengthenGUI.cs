@@ -1430,7 +1430,7 @@ public class EquipStrengthenGUI : IGUI
         }
         else if (eventType == 405)//跳转至银币抢购
         {
-            StoreBusinessGUI gui = new StoreBusinessGUI(BusinessManager.EnumStoreType.YINBI);
+            StoreBusinessGUI gui = new StoreBusinessGUI(BusinessManager.EnumStoreType.Limit);
             Control.guiManager.OpenGUI(gui);
         }
 
@@ -1852,7 +1852,7 @@ public class EquipStrengthenGUI : IGUI
             // InitStonesIcon loads it again.
             if (null != aPackageStones[i] && null != aPackageStones[i].texPicture)
             {
-                Engine.Utility.Resource.FreeIcon(aPackageStones[i].strPictureName);
+                Resource.FreeIcon(aPackageStones[i].strPictureName);
                 aPackageStones[i].texPicture = null;
             }
         }
@@ -1873,7 +1873,7 @@ public class EquipStrengthenGUI : IGUI
             //放入背包后.
             if (null != aPackageStones[i] && aPackageStones[i].id > 0 && null == aPackageStones[i].texPicture)
             {
-                aPackageStones[i].texPicture = Engine.Utility.Resource.GetIcon(aPackageStones[i].strPictureName);
+                aPackageStones[i].texPicture = Resource.GetIcon(aPackageStones[i].strPictureName);
             }
         }
 

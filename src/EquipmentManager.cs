@@ -198,7 +198,7 @@ public class EquipmentManager
     //=EndOf 初始化【骑乘服装武器饰品数据】
 
     //客户端发送请求||服务端广播[换装/}
-    public void ChangeEquipment(bool isReq, int pos, long guid, Message reMsg)
+    public void ChangeEquipment(bool isReq, int pos, long guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -381,7 +381,7 @@ public class EquipmentManager
 
 
 	//【请求||广播强化结果】
-    public void StrengthenEquipment(bool isReq, int position, Message reMsg)
+    public void StrengthenEquipment(bool isReq, int position, Message reMsg = null)
     {
         if (isReq)
         {
@@ -458,7 +458,7 @@ public class EquipmentManager
         }
     }
     //【请求||广播打星结果】结果获取描述、任务状态、当前打星等级
-    public void HitStars(bool isReq, int position, Message reMsg)
+    public void HitStars(bool isReq, int position, Message reMsg = null)
     {
         if (isReq)
         {
@@ -551,7 +551,7 @@ public class EquipmentManager
         }
     }
 	//镶嵌宝石相关
-    public void InsertStones(bool isReq, int iPosition, int iHole, long guid, Message reMsg)
+    public void InsertStones(bool isReq, int iPosition, int iHole, long guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -620,7 +620,7 @@ public class EquipmentManager
         }
     }
 
-    public void StonesRemoved(bool isReq, int iPosition, int iHole, Message reMsg)
+    public void StonesRemoved(bool isReq, int iPosition, int iHole, Message reMsg = null)
     {
         if (isReq)
         {
@@ -698,7 +698,7 @@ public class EquipmentManager
         }
     }
 
-    public void StonesCompose(bool isReq, long guid1, long guid2, long guid3, Message reMsg)
+    public void StonesCompose(bool isReq, long guid1, long guid2, long guid3, Message reMsg = null)
     {
         if (isReq)
         {
@@ -783,7 +783,7 @@ public class EquipmentManager
     }
 
 	//【请求||广播装备聚灵属性】position 当前正试穿装备的部位
-    public void EquipJuLing(bool isReq, int position, Message reMsg)
+    public void EquipJuLing(bool isReq, int position, Message reMsg = null)
     {
         if (isReq)
         {
@@ -955,7 +955,7 @@ public class EquipmentManager
         }
     }
     //【请求||广播装备封灵】position 装备部位，iHole 封灵孔
-    public void EquipFengLing(bool isReq, int position, int iHole, Message reMsg)
+    public void EquipFengLing(bool isReq, int position, int iHole, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1037,7 +1037,7 @@ public class EquipmentManager
     }
 
     //【请求||广播装备灵性属性】adorn 装备部位 gemstoneSequencenumber可封灵的属性顺序
-    public void LevelUpLingXing(bool isReq, int position, int iHole, Message reMsg)
+    public void LevelUpLingXing(bool isReq, int position, int iHole, Message reMsg = null)
     {
         if (isReq)
         {

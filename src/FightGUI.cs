@@ -2130,8 +2130,20 @@ public class FightGUI : MonoBehaviour
 		SwitchModule(eventType);
 	}
 	
+	/// <summary>
+	/// Modules other managers open through SwitchModule.
+	/// </summary>
+	public enum Module
+	{
+		eTreasure = BtnFunc.xingjiebaoku,
+		eActivity = BtnFunc.huodong,
+		eMall = BtnFunc.shangcheng,
+		eFuliChongzhi = BtnFunc.fuli,
+	}
+
 	public void SwitchModule(int eventType)
 	{
+
 		switch (eventType) {
 		#region 低级 --------------
 		case (int)BtnFunc.renwu:

@@ -341,7 +341,7 @@ public class FirstChargeGUI : IGUI
                         selectedIndex = suit.pas.Length + k;
                         showName = EnumManager.strEnumEconomicValue[suit.prizes[k].id];
                         showDesc = string.Empty;
-                        image_2 = CommonIcon.EconomicIcon[suit.prizes[k].id];
+                        image_2 = CommonTexture2.EconomicIcon[suit.prizes[k].id];
                     }
                     i++;
                     if (i >= REWARD_COUNT_PER_LINE)

@@ -151,7 +151,7 @@ public class FubenManager
     /// With no chapters loaded yet, this requests them from the server and returns null. The caller
     /// must retry once loading finishes.
     /// </summary>
-    public static Chapter GetCurrChapterInfo(Chapter lastChapter, int chapterIndex)
+    public static Chapter GetCurrChapterInfo(Chapter lastChapter, int chapterIndex = -1)
     {
         if (allChapters.Count <= 0)
         {
@@ -512,7 +512,7 @@ public class FubenManager
             if (result == 0)
             {
                 TeamFubenGUI.InitTeamZoneInfo(reMsg);
-                GUIBase gui = Control.guiManager.FindGUI(308);
+                IGUI gui = Control.guiManager.FindGUI(308);
                 if (gui != null)
                 {
                     TeamFubenGUI teamFubenGUI = (TeamFubenGUI)gui;
@@ -543,7 +543,7 @@ public class FubenManager
                 FubenManager.LoadRegionalCheckpoint(reMsg);
                 FubenManager.LoadMainCheckpoint(reMsg);
                 FubenManager.LoadAllChapters(reMsg);
-                GUIBase gui = Control.guiManager.FindGUI(301);
+                IGUI gui = Control.guiManager.FindGUI(301);
                 if (gui != null)
                 {
                     ChooseFubenGUI chooseFubenGUI = (ChooseFubenGUI)gui;
@@ -553,7 +553,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleGetChapterAward(bool isReq, int chapter, short star, Message reMsg)
+    public static void HandleGetChapterAward(bool isReq, int chapter, short star, Message reMsg = null)
     {
         if (isReq)
         {
@@ -957,7 +957,7 @@ public class FubenManager
                 for (int k = 0; k < needCount; k++)
                 {
                     CompleteFubenNeed completeFubenNeed2 = new CompleteFubenNeed();
-                    completeFubenNeed2.type = (int)reMsg.GetByte();
+                    completeFubenNeed2.type = reMsg.GetByte();
                     completeFubenNeed2.value = (int)reMsg.GetInt();
                     completeFubenNeed2.iStar = 1;
                     completeFubenNeed2.strComplete = string.Format("通关耗时少于{0}秒", completeFubenNeed2.value);
@@ -1018,7 +1018,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleFlop(bool isReq, byte type, byte pos, Message reMsg)
+    public static void HandleFlop(bool isReq, byte type, byte pos, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1064,7 +1064,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleLoginCheckpoint(bool isReq, int id, Message reMsg)
+    public static void HandleLoginCheckpoint(bool isReq, int id, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1128,7 +1128,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleExitCheckpoint(bool isReq, Message reMsg)
+    public static void HandleExitCheckpoint(bool isReq = true, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1138,7 +1138,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleRelive(bool isReq, byte type, Message reMsg)
+    public static void HandleRelive(bool isReq, byte type, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1212,7 +1212,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleMopUp(bool isReq, int checkpoint, byte type, Message reMsg)
+    public static void HandleMopUp(bool isReq, int checkpoint, byte type = 1, Message reMsg = null)
     {
         if (isReq)
         {

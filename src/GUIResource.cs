@@ -29,7 +29,7 @@ public class GUIResource
 
     private bool isNeedSet = false;
 
-    public GUIResource(string file, bool auto, int x, int y)
+    public GUIResource(string file, bool auto, int x = -1, int y = -1)
     {
         Load(file, auto, x, y);
     }

@@ -167,6 +167,12 @@ public enum ChatMessageChannel : short
 	EMSGTYPE_NOTICE = 7,
 	EMSGTYPE_ACTIVITY = 8,
 	EMSGTYPE_TRUMPET = 9,
+	/// <summary>
+	/// Client-side combat log lists; the server never sends these.
+	/// </summary>
+	EMSGTYPE_DAMAGE = 10,
+	EMSGTYPE_MONSTER = 11,
+	EMSGTYPE_GAIN = 12,
 }
 
 public enum ChatMode
@@ -296,11 +302,13 @@ public enum EResolutionQuality
 }
 
 /// <summary>
-/// Numbering starts at 1, so the default value 0 is not a valid target type.
+/// Real target types start at 1; eNull (0) means none.
 /// </summary>
 public enum ETargetType
 {
+	eNull = 0,
 	EEnemy = 1,
+
 	EFriend = 2,
 	EFriendAndSelf = 3,
 	EAllNotSelf = 4,

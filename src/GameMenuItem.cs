@@ -302,7 +302,7 @@ public class GameMenuItem : IMenuItem
                 {
                     // The existing equipment panel is reused if present, so its state is changed
                     // in place rather than replaced.
-                    if (GUI.GetLeftGUIID() != (int)EnumGUI.EnumGUIName.PlayerEquipGUI)
+                    if (GUI.GetLeftGUIID() != GUIDef.GUI_PlayerEquipGUI)
                     {
                         PlayerEquipGUI px = new PlayerEquipGUI(0, 0);
                         px.isShowEquipWindow = false;

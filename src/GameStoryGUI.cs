@@ -160,7 +160,7 @@ public class GameStoryGUI:IGUI
 		
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = EnumGUIID.GameStoryGUI;
+		gdata.id = GUIDef.GUI_GameStoryGUI;
 		gdata.ForceShowScene = true;
 		string strGUIName = string.Empty;
 		if(storyInfo != null)
@@ -684,7 +684,7 @@ public class GameStoryGUI:IGUI
 					fDialogStartTime = Time.time;
 					if(iDialogIndex >= storyInfo.dialogInfos.Length)
 					{
-						Control.guiManager.CloseGUI(EnumGUIID.GameStoryGUI);
+						Control.guiManager.CloseGUI(GUIDef.GUI_GameStoryGUI);
 						//如果是从任务进来的对话的话，播放完成后完成任务
 						if(Control.npcManager.taskid != -1)
 						{
@@ -707,12 +707,12 @@ public class GameStoryGUI:IGUI
 					{
 						Control.npcManager.currentNPC.HandleFuncUI();
 					}
-					Control.guiManager.CloseGUI(EnumGUIID.GameStoryGUI);
+					Control.guiManager.CloseGUI(GUIDef.GUI_GameStoryGUI);
 				}
 				//切磋直接进入战斗，不显示
 				else if(initType == 3)
 				{
-					Control.guiManager.CloseGUI(EnumGUIID.GameStoryGUI);
+					Control.guiManager.CloseGUI(GUIDef.GUI_GameStoryGUI);
 				}
 			}
 		}

@@ -45,7 +45,7 @@ public class GetPropMoneySpecialGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = EnumGUIID.GetPropMoneySpecialGUI;
+		gdata.id = GUIDef.GUI_GetPropMoneySpecialGUI;
 		
 		guiRes = new GUIResource("GetPropMoneySpecialGUI",true,-1,-1);
 		gdata.width = guiRes.width;
@@ -187,7 +187,7 @@ public class GetPropMoneySpecialGUI : IGUI
 		{
 			if(eventType == EnumEventType.CLOSE_WINDOW)
 			{
-				Control.guiManager.CloseGUI(EnumGUIID.GetPropMoneySpecialGUI);
+				Control.guiManager.CloseGUI(GUIDef.GUI_GetPropMoneySpecialGUI);
 			}
 		}
 	}

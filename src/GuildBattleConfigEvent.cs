@@ -144,7 +144,7 @@ public class GuildBattleConfigEvent : BattleConfigEvent
     {
         // Team info updates are stopped only once the battle has ended; closing the screen earlier
         // leaves them running.
-        if (guild_activity.battle_state == BattleState.BATTLE_END)
+        if (guild_activity.battle_state == BattleState.Ended)
         {
             GuildManager.StopGuildTeamInfo(true, guild_activity.type, null);
         }

@@ -20,10 +20,10 @@ public class GuildFlagsGUI : IGUI
             // The request is sent first, then the question dialog is closed; cancelling closes the
             // dialog and sends nothing.
             GuildManager.GrabGuildFlag(true, flag_id);
-            Control.guiManager.CloseGUI(GuiType.QUESTION);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
         public void ProcessCancel()
-        { Control.guiManager.CloseGUI(GuiType.QUESTION); }
+        { Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI); }
     }
 
     GuiData guiData;
@@ -43,7 +43,7 @@ public class GuildFlagsGUI : IGUI
         guiRes = new GUIResource("GuildFlagsGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = (int)GuiType.GUILDFLAGS_GUI;
+        guiData.id = GUIDef.GUI_GuildFlagsGUI;
         guiData.x = guiRes.ox;
         guiData.y = guiRes.oy;
         guiData.width = guiRes.width;

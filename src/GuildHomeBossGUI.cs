@@ -27,7 +27,7 @@ public class GuildHomeBossGUI : IGUI
         guiRes = new GUIResource("GuildHomeBossGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = (int)GuiType.GUILD_HOME_BOSS;
+        guiData.id = GUIDef.GUI_GuildHomeBossGUI;
         guiData.x = guiRes.ox;
         guiData.y = guiRes.oy;
         guiData.width = guiRes.width;

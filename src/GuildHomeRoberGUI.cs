@@ -22,7 +22,7 @@ public class GuildHomeRoberGUI : IGUI
         guiRes = new GUIResource("GuildHomeRoberGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = (int)GuiType.GUILD_HOME_ROBER;
+        guiData.id = GUIDef.GUI_GuildHomeRoberGUI;
         guiData.x = guiRes.ox;
         guiData.y = guiRes.oy;
         guiData.width = guiRes.width;

@@ -1456,7 +1456,7 @@ public class GuildMainGUI : IGUI
 
         public void ProcessOK()
         {
-            GuildManager.ManageGuild(true, GuildManageType.ChangeMemberDuty, 1.ToString(), member_id, null);
+            GuildManager.ManageGuild(true, GuildManageType.AdjustDuty, 1.ToString(), member_id, null);
             Control.guiManager.CloseGUI(2);
         }
 
@@ -1615,11 +1615,11 @@ public class GuildMainGUI : IGUI
         if (temp != null)
         {
             // The duty type is sent as its byte value in decimal text.
-            GuildManager.ManageGuild(true, GuildManageType.ChangeMemberDuty, ((byte)temp.type).ToString(), member.id, null);
+            GuildManager.ManageGuild(true, GuildManageType.AdjustDuty, ((byte)temp.type).ToString(), member.id, null);
         }
         else
         {
-            GuildManager.ManageGuild(true, GuildManageType.ChangeMemberDuty, (-1).ToString(), member.id, null);
+            GuildManager.ManageGuild(true, GuildManageType.AdjustDuty, (-1).ToString(), member.id, null);
         }
     }
 

@@ -1252,7 +1252,7 @@ public static class GuildManager
 
             // A refusal gives a chat notice only to the other side (the inviter). The player who
             // refused gets nothing.
-            if (answer == InviteJoinGuildGUI.AGREE)
+            if (answer == MessageCode.INVITE_AGREE)
             {
                 if (answer_id == PlayerManager.player.id)
                 {
@@ -1671,7 +1671,7 @@ public static class GuildManager
                 }
             }
             // Refetch only if the banner window is open, so its owner names are current.
-            if (Control.guiManager.FindGUI(GuildFlagGUI.GUI_ID) != null)
+            if (Control.guiManager.FindGUI(GUIDef.GUI_GuildFlagsGUI) != null)
             {
                 GetGuildFlags(true);
             }
@@ -2385,7 +2385,7 @@ public static class GuildManager
                 ChatSystemManager.HandleLoaclMessage(msg_str);
                 if (Control.sceneManager.SceneLimit(SceneManager.EnumSceneLimitType.JoinGuildActivity))
                 {
-                    Control.guiManager.OpenGUI(new QuestionGUI(string.Format("公会家园遭到<color=green>[{0}]</color>公会入侵,是否立即前往防守?", guild_name), new JoinActivityAskEvent((short)GuildActivityType.HomeSafe)));
+                    Control.guiManager.OpenGUI(new QuestionGUI(string.Format("公会家园遭到<color=green>[{0}]</color>公会入侵,是否立即前往防守?", guild_name), new JoinActivityAskEvent((short)GuildActivityType.HomeLoot)));
                 }
             }
             else

@@ -162,7 +162,7 @@ public class HangUpGUI : IGUI
             // StartAiControl as is.
             PlayerManager.playerState.StartAiControl(20f, null);
             string message = "已开启挂机模式，半径50m区域内，同阵营玩家杀怪将共享阵营任务进度。";
-            ChatSystemManager.HandleLoaclMessage(message, ChatMessageChannel.CAMP, false);
+            ChatSystemManager.HandleLoaclMessage(message, ChatMessageChannel.EMSGTYPE_CAMP, false);
         }
         else if (eventType == 2)
         {

@@ -107,7 +107,7 @@ public class HeroSoulManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void Init(bool isReq, Message reMsg)
+    public void Init(bool isReq, Message reMsg = null)
     {
         // Both flags are checked because a reply arrives with isReq false and must always be
         // parsed, even when data is already cached.
@@ -401,7 +401,7 @@ public class HeroSoulManager
     /// <param name="skill_id"></param>
     /// <param name="slot_id"></param>
     /// <param name="reMsg"></param>
-    public void DRAG_SKILL(bool isReq, int skill_id, byte slot_id, Message reMsg)
+    public void DRAG_SKILL(bool isReq, int skill_id, byte slot_id, Message reMsg = null)
     {
         if (isReq)
         {

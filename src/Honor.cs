@@ -113,9 +113,9 @@ public class HonorSlot
                 // 无称号
                 return EHonorSlotFlag.Empty;
             }
-            else if (honors[0] != null && honors[0].type == EHonorType.Perma &&
+            else if (honors[0] != null && honors[0].type == EHonorType.Exclusive &&
                      honors[1] == null ||
-                     honors[1] != null && honors[1].type == EHonorType.Perma &&
+                     honors[1] != null && honors[1].type == EHonorType.Exclusive &&
                      honors[0] == null
                      )
             {

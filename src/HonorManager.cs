@@ -168,7 +168,7 @@ public class HonorManager
     /// <param name="isReq"></param>
     /// <param name="honor_id"></param>
     /// <param name="msg"></param>
-    public static void ActiveHonor(bool isReq, int honor_id, byte op, Message msg)
+    public static void ActiveHonor(bool isReq, int honor_id, byte op, Message msg = null)
     {
         if (isReq)
         {
@@ -222,7 +222,7 @@ public class HonorManager
         }
     }
 
-    public static void SaveToShow(bool isReq, HonorSlot[] slots, Message msg)
+    public static void SaveToShow(bool isReq, HonorSlot[] slots, Message msg = null)
     {
         if (isReq)
         {

@@ -200,7 +200,7 @@ public class HordeManager
 	/// the server reply in reMsg. Reply fields must be read in exactly the order the server writes
 	/// them.
 	/// </summary>
-	public void HandleInitHorde(bool isReq, Message reMsg)
+	public void HandleInitHorde(bool isReq, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -388,7 +388,7 @@ public class HordeManager
 	/// <summary>
 	/// 转移阵营. id=阵营id.
 	/// </summary>
-	public void HandleTransferHorde(bool isReq, short id, Message reMsg)
+	public void HandleTransferHorde(bool isReq, short id, Message reMsg = null)
 	{
 		if (isReq)
 		{

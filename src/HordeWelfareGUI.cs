@@ -47,7 +47,7 @@ public class HordeWelfareGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = GUI_Const.GUI_ID_HordeWelfareGUI;
+        gdata.id = GUIDef.GUI_HordeWelfareGUI;
         guiRes = new GUIResource("HordeWelfareGUI", true, 0, 0);
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

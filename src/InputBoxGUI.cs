@@ -67,7 +67,7 @@ public class InputBoxGUI : IGUI
         }
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = GUI_Const.GUI_ID_InputBoxGUI;
+        guiData.id = GUIDef.GUI_InputBoxGUI;
         guiData.x = guiRes.ox;
         guiData.y = guiRes.oy;
         guiData.width = guiRes.width;

@@ -19,7 +19,7 @@ public class InputBuyNum : INumPadEvent
 
         if (iFromWhere == 1)
         {
-            StoreBusinessGUI store = (StoreBusinessGUI)Control.guiManager.FindGUI(EnumGUI.ID.ST_StoreBusinessGUI);
+            StoreBusinessGUI store = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
 
             if (store != null)
             {
@@ -28,7 +28,7 @@ public class InputBuyNum : INumPadEvent
         }
         else if (iFromWhere == 0)
         {
-            NPCBusinessGUI npc = (NPCBusinessGUI)Control.guiManager.FindGUI(EnumGUI.ID.ST_NPCBusinessGUI);
+            NPCBusinessGUI npc = (NPCBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_NPCBusinessGUI);
 
             if (npc != null)
             {

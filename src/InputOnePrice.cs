@@ -8,7 +8,7 @@ public class InputOnePrice : INumPadEvent
     public void ProcessOK(int inputNum)
     {
         //记录拍卖价格
-        AuctionMainGUI gui = (AuctionMainGUI) Control.guiManager.FindGUI(EnumGUI.ID.ST_Auction);
+        AuctionMainGUI gui = (AuctionMainGUI) Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
         if (gui != null)
         {
             gui.SetPrice(inputNum);

@@ -53,7 +53,7 @@ public class InvestAtivityGUI : IGUI
         drawFlag = false;
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = GUI_Const.GUI_ID_InvestAtivityGUI;
+        gdata.id = GUIDef.GUI_InvestAtivityGUI;
         guiRes = new GUIResource("InvestAtivityGUI");
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;
@@ -343,7 +343,7 @@ public class InvestAtivityGUI : IGUI
         Control.audioManager.PlaySound("yx_ui_dianji", 0, 0);
         if (eventType == (int)GUIEventType.GUIClose)
         {
-            Control.guiManager.CloseGUI(GUI_Const.GUI_ID_InvestAtivityGUI);
+            Control.guiManager.CloseGUI(GUIDef.GUI_InvestAtivityGUI);
         }
         else if (eventType == (int)GUIEventType.GUIMonthInvestyes)
         {

@@ -103,7 +103,7 @@ public class InvitationGUI :  IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = GUI_Const.GUI_ID_InvitationGUI;
+        gdata.id = GUIDef.GUI_InvitationGUI;
         guiRes = new GUIResource("QuestionGUI", true, 0, 0);
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

@@ -23,7 +23,7 @@ public class StringConverter : JsonConverter
         return objectType == typeof(string);
     }
 
-    public override Newtonsoft.Json.Schema.JsonSchema GetSchema()
+    public Newtonsoft.Json.Schema.JsonSchema GetSchema()
     {
         return new Newtonsoft.Json.Schema.JsonSchema();
     }
@@ -85,7 +85,7 @@ public class ElemShiftConverter : JsonConverter
                 
     }
 
-    public override Newtonsoft.Json.Schema.JsonSchema GetSchema()
+    public Newtonsoft.Json.Schema.JsonSchema GetSchema()
     {
         return new Newtonsoft.Json.Schema.JsonSchema();
     }
@@ -245,7 +245,7 @@ public class Vector3Converter : JsonConverter
         return objectType == typeof(Vector3);
     }
 
-    public override Newtonsoft.Json.Schema.JsonSchema GetSchema()
+    public Newtonsoft.Json.Schema.JsonSchema GetSchema()
     {
         return new Newtonsoft.Json.Schema.JsonSchema();
     }
@@ -304,7 +304,7 @@ public class ColorConverter : JsonConverter
         return objectType == typeof(Color);
     }
 
-    public override Newtonsoft.Json.Schema.JsonSchema GetSchema()
+    public Newtonsoft.Json.Schema.JsonSchema GetSchema()
     {
         return new Newtonsoft.Json.Schema.JsonSchema();
     }

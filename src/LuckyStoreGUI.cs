@@ -89,7 +89,7 @@ public class LuckyStoreGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)GUIName.LUCKY_STORE_GUI;
+        gdata.id = GUIDef.GUI_LuckyStoreGUI;
 
         guiRes = new GUIResource("LuckyStoreGUI", true);
         gdata.x = (int)guiRes.ox;
@@ -155,7 +155,7 @@ public class LuckyStoreGUI : IGUI
         }
 
         ModelViewSync data = new ModelViewSync();
-        data.iInGUI = (int)GUIName.LUCKY_STORE_GUI;
+        data.iInGUI = GUIDef.GUI_LuckyStoreGUI;
         data.strModelName = "gw_lieyanmolong";
         data.strName = "守护圣兽";
         data.fSize = 0.2f;

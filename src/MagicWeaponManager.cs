@@ -61,7 +61,7 @@ public class MagicWeaponManager : MonoBehaviour {
 		FreeFuBenData();
     }
 	
-	public static void Init(bool isReq, Message msg)
+	public static void Init(bool isReq, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -177,7 +177,7 @@ public class MagicWeaponManager : MonoBehaviour {
 		}
 	}
 	
-	public static void Baptize(bool isReq, int magic_weapon_id, byte[] locked_slot, Message msg)
+	public static void Baptize(bool isReq, int magic_weapon_id, byte[] locked_slot, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -267,7 +267,7 @@ public class MagicWeaponManager : MonoBehaviour {
 		}
 	}
 	
-	public static void Equip(bool isReq, byte op, byte slot_id, int weapon_id, Message msg)
+	public static void Equip(bool isReq, byte op, byte slot_id, int weapon_id, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -340,7 +340,7 @@ public class MagicWeaponManager : MonoBehaviour {
         }
 	}
 	
-	public static void Summon(bool isReq, int weapon_id, byte op, Message msg)
+	public static void Summon(bool isReq, int weapon_id, byte op, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -401,7 +401,7 @@ public class MagicWeaponManager : MonoBehaviour {
 		}
 	}
 	
-	public static void Feed(bool isReq, int magic_weapon_id, byte slot_id, int piece_count, Message msg)
+	public static void Feed(bool isReq, int magic_weapon_id, byte slot_id, int piece_count, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -589,9 +589,18 @@ public class MagicWeaponManager : MonoBehaviour {
 	#region  副本奖励
 
 	/// <summary>
+	/// Requests the BaGua rewards: type 0 loads them with the full refresh-cost table, any other
+	/// type refreshes them that way.
+	/// </summary>
+	public static void InitFuBenReward(byte bType = 0)
+	{
+		InitFuBenReward(true, bType);
+	}
+
+	/// <summary>
 	/// 八卦阵法的副本奖励
 	/// </summary>
-	public static void InitFuBenReward( bool isReq, byte bType, Message msg ) 
+	public static void InitFuBenReward( bool isReq, byte bType, Message msg = null) 
 	{
 		if (isReq) 
 		{

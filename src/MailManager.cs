@@ -38,7 +38,7 @@ public static class MailManager
     /// <summary>
     /// 发送邮件
     /// </summary>
-    public static void SendMail(bool isReq, Mail mail, Message msg)
+    public static void SendMail(bool isReq, Mail mail, Message msg = null)
     {
         // With isReq the request is built from mail and msg is ignored. Otherwise msg is the
         // server reply and mail is unused.
@@ -65,7 +65,7 @@ public static class MailManager
                         PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.YinBi, -2000, 3);
                         // The receiver is taken from the draft, so the draft must not be replaced
                         // while a send is pending.
-                        SocialManager.Add(true, SocialGUI.mail_to_send.receiver_name, SocialGUI.mail_to_send.receiver_id, (byte)SocialType.HAO_YOU, null);
+                        SocialManager.Add(true, SocialGUI.mail_to_send.receiver_name, SocialGUI.mail_to_send.receiver_id, (byte)SocialType.Friend, null);
                         // The draft is cleared only on success, so a failed send keeps what the
                         // player typed.
                         SocialGUI.mail_to_send = new Mail();
@@ -100,7 +100,7 @@ public static class MailManager
     /// <summary>
     /// 获取邮件列表
     /// </summary>
-    public static void GetMailList(bool isReq, byte mailbox_type, Message msg)
+    public static void GetMailList(bool isReq, byte mailbox_type, Message msg = null)
     {
         #region Send Mail Require(type:0-new; 1-old)
         if (isReq)
@@ -196,7 +196,7 @@ public static class MailManager
     /// <summary>
     /// 阅读具体邮件
     /// </summary>
-    public static void GetMailContent(bool isReq, long mail_id, Message msg)
+    public static void GetMailContent(bool isReq, long mail_id, Message msg = null)
     {
         #region Send Mail Require
         if (isReq)
@@ -296,7 +296,7 @@ public static class MailManager
 
                     if (mail.mail_type == 0/*个人邮件*/ && isNewMail)
                     {
-                        SocialManager.Add(true, mail.sender_name, mail.sender_id, (byte)SocialType.HAO_YOU, null);
+                        SocialManager.Add(true, mail.sender_name, mail.sender_id, (byte)SocialType.Friend, null);
                     }
 
                     // The count is taken again because the mail may have left the new list.
@@ -323,7 +323,7 @@ public static class MailManager
     /// <summary>
     /// 提取附件
     /// </summary>
-    public static void PickAttachment(bool isReq, long mail_id, Message msg)
+    public static void PickAttachment(bool isReq, long mail_id, Message msg = null)
     {
         if (isReq)
         {
@@ -412,7 +412,7 @@ public static class MailManager
         {
             #region 处理新邮件
             Control.audioManager.PlaySound("yx_ui_xx_youjian", 0f, 0f);
-            ChatSystemManager.HandleLoaclMessage("您有新邮件,请注意查收!", ChatMessageChannel.CHAT_CHANNEL_TIPS_SYS, 0);
+            ChatSystemManager.HandleLoaclMessage("您有新邮件,请注意查收!", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
             // The new list is marked dirty so the next GetMailList request reloads it from the
             // server.
             is_new_dirty = true;
@@ -420,7 +420,7 @@ public static class MailManager
         }
         // The friend button badge sums pending requests, one extra if a precious reward can be
         // picked, and new mail. For example, 2 + 1 + 3 = 6.
-        Control.fightGUI.SetNotifyNum(BtnFunc.haoyou, 0, SocialManager.CurrentSocialBodyCount[SocialType.SHEN_QING] + (SocialManager.PreciousCanPick ? 1 : 0) + new_mail_count);
+        Control.fightGUI.SetNotifyNum(BtnFunc.haoyou, 0, SocialManager.CurrentSocialBodyCount[SocialType.Apply] + (SocialManager.PreciousCanPick ? 1 : 0) + new_mail_count);
     }
 
     public static int NewMailCount { get { return new_mail_count; } }

@@ -16,7 +16,7 @@ public class MapTwoLevelBtnEvent : ITwoLevelBtnEvent
             // For NPCs the second-level ID is the NPC ID itself.
             case 1:
             {                
-                Control.guiManager.CloseGUI(EnumGUI.ID.ST_WorldMapGUI);
+                Control.guiManager.CloseGUI(GUIDef.GUI_MapGUI);
                 Control.npcManager.TrackNPC(iSecondLevelBtnID, true);
             }
                 break;
@@ -27,7 +27,7 @@ public class MapTwoLevelBtnEvent : ITwoLevelBtnEvent
                 // The map stays open on failure so the tip shows over it.
                 if (tp != null)
                 {
-                    Control.guiManager.CloseGUI(EnumGUI.ID.ST_WorldMapGUI);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_MapGUI);
                     Control.npcManager.TrackNPC(tp.npc, true);
                 }
                 else
@@ -44,7 +44,7 @@ public class MapTwoLevelBtnEvent : ITwoLevelBtnEvent
                 TransmitPoint tp = TransmitManager.GetTransmitPoint(iSecondLevelBtnID);
                 if (tp != null)
                 {
-                    Control.guiManager.CloseGUI(EnumGUI.ID.ST_WorldMapGUI);                                                            
+                    Control.guiManager.CloseGUI(GUIDef.GUI_MapGUI);                                                            
                     Control.playerManager.WaypontToGoal(tp.position);
                 }
                 else
@@ -60,7 +60,7 @@ public class MapTwoLevelBtnEvent : ITwoLevelBtnEvent
                 MonsterTrack mt = TransmitManager.GetMonsterTrack(iSecondLevelBtnID);
                 if (mt != null)
                 {
-                    Control.guiManager.CloseGUI(EnumGUI.ID.ST_WorldMapGUI);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_MapGUI);
                     Control.playerManager.WaypontToGoal(mt.position);
                 }
                 else

@@ -1,5 +1,4 @@
 using ComponentEngine;
-using ComponentEngine.Visual;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -247,7 +247,7 @@ public class MilitaryBornSync : BornSync
 					// Toll-gate and boss monsters share layer 17 with towers and statues; other
 					// monsters use layer 10.
 					if (smallType == (int)ComponentEngine.EMonsterType.TollGate ||
-						smallType == (int)ComponentEngine.EMonsterType.Boss)
+						smallType == (int)ComponentEngine.EMonsterType.EBoss)
 					{
 						character.layer = 17;
 					}

@@ -403,19 +403,19 @@ public class MiniMap : MonoBehaviour
                         // Monster types with no case here get no marker.
                         switch (monsters[i].iSmallType)
                         {
-                            case (int)MonsterType.NormalMonster:
+                            case (int)EMonsterType.ENormal:
                                 GUI.DrawTexture(new Rect(x - CommonTexture2.normalMonsterLogoWidth / 2, y - CommonTexture2.normalMonsterLogoHeight / 2,
                                     CommonTexture2.normalMonsterLogoWidth, CommonTexture2.normalMonsterLogoHeight), CommonTexture2.normalMonsterLogo);
                                 break;
-                            case (int)MonsterType.EliteMonster:
+                            case (int)EMonsterType.EElite:
                                 GUI.DrawTexture(new Rect(x - CommonTexture2.eliteMonsterLogoWidth / 2, y - CommonTexture2.eliteMonsterLogoHeight / 2,
                                     CommonTexture2.eliteMonsterLogoWidth, CommonTexture2.eliteMonsterLogoHeight), CommonTexture2.eliteMonsterLogo);
                                 break;
-                            case (int)MonsterType.Boss:
+                            case (int)EMonsterType.EBoss:
                                 GUI.DrawTexture(new Rect(x - CommonTexture2.bossLogoWidth / 2, y - CommonTexture2.bossLogoHeight / 2,
                                     CommonTexture2.bossLogoWidth, CommonTexture2.bossLogoHeight), CommonTexture2.bossLogo);
                                 break;
-                            case (int)MonsterType.WroldBoss:
+                            case (int)EMonsterType.EWorldBoss:
                                 GUI.DrawTexture(new Rect(x - CommonTexture2.worldBossLogoWidth / 2, y - CommonTexture2.worldBossLogoHeight / 2,
                                     CommonTexture2.worldBossLogoWidth, CommonTexture2.worldBossLogoHeight), CommonTexture2.worldBossLogo);
                                 break;

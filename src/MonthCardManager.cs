@@ -24,7 +24,7 @@ public class MonthCardManager
     /// 处理月卡信息
     /// </summary>
     /// <param name="isReq">是否请求服务端</param>
-    public void HandleInitMonthCard(bool isReq, Message reMsg)
+    public void HandleInitMonthCard(bool isReq, Message reMsg = null)
     {
         // With isReq true the method only sends the request, and reMsg is ignored. With isReq
         // false it only parses the reply.
@@ -127,7 +127,7 @@ public class MonthCardManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void HandleGetMonthCardReward(bool isReq, int cardID, Message reMsg)
+    public void HandleGetMonthCardReward(bool isReq, int cardID, Message reMsg = null)
     {
         if (isReq)
         {
@@ -333,7 +333,7 @@ public class MonthCardManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void HandleGetInvestBack(bool isReq, int level, Message reMsg)
+    public void HandleGetInvestBack(bool isReq, int level, Message reMsg = null)
     {
         if (isReq)
         {

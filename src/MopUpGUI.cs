@@ -139,7 +139,7 @@ public class MopUpGUI : IGUI
     /// </summary>
     /// <param name="check"></param>
     /// <returns></returns>
-    public static MopUpGUI Instance(CheckpointData check)
+    public static MopUpGUI Instance(CheckpointData check = null)
     {
         if (onhookGUI == null)
         {
@@ -155,7 +155,7 @@ public class MopUpGUI : IGUI
     {
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = (int)EnumGUIList.ID_MOPUPGUI;
+        guiData.id = GUIDef.GUI_OnHookGUI;
         guiData.isSingleUI = true;
 
         guiRes = new GUIResource("MopUpGUI");

@@ -1111,11 +1111,11 @@ public class MountGUI : IGUI {
             {
                 mountGUI.SetStrenTime(iType, inputNum);
             }
-            Control.guiManager.CloseGUI((int)EnumGUI.NumberPad);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI((int)EnumGUI.NumberPad);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
     }
 

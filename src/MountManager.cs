@@ -408,7 +408,7 @@ public class MountManager
             // Each mount's model is loaded asynchronously through the asset manager. When it
             // finishes, the result comes back through SetModelShow using iRealId as the guid.
             ModelViewSync mvSync = new ModelViewSync();
-            mvSync.iInGUI = (int)GUIType.MOUNT;
+            mvSync.iInGUI = GUIDef.GUI_MountGUI;
             mvSync.iModelId = item.iRealId;
             mvSync.strModelName = item.strModel;
             mvSync.strName = item.strName;
@@ -557,7 +557,7 @@ public class MountManager
                     }
                 }
 
-                MountGUI mountGUI = (MountGUI)Control.guiManager.FindGUI((int)GUIType.MOUNT);
+                MountGUI mountGUI = (MountGUI)Control.guiManager.FindGUI(GUIDef.GUI_MountGUI);
                 if (mountGUI != null)
                 {
                     mountGUI.SetModel(index, item.modelShow);
@@ -966,7 +966,7 @@ public class MountManager
                     // zero until the info has been loaded.
                     hadGetInfo = true;
                     //更新界面
-                    MountGUI mountGUI = (MountGUI)Control.guiManager.FindGUI((int)GUIType.MOUNT);
+                    MountGUI mountGUI = (MountGUI)Control.guiManager.FindGUI(GUIDef.GUI_MountGUI);
                     if (mountGUI != null)
                     {
                         LoadIcons();

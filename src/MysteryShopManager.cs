@@ -100,7 +100,7 @@ public class MysteryShopManager
         }
     }
 
-    public void Refresh(bool isReq, int refreshType, Message msg)
+    public void Refresh(bool isReq, int refreshType, Message msg = null)
     {
         if (isReq)
         {

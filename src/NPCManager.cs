@@ -372,12 +372,12 @@ public class NPCManager
                         {
                             if (allNS[i] != null)
                             {
-                                ChatSystemManager.HandleLoaclMessage("第" + i + "个NPC【" + allNS[i].name + "】", ChatMessageChannel.MC_Debug);
+                                ChatSystemManager.HandleLoaclMessage("第" + i + "个NPC【" + allNS[i].name + "】", ChatMessageChannel.EMSGTYPE_SYSTEM);
 
                             }
                             else
                             {
-                                ChatSystemManager.HandleLoaclMessage("第" + i + "个NPC为空", ChatMessageChannel.MC_Debug);
+                                ChatSystemManager.HandleLoaclMessage("第" + i + "个NPC为空", ChatMessageChannel.EMSGTYPE_SYSTEM);
                             }
                         }
                     }

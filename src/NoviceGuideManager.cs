@@ -210,7 +210,7 @@ public class NoviceGuideManager
         }
         if (gp.iBinDing != 0)
         {
-            if (gp.iBinDing != p.iBinDing)
+            if (gp.iBinDing != (byte)p.iBinDing)
             {
                 return false;
             }

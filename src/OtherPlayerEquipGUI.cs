@@ -54,7 +54,7 @@ public class OtherPlayerEquipGUI : IGUI
         gdata.isShow = true;
         if (fullGUI == null)
         {
-            fullGUI = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumGUI.FullScreenGUI);
+            fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
         }
         if (fullGUI != null)
         {
@@ -76,7 +76,7 @@ public class OtherPlayerEquipGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)EnumGUI.OtherPlayerEquipGUI;
+        gdata.id = GUIDef.GUI_OtherPlayerEquipGUI;
         guiRes = new GUIResource("OtherPlayerEquipGUI", true, startX, startY);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;
@@ -161,7 +161,7 @@ public class OtherPlayerEquipGUI : IGUI
         }
 
         ModelViewSync model = new ModelViewSync();
-        model.iInGUI = (int)EnumGUI.OtherPlayerEquipGUI; // 所在界面
+        model.iInGUI = GUIDef.GUI_OtherPlayerEquipGUI; // 所在界面
         model.iModelId = PlayerManager.targetPlayerData.id;
         model.strModelName = PlayerManager.targetPlayerData.strBaseModle;
         Debuger.Log("model.strModelName = " + model.strModelName);

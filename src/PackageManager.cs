@@ -61,7 +61,7 @@ public class PackageManager
     /// <summary>
     /// 初始化包裹
     /// </summary>
-    public void InitPackageData(bool isReq, int iPackage, Message reMsg)
+    public void InitPackageData(bool isReq, int iPackage, Message reMsg = null)
     {
         if (isReq)
         {
@@ -84,7 +84,7 @@ public class PackageManager
                 {
                     case 0:
                         //成功
-                        FullScreenGUI fullGUI = (FullScreenGUI)global::Control.guiManager.FindGUI(EnumGUI.PackageGUI);
+                        FullScreenGUI fullGUI = (FullScreenGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                         int iMaxSize = reMsg.GetShort();//最大格子数量                        
                         global::Debuger.Log("iPackageType = " + iPackageType + ", iMaxSize = " + iMaxSize);
                         //将协议中剩余数据【全部】写入包裹中————读取协议中的包裹数据，内部已处理为完整包裹格式
@@ -102,9 +102,9 @@ public class PackageManager
                                     fullGUI.GetPackageGUI().UpdatePackageShow(true);
                                 }
 
-                                if (fullGUI.GetGUIByID(EnumGUI.StonesComposeGUI) != null)
+                                if (fullGUI.GetGUIByID(GUIDef.GUI_StonesComposeGUI) != null)
                                 {
-                                    ((StonesComposeGUI)fullGUI.GetGUIByID(EnumGUI.StonesComposeGUI)).Free3stones();
+                                    ((StonesComposeGUI)fullGUI.GetGUIByID(GUIDef.GUI_StonesComposeGUI)).Free3stones();
                                 }
                             }
                             //快捷药瓶按钮
@@ -486,7 +486,7 @@ public class PackageManager
                         // not the estimate from HandleExpandPackage.
                         PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -iCost);
 
-                        FullScreenGUI fullGUI = (FullScreenGUI)global::Control.guiManager.FindGUI(EnumGUI.PackageGUI);
+                        FullScreenGUI fullGUI = (FullScreenGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                         //接收成功
                         if (bPackage == EnumManager.iEnumPackage[1])
                         {
@@ -585,7 +585,7 @@ public class PackageManager
     /// <param name="iWeiZhi"></param>
     /// <param name="iNum"></param>
     /// <param name="reMsg"></param>
-    public void SplitProps(bool isReq, int iPackage, int iWeiZhi, int iNum, Message reMsg)
+    public void SplitProps(bool isReq, int iPackage, int iWeiZhi, int iNum, Message reMsg = null)
     {       
 
         if (isReq)
@@ -630,13 +630,13 @@ public class PackageManager
                             PackageProps[iNewPosition - 1].iWeiZhi = iNewPosition;
                             PackageProps[iNewPosition - 1].iCurStack = iSplitNum;
 
-                            FullScreenGUI guiFull = (FullScreenGUI)global::Control.guiManager.FindGUI(EnumGUI.PackageGUI);
+                            FullScreenGUI guiFull = (FullScreenGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                             if (guiFull != null && guiFull.GetPackageGUI() != null)//刷新显示
                             {
                                 guiFull.GetPackageGUI().UpdatePackageShow(false);
                             }
 
-                            AuctionMainGUI auctionMainGUI = (AuctionMainGUI)global::Control.guiManager.FindGUI(EnumGUI.AuctionMainGUI);
+                            AuctionMainGUI auctionMainGUI = (AuctionMainGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
                             if (auctionMainGUI != null)
                             {
                                 auctionMainGUI.InitPlayerSellList(true);
@@ -744,7 +744,7 @@ public class PackageManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void ArrangePackage(bool isReq, int iArrangeType, Message reMsg)
+    public void ArrangePackage(bool isReq, int iArrangeType, Message reMsg = null)
     {
         if (isReq)
         {
@@ -931,7 +931,7 @@ public class PackageManager
                 if (!isNextPackChangeNotPost)
                 {
                     string changeValue = "失去：" + ChatMessage.PropString(listDel[i].id, listDel[i].strName, listDel[i].iPropsId, listDel[i].iQuality) + "x" + listDel[i].iCurStack;
-                    ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.XiTong, false);
+                    ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
                 }
                 // Each lost entry is checked, but the medicine bar is rebuilt only for medicine
                 // items.
@@ -954,7 +954,7 @@ public class PackageManager
                     if (!isNextPackChangeNotPost)
                     {
                         string changeValue = "获得：" + ChatMessage.PropString(listAdd[i].id, listAdd[i].strName, listAdd[i].iPropsId, listAdd[i].iQuality) + "x" + listAdd[i].iCurStack;
-                        ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.XiTong, false);
+                        ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
                     }
                     CheckMedicineBtnUpdate(true, listAdd[i]);//检查更新快捷药品栏                  
                     BroadCastTypes b = new BroadCastTypes();
@@ -975,8 +975,8 @@ public class PackageManager
                 }
 
                 //显示获取物品图标================
-                GuildTreasuryGUI guildTreasuryGUI = (GuildTreasuryGUI)global::Control.guiManager.FindGUI(EnumGUI.GuildTreasuryGUI);
-                HordeTreasureGUI hordeTreasureGUI = (HordeTreasureGUI)global::Control.guiManager.FindGUI(EnumGUI.HordeTreasureGUI);
+                GuildTreasuryGUI guildTreasuryGUI = (GuildTreasuryGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_GuildTreasuryGUI);
+                HordeTreasureGUI hordeTreasureGUI = (HordeTreasureGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_HordeTreasureGUI);
                 // Popups are skipped while suppression is on and in wild scenes. listAdd is not
                 // empty here, so index 0 is valid.
                 if (!isNextPackChangeNotPost && SceneManager.sceneCore.eSceneType != ComponentEngine.ESceneType.EWild) //如果是仓库提取物品则不弹窗
@@ -1054,18 +1054,18 @@ public class PackageManager
     /// </summary>
     public void PackageChangeBroadCast(List<BroadCastTypes> lisTypes)
     {
-        FullScreenGUI guiFullScreen = (FullScreenGUI)global::Control.guiManager.FindGUI(EnumGUI.PackageGUI);
+        FullScreenGUI guiFullScreen = (FullScreenGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
         EquipStrengthenGUI gui152 = null;
         if (guiFullScreen != null)
         {
-            gui152 = (EquipStrengthenGUI)guiFullScreen.GetGUIByID(EnumGUI.EquipStrengthenGUI);
+            gui152 = (EquipStrengthenGUI)guiFullScreen.GetGUIByID(GUIDef.GUI_EquipStrengthenGUI);
             //刷新包裹表现
             if (guiFullScreen != null && guiFullScreen.GetPackageGUI() != null)
             {
                 guiFullScreen.GetPackageGUI().UpdatePackageShow(false);
             }
             //时装养成
-            FashionStrengthenGUI strengFashion = (FashionStrengthenGUI)guiFullScreen.GetGUIByID(EnumGUI.FashionStrengthenGUI);
+            FashionStrengthenGUI strengFashion = (FashionStrengthenGUI)guiFullScreen.GetGUIByID(GUIDef.GUI_FashionStrengthenGUI);
             if (strengFashion != null)
             {
                 global::Control.fashionManager.CheckWhichFashionCanDevelop();
@@ -1080,12 +1080,12 @@ public class PackageManager
             }
         }
         //交易限定
-        NPCBusinessGUI npcGUI = (NPCBusinessGUI)global::Control.guiManager.FindGUI(EnumGUI.NPCBusinessGUI);
+        NPCBusinessGUI npcGUI = (NPCBusinessGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_NPCBusinessGUI);
         if (npcGUI != null)
         {
             npcGUI.UpdatePlayerSellList(true);
         }
-        AuctionMainGUI auctiongui = (AuctionMainGUI)global::Control.guiManager.FindGUI(EnumGUI.AuctionMainGUI);
+        AuctionMainGUI auctiongui = (AuctionMainGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
         if (auctiongui != null)
         {
             auctiongui.InitPlayerSellList(true);
@@ -1095,21 +1095,21 @@ public class PackageManager
         global::Control.taskManager.UpdateTasksStates();
         
         //包裹变动刷新法宝
-        MagicWeaponGUI magicWeaponGUI = (MagicWeaponGUI)global::Control.guiManager.FindGUI(EnumGUI.MagicWeaponGUI);
+        MagicWeaponGUI magicWeaponGUI = (MagicWeaponGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_MagicWeaponGUI);
         if (magicWeaponGUI != null)
         {
             MagicWeaponManager.CheckPieceCanFeed();
         }
 
         //宠物系统中人物道具变更
-        PetGUI petGUI = (PetGUI)global::Control.guiManager.FindGUI(EnumGUI.PetGUI);
+        PetGUI petGUI = (PetGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_PetGUI);
         if (petGUI != null)
         {
             PlayerManager.petManager.ModifyAllPropCount();
         }
 
         //坐骑系统中人物道具变更
-        MountGUI mountGUI = (MountGUI)global::Control.guiManager.FindGUI(EnumGUI.MountGUI);
+        MountGUI mountGUI = (MountGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_MountGUI);
         if (mountGUI != null)
         {
             PlayerManager.mountManager.ModifyAllPropCount();
@@ -1135,7 +1135,7 @@ public class PackageManager
     /// <summary>
     /// 初始化显示的物品详细属性数据————通过读取服务器数据，供详细属性界面显示
     /// </summary>
-    public void InitSelectProps(EnumInitPropsType initType, bool isReq, long guid, int id, int juese, Message reMsg, params EnumMenu[] enumBtns)
+    public void InitSelectProps(EnumInitPropsType initType, bool isReq, long guid, int id, int juese = -1, Message reMsg = null, params EnumMenu[] enumBtns)
     {
         if (isReq)
         {
@@ -1194,10 +1194,10 @@ public class PackageManager
                         else if (this.InitPorpsType == EnumInitPropsType.HitStarCost)
                         {
                             //装备升星材料检查接口
-                            FullScreenGUI fullGUI = (FullScreenGUI)global::Control.guiManager.FindGUI(EnumGUI.PackageGUI);
+                            FullScreenGUI fullGUI = (FullScreenGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                             if (fullGUI != null)
                             {
-                                EquipStrengthenGUI equipStrengthenGUI = (EquipStrengthenGUI)fullGUI.GetGUIByID(EnumGUI.EquipStrengthenGUI);
+                                EquipStrengthenGUI equipStrengthenGUI = (EquipStrengthenGUI)fullGUI.GetGUIByID(GUIDef.GUI_EquipStrengthenGUI);
                                 if (equipStrengthenGUI != null)
                                 {
                                     equipStrengthenGUI.SetHitStarPorps(CurSelectProps);
@@ -1487,7 +1487,7 @@ public class PackageManager
     /// Request/response pair. Only the position is sent; on success the item at that position is
     /// removed locally by its guid.
     /// </summary>
-    public void ThrowProps(bool isReq, int iPackage, int iWeiZhi, Message reMsg)
+    public void ThrowProps(bool isReq, int iPackage, int iWeiZhi, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1554,7 +1554,7 @@ public class PackageManager
     /// <param name="isReq"></param>
     /// <param name="guid">提炼装备guid，guid不可用时则为自动选取并提炼</param>
     /// <param name="reMsg"></param>
-    public void PropsExtract(bool isReq, long guid, List<long> listRemove, Message reMsg)
+    public void PropsExtract(bool isReq, long guid, List<long> listRemove, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1645,7 +1645,7 @@ public class PackageManager
     #region 使用道具--宝箱
 
 
-    public void UseTreasureBox(bool isReq, long guid, int num, Message reMsg)
+    public void UseTreasureBox(bool isReq, long guid, int num, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2034,7 +2034,7 @@ public class PackageManager
                     if (p != null)
                     {
                         string changeValue = "您的物品" + ChatMessage.PropString(p.id, p.strName, p.iPropsId, p.iQuality) + "x" + p.iCurStack + "应过期而消失.";
-                        ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.XiTong, false);
+                        ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
                         // The limit time is cleared first, then a discard request is sent for the
                         // item's slot. The discard reply removes it from the local data.
                         p.iLimitTime = 0;
@@ -2050,7 +2050,7 @@ public class PackageManager
                     else
                     {
                         string changeValue = "您的物品" + ChatMessage.PropString(p.id, p.strName, p.iPropsId, p.iQuality) + "x" + p.iCurStack + "已过期.";
-                        ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.XiTong, false);
+                        ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
                         p.iLimitTime = 0;
                     }
                     break;
@@ -2491,7 +2491,7 @@ public class PackageManager
     public void HanlePropsQuickPut(Props targetProps, int type)
     {
         if (targetProps == null) return;
-        FullScreenGUI fullGUI = (FullScreenGUI)global::Control.guiManager.FindGUI(EnumGUI.PackageGUI);
+        FullScreenGUI fullGUI = (FullScreenGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
         List<int> iSlotCanBePut = new List<int>();
         //快捷放入类型1：直接放入宝石制作界面----PS：放入物品类型即为宝石
         if (fullGUI != null)
@@ -2501,7 +2501,7 @@ public class PackageManager
             {
                 case 1://放入宝石制作界面
                 case 100:
-                    if (fullGUI.GetLeftGUIID() != EnumGUI.StonesComposeGUI)
+                    if (fullGUI.GetLeftGUIID() != GUIDef.GUI_StonesComposeGUI)
                     {
                         StonesComposeGUI stonesCompose = new StonesComposeGUI();
                         if (type == 1)
@@ -2543,7 +2543,7 @@ public class PackageManager
     /// 依据物品ID获得其道具数量
     /// 1：只查背包  2：只查仓库  3：查背包、仓库
     /// </summary>
-    public int GetPropsNumByID(int iPropsID, int type)
+    public int GetPropsNumByID(int iPropsID, int type = 1)
     {
         int iCurNum = 0;
 

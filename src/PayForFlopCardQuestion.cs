@@ -6,7 +6,7 @@ using UnityEngine;
 public class PayForFlopCardQuestion: IGUIEvent
 {
     private byte iIndex = 0;
-    private EnumManager.EnumEconomicValue payType = EnumManager.EnumEconomicValue.Ingot;  //支付的方式
+    private EnumManager.EnumEconomicValue payType = EnumManager.EnumEconomicValue.Diamond;  //支付的方式
     private int payValue = 0;
 
     public PayForFlopCardQuestion(byte type, int ingot, byte index)

@@ -44,14 +44,14 @@ public class PetActionQuestion : IGUIEvent
                     break;
                 case PetAction.EGotoNpc:
                     {
-                        Control.guiManager.CloseGUI(EnumGUI.ID.ST_PetMainCtrlGUI);
+                        Control.guiManager.CloseGUI(GUIDef.GUI_PetGUI);
                         Control.npcManager.TrackNPC(currGuid, true);
                     }
                     break;
                 case PetAction.EGotoShop:
                     {
                         Control.guiManager.CloseGUI();
-                        Control.guiManager.OpenGUI(new StoreBusinessGUI(BusinessManager.EnumStoreType.ZhanChong));
+                        Control.guiManager.OpenGUI(new StoreBusinessGUI(BusinessManager.EnumStoreType.ChongWu));
                     }
                     break;
             }

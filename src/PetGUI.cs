@@ -122,7 +122,7 @@ public class PetGUI : IGUI
         Rect rrr = this.attrGuiRes.rects[(int)AttrRect.PetModel];
         rrr.x += guiData.x;
         rrr.y += guiData.y;
-        this.modelView = new ModelView(rrr, null, 0.5f, ModelView.ViewMode.RenderBufferMode, 0.7f, 512, 512);
+        this.modelView = new ModelView(rrr, null, 0.5f, ViewMode.RenderBufferMode, 0.7f, 512, 512);
 
         this.tipRects = new Rect[ShowNames.Length];
         this.showTip = new bool[ShowNames.Length];
@@ -175,19 +175,19 @@ public class PetGUI : IGUI
         }
 
         this.aptitudeSkillSlide = new Slide(OffsetRect(this.attrGuiRes.rects[(int)AttrRect.Maneuvers], this.guiData.x, this.guiData.y),
-                                            Control.inputManager, -1, Slide.SlideType.LeftRight, 1000f);
+                                            Control.inputManager, -1, SlideType.LeftRight, 1000f);
 
         this.learnSkillSlide = new Slide(OffsetRect(this.skillLearnGuiRes.rects[(int)LearnSkillRect.Slide], this.guiData.x, this.guiData.y),
-                                                    Control.inputManager, -1, Slide.SlideType.UpDown, 1000f);
+                                                    Control.inputManager, -1, SlideType.UpDown, 1000f);
 
         this.composeLeftSkillSlide = new Slide(OffsetRect(this.composeGuiRes.rects[(int)ComposeRect.LeftSkills], this.guiData.x, this.guiData.y),
-                                                Control.inputManager, -1, Slide.SlideType.UpDown, 1000f);
+                                                Control.inputManager, -1, SlideType.UpDown, 1000f);
 
         this.composeRightSkillSlide = new Slide(OffsetRect(this.composeGuiRes.rects[(int)ComposeRect.RightSkills], this.guiData.x, this.guiData.y),
-                                                    Control.inputManager, -1, Slide.SlideType.UpDown, 1000f);
+                                                    Control.inputManager, -1, SlideType.UpDown, 1000f);
 
         this.propSlide = new Slide(OffsetRect(this.usePropGuiRes.rects[(int)PropsRect.Slide], this.guiData.x, this.guiData.y),
-                                        Control.inputManager, -1, Slide.SlideType.UpDown, 1000f);
+                                        Control.inputManager, -1, SlideType.UpDown, 1000f);
         strTips="1.攻击资质决定攻击、暴击属性；防御资质决定防御、破防属性；\n2.体力资质决定生命、韧性属性；成长值决定生命、攻击属性；\n3.敏捷资质决定命中、闪避属性；\n";
         // PetManager.isHadGetInfo is a static flag. Without pet data there is nothing to select,
         // so the loading step is skipped here.

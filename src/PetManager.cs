@@ -337,10 +337,10 @@ public class PetManager
                             continue;
                         }
                         
-                        levelUpProp.HaveCount = Control.packageManager.GetPropsNumByID(levelUpProp.iProp);
+                        levelUpProp.HadCount = Control.packageManager.GetPropsNumByID(levelUpProp.iProp);
                         // One missing material blocks the upgrade. For example, needing 3 while
                         // holding 2 sets canLevelUp to false.
-                        if (levelUpProp.iNeedCount > levelUpProp.HaveCount)
+                        if (levelUpProp.iNeedCount > levelUpProp.HadCount)
                         {
                             _pe.canLevelUp = false;
                         }
@@ -671,7 +671,7 @@ public class PetManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void HandleGetAllPet(bool isReq, Message reMsg)
+    public void HandleGetAllPet(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1014,7 +1014,7 @@ public class PetManager
     /// <param name="guid"></param>
     /// <param name="newName"></param>
     /// <param name="reMsg"></param>
-    public void HandleChangeName(bool isReq, int guid, string newName, Message reMsg)
+    public void HandleChangeName(bool isReq, int guid, string newName, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1170,7 +1170,7 @@ public class PetManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void HandleResetAptitude(bool isReq, int guid, Message reMsg)
+    public void HandleResetAptitude(bool isReq, int guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1283,7 +1283,7 @@ public class PetManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void HandleSetState(bool isReq, int guid, byte battle, Message reMsg)
+    public void HandleSetState(bool isReq, int guid, byte battle, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1369,7 +1369,7 @@ public class PetManager
     /// <param name="isReq"></param>
     /// <param name="guid"></param>
     /// <param name="reMsg"></param>
-    public void HandleRealesePet(bool isReq, int guid, Message reMsg)
+    public void HandleRealesePet(bool isReq, int guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1511,7 +1511,7 @@ public class PetManager
     /// <param name="isReq"></param>
     /// <param name="guid"></param>
     /// <param name="reMsg"></param>
-    public void HandleUseProp(bool isReq, int guid, int propid, short number, Message reMsg)
+    public void HandleUseProp(bool isReq, int guid, int propid, short number, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1878,7 +1878,7 @@ public class PetManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void HandleLearnSkill(bool isReq, int guid, int skill, Message reMsg)
+    public void HandleLearnSkill(bool isReq, int guid, int skill, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1984,7 +1984,7 @@ public class PetManager
     /// <param name="guid"></param>
     /// <param name="otherGuid"></param>
     /// <param name="reMsg"></param>
-    public void HandleComposePet(bool isReq, int guid, int otherGuid, Message reMsg)
+    public void HandleComposePet(bool isReq, int guid, int otherGuid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2079,7 +2079,7 @@ public class PetManager
     /// <param name="isReq"></param>
     /// <param name="type"></param>
     /// <param name="reMsg"></param>
-    public void HandleLevelUpEquipment(bool isReq, byte type, Message reMsg)
+    public void HandleLevelUpEquipment(bool isReq, byte type, Message reMsg = null)
     {
         if (isReq)
         {

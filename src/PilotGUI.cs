@@ -75,7 +75,7 @@ public class PilotGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = (int)GUITYPE.PILOTGUI;
+        gdata.id = GUIDef.GUI_PilotGUI;
         gdata.isShowBlack = true;
 
         guiRes = new GUIResource("PilotGUI", true);
@@ -534,11 +534,11 @@ public class PilotGUI : IGUI
         switch (eventType)
         {
             case (int)FlightUI.flightShowMap:
-                Control.guiManager.CloseGUI((int)GUITYPE.PILOTGUI);
+                Control.guiManager.CloseGUI(GUIDef.GUI_PilotGUI);
                 Control.guiManager.OpenGUI(new MapGUI());
                 break;
             case (int)FlightUI.flightChooseFuben:
-                Control.guiManager.CloseGUI((int)GUITYPE.PILOTGUI);
+                Control.guiManager.CloseGUI(GUIDef.GUI_PilotGUI);
                 Control.guiManager.OpenGUI(ChooseFubenGUI.Instance());
                 break;
             case (int)FlightUI.flgith:
@@ -570,7 +570,7 @@ public class PilotGUI : IGUI
                 }
                 break;
             case (int)FlightUI.flightClose:
-                Control.guiManager.CloseGUI((int)GUITYPE.PILOTGUI);
+                Control.guiManager.CloseGUI(GUIDef.GUI_PilotGUI);
                 break;
         }
     }

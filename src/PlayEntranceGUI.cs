@@ -79,7 +79,7 @@ public class PlayEntranceGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)GuiIdConstant.guiIdPlayEntran;
+        gdata.id = GUIDef.GUI_PlayEntranceGUI;
 
         guiRes = new GUIResource("PlayEntranceGUI", true, -1, -1);
 
@@ -493,7 +493,7 @@ public class PlayEntranceGUI : IGUI
 
         if (eventType == (int)GuiEventEnum.close)
         {
-            Control.guiManager.CloseGUI((int)GuiIdConstant.guiIdPlayEntran);
+            Control.guiManager.CloseGUI(GUIDef.GUI_PlayEntranceGUI);
         }
         else if (eventType == (int)GuiEventEnum.close+4)
         {

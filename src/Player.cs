@@ -404,12 +404,12 @@ public class Player : BaseObject
         //软提示
         if (value > 0)
         {
-            ChatSystemManager.HandleLoaclMessage(string.Format("获得{0}钻石", value), ChatMessageChannel.sys_sys, 0);
+            ChatSystemManager.HandleLoaclMessage(string.Format("获得{0}钻石", value), ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
         }
         else if (value < 0)
         {
             // For a loss the amount is shown as its absolute value, so -50 appears as losing 50.
-            ChatSystemManager.HandleLoaclMessage(string.Format("失去{0}钻石", Mathf.Abs(value)), ChatMessageChannel.sys_sys, 0);
+            ChatSystemManager.HandleLoaclMessage(string.Format("失去{0}钻石", Mathf.Abs(value)), ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
         }
     }
 
@@ -564,7 +564,7 @@ public class Player : BaseObject
             if (tipsType == 1)
             {
                 // A tipsType outside the range 1 to 3 builds the text but displays nothing.
-                ChatSystemManager.HandleLoaclMessage(strTips, ChatMessageChannel.sys_sys, false);
+                ChatSystemManager.HandleLoaclMessage(strTips, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
             }
             //飘字提示
             else if (tipsType == 2)
@@ -574,7 +574,7 @@ public class Player : BaseObject
             //两个都有
             else if (tipsType == 3)
             {
-                ChatSystemManager.HandleLoaclMessage(strTips, ChatMessageChannel.sys_sys, false);
+                ChatSystemManager.HandleLoaclMessage(strTips, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
                 Control.guiManager.OpenGUI(new TipsInfoGUI(2F, strTips, false));
             }
 

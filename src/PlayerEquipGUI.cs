@@ -39,7 +39,7 @@ public class PlayerEquipGUI : IGUI
     Texture2D[] FashionGrayTexture = null;
     Rect[] FashionNoticeRect = null;
 
-    public PlayerEquipGUI(int x, int y)
+    public PlayerEquipGUI(int x = 0, int y = 0)
     {
         startX = x;
         startY = y;
@@ -538,7 +538,7 @@ public class PlayerEquipGUI : IGUI
                 }
 
                 //按钮 点击 后选择不同装备 并 右边GUI显示
-                if (GUI.Button(EquipRects[i], string.Empty, MyCommon.CommonStyle.rectEmptyButtonStyle))
+                if (GUI.Button(EquipRects[i], string.Empty, CommonStyle.rectEmptyButtonStyle))
                 {
                     this.iSelectIndex = i;
                     this.GUIEvent(1);
@@ -583,7 +583,7 @@ public class PlayerEquipGUI : IGUI
                 }
 
                 //按钮 点击 后选择不同装备 并 右边GUI显示
-                if (GUI.Button(this.FashionRects[i], string.Empty, MyCommon.CommonStyle.rectEmptyButtonStyle))
+                if (GUI.Button(this.FashionRects[i], string.Empty, CommonStyle.rectEmptyButtonStyle))
                 {
                     this.iSelectIndex = i;
                     this.GUIEvent(7);

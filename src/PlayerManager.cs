@@ -130,7 +130,7 @@ public class PlayerManager
     }
 
     #region 角色
-    public void InitRoleList(bool isReq, Message reMsg)
+    public void InitRoleList(bool isReq, Message reMsg = null)
     {
 		if(isReq)
 		{
@@ -444,7 +444,7 @@ public class PlayerManager
         Debuger.Log(this + ":ChangeModelToShow:关闭:【" + unShowPrefeb + "】的显示，打开【" + beShowPrefeb + "】的显示...");
     }
 
-    public void CreateRole(bool isReq, string roleName, int iProfession, Message reMsg)
+    public void CreateRole(bool isReq, string roleName, int iProfession, Message reMsg = null)
     {
 		if(isReq)
 		{
@@ -630,7 +630,7 @@ public class PlayerManager
 		}
     }
 
-    public void RandomNickname(bool isReq, byte bSex, Message reMsg)
+    public void RandomNickname(bool isReq, byte bSex, Message reMsg = null)
     {
 		if(isReq)
 		{
@@ -682,7 +682,7 @@ public class PlayerManager
     #region 角色基础数据
 
     //初始化游戏
-    public void InitGame(bool isReq, Message reMsg)
+    public void InitGame(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1210,7 +1210,7 @@ public class PlayerManager
         }
     }
 
-    public void ModifyRoleName(bool isReq, string strName, Message reMsg)
+    public void ModifyRoleName(bool isReq, string strName, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1394,7 +1394,7 @@ public class PlayerManager
     /// <summary>
     /// 获取目标玩家数据
     /// </summary>
-    public void RequestOtherPlayerData(bool isReq, int playerID, Message reMsg)
+    public void RequestOtherPlayerData(bool isReq, int playerID, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1633,7 +1633,7 @@ public class PlayerManager
 
     public static Dictionary<EnumManager.EnumEconomicValue, BuyShuZhiInfo> dicBuyShuZhiInfo;
     /// <summary>处理获取购买数值信息</summary>
-    public void HandleGetBuyShuZhiInfo(bool isReq, Message reMsg)
+    public void HandleGetBuyShuZhiInfo(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1685,7 +1685,7 @@ public class PlayerManager
     }
 
     /// <summary>处理购买数值</summary>
-    public void HandleBuyShuZhi(bool isReq, byte shuzhiTypeReq, Message reMsg)
+    public void HandleBuyShuZhi(bool isReq, byte shuzhiTypeReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1987,7 +1987,7 @@ public class PlayerManager
     }
 
     /// <summary>学习技能</summary>
-    public void HandleLearnSkill(bool isReq, int guid, Message reMsg)
+    public void HandleLearnSkill(bool isReq, int guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2056,7 +2056,7 @@ public class PlayerManager
     }
 
     /// <summary>装备技能</summary>
-    public void HandleEquipSkill(bool isReq, List<PlayerSkill> currSkillList, Message reMsg)
+    public void HandleEquipSkill(bool isReq, List<PlayerSkill> currSkillList, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2141,7 +2141,7 @@ public class PlayerManager
     }
 
     /// <summary>升级技能</summary>
-    public void HandleUpgradeSkill(bool isReq, int guid, Message reMsg)
+    public void HandleUpgradeSkill(bool isReq, int guid, Message reMsg = null)
     {
         if (isReq)
         {

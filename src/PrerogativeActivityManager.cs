@@ -20,7 +20,7 @@ public class PrerogativeActivityManager
 	/// Request opcode 4500; the reply is awaited under 14500, marked as pending through
 	/// EnableSendingStatus.
 	/// </summary>
-	public void HandleInitPrerogativeFuben(bool isReq, Message reMsg)
+	public void HandleInitPrerogativeFuben(bool isReq, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -99,7 +99,7 @@ public class PrerogativeActivityManager
 	/// Sends the chosen fubenID with opcode 4501. A reply of 0 opens no screen here, and unlisted
 	/// error codes show no tip.
 	/// </summary>
-	public void HandleLoginPrerogativeFuben(bool isReq, int fubenID, Message reMsg)
+	public void HandleLoginPrerogativeFuben(bool isReq, int fubenID, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -138,7 +138,7 @@ public class PrerogativeActivityManager
 		}
 	}
 
-	public void HandleWuLinPartyInit(bool isReq, Message reMsg)
+	public void HandleWuLinPartyInit(bool isReq, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -264,7 +264,7 @@ public class PrerogativeActivityManager
 		}
 	}
 
-	public void HandleWuLinPartyRecharge(bool isReq, Message reMsg)
+	public void HandleWuLinPartyRecharge(bool isReq, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -368,7 +368,7 @@ public class PrerogativeActivityManager
 	/// task and 2 a collection. The reply echoes type and id back, and the local state is updated
 	/// from those echoed values, not from the request arguments.
 	/// </summary>
-	public void HandleGetAwards(bool isReq, byte type, int id, Message reMsg)
+	public void HandleGetAwards(bool isReq, byte type, int id, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -541,7 +541,7 @@ public class PrerogativeActivityManager
 	/// Starts a party (opcode 4506). Success returns the new party length in seconds and starts a
 	/// fresh countdown event.
 	/// </summary>
-	public void HandleWuLinPartyStart(bool isReq, Message reMsg)
+	public void HandleWuLinPartyStart(bool isReq, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -617,7 +617,7 @@ public class PrerogativeActivityManager
 	/// actually filled, which is matched by seatPosition; the first match wins and no other seat
 	/// changes.
 	/// </summary>
-	public void HandleWuLinPartyInvite(bool isReq, byte position, int roleID, Message reMsg)
+	public void HandleWuLinPartyInvite(bool isReq, byte position, int roleID, Message reMsg = null)
 	{
 		if (isReq)
 		{

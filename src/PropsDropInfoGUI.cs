@@ -165,7 +165,7 @@ public class PropsDropInfoGUI : IGUI
 				{
 					GUI.DrawTexture (rectIcon, guiRes.images [9]);
 				}
-				else if (listDropInfo[i].enumDropType == PackageManager.DropType.SHOP)
+				else if (listDropInfo[i].enumDropType == PackageManager.DropType.Store)
 				{
 					GUI.DrawTexture (rectIcon, guiRes.images [4]);
 				}
@@ -246,7 +246,7 @@ public class PropsDropInfoGUI : IGUI
 			{
 				return;
 			}
-			if (curSelectInfo.enumDropType == PackageManager.DropType.SHOP)
+			if (curSelectInfo.enumDropType == PackageManager.DropType.Store)
 			{
 				//打开商城商店界面
 

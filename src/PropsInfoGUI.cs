@@ -158,7 +158,7 @@ public class PropsInfoGUI : IGUI
         // gdata must exist before InitData, which sets its size and position.
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)EnumDef.GUIType.PropsInfoGUI;
+        gdata.id = GUIDef.GUI_PropsInfoGUI;
 
         rectUnderBtns = new Rect(0f, 0f, 0f, 0f);
 
@@ -631,13 +631,13 @@ public class PropsInfoGUI : IGUI
         {
             if (eventType == (int)EnumEvent.Close)
             {
-                Control.guiManager.CloseGUI((int)EnumDef.GUIType.PropsInfoGUI);
+                Control.guiManager.CloseGUI(GUIDef.GUI_PropsInfoGUI);
             }
             else if (eventType == (int)EnumEvent.ClickMenuButton)
             {
                 // The popup closes before the menu action runs. The selected item is kept in
                 // CurSelectProps and passed to the menu item, so the action still has its target.
-                Control.guiManager.CloseGUI((int)EnumDef.GUIType.PropsInfoGUI);
+                Control.guiManager.CloseGUI(GUIDef.GUI_PropsInfoGUI);
 
                 GameMenuItem menuItem = new GameMenuItem();
                 Control.packageManager.CurSelectProps = MainProps;
@@ -843,7 +843,7 @@ public class PropsInfoGUI : IGUI
 
         if (MainProps.iFromWhere == EnumManager.EnumFromWhere.Package)
         {
-            FullScreenGUI fGui = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumDef.GUIType.FullScreenGUI);
+            FullScreenGUI fGui = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
             if (fGui != null && fGui.GetWareHouseGUI() != null)
             {
                 curOperateMenus.Add(EnumMenu.PutOnWareHouse);
@@ -1076,7 +1076,7 @@ public class PropsInfoGUI : IGUI
             }
         }
 
-        if (menu != EnumMenu.None)
+        if (menu != EnumMenu.Null)
         {
             curOperateMenus.Add(menu);
         }
@@ -1137,7 +1137,7 @@ public class PropsInfoGUI : IGUI
                 {
                     // Attack distance is left out of the total and suit lists. The base-attribute
                     // list still shows it.
-                    if (_pair.Key == (int)EnumManager.EnumAttrType.AttackDistance)
+                    if (_pair.Key == (int)EnumManager.EnumAttrType.fAttackRange)
                     {
                         continue;
                     }
@@ -1305,7 +1305,7 @@ public class PropsInfoGUI : IGUI
                     {
                         // Suit rows that are already active show an activated tag. Inactive rows
                         // are greyed and show how many pieces are needed to activate them.
-                        if (_pair.Value[i] == null || _pair.Value[i].iType == (int)EnumManager.EnumAttrType.AttackDistance)
+                        if (_pair.Value[i] == null || _pair.Value[i].iType == (int)EnumManager.EnumAttrType.fAttackRange)
                         {
                             continue;
                         }

@@ -27,7 +27,7 @@ public class QuestionGUI : IGUI
 	/// </summary>
 	private bool isDefaultCancle = true;//是否默认执行取消
 	
-	public QuestionGUI(string question, IGUIEvent guievent, string okBtnName, string cancelBtnName, bool isShowNotice = false, float limitTime = -1, bool isDefaultCancle = true)
+	public QuestionGUI(string question, IGUIEvent guievent, string okBtnName, string cancelBtnName = "取消", bool isShowNotice = false, float limitTime = -1, bool isDefaultCancle = true)
 	{
 		strQuestion = question;
 		this.guievent = guievent;

@@ -84,7 +84,7 @@ public class RechargeAwardsManager
         chongzhi_ranking.Clear();
 	}
 
-    public void Init(bool isReq, int act_type, int flag, Message msg)
+    public void Init(bool isReq, int act_type, int flag = 0, Message msg = null)
     {
         if (isReq)
         {
@@ -312,7 +312,7 @@ public class RechargeAwardsManager
     /// 领取奖励和寻宝、砸金蛋(type 8 限时抢购) 
     /// </summary>
     /// <param name="isReq"></param>
-    public void GetAwards(bool isReq, int act_id, int pack_id, int set_id, Message msg)
+    public void GetAwards(bool isReq, int act_id, int pack_id, int set_id, Message msg = null)
     {
         // The request sends the suit id in the set_id argument, and the reply reads it back as a
         // suit id.

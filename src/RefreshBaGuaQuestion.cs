@@ -10,7 +10,7 @@ public class RefreshBaGuaQuestion : IGUIEvent
 
     public void ProcessOK()
     {
-        BaGuaFuBenGUI gui = (BaGuaFuBenGUI)Control.guiManager.FindGUI(EnumGUI.ID.ST_BaGuaFuBenGUI);
+        BaGuaFuBenGUI gui = (BaGuaFuBenGUI)Control.guiManager.FindGUI(GUIDef.GUI_BaGuaFuBenGUI);
 
         if (gui != null)
         {

@@ -33,7 +33,7 @@ public class RegionState : MonoBehaviour
             if (IsInPlayerSafeZone())
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(3, "您已进入" + region_info.name, false));
-                ChatSystemManager.HandleLoaclMessage("您已进入" + region_info.name, ChatMessageChannel.E_CMC_SYSTEM);
+                ChatSystemManager.HandleLoaclMessage("您已进入" + region_info.name, ChatMessageChannel.EMSGTYPE_SYSTEM);
                 is_already_in = true;
             }
         }

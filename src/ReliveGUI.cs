@@ -48,7 +48,7 @@ public class ReliveGUI : IGUI
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;
 
-        costIcon = CommonIcon.EconomicIcon[11];
+        costIcon = CommonTexture2.EconomicIcon[11];
 
         GetReliveType();
     }

@@ -38,7 +38,7 @@ public class RewardSevenDayGUI : IGUI
     public void Init()
     {
         this.gdata              = new GuiData();
-        this.gdata.id           = (int)GUIENUM.REWARD_SEVEN_DAY;
+        this.gdata.id           = GUIDef.GUI_RewardSevenDayGUI;
         this.guiRes             = new GUIResource("RewardSevenDayGUI", true, 0, 0);
         this.gdata.x            = (int)this.guiRes.ox;
         this.gdata.y            = (int)this.guiRes.oy;
@@ -287,7 +287,7 @@ public class RewardSevenDayGUI : IGUI
         switch (eventType)
         {
             case 0:
-                Control.guiManager.CloseGUI((int)GUIENUM.REWARD_SEVEN_DAY);
+                Control.guiManager.CloseGUI(GUIDef.GUI_RewardSevenDayGUI);
                 break;
 
             case 1:

@@ -29,7 +29,7 @@ public class SafeZoneState : MonoBehaviour
 			if (!IsInPlayerSafeZone())
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(3f, "您已离开安全区", CommonText.textColors[7]));
-				ChatSystemManager.HandleLoaclMessage("您已离开安全区", ChatMessageChannel.eChatChannel_Tips);
+				ChatSystemManager.HandleLoaclMessage("您已离开安全区", ChatMessageChannel.EMSGTYPE_SYSTEM);
 				DomeSceneCore.Instance.LocalPlayerUnit.IsInSafeZone = false;
 				is_already_in = false;
 			}
@@ -37,7 +37,7 @@ public class SafeZoneState : MonoBehaviour
 		else if (IsInPlayerSafeZone())
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(3f, "您已进入安全区", CommonText.textColors[1]));
-			ChatSystemManager.HandleLoaclMessage("您已进入安全区", ChatMessageChannel.eChatChannel_Tips);
+			ChatSystemManager.HandleLoaclMessage("您已进入安全区", ChatMessageChannel.EMSGTYPE_SYSTEM);
 			DomeSceneCore.Instance.LocalPlayerUnit.IsInSafeZone = true;
 			is_already_in = true;
 		}

@@ -34,9 +34,9 @@ public class SaveAccountAndPwd : IGUIEvent
         else if(saveType == EnumSaveAccountType.ModifySave)
         {
             // Both password windows close before the login window is filled in.
-            Control.guiManager.CloseGUI(EnumGUI.ID.ST_ModifyPasswardGUI);
-            Control.guiManager.CloseGUI(EnumGUI.ID.ST_Quicklogin);            
-            UserLoginGUI guilogin = (UserLoginGUI)Control.guiManager.FindGUI(EnumGUI.ID.ST_LoginGUI);
+            Control.guiManager.CloseGUI(GUIDef.GUI_ModifyPasswordGUI);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuickEnterGameGUI);            
+            UserLoginGUI guilogin = (UserLoginGUI)Control.guiManager.FindGUI(GUIDef.GUI_UserLoginGUI);
 
             if (guilogin != null)
             {

@@ -492,7 +492,7 @@ public class SceneManager : MonoBehaviour
         {
             Config.ShowOtherPlayerSkillEffect = false;
             ChatSystemManager.HandleLoaclMessage("温馨提示:系统已默认为您关闭了其他玩家特效,您可在小助手中的系统设置界面重新开启.",
-               ChatMessageChannel.ChatSystemError);
+               ChatMessageChannel.EMSGTYPE_SYSTEM);
         }
         else
         {
@@ -964,7 +964,7 @@ public class SceneManager : MonoBehaviour
 		ActorManager.allDropActor.Clear();
         ReliveGUI.iCurrReliveTime = 0;
         MilitaryBornSync.needFindMaster.Clear();
-        ChatBubbleGUI.Instance.UnRegisterAll(ChatMessageChannel.ChatNormal);
+        ChatBubbleGUI.Instance.UnRegisterAll(ChatMessageChannel.EMSGTYPE_NATIVE);
         if (sceneCore != null)
         {
             // The player position is cleared before the core frees its data, so nothing keeps
@@ -2255,7 +2255,7 @@ public class SceneManager : MonoBehaviour
         }
     }
 
-    public void GetCamera()
+    public Camera GetCamera()
     {
         cameraGameObject = GameObject.FindWithTag("MainCamera");
         if (cameraGameObject != null)
@@ -2277,6 +2277,7 @@ public class SceneManager : MonoBehaviour
                 cameraGameObject.AddComponent<FadeInOut>();
             }
         }
+        return mainCamera;
     }
 
     public void FadeInOut(bool isin)

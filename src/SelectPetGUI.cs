@@ -62,7 +62,7 @@ public class SelectPetGUI : IGUI
         guiRes      = new GUIResource("SelectPetGUI", true, -1, -1);
         guiData     = new GuiData();
         guiData.isShow  = false;
-        guiData.id      = (int)GUIENUM.SELECT_PET;
+        guiData.id      = GUIDef.GUI_SelectPetGUI;
         guiData.x       = (int)guiRes.ox;
         guiData.y       = (int)guiRes.oy;
         guiData.width   = guiRes.width;

@@ -62,7 +62,7 @@ public class SelectPetSkillGUI : IGUI
 
 		guiData = new GuiData();
 		guiData.isShow = false;
-		guiData.id = (int)UIID.SelectPetSkillGUIID;
+		guiData.id = GUIDef.GUI_SelectPetSkillGUI;
 		//界面坐标
 	    guiData.x = (int) guiRes.ox;
         guiData.y = (int)guiRes.oy;

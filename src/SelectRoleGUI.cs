@@ -91,7 +91,7 @@ public class SelectRoleGUI : IGUI
         //初始化资源-角色界面资源
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)(UIID.SelectRoleGUIID);
+        gdata.id = GUIDef.GUI_SelectRoleGUI;
         guiRes = new GUIResource(
             "SelectRoleGUI",
             true,

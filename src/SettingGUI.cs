@@ -125,7 +125,7 @@ public class SettingGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = (int)EnumGuiWindow.GUI_SETTING;
+        gdata.id = GUIDef.GUI_SystemSetupGUI;
 
         guiRes = new GUIResource("SettingGUI", true, -1, -1);
         gdata.x = (int)guiRes.ox;

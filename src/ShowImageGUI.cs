@@ -28,7 +28,7 @@ public class ShowImageGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)EnumGuiWindow.GUI_SHOWIMG;
+        gdata.id = GUIDef.GUI_ShowImageGUI;
 
         // If no texture has this name, image is null and the size lines below throw.
         image = Resources.Load("UI/" + name, typeof(Texture2D)) as Texture2D;

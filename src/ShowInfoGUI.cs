@@ -45,7 +45,7 @@ public class ShowInfoGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)EnumGuiWindow.GUI_SHOW;
+        gdata.id = GUIDef.GUI_ShowInfoGUI;
 
         guiRes = new GUIResource("ShowInfoGUI", true, -1, -1);
         gdata.x = guiRes.ox;
@@ -136,7 +136,7 @@ public class ShowInfoGUI : IGUI
             }
             else
             {
-                Control.guiManager.CloseGUI((int)EnumGuiWindow.GUI_SHOW);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ShowInfoGUI);
             }
         }
         else if (eventType == EVENT_OK)
@@ -149,7 +149,7 @@ public class ShowInfoGUI : IGUI
             }
             else
             {
-                Control.guiManager.CloseGUI((int)EnumGuiWindow.GUI_SHOW);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ShowInfoGUI);
             }
         }
     }
@@ -215,7 +215,7 @@ public class ShowSkillDesGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)EnumGuiWindow.GUI_SHOWSKILLDES;
+        gdata.id = GUIDef.GUI_ShowSkillDesGUI;
 
         // The position comes from centring on the screen, not from the resource origin.
         guiRes = new GUIResource("ShowSkillDesGUI", true, 0, 0);

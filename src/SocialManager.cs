@@ -16,7 +16,7 @@ public static class SocialManager
 	public static readonly Dictionary<SocialType, string> SocialTypeNames = new Dictionary<SocialType, string>
 	{
 		{
-			SocialType.Stranger,
+			SocialType.UnKnow,
 			"陌生人"
 		},
 		{
@@ -44,7 +44,7 @@ public static class SocialManager
 			"好友申请"
 		},
 		{
-			SocialType.Near,
+			SocialType.Nearby,
 			"附近的人"
 		}
 	};
@@ -72,7 +72,7 @@ public static class SocialManager
 	private static Dictionary<SocialType, byte> socialbody_count_limit = new Dictionary<SocialType, byte>
 	{
 		{
-			SocialType.Stranger,
+			SocialType.UnKnow,
 			0
 		},
 		{
@@ -100,7 +100,7 @@ public static class SocialManager
 			20
 		},
 		{
-			SocialType.Near,
+			SocialType.Nearby,
 			20
 		}
 	};
@@ -116,7 +116,7 @@ public static class SocialManager
 	private static Dictionary<SocialType, byte> current_socialbody_count = new Dictionary<SocialType, byte>
 	{
 		{
-			SocialType.Stranger,
+			SocialType.UnKnow,
 			0
 		},
 		{
@@ -144,14 +144,14 @@ public static class SocialManager
 			0
 		},
 		{
-			SocialType.Near,
+			SocialType.Nearby,
 			0
 		}
 	};
 	private static Dictionary<SocialType, byte> online_socialbody_count = new Dictionary<SocialType, byte>
 	{
 		{
-			SocialType.Stranger,
+			SocialType.UnKnow,
 			0
 		},
 		{
@@ -179,7 +179,7 @@ public static class SocialManager
 			0
 		},
 		{
-			SocialType.Near,
+			SocialType.Nearby,
 			0
 		}
 	};
@@ -330,14 +330,14 @@ public static class SocialManager
 		SocialManager.current_socialbody_count[SocialType.Contact] = 0;
 		SocialManager.current_socialbody_count[SocialType.Teammate] = 0;
 		SocialManager.current_socialbody_count[SocialType.Apply] = 0;
-		SocialManager.current_socialbody_count[SocialType.Near] = 0;
+		SocialManager.current_socialbody_count[SocialType.Nearby] = 0;
 		SocialManager.online_socialbody_count[SocialType.Friend] = 0;
 		SocialManager.online_socialbody_count[SocialType.Black] = 0;
 		SocialManager.online_socialbody_count[SocialType.Enemy] = 0;
 		SocialManager.online_socialbody_count[SocialType.Contact] = 0;
 		SocialManager.online_socialbody_count[SocialType.Teammate] = 0;
 		SocialManager.online_socialbody_count[SocialType.Apply] = 0;
-		SocialManager.online_socialbody_count[SocialType.Near] = 0;
+		SocialManager.online_socialbody_count[SocialType.Nearby] = 0;
 		SocialManager.new_enemy_count = 0;
 		SocialManager.flower_prop_id = -1;
 		SocialManager.already_collected_precious = false;
@@ -420,7 +420,7 @@ public static class SocialManager
 	/// again. Reply side: the server echoes the list kind and full body, and the local lists are
 	/// updated to match.
 	/// </summary>
-	public static void Add(bool isReq, string role_name, int role_id, byte social_type, Message msg)
+	public static void Add(bool isReq, string role_name, int role_id, byte social_type, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -574,7 +574,7 @@ public static class SocialManager
 	/// Removes one role from a list. In the reply, a role_id of -1 means the whole list was cleared
 	/// and both of its counters are zeroed.
 	/// </summary>
-	public static void Del(bool isReq, int role_id, byte social_type, Message msg)
+	public static void Del(bool isReq, int role_id, byte social_type, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -657,13 +657,13 @@ public static class SocialManager
 			friend.online = flag;
 			SocialManager.friends.Sort(new Comparison<SocialBody>(SocialManager.Comparison));
 		}
-		ChatSystemManager.HandleLoaclMessage(ChatMessage.PlayerString(role_id, playerName, 0, -1) + (flag ? "上线了" : "下线了"), ChatMessageChannel.SYSTEM, 0);
+		ChatSystemManager.HandleLoaclMessage(ChatMessage.PlayerString(role_id, playerName, 0, -1) + (flag ? "上线了" : "下线了"), ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
 	}
 	/// <summary>
 	/// Requests one page of a list. The reply merges bodies by id: a known id replaces the stored
 	/// entry in place, and a new id is appended. Entries missing from the page are kept.
 	/// </summary>
-	public static void GetList(bool isReq, byte page_id, byte counter_per_page, byte social_type, Message msg)
+	public static void GetList(bool isReq, byte page_id, byte counter_per_page, byte social_type, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -773,7 +773,7 @@ public static class SocialManager
 	/// Reply carries six total counts, then six online counts, one byte each, in list order Friend
 	/// to Apply. The social button badge is then recomputed.
 	/// </summary>
-	public static void GetCount(bool isReq, Message msg)
+	public static void GetCount(bool isReq = true, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -822,7 +822,7 @@ public static class SocialManager
 		{
 			socialBody.friendliness = 1;
 		}
-		ChatSystemManager.HandleLoaclMessage(notice, ChatMessageChannel.SYSTEM, 0);
+		ChatSystemManager.HandleLoaclMessage(notice, ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
 		SocialGUI socialGUI = Control.guiManager.FindGUI(901) as SocialGUI;
 		if (socialGUI != null)
 		{
@@ -834,7 +834,7 @@ public static class SocialManager
 	/// The reply reaches both sender and target. The sender marks friends as blessed, and only the
 	/// target's reply carries the three chest bytes.
 	/// </summary>
-	public static void SendBless(bool isReq, int role_id, Message msg)
+	public static void SendBless(bool isReq, int role_id, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -897,7 +897,7 @@ public static class SocialManager
 			SocialManager.precious_bless_point = msg.GetByte();
 			if (SocialManager.PreciousCanPick)
 			{
-				ChatSystemManager.HandleLoaclMessage("您的好友祝福已满,快去开宝箱吧!", ChatMessageChannel.SYSTEM, 0);
+				ChatSystemManager.HandleLoaclMessage("您的好友祝福已满,快去开宝箱吧!", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
 				Control.fightGUI.SetNotifyNum(BtnFunc.haoyou, 0, (int)SocialManager.CurrentSocialBodyCount[SocialType.Apply] + (SocialManager.PreciousCanPick ? 1 : 0) + MailManager.NewMailCount);
 			}
 		}
@@ -905,7 +905,7 @@ public static class SocialManager
 	/// <summary>
 	/// Loads the chest state: whether it was claimed, current bless points, and the threshold.
 	/// </summary>
-	public static void InitPrecious(bool isReq, Message msg)
+	public static void InitPrecious(bool isReq, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -928,7 +928,7 @@ public static class SocialManager
 		SocialManager.current_bless_point = msg.GetByte();
 		SocialManager.precious_bless_point = msg.GetByte();
 	}
-	public static void CollectPrecious(bool isReq, Message msg)
+	public static void CollectPrecious(bool isReq, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -1003,7 +1003,7 @@ public static class SocialManager
 			SocialManager.get_scene_callback(role_id, scene_id, scene_type, scene_name);
 		}
 	}
-	public static void SendFlower(bool isReq, int role_id, short flower_count, Message msg)
+	public static void SendFlower(bool isReq, int role_id, short flower_count, Message msg = null)
 	{
 		if (isReq)
 		{
@@ -1076,7 +1076,7 @@ public static class SocialManager
 	/// <summary>
 	/// The reply is passed to OnGetRoleProfession if a handler is set. Errors are only logged.
 	/// </summary>
-	public static void GetRoleProfession(bool isReq, int player_id, Message msg)
+	public static void GetRoleProfession(bool isReq, int player_id, Message msg = null)
 	{
 		if (isReq)
 		{

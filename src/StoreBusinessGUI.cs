@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// 商城商场GUI
 /// </summary>
-public class StoreBusinessGUI : IGUI
+public partial class StoreBusinessGUI : IGUI
 {
     private GUIResource guiRes;
     private GuiData gdata;
@@ -100,7 +100,7 @@ public class StoreBusinessGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = (int)GUIName.BusinessGUI;
+        gdata.id = GUIDef.GUI_StoreBusinessGUI;
 
         guiRes = new GUIResource(this.GetType().Name, true);
         gdata.x = (int)guiRes.ox;
@@ -181,7 +181,7 @@ public class StoreBusinessGUI : IGUI
     {
         gdata.isShow = true;
 
-        if (storeGridInt == (int)BusinessManager.EnumStoreTab.Opulence)
+        if (storeGridInt == (int)BusinessManager.EnumStoreTab.LuckyStore)
         {
             InitLuckyStoreDdata();
         }
@@ -256,7 +256,7 @@ public class StoreBusinessGUI : IGUI
         {
             MyGUI.Label(guiRes.rects[(int)RectName.rect6], "限时折扣", CommonText.str30leftStyles[4], 1);
         }
-        else if (storeGridInt == (int)BusinessManager.EnumStoreTab.Opulence)
+        else if (storeGridInt == (int)BusinessManager.EnumStoreTab.LuckyStore)
         {
             MyGUI.Label(guiRes.rects[(int)RectName.rect6], "星界宝库", CommonText.str30leftStyles[4], 1);
         }
@@ -298,7 +298,7 @@ public class StoreBusinessGUI : IGUI
                 DrawSelectInfo();
             }
         }
-        else if (storeGridInt == (int)BusinessManager.EnumStoreTab.Opulence && luckyStoreGUI != null)
+        else if (storeGridInt == (int)BusinessManager.EnumStoreTab.LuckyStore && luckyStoreGUI != null)
         {
             luckyStoreGUI.Draw();
         }
@@ -857,7 +857,7 @@ public class StoreBusinessGUI : IGUI
 
         // While the vault tab's own view is disabled, every event except Close is dropped. The tab
         // grid is also reset to the current tab, so the next Draw does not raise Change again.
-        if (storeGridInt == (int)BusinessManager.EnumStoreTab.Opulence && eventType != (int)GUIEventType.Close
+        if (storeGridInt == (int)BusinessManager.EnumStoreTab.LuckyStore && eventType != (int)GUIEventType.Close
             && luckyStoreGUI != null && !luckyStoreGUI.isGUIEnable())
         {
             selectGridInt = storeGridInt;
@@ -895,7 +895,7 @@ public class StoreBusinessGUI : IGUI
         }
         else if (eventType == (int)GUIEventType.Package)
         {
-            if (Control.guiManager.FindGUI((int)GUIName.SuperPackageGUI) != null)
+            if (Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI) != null)
             {
                 Control.guiManager.CloseGUI(602);
             }
@@ -927,7 +927,7 @@ public class StoreBusinessGUI : IGUI
                 curStoreType = BusinessManager.EnumStoreType.Limit;
                 CheckSellList(curStoreType);
             }
-            else if (storeGridInt == (int)BusinessManager.EnumStoreTab.Opulence)
+            else if (storeGridInt == (int)BusinessManager.EnumStoreTab.LuckyStore)
             {
                 InitLuckyStoreDdata();
             }

@@ -599,7 +599,7 @@ public class TaskManager
 
 
     // <更新所有任务状态>
-    public void UpdateTasksStates(bool isFirstInit)
+    public void UpdateTasksStates(bool isFirstInit = false)
     {
         Task temp;
         List<int> taskIds = new List<int>(tasks.Keys);
@@ -1019,7 +1019,7 @@ public class TaskManager
                 case 108:
                     break;
                 case 109:
-                    IGUI tempGUI1 = Control.guiManager.GetGUIFromID((int)GUIList.eGUIID_EQP_Inlay, "3", null);
+                    IGUI tempGUI1 = Control.guiManager.GetGUIFromID(GUIDef.GUI_EquipStrengthenGUI, "3", null);
                     if (tempGUI1 != null)
                     {
                         Control.guiManager.OpenGUI(tempGUI1);
@@ -1030,7 +1030,7 @@ public class TaskManager
                     }
                     break;
                 case 110:
-                    IGUI tempGUI2 = Control.guiManager.GetGUIFromID((int)GUIList.eGUIID_EQP_Inlay, "2", null);
+                    IGUI tempGUI2 = Control.guiManager.GetGUIFromID(GUIDef.GUI_EquipStrengthenGUI, "2", null);
                     if (tempGUI2 != null)
                     {
                         Control.guiManager.OpenGUI(tempGUI2);
@@ -1041,7 +1041,7 @@ public class TaskManager
                     }
                     break;
                 case 111:
-                    IGUI tempGUI3 = Control.guiManager.GetGUIFromID((int)GUIList.eGUIID_EQP_Inlay, "1", null);
+                    IGUI tempGUI3 = Control.guiManager.GetGUIFromID(GUIDef.GUI_EquipStrengthenGUI, "1", null);
                     if (tempGUI3 != null)
                     {
                         Control.guiManager.OpenGUI(tempGUI3);
@@ -1052,7 +1052,7 @@ public class TaskManager
                     }
                     break;
                 case 113:
-                    Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID((int)GUIList.eGUIID_MinMap_New_Wild, "0", null));
+                    Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(GUIDef.GUI_MapGUI, "0", null));
                     break;
                 case 105:
                     break;
@@ -1097,7 +1097,7 @@ public class TaskManager
         // not already open.
         if (temp == null)
         {
-            if (Control.guiManager.FindGUI((int)GUIList.eGUIID_TaskGUI) == null)
+            if (Control.guiManager.FindGUI(GUIDef.GUI_TaskGUI) == null)
             {
                 Control.guiManager.OpenGUI(new TaskGUI(task));
             }
@@ -1109,7 +1109,7 @@ public class TaskManager
     }
 
     // <接任务与返回任务提交结果>
-    public void AcceptTask(bool isReq, int task_id, Message msg)
+    public void AcceptTask(bool isReq, int task_id, Message msg = null)
     {
         if (isReq)
         {
@@ -1150,7 +1150,7 @@ public class TaskManager
                     }
                     string str = string.Format("接受任务【{0}】", task.name);
                     Control.guiManager.OpenGUI(new TipsInfoGUI(2.0f, str, Color.green, false));
-                    ChatSystemManager.HandleLoaclMessage(str, ChatMessageChannel.eChannel_System, 0);
+                    ChatSystemManager.HandleLoaclMessage(str, ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                     TaskSelect();
 
                     Control.myGuideManager.TriggerGuide(MyGuide.ETrigger.EAcceptMission, task.id.ToString());
@@ -1300,7 +1300,7 @@ public class TaskManager
     }
 
     // <完成任务返回结果确认>
-    public void FinishTask(bool isReq, int task_id, byte pay, Message msg)
+    public void FinishTask(bool isReq, int task_id, byte pay = 0, Message msg = null)
     {
         if (isReq)
         {
@@ -1360,7 +1360,7 @@ public class TaskManager
                     {
                         topMessage = "完成成就任务【";
                     }
-                    ChatSystemManager.HandleLoaclMessage(string.Format("{0}{1}】", topMessage, task.name), ChatMessageChannel.eChannel_System, 0);
+                    ChatSystemManager.HandleLoaclMessage(string.Format("{0}{1}】", topMessage, task.name), ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                     Graphics.SetMissionComplete();
                     if (task.type == Task.TYPE_MAIN)
                     {
@@ -1411,12 +1411,12 @@ public class TaskManager
                         }
                         if (achieveTip != string.Empty)
                         {
-                            ChatSystemManager.HandleLoaclMessage(achieveTip, ChatMessageChannel.eChannel_System, 0);
+                            ChatSystemManager.HandleLoaclMessage(achieveTip, ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                         }
                         UpdateTaskDailyRewardState();
                         if (isHaveReward)
                         {
-                            ChatSystemManager.HandleLoaclMessage("您有未领取的日常活跃度奖励！", ChatMessageChannel.eChannel_System, 0);
+                            ChatSystemManager.HandleLoaclMessage("您有未领取的日常活跃度奖励！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                         }
                         // A daily task is removed after one finish, unlike reward tasks, which can
                         // repeat.
@@ -1527,7 +1527,7 @@ public class TaskManager
     }
 
     // <请求返回日常活跃度奖励领取>
-    public void DailyAward(bool isReq, short huoyue, Message msg)
+    public void DailyAward(bool isReq, short huoyue, Message msg = null)
     {
         if (isReq)
         {
@@ -1603,7 +1603,7 @@ public class TaskManager
     }
 
     // <请求返回刷新竞争任务次数>
-    public void RefreshCompete(bool isReq, Message msg)
+    public void RefreshCompete(bool isReq, Message msg = null)
     {
         if (isReq)
         {
@@ -1943,7 +1943,7 @@ public class TaskManager
             {
                 continue;
             }
-            task.mini_desc = Utils.HandleCutString(task.task_event[task.task_event.Length - 1 - i].desc, 22);
+            task.mini_desc = ChatSystemGUI.CutStringEN(task.task_event[task.task_event.Length - 1 - i].desc, 22);
             task.mini_count = task.task_event[task.task_event.Length - 1 - i].mini_count;
         }
     }

@@ -346,7 +346,7 @@ public class TeamManager
 	}
 
 	//处理创建队伍请求
-	public static void HandleCreateTeam(bool isReq,int sceneId,Message reMsg)
+	public static void HandleCreateTeam(bool isReq,int sceneId,Message reMsg = null)
 	{
 		if(isReq)
 		{
@@ -371,7 +371,7 @@ public class TeamManager
 	}
 
     //处理发送组队邀请请求
-    public static void HandleTeamInvite(bool isReq, int joinId, int sceneId, Message reMsg)
+    public static void HandleTeamInvite(bool isReq, int joinId, int sceneId, Message reMsg = null)
     {
         if (isReq)
         {
@@ -472,7 +472,7 @@ public class TeamManager
         destroyList = null;
     }
 
-    public static void HandleTeamAIInvite(bool isReq, int joinId, int sceneId, byte type, Message reMsg)
+    public static void HandleTeamAIInvite(bool isReq, int joinId, int sceneId, byte type, Message reMsg = null)
     {
         if (isReq)
         {
@@ -550,7 +550,7 @@ public class TeamManager
 
 
     //处理回复组队邀请请求
-    public static void HandleReplyTeamInvite(bool isReq,byte reply,int invitationId,int sceneId,Message reMsg)
+    public static void HandleReplyTeamInvite(bool isReq,byte reply,int invitationId,int sceneId,Message reMsg = null)
     {
 	    if(isReq)
 	    {
@@ -694,7 +694,7 @@ public class TeamManager
 	}
 
 
-	public static void HandleQucikJoinTeam(bool isReq,int sceneId,Message reMsg)
+	public static void HandleQucikJoinTeam(bool isReq,int sceneId,Message reMsg = null)
 	{
 		if(isReq)
 		{
@@ -743,7 +743,7 @@ public class TeamManager
 
 
     //处理离开队伍请求
-    public static void HandleExitTeam(bool isReq, Message reMsg)
+    public static void HandleExitTeam(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -768,7 +768,7 @@ public class TeamManager
     }
 
     //处理强制离开队伍请求
-    public static void HandleEnforceExitTeam(bool isReq, int roleId, Message reMsg)
+    public static void HandleEnforceExitTeam(bool isReq, int roleId, Message reMsg = null)
     {
         if (isReq)
         {
@@ -811,7 +811,7 @@ public class TeamManager
                 {
                     name = "你";
                 }
-                ChatSystemManager.HandleLoaclMessage(name + "加入队伍", null, ChatMessageChannel.team);
+                ChatSystemManager.HandleLoaclMessage(name + "加入队伍", null, ChatMessageChannel.EMSGTYPE_TEAM);
                 break;
             case 1:
                 // The name is taken from the roster before removal; if the member is unknown, the
@@ -821,7 +821,7 @@ public class TeamManager
                 {
                     name = "你";
                 }
-                ChatSystemManager.HandleLoaclMessage(name + "离开队伍", null, ChatMessageChannel.team);
+                ChatSystemManager.HandleLoaclMessage(name + "离开队伍", null, ChatMessageChannel.EMSGTYPE_TEAM);
                 break;
             case 2:
                 name = ExitGroup(id);
@@ -829,7 +829,7 @@ public class TeamManager
                 {
                     name = "你";
                 }
-                ChatSystemManager.HandleLoaclMessage(name + "被请出了队伍", null, ChatMessageChannel.team);
+                ChatSystemManager.HandleLoaclMessage(name + "被请出了队伍", null, ChatMessageChannel.EMSGTYPE_TEAM);
                 break;
             case 3:
                 ShiftLeader(id, name);
@@ -837,7 +837,7 @@ public class TeamManager
                 {
                     name = "你";
                 }
-                ChatSystemManager.HandleLoaclMessage(name + "被任命为队长", null, ChatMessageChannel.team);
+                ChatSystemManager.HandleLoaclMessage(name + "被任命为队长", null, ChatMessageChannel.EMSGTYPE_TEAM);
                 break;
             default:
                 break;
@@ -875,7 +875,7 @@ public class TeamManager
         }
     }
 
-    public static void HandleGetAiTeamInfo(bool isReq, Message msg)
+    public static void HandleGetAiTeamInfo(bool isReq, Message msg = null)
     {
         if (isReq)
         {

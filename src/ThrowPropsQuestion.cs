@@ -8,7 +8,7 @@ public class ThrowPropsQuestion : IGUIEvent
     public void ProcessOK()
     {
         Control.packageManager.ThrowProps(true, iPackage, iWeiZhi);
-        Control.guiManager.CloseGUI(EnumGUI.ID.ST_PropsInfoGUI);
+        Control.guiManager.CloseGUI(GUIDef.GUI_PropsInfoGUI);
     }
     public void ProcessCancel()
     {

@@ -35,13 +35,13 @@ public class TowerManager
 		    switch(status)
 		    {
 		    case 1:
-			    ChatSystemManager.HandleLoaclMessage("主基地已经被毁坏!",ChatMessageChannel.tower);
+			    ChatSystemManager.HandleLoaclMessage("主基地已经被毁坏!",ChatMessageChannel.EMSGTYPE_SYSTEM);
 			    break;
 		    case 2:
-			    ChatSystemManager.HandleLoaclMessage("主基地已严重毁坏!",ChatMessageChannel.tower);
+			    ChatSystemManager.HandleLoaclMessage("主基地已严重毁坏!",ChatMessageChannel.EMSGTYPE_SYSTEM);
 			    break;
 		    case 3:
-			    ChatSystemManager.HandleLoaclMessage("主基地正在被攻击!",ChatMessageChannel.tower);
+			    ChatSystemManager.HandleLoaclMessage("主基地正在被攻击!",ChatMessageChannel.EMSGTYPE_SYSTEM);
 			    break;
 		    default:
 			    break;

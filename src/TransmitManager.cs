@@ -120,7 +120,7 @@ public static class TransmitManager
                     // Points of type normal are filed as flight points; every other type is filed
                     // as a jump point.
                     Dictionary<int, List<TransmitPoint>> scene_trans_map = scene_jump_transmit_map;
-                    if (tp.type == TransmitType.normal)
+                    if (tp.type == TransmitType.Flight)
                     {
                         scene_trans_map = scene_flight_transmit_map;
                     }
@@ -457,7 +457,7 @@ public static class TransmitManager
 
 
     //跳转请求
-    public static void GateTransmit(bool isReq, int current_id, int target_id, Message msg)
+    public static void GateTransmit(bool isReq, int current_id, int target_id, Message msg = null)
     {
         if (isReq)
         {

@@ -5,11 +5,11 @@ public class TrialsBuyInfo : IGUIEvent
     public void ProcessOK()
     {
         TrialsManager.RefeshTrialsTask(true);
-        Control.guiManager.CloseGUI(EnumGUI.ID.ST_TrialsInfoGUI);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
 
     }
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(EnumGUI.ID.ST_TrialsInfoGUI);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 }

@@ -25,7 +25,7 @@ public class TrialsManager
     /// The request and the reply share this method. The reply code is a short; on success the rest
     /// of the message is passed on unread to the open trials window, if one exists.
     /// </summary>
-    public void GetAllTowerInfoDate(bool isReq, Message reMsg)
+    public void GetAllTowerInfoDate(bool isReq = true, Message reMsg = null)
     {
         if (isReq)
         {
@@ -70,7 +70,7 @@ public class TrialsManager
     //Message:task_new----【刷新试炼任务】
     // 参数：none
     //返回：short,0，成功，-1，失败 -2,服务器错误， -3,你的余额不足 -4,玩家等级不足,没有刷新的任务。
-    public static void RefeshTrialsTask(bool isReq, Message reMsg)
+    public static void RefeshTrialsTask(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -164,7 +164,7 @@ public class TrialsManager
 
         GUI.Label(tipRect, string.Format("试炼进度:{0}/{1}", iHadKillCount, iKillCount), CommonText.str24middleStyles[12]);
     }
-    public static void StartTrial(bool isReq, int task_id, Message reMsg)
+    public static void StartTrial(bool isReq, int task_id, Message reMsg = null)
     {
         if (isReq)
         {

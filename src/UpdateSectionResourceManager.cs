@@ -399,7 +399,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
     /// 初始化分段资源信息
     /// </summary>
     /// <param name="msg"></param>
-    public void INIT(bool isReq, Message msg)
+    public void INIT(bool isReq, Message msg = null)
     {
         if (isReq)
         {
@@ -492,7 +492,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
     }
 
     //领取资源激励
-    public void ReceiveReward(bool isReq, int reward_id, Message msg)
+    public void ReceiveReward(bool isReq, int reward_id, Message msg = null)
     {
         if (isReq)
         {

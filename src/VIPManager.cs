@@ -36,7 +36,7 @@ public class VIPManager
     /// Request and reply share this method. The reply gives level, recharged ingots, the amount for
     /// the next level, then the permission list.
     /// </summary>
-    public void InitVipPermission(bool isReq, Message reMsg)
+    public void InitVipPermission(bool isReq = true, Message reMsg = null)
     {
         if (isReq)
         {
@@ -137,7 +137,7 @@ public class VIPManager
         }
     }
 
-    public void InitVipRewardData(bool isReq, Message reMsg)
+    public void InitVipRewardData(bool isReq = true, Message reMsg = null)
     {
         if (isReq)
         {
@@ -293,7 +293,7 @@ public class VIPManager
     /// type 0 claims today's daily reward; any other value is the VIP level whose level reward is
     /// claimed. The reply echoes it back as req_type.
     /// </summary>
-    public void GetVipReward(bool isReq, int type, Message reMsg)
+    public void GetVipReward(bool isReq, int type = 0, Message reMsg = null)
     {
         if (isReq)
         {

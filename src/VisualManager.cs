@@ -131,7 +131,7 @@ public class VisualManager
             return null;
         }
         
-        float dist = (position - DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
+        float dist = (position - ComponentEngine.DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
         if (dist > ShockDistanceLimitSqr)
         {
             return null;
@@ -274,7 +274,7 @@ public class VisualManager
         {
             return null;
         }
-        float dist = (bone.position - DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
+        float dist = (bone.position - ComponentEngine.DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
         if (dist > VisualDistanceLimitSqr)
         {
             return null;
@@ -409,7 +409,7 @@ public class VisualManager
         {
             return null;
         }
-        float dist = (go.transform.position - DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
+        float dist = (go.transform.position - ComponentEngine.DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
         if (dist > SoundDistanceLimitSqr)
         {
             return null;

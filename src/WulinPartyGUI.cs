@@ -378,8 +378,8 @@ public class WulinPartyGUI : IGUI
 
                     KeyValuePair<SocialType, string>[] tabs = new KeyValuePair<SocialType, string>[]
                     {
-                    new KeyValuePair<SocialType, string>(SocialType.FRIEND,"好友"),
-                    new KeyValuePair<SocialType, string>(SocialType.LAST_CONNECT,"最近联系"),
+                    new KeyValuePair<SocialType, string>(SocialType.Friend,"好友"),
+                    new KeyValuePair<SocialType, string>(SocialType.Contact,"最近联系"),
                     };
 
                     Control.guiManager.OpenGUI(new SocialMiniGUI(pos, OnSelectPlayer, tabs));

@@ -136,7 +136,7 @@ namespace ComponentEngine {
         }
 
         public void PlayIdle(bool replay = false, float scale = 1f) {
-            WingComponent wing = Entity.GetComponent<WingComponent>() as WingComponent;
+            MountComponent wing = Entity.GetComponent<MountComponent>() as MountComponent;
             if (wing && wing.wing_node) {
                 wing.PlayIdle();
             }
@@ -145,7 +145,7 @@ namespace ComponentEngine {
             PlayAnimation(animation, -1f, replay, scale);
         }
 
-        public void PlayMove(int actionflag, float time = 0, bool replay = false, float scale = 1f) {
+        public void PlayMove(int actionflag = 1, float time = 0, bool replay = false, float scale = 1f) {
             if (current_status == ActorStatus.PlayDeath || is_dying) {
                 return;
             }
@@ -160,7 +160,7 @@ namespace ComponentEngine {
             }
 
             bool isScene = DomeSceneCore.Instance.eSceneType == ESceneType.EScene;
-            WingComponent wing = Entity.GetComponent<WingComponent>() as WingComponent;
+            MountComponent wing = Entity.GetComponent<MountComponent>() as MountComponent;
             if (wing && wing.wing_node) {
                 wing.PlayMove(scale);
             }
@@ -230,7 +230,7 @@ namespace ComponentEngine {
             if (!this.animation) {
                 return;
             }
-            WingComponent wing = Entity.GetComponent<WingComponent>() as WingComponent;
+            MountComponent wing = Entity.GetComponent<MountComponent>() as MountComponent;
             if (wing && wing.wing_node) {
                 wing.FreezeAnimation();
             }
@@ -602,8 +602,8 @@ namespace ComponentEngine {
             if (current_action.skill_helper != null) {
                 // A unit retargets or turns on the first action of a skill, on any action not
                 // triggered after time-up, and on a time-up action that can turn.
-                if (current_action.action_index == 0 || action.triger_mode != Action.TrigerMode.TrigerAfterTimeUp ||
-                    (action.triger_mode == Action.TrigerMode.TrigerAfterTimeUp && action.can_turn)) {
+                if (current_action.action_index == 0 || action.triger_mode != ActionTriggerMode.Auto ||
+                    (action.triger_mode == ActionTriggerMode.Auto && action.can_turn)) {
                     if (current_action.skill_helper.has_target_pos) {
                         TurnTo(current_action.skill_helper.target_pos);
                     }
@@ -809,7 +809,7 @@ namespace ComponentEngine {
                         // An action triggered after time-up follows on its own. Any other next
                         // action waits for input, so the helper is cached for a later combo and
                         // the actor goes idle.
-                        if (next_action.action.triger_mode == Action.TrigerMode.TrigerAfterTimeUp) {
+                        if (next_action.action.triger_mode == ActionTriggerMode.Auto) {
                             if (this.combatAction != null) {
                                 unit.FinishAction(this.combatAction);
                                 combatAction = null;

@@ -37,7 +37,7 @@ namespace ComponentEngine
     }
     /// <summary>
     /// One action of a skill. action_index is its position in skill.actions, and stage_id groups it
-    /// with the Normal actions that follow it.
+    /// with the Auto actions that follow it.
     /// </summary>
     public class ActionHelper
     {
@@ -110,12 +110,12 @@ namespace ComponentEngine
         }
 
         /// <summary>
-        /// A Normal action joins the current stage, and any other trigger mode opens a new one. For
-        /// example, Normal, Click, Normal, Click gives stages 0, 1, 1, 2.
+        /// An Auto action joins the current stage, and any other trigger mode opens a new one. For
+        /// example, Auto, Click, Auto, Click gives stages 0, 1, 1, 2.
         /// </summary>
         public static void GenActionHelperStage(ActionHelper action_helper, ref int stage_counter)
         {
-            if (action_helper.action.triger_mode == ActionTriggerMode.Normal)
+            if (action_helper.action.triger_mode == ActionTriggerMode.Auto)
             {
                 action_helper.stage_id = stage_counter;
             }

@@ -1,6 +1,3 @@
-using DataTable;
-
-
 namespace ComponentEngine
 {
     /// <summary>

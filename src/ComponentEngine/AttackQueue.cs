@@ -190,7 +190,7 @@ namespace ComponentEngine
 				return;
 			}
 			//只在演出起始点对冷却处理
-			if (action_helper.action_index != 0 && action_helper.action.triger_mode == ActionTriggerMode.Normal) {
+			if (action_helper.action_index != 0 && action_helper.action.triger_mode == ActionTriggerMode.Auto) {
 				return;
 			}
 			

@@ -103,7 +103,7 @@ namespace ComponentEngine
 					return;
 				}
 				GUI.DrawTexture(bgRect,tex);
-				DrawBattleNumber(iValue,iScaleSize,numberRect.x,numberRect.y,numberRect.width,numberRect.height,CommonTexture2.NumberStyle5);
+				Graphics.DrawBattleNumber(iValue,iScaleSize,numberRect.x,numberRect.y,numberRect.width,numberRect.height,CommonTexture2.NumberStyle5);
 			}
 			if (isDrawCrit)
 			{

@@ -1,5 +1,3 @@
-using DataTable;
-
 namespace ComponentEngine
 {
     /// <summary>

@@ -155,6 +155,7 @@ namespace ComponentEngine
 		EElite = 2,
 		EBoss = 3,
 		EWorldBoss = 4,
+		TollGate = 5,		//关卡怪
 	}
 
 	/// <summary>

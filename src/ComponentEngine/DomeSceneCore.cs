@@ -1413,7 +1413,7 @@ namespace ComponentEngine
 
             // This records the first action of a skill, or any action that is not passive, for the
             // local player only.
-            if (action_helper.action_index == 0 || action_helper.action.triger_mode != ATriggerMode.Passivity)
+            if (action_helper.action_index == 0 || action_helper.action.triger_mode != ActionTriggerMode.Auto)
             {
                 this.localPlayerAttack = action_helper;
                 this.current_target = current_target;

@@ -274,9 +274,7 @@ namespace ComponentEngine
            : base(role, begin)
         {
             iStatus = status;
-            // This status message is tagged with the death type, so handlers that switch on
-            // actionType will treat it as a death message.
-            actionType = EFrameSyncType.EDeath;
+            actionType = EFrameSyncType.EStatusSync;
         }
     }
 

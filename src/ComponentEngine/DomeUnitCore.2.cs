@@ -283,7 +283,7 @@ namespace ComponentEngine
 		{
 			// For follow-up actions that trigger on action end, the entry from the first action is
 			// kept rather than overwritten.
-			if(action_helper.action_index == 0 || action_helper.action.triger_mode != EffectTrigerModeTypes.action_over)
+			if(action_helper.action_index == 0 || action_helper.action.triger_mode != ActionTriggerMode.Auto)
 			{
 				AttackCache cache = new AttackCache ();
 				cache.iAttackNumber = action_helper.iAttackNumber;
@@ -352,20 +352,20 @@ namespace ComponentEngine
 
 			if (model != null)
 			{
-				WingComponent wingComponent = GetComponent<WingComponent>();
+				MountComponent wingComponent = GetComponent<MountComponent>();
 				if (!wingComponent)
 				{
-					wingComponent = AddComponent<WingComponent>();
+					wingComponent = AddComponent<MountComponent>();
 				}
 
 				wingComponent.SetModel(model);
 			}
 			else
 			{
-				WingComponent wingComponent = GetComponent<WingComponent>();
+				MountComponent wingComponent = GetComponent<MountComponent>();
 				if (wingComponent)
 				{
-					RemoveComponent(typeof (WingComponent));
+					RemoveComponent(typeof (MountComponent));
 				}
 			}
 		}
@@ -374,7 +374,7 @@ namespace ComponentEngine
 		{
 			get
 			{
-				WingComponent wingCompnent = GetComponent<WingComponent>();
+				MountComponent wingCompnent = GetComponent<MountComponent>();
 				return wingCompnent && wingCompnent.wing_node;
 			}
 		}
@@ -528,7 +528,7 @@ namespace ComponentEngine
 					if (damage.iHurt != 0)
 					{
 						// A factor above 1000 is shown as a critical hit.
-						Draw.AddPromptMsg(new CombatPromptMsg(damage.castUnit, damage.iHurt,isDamage:true,isCritical:(damage.iFactor>1000)));
+						Draw.AddPromptMsg(new CombatPromptMsg(damage.castUnit, damage.iHurt, true, damage.iFactor > 1000, false));
 					}
 
 					IsInBattle = true;

@@ -122,5 +122,18 @@ namespace ComponentEngine
                 }
             }
         }
+        public void FreezeAnimation()
+        {
+            // Holds the pose of this moment, as the rider's freeze does; PlayIdle or PlayMove
+            // starts the clips again.
+            for (int i = 0; i < animations.Count; i++)
+            {
+                animations[i].Sample();
+                foreach (AnimationState item in animations[i])
+                {
+                    item.enabled = false;
+                }
+            }
+        }
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using DataTable;
 
 namespace ComponentEngine
 {

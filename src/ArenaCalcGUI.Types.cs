@@ -1,0 +1,5 @@
+public enum OnCalc
+{
+	CloseWindow = 0,
+	ExitCalc = 1,
+}

@@ -1,0 +1,90 @@
+/// <summary>
+/// Rect and image ids of Resources/Layout/AuctionMainGUI.
+/// </summary>
+public enum UIELEMENT
+{
+	TITLE = 0,
+	TITLE_TEXT = 1,
+	BTN_RETURN = 2,
+	MENU_AREA = 3,
+	MENU_BTN = 4,
+	GOLD_FRAME = 5,
+	GOLD_VALUE = 6,
+	ADD_GOLD = 7,
+	QUALITY_FRAME = 8,
+	QUALITY_TEXT = 9,
+	QUALITY_ARROW = 10,
+	QUALITY_BTN = 11,
+	SERCH_LEVEL_WINDOW = 12,
+	SERCH_LEVEL_BTN = 13,
+	LIST_FRAMEWORK = 14,
+	MIDDLE_FRAME = 15,
+	SERCH = 16,
+	TWO_LEVEL_BTN = 17,
+	TOP_FRAME = 18,
+	ACTION_BLACK_BACK = 19,
+	ACTION_TEXT_AREA = 20,
+	SEARCH_ICON = 21,
+	INFO_TEXT = 22,
+	HEAD_FRAME = 23,
+	COLUMN1 = 24,
+	COLUMN2 = 25,
+	COLUMN4 = 26,
+	COLUMN5 = 27,
+	LIST_AREA = 28,
+	LIST_TITLE_FRAME = 29,
+	FRAME_COLUMN1 = 30,
+	ICON_COLUMN1 = 31,
+	TEXT_NAME = 32,
+	COLUMN1_TEXT = 33,
+	TEXT_COLUMN2 = 34,
+	ICON_COLUMN4 = 35,
+	TEXT_COLUMN4 = 36,
+	TEXT_COLUMN5 = 37,
+	BUYER_NAME = 38,
+	COLUMN5_BTN = 39,
+	SLIDE = 40,
+	TOP_SCREEN_SHADE = 41,
+	BOTTOM_SCREEN_SHADE = 42,
+	BOTTOM_FRAME = 43,
+	COUNT_FRAME = 44,
+	COUNT_TEXT = 45,
+}
+
+/// <summary>
+/// Rect and image ids of Resources/Layout/PutOnTheShelfGUI (the listing view, drawn in the same group).
+/// </summary>
+public enum UIELEMENT_PUTON
+{
+	TOP_PUTON_AREA = 0,
+	PUT_ON_FRAME = 1,
+	PRODUCT_PICTURE_FRAME = 2,
+	ITEM_NAME = 3,
+	ITEM_PRICE_FRAME = 4,
+	ITEM_PRICE_INPUT = 5,
+	SALES_PRICE_INFO = 6,
+	CENTER_PUTON_AREA = 7,
+	FRIEND_BTN = 8,
+	PUT_ON_INPUT_AREA = 9,
+	PUT_ON_BTN = 10,
+	PACKAGE_PROPS_AREA = 11,
+	ITEM_CHOOSE_BACKGROUND = 12,
+	ITEM_PICTURE_FRAME = 13,
+	ITEM_PICTURE_BACKGROUND = 14,
+	ITEM_NAME2 = 15,
+	ITEM_LEVEL = 16,
+	ITEM_CHOOSE_BTN = 17,
+	SLIDE_PAG = 18,
+	TOP_SCREEN_SHADE = 19,
+	BOTTOM_SCREEN_SHADE = 20,
+}
+
+/// <summary>
+/// Indices into CommonText.textColors and the style arrays.
+/// </summary>
+public enum TextColor
+{
+	White = 0,
+	Orange = 4,
+	Red = 7,
+}

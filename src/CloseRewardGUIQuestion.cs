@@ -1,0 +1,17 @@
+/// <summary>
+/// Asked when the reward window closes with rewards left: OK (come back later) closes the reward
+/// window too.
+/// </summary>
+public class CloseRewardGUIQuestion : IGUIEvent
+{
+	public void ProcessOK()
+	{
+		Control.guiManager.CloseGUI();
+		Control.guiManager.CloseGUI(552);
+	}
+
+	public void ProcessCancel()
+	{
+		Control.guiManager.CloseGUI();
+	}
+}

@@ -1,0 +1,4 @@
+public enum GuiIconId
+{
+	CollectionActivity = GUIDef.GUI_CollectionGUI,
+}

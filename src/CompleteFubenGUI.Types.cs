@@ -1,0 +1,4 @@
+public enum GuiIndex
+{
+	GI_CompleteFuben = GUIDef.GUI_CompleteFubenGUI,
+}

@@ -1,0 +1,4 @@
+public enum GUIZindex
+{
+	PayActivityMainGUI = GUIDef.GUI_PayActivityMainGUI,
+}

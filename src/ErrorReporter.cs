@@ -1,0 +1,6 @@
+/// <summary>
+/// Control keeps one in Control.errorReporter; nothing is reported through it.
+/// </summary>
+public class ErrorReporter
+{
+}

@@ -1,0 +1,4 @@
+public enum EAnswerType
+{
+	Answer_Cancel = 0,
+}

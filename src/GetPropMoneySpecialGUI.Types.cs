@@ -1,0 +1,7 @@
+/// <summary>
+/// Index into CommonTexture2.PropsColorBGSquare.
+/// </summary>
+public enum EnumColor
+{
+	White = 0,
+}

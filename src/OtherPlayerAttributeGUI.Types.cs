@@ -1,0 +1,7 @@
+/// <summary>
+/// OtherPlayerAttributeGUI events.
+/// </summary>
+public enum GUIEvents
+{
+    BUTTONCLICK = 0,
+}

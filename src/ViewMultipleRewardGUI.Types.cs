@@ -1,0 +1,8 @@
+/// <summary>
+/// ViewMultipleRewardGUI events.
+/// </summary>
+public enum ViewMultipleRewardGUIEvent
+{
+    Close = 0,
+    View = 1,
+}

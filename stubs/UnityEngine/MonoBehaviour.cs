@@ -1,0 +1,109 @@
+// Part of the stand-in for the Unity engine: MonoBehaviour (scripts) and coroutines.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool awoken, started;
+		internal List<Coroutine> routines = new List<Coroutine>();
+
+		internal override Object Clone()
+		{
+			MonoBehaviour b = (MonoBehaviour)base.Clone();
+			b.awoken = b.started = false;
+			b.routines = new List<Coroutine>();
+			return b;
+		}
+
+		// Runs the routine up to its first yield now, then once a frame after Update.
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			Coroutine c = new Coroutine(routine);
+			routines.Add(c);
+			c.Step();
+			return c;
+		}
+
+		public void StopCoroutine(IEnumerator routine) => routines.RemoveAll(c => c.root == routine && c.Stop());
+		public void StopCoroutine(Coroutine routine) => routines.RemoveAll(c => c == routine && c.Stop());
+		public void StopAllCoroutines() => routines.RemoveAll(c => c.Stop());
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+	// A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly IEnumerator root;
+		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		object wait;
+		float resumeAt;
+		int yieldFrame;
+		internal bool done;
+
+		internal Coroutine(IEnumerator routine)
+		{
+			root = routine;
+			stack.Push(routine);
+		}
+
+		internal bool Stop() => done = true;
+
+		// Whatever was yielded lets it go on no earlier than the next frame.
+		internal bool Ready => !done && Time.frameCount > yieldFrame && (wait switch
+		{
+			WaitForSeconds _ => Time.time >= resumeAt,
+			WWW w => w.isDone,
+			AsyncOperation a => a.isDone,
+			Coroutine c => c.done,
+			_ => true
+		});
+
+		internal void Step()
+		{
+			while (!done)
+			{
+				IEnumerator top = stack.Peek();
+				bool more;
+				try
+				{
+					more = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+					done = true;
+					return;
+				}
+				if (!more)
+				{
+					stack.Pop();
+					done = stack.Count == 0;
+					continue;
+				}
+				if (top.Current is IEnumerator nested)
+				{
+					stack.Push(nested);
+					continue;
+				}
+				wait = top.Current;
+				yieldFrame = Time.frameCount;
+				if (wait is WaitForSeconds s)
+					resumeAt = Time.time + s.seconds;
+				return;
+			}
+		}
+	}
+}
