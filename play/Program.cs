@@ -57,10 +57,9 @@ static class Program
 			Console.WriteLine($"{d.Kind} \"{d.Text}\" at ({d.Rect.x:0},{d.Rect.y:0},{d.Rect.width:0},{d.Rect.height:0})");
 	}
 
-	static string FindRoot()
+	// The project root: the folder above this source file's folder.
+	static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string file = "")
 	{
-		string dir = AppContext.BaseDirectory;
-		while (dir != null && !Directory.Exists(Path.Combine(dir, "Resources"))) dir = Path.GetDirectoryName(dir);
-		return dir ?? Directory.GetCurrentDirectory();
+		return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), ".."));
 	}
 }

@@ -109,6 +109,10 @@ public class Resource
 		{
 			uibaseTextureDict.Clear();
 		}
+		//公共字体、按钮式样和贴图随基础界面贴图一起加载和释放
+		CommonFont.Load(load);
+		CommonStyle.Load(load);
+		CommonTexture2.Load(load);
 	}
 
 	public static void LoadLogoTexture(bool load)

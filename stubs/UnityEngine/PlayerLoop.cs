@@ -33,6 +33,7 @@ namespace UnityEngine
 			Application.levels.Clear();
 			Time.Reset();
 			PlayerPrefs.prefs = null;
+			Host.Clear();
 		}
 
 		// One frame without the GUI: level load, Start, FixedUpdate, Update, coroutines, LateUpdate, destroys.

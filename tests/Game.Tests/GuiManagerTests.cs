@@ -20,7 +20,7 @@ public class GuiManagerTests
 		public void Action() { }
 		public void Draw()
 		{
-			if (GUI.Button(new Rect(100, 100, 200, 50), name))
+			if (MyGUI.Button(new Rect(100, 100, 200, 50), name, CommonStyle.buttonStyle))
 			{
 				clicks++;
 			}

@@ -9,11 +9,7 @@ public class ModelTests
 {
 	static void Setup()
 	{
-		string root = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(root, "Resources")))
-		{
-			root = Path.GetDirectoryName(root);
-		}
+		string root = GameRun.Root;
 		PlayerLoop.Setup(Path.Combine(root, "Resources"), Path.Combine(Path.GetTempPath(), "ModelTests-" + Guid.NewGuid().ToString("N")));
 		Control.enumManager = new EnumManager();
 		Control.equipmentManager = new EquipmentManager();

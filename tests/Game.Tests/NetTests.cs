@@ -8,11 +8,7 @@ public class NetTests
 	[Fact]
 	public void LoginThroughTheServerStandInOpensTheServerChoice()
 	{
-		string root = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(root, "Resources")))
-		{
-			root = Path.GetDirectoryName(root);
-		}
+		string root = GameRun.Root;
 		PlayerLoop.Setup(Path.Combine(root, "Resources"), Path.Combine(Path.GetTempPath(), "NetTests-" + Guid.NewGuid().ToString("N")));
 		StandIn.GameServer server = new StandIn.GameServer(Path.Combine(root, "stubs", "GameServer", "replies", "login.txt"), null);
 		int port = server.Listen(0);

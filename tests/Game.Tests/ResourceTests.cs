@@ -7,11 +7,7 @@ public class ResourceTests
 {
 	static void Setup()
 	{
-		string root = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(root, "Resources")))
-		{
-			root = Path.GetDirectoryName(root);
-		}
+		string root = GameRun.Root;
 		PlayerLoop.Setup(Path.Combine(root, "Resources"), Path.Combine(Path.GetTempPath(), "ResourceTests-" + Guid.NewGuid().ToString("N")));
 	}
 

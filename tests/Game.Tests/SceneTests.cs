@@ -9,11 +9,7 @@ public class SceneTests
 	[Fact]
 	public void LocalPlayerBornFromItsMessageIsKeptByIdAndFreedWhenTheAccountQuits()
 	{
-		string root = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(root, "Resources")))
-		{
-			root = Path.GetDirectoryName(root);
-		}
+		string root = GameRun.Root;
 		PlayerLoop.Setup(Path.Combine(root, "Resources"), Path.Combine(Path.GetTempPath(), "SceneTests-" + Guid.NewGuid().ToString("N")));
 		new GameObject("Control").AddComponent<Control>();
 		for (int i = 0; i < 300 && Control.gameStatus != Control.STATUS_LOGO; i++)

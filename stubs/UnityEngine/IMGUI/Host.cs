@@ -46,6 +46,23 @@ namespace UnityEngine
 			return false;
 		}
 
+		// A mouse-down at (x1,y1), then one frame each of `steps` held-button moves evenly to (x2,y2), then the mouse-up there.
+		public static void Drag(float x1, float y1, float x2, float y2, int steps)
+		{
+			queue.Enqueue(new Input1 { Type = EventType.MouseDown, Point = new Vector2(x1, y1) });
+			for (int i = 1; i <= steps; i++)
+				queue.Enqueue(new Input1 { Type = EventType.MouseDrag, Point = new Vector2(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps) });
+			queue.Enqueue(new Input1 { Type = EventType.MouseUp, Point = new Vector2(x2, y2) });
+		}
+
+		// Forgets queued input and what was drawn (a new run).
+		internal static void Clear()
+		{
+			queue.Clear();
+			typing.Clear();
+			LastFrame = new List<Drawn>();
+		}
+
 		// The n-th text field drawn in the next frame (counted from 1) returns text; an open
 		// on-screen keyboard takes it instead and reports done.
 		public static void Type(int n, string text) { typing[n] = text; }
@@ -90,6 +107,7 @@ namespace UnityEngine
 				switch (ev.Type)
 				{
 					case EventType.MouseDown: Input.mouse = ev.Point; Input.mouseDown = Input.mouseHeld = true; break;
+					case EventType.MouseDrag: Input.mouse = ev.Point; break;
 					case EventType.MouseUp: Input.mouse = ev.Point; Input.mouseUp = true; Input.mouseHeld = false; break;
 					case EventType.KeyDown: Input.keyDown = ev.Key; break;
 					case EventType.KeyUp: Input.keyUp = ev.Key; break;
