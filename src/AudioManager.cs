@@ -151,7 +151,7 @@ public class AudioManager : MonoBehaviour
     public float musicVolume
     {
         get { return musicVol; }
-        // Writes straight to musicSource, so this must not be set before Start has created it.
+        // Writes straight to musicSource, so this must not be set before Awake has created it.
         set
         {
             musicVol = value;
@@ -184,7 +184,9 @@ public class AudioManager : MonoBehaviour
     Dictionary<string, AudioInfo> musicDictionary = new Dictionary<string, AudioInfo>();
     List<string> loadFailedList = new List<string>();
 
-    void Start()
+    // The sources exist as soon as the manager does: a window opened while Control.LoadStart
+    // still runs (Config.InitSystem's install prompt) plays its sound in that same frame.
+    void Awake()
     {
         for (int i = 0; i < soundSources.Length; ++i)
         {

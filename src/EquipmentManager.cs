@@ -1345,6 +1345,11 @@ public class EquipmentManager
 
         // Reset only after the guard, so if data is missing the previous count is kept.
         iCanDevelopCount = 0;
+        // The develop tables load on first use (Props.CalCulateTotalAttr loads the first two).
+        if (tableStrengthen == null) { tableStrengthen = new TableStrengthen(); }
+        if (tableHitStars == null) { tableHitStars = new TableHitStars(); }
+        if (tableFengLing == null) { tableFengLing = new TableFengLing(); }
+        if (tableRemoveStone == null) { tableRemoveStone = new TableRemoveStone(); }
 
         for (int i = 0; i < DressEquipDevelop.Length; i++)
         {

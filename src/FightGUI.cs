@@ -954,6 +954,7 @@ public class FightGUI : MonoBehaviour
         }
         ChatMiniGUI.Instance.Action();
         ChatBubbleGUI.Instance.Action();
+        ChatBillboardGUI.Instance.Action();
 	}
 	
 	/// <summary>
@@ -1559,6 +1560,7 @@ public class FightGUI : MonoBehaviour
 			}
 
 			ChatBubbleGUI.Instance.Draw();
+			ChatBillboardGUI.Instance.Draw();
 		}
 	}
 	

@@ -358,6 +358,11 @@ public class GUIManager : MonoBehaviour
 		{
 			return new MapGUI();
 		}
+		if (id == GUIDef.GUI_NPCBusinessGUI)
+		{
+			// NPC function 商店: param is the shop's NPC id.
+			return new NPCBusinessGUI(page, name);
+		}
 		return null;
 	}
 }

@@ -125,6 +125,8 @@ public class HeroSoulManager
         }
         else if (isReq)
         {
+            // The reply below reads the skill list; outside a dungeon nothing has asked for it yet.
+            Control.playerManager.CheckSkillData();
             //点击武魂按钮，发送请求消息，让服务器计算武魂数据
             Message msg = new Message((short)1600);
             // Request 1600 has no body. The server's answer comes back through this same method

@@ -737,7 +737,13 @@ public class PlayerManager
                         // Level must already be set by ReadInitGameData so the tip window starts
                         // at the right level.
                         GetLoadingTips(true, player.iLevel);
+                        // The HUD buttons open to this level, and the systems open now are the
+                        // baseline a level-up compares against.
+                        Control.fightGUI.UpdateButtons();
+                        Control.fightGUI.CheckSystemOpen(0);
                         Control.npcManager.LoadNPCTalksFromDat();
+                        TransmitManager.LoadAllTransmitDatas();
+                        TransmitManager.LoadMonsterTrackData();
                         Control.sceneManager.ReqSceneData(SceneManager.serverSceneID);
                         DeviceInterface.TransData(player.id.ToString(), player.strName, player.iLevel.ToString(), MessageHandler.serverList.GetCurLoginSever().id.ToString(),
                             MessageHandler.serverList.GetCurLoginSever().name, string.Empty);

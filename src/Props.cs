@@ -62,8 +62,8 @@ public class Props
 		public int iNeedLevelType;      //1角色等级 2VIP等级
 		public int iMinLevel;
 		public int iMaxLevel;
-		public int iLeftNum;
-		public int iLeftBuyCount;
+		public int iLeftNum = -1;       //-1不限量: NPC goods and bag items carry no stock
+		public int iLeftBuyCount = -1;  //-1不限购
 		public int iLeftRefreshTime;
 		public int iLeftTime;
 		public string strSeller;
@@ -79,8 +79,8 @@ public class Props
 		}
 	}
 
-	public long id;                     //GUID, 0以下为空格子
-	public int iPropsId;
+	public long id = -1;                //GUID, 0以下为空格子; a blank slot has id and iPropsId -1
+	public int iPropsId = -1;
 	public string strName;
 	public int iQuality;
 	public string strPictureName;

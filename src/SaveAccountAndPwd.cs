@@ -33,7 +33,8 @@ public class SaveAccountAndPwd : IGUIEvent
         }
         else if(saveType == EnumSaveAccountType.ModifySave)
         {
-            // Both password windows close before the login window is filled in.
+            // The prompt and both password windows close before the login window is filled in.
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
             Control.guiManager.CloseGUI(GUIDef.GUI_ModifyPasswordGUI);
             Control.guiManager.CloseGUI(GUIDef.GUI_QuickEnterGameGUI);            
             UserLoginGUI guilogin = (UserLoginGUI)Control.guiManager.FindGUI(GUIDef.GUI_UserLoginGUI);

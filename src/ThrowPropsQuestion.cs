@@ -8,7 +8,7 @@ public class ThrowPropsQuestion : IGUIEvent
     public void ProcessOK()
     {
         Control.packageManager.ThrowProps(true, iPackage, iWeiZhi);
-        Control.guiManager.CloseGUI(GUIDef.GUI_PropsInfoGUI);
+        Control.guiManager.CloseGUI();
     }
     public void ProcessCancel()
     {

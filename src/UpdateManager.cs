@@ -187,6 +187,8 @@ public class UpdateManager : MonoBehaviour
     private void DoCheckVer()
     {
         startTime = Time.realtimeSinceStartup;
+        // The check and the resource files are fetched from the update server the settings name.
+        DOWNLOAD_URL = REMOTE_URL;
         if (Config.enableAnySDK)
         {
             anysdk_channel = DeviceInterface.AnySDK_GetChannelID();

@@ -27,7 +27,7 @@ namespace UnityEngine
 
 		static string RunFolder(string name) => Directory.CreateDirectory(Path.Combine(PlayerLoop.runFolder, name)).FullName;
 
-		// The load happens at the start of the next frame (levels are empty scenes).
+		// The load happens at the start of the next frame (levels hold only their main camera).
 		public static void LoadLevel(string name) => LoadLevelAsync(name);
 
 		public static AsyncOperation LoadLevelAsync(string name)

@@ -147,7 +147,8 @@ namespace UnityEngine
 			return true;
 		}
 
-		// The pending level is empty: every object not kept is destroyed, then the rest hear OnLevelWasLoaded.
+		// The pending level holds only its main camera: every object not kept is destroyed, the
+		// level's camera comes in, then the rest hear OnLevelWasLoaded.
 		static void LoadLevel()
 		{
 			AsyncOperation op = pendingLoad;
@@ -155,6 +156,7 @@ namespace UnityEngine
 			foreach (GameObject go in Live())
 				if (go.transform.parent == null && !go.kept)
 					DestroyNow(go);
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			Application.loadedLevelName = pendingLevel;
 			if (!Application.levels.Contains(pendingLevel))
 				Application.levels.Add(pendingLevel);

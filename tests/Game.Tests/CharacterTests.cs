@@ -1,0 +1,253 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J22-J27: attributes, bag, warehouse, equipment, strengthening and gems, extraction settings, in the
+/// world of world.txt with the bag and answers of character.txt.
+/// </summary>
+public class CharacterTests
+{
+	static GameRun World()
+	{
+		GameRun game = new GameRun(GameRun.Replies("world.txt") + GameRun.Replies("character.txt"));
+		// The bag and the worn equipment live in static fields; an earlier test's role lets go of
+		// them as the game does when a role is left (ActorManager.FreeData).
+		Control.packageManager.Reset();
+		Control.equipmentManager.Reset();
+		game.EnterWorld();
+		return game;
+	}
+
+	static string Drawn()
+	{
+		return string.Join("\n", Host.LastFrame.Select(d => d.Kind + " " + d.Text + " " + d.Rect));
+	}
+
+	/// <summary>The HUD's portrait opens the role screen: equipment left, attributes right.</summary>
+	static void OpenAttributes(GameRun game)
+	{
+		Host.Click(60, 40);
+		Assert.True(game.Sees("角色属性"), Drawn());
+	}
+
+	/// <summary>The role screen's bag tab (beside the equipment slots) puts the bag on the right.</summary>
+	static void OpenBag(GameRun game)
+	{
+		OpenAttributes(game);
+		Host.Click(590, 295);
+		Assert.True(game.Sees("仓库"), Drawn());
+		Assert.True(game.Received("1300 INIT_PACKAGE byte:1"), game.Log);
+		game.Frames(2);
+	}
+
+	/// <summary>Clicks bag slot i (from 0, four a row) and waits for the item window to show name.</summary>
+	static void ClickBagSlot(GameRun game, int i, string name)
+	{
+		// A tip of the last action holds the focus until it fades; input waits for awaited answers.
+		Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is FullScreenGUI && Control.inputManager.GetState()), Drawn());
+		Host.Click(795 + i % 4 * 100, 145 + i / 4 * 100);
+		Assert.True(game.Sees(name), Drawn());
+	}
+
+	static int Count(string text)
+	{
+		return Host.LastFrame.Count(d => d.Text == text);
+	}
+
+	[Fact]
+	public void J22_AttributesShowTheRoleAndReputationAndAnotherPlayerComparesWithIt()
+	{
+		using (GameRun game = World())
+		{
+			OpenAttributes(game);
+			Assert.Contains("攻　　击：100", game.Texts);
+			game.Click("威\n望");
+			Assert.True(game.Received("1012 INIT_SHENGWANG_LEVEL byte:0"), game.Log);
+			Assert.True(game.Sees("1.初出茅庐"), Drawn());
+			Assert.Contains("20/100", game.Texts);
+
+			Control.guiManager.CloseAllGUI();
+			Control.playerManager.RequestOtherPlayerData(true, 20002);
+			Assert.True(game.Received("1014 OTHER_PLAYER_DATA int:20002"), game.Log);
+			Assert.True(game.Sees("查看玩家"), Drawn());
+			Assert.Contains("Lv30 风行者", game.Texts);
+			Assert.Contains("Lv10 测试角色", game.Texts);
+		}
+	}
+
+	[Fact]
+	public void J23_UsingStackedBoxesAsksHowManyAndTheBagShowsWhatIsLeft()
+	{
+		using (GameRun game = World())
+		{
+			OpenBag(game);
+			Assert.Equal(1, Count("5"));
+			ClickBagSlot(game, 1, "铜宝箱");
+			game.Click("开启");
+			Assert.True(game.Sees("请输入使用数量"), Drawn());
+			game.Click("2");
+			game.Click("确定");
+			Assert.True(game.Received("1205 USE_TREASURE_BOX long:1002 short:2"), game.Log);
+			Assert.True(game.Until(() => Count("5") == 0 && Count("3") == 2), Drawn());
+		}
+	}
+
+	[Fact]
+	public void J23_SplitThrowAwayAndSellSendTheChosenItems()
+	{
+		using (GameRun game = World())
+		{
+			OpenBag(game);
+			ClickBagSlot(game, 1, "铜宝箱");
+			game.Click("拆分");
+			Assert.True(game.Sees("输入拆分数量"), Drawn());
+			game.Click("9");
+			Assert.Contains("输入超出限制！", game.Texts);
+			Assert.True(game.Sees("4"), Drawn());
+			game.Click("退格");
+			game.Click("2");
+			game.Click("确定");
+			Assert.True(game.Received("1302 SPLIT_PROPS byte:1 short:2 short:2"), game.Log);
+			Assert.True(game.Until(() => Count("2") == 1 && Count("3") == 2), Drawn());
+
+			ClickBagSlot(game, 3, "师门信物");
+			game.Click("销毁");
+			Assert.True(game.Sees("确定"), Drawn());
+			game.Click("确定");
+			Assert.True(game.Received("1201 THROW_PROPS byte:1 int:4"), game.Log);
+			Assert.True(game.Sees("销毁成功"), Drawn());
+
+			ClickBagSlot(game, 4, "Lv10皮甲");
+			game.Click("出售");
+			game.Click("确定");
+			Assert.True(game.Received("3302 PROPS_SELL short:1 hex:00000000000003ED"), game.Log);
+			Assert.True(game.Sees("出售成功，获得120银币！"), Drawn());
+		}
+	}
+
+	[Fact]
+	public void J23_ArrangeAndExpandTheBagExpandingPastTheDiamondsAsksToRecharge()
+	{
+		using (GameRun game = World())
+		{
+			OpenBag(game);
+			game.Click("整理");
+			Assert.True(game.Received("1304 ARRANGE_PACKAGE byte:1"), game.Log);
+			// The sorted bag comes again as 11300; the button counts down before it sorts again.
+			Assert.True(game.Until(() => game.Log.Split("-> 11300").Length == 4 && !game.Texts.Contains("整理")), Drawn());
+
+			// 4 locked slots follow the 16 open ones; each costs 30 of the role's 100 diamonds.
+			Host.Click(1095, 545);
+			Assert.True(game.Sees("您的钻石数量不足，是否马上充值？"), Drawn());
+			game.Click("取消");
+			Host.Click(795, 545);
+			Assert.True(game.Sees("是否花费30钻石扩容至17格？"), Drawn());
+			game.Click("确定");
+			Assert.True(game.Received("1301 EXPAND_PACKAGE byte:1 int:17"), game.Log);
+			Assert.True(game.Sees("背包扩容成功！"), Drawn());
+			Assert.Equal(17, PackageManager.PackageProps.Length);
+			Assert.Equal(70, PlayerManager.player.iDiamond);
+		}
+	}
+
+	[Fact]
+	public void J24_TheWarehouseOpensBesideTheBagAndTakesAnItemIn()
+	{
+		using (GameRun game = World())
+		{
+			OpenBag(game);
+			game.Click("仓库");
+			Assert.True(game.Sees("随\n身\n仓\n库"), Drawn());
+			Assert.Contains(Host.LastFrame, d => d.Text == "2" && d.Rect.x < 620);
+			ClickBagSlot(game, 2, "红宝石");
+			game.Click("放入仓库");
+			Assert.True(game.Received("1303 MOVE_PROPS byte:1 short:3"), game.Log);
+			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "3" && d.Rect.x < 620)), Drawn());
+			Assert.DoesNotContain(Host.LastFrame, d => d.Text == "3" && d.Rect.x > 660);
+
+			Host.Click(135, 145);
+			Assert.True(game.Sees("蓝宝石"), Drawn());
+			game.Click("取回背包");
+			Assert.True(game.Received("1303 MOVE_PROPS byte:2 short:1"), game.Log);
+		}
+	}
+
+	/// <summary>Puts the sword of bag slot 1 on and opens its strengthening panel from the weapon slot.</summary>
+	static void PutOnTheSword(GameRun game)
+	{
+		OpenBag(game);
+		ClickBagSlot(game, 0, "Lv10青锋剑");
+		game.Click("装备");
+		Assert.True(game.Received("1100 CHANGE_EQUIPMENT short:6 long:1001"), game.Log);
+		game.Frames(5);
+		Host.Click(500, 370);
+		Assert.True(game.Sees("已装备"), Drawn());
+		// The panel asks for the star stone adding a star costs; input waits for the answer.
+		Assert.True(game.Until(() => game.Log.Contains("-> 11200") && Control.inputManager.GetState()), game.Log);
+	}
+
+	[Fact]
+	public void J25_PuttingOnTheSwordFillsTheWeaponSlotAndTakingItOffReturnsIt()
+	{
+		using (GameRun game = World())
+		{
+			PutOnTheSword(game);
+			Assert.Contains("Lv.10青锋剑", game.Texts);
+			Assert.Equal(1001, EquipmentManager.DressEquip[5].id);
+			game.Click("卸下");
+			Assert.True(game.Received("1100 CHANGE_EQUIPMENT short:6 long:-1"), game.Log);
+			Assert.True(game.Sees("仓库"), Drawn());
+			Assert.Equal(1001, PackageManager.PackageProps[0].id);
+			Assert.True(EquipmentManager.DressEquip[5].id <= 0);
+		}
+	}
+
+	[Fact]
+	public void J26_StrengtheningTheWornSwordAndComposingThreeRubies()
+	{
+		using (GameRun game = World())
+		{
+			PutOnTheSword(game);
+			Assert.Contains("当前强化：0级", game.Texts);
+			Assert.Contains("1000", game.Texts);
+			game.Click("强化");
+			Assert.True(game.Received("1101 STRONG_EQUIPMENT byte:6"), game.Log);
+			Assert.True(game.Sees("当前强化：1级"), Drawn());
+			Assert.Equal(4000, PlayerManager.player.iYinBi);
+
+			Control.guiManager.CloseAllGUI();
+			OpenBag(game);
+			ClickBagSlot(game, 2, "红宝石");
+			game.Click("合成");
+			Assert.True(game.Sees("宝石合成"), Drawn());
+			game.Click("一键选择");
+			game.Click("合成");
+			Assert.True(game.Received("1105 STONES_COMPOSE long:1003 long:1003 long:1003"), game.Log);
+			Assert.True(game.Sees("获得：二级红宝石"), Drawn());
+		}
+	}
+
+	[Fact]
+	public void J27_ExtractionSettingsFilterByQualityAndExtractWhatIsLeft()
+	{
+		using (GameRun game = World())
+		{
+			OpenBag(game);
+			game.Click("提炼");
+			Assert.True(game.Sees("装备|宠物蛋提炼"), Drawn());
+			Assert.Contains("50", game.Texts);
+			Assert.Contains("青锋剑", game.Texts);
+			game.Click("橙色及以下装备");
+			game.Click("绿色及以下装备");
+			Assert.True(game.Until(() => !game.Texts.Contains("青锋剑")), Drawn());
+			Assert.Contains("皮甲", game.Texts);
+			Assert.Contains("20", game.Texts);
+			game.Click("提炼");
+			Assert.True(game.Sees("重新配置"), Drawn());
+			game.Click("提炼");
+			Assert.True(game.Received("1306 PROPS_EXTRACT short:1 hex:00000000000003ED"), game.Log);
+			Assert.True(game.Sees("提炼成功，获得金币30；"), Drawn());
+		}
+	}
+}

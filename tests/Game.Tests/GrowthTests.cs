@@ -1,0 +1,176 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J28 fashion, J29 hero souls and skills, J30 magic weapons, J31 mounts, J32 pets, J33 stamina, J34 honor titles.</summary>
+public class GrowthTests
+{
+	static GameRun InWorld(string from = null, string to = null)
+	{
+		string replies = GameRun.Replies("growth.txt");
+		if (from != null)
+		{
+			Assert.Contains(from, replies);
+			replies = replies.Replace(from, to);
+		}
+		GameRun game = new GameRun(GameRun.Replies("world.txt") + replies);
+		// What quitting a role frees of these jobs' data (static, and tests share one process).
+		PlayerManager.mountManager.FreeData();
+		PlayerManager.petManager.FreeData();
+		MagicWeaponManager.Reset();
+		HonorManager.Reset();
+		PlayerManager.dicBuyShuZhiInfo = null;
+		PlayerManager.playerSkills = null;
+		game.EnterWorld();
+		game.Asset("a/zq_wuzhui");
+		game.Asset("a/cw_huohu");
+		game.Asset("a/fb_qiankunquan");
+		return game;
+	}
+
+	/// <summary>The HUD's menu button for a module (ButtonList hands its function to FightGUI).</summary>
+	static void Menu(BtnFunc func) { Control.fightGUI.GUIEvent((int)func); }
+
+	[Fact]
+	public void SkillButtonOpensTheSkillsAndUpgradesTheSelectedOne()
+	{
+		using (GameRun game = InWorld())
+		{
+			Menu(BtnFunc.jineng);
+			Assert.True(game.Received("1600 HEROSOUL_INIT"), game.Log);
+			Assert.True(game.Sees("烈焰斩"), string.Join(" | ", game.Texts));
+			Assert.Contains("(Lv.1)", game.Texts);
+			Assert.Contains("造成100%伤害", game.Texts);
+			game.Click("升级");
+			Assert.True(game.Received("1018 SKILL_UPGRADE int:200"), game.Log);
+			Assert.True(game.Sees("(Lv.2)"));
+			Assert.Contains("造成120%伤害", game.Texts);
+		}
+	}
+
+	[Fact]
+	public void MagicWeaponButtonShowsTheWornWeaponAndSummonsIt()
+	{
+		using (GameRun game = InWorld())
+		{
+			Menu(BtnFunc.fabao);
+			Assert.True(game.Received("1800 MAGICWEAPON_INIT"), game.Log);
+			Assert.True(game.Sees("乾坤圈"), string.Join(" | ", game.Texts));
+			Assert.Contains("上古神器，攻守兼备", game.Texts);
+			game.Click("召唤");
+			Assert.True(game.Received("1803 MAGICWEAPON_SUMMON int:101 byte:1"), game.Log);
+			Assert.True(game.Sees("法宝召唤成功!"));
+			Assert.Equal(101, MagicWeaponManager.current_summoned_weapon);
+		}
+	}
+
+	[Fact]
+	public void MountButtonShowsTheMountAndStrengthensItWithGold()
+	{
+		using (GameRun game = InWorld())
+		{
+			Menu(BtnFunc.zuoqi);
+			Assert.True(game.Received("4200 MOUNT_INIT_DATA"), game.Log);
+			Assert.True(game.Sees("踏雪乌骓"), string.Join(" | ", game.Texts));
+			Assert.Contains("1/10", game.Texts);
+			game.Click("金币强化");
+			Assert.True(game.Received("4201 MOUNT_TRAIN"), game.Log);
+			Assert.True(game.Sees("2/10"), string.Join(" | ", game.Texts));
+		}
+	}
+
+	[Fact]
+	public void PetButtonListsThePetsAndSendsOneToBattle()
+	{
+		using (GameRun game = InWorld())
+		{
+			Menu(BtnFunc.chongwu);
+			Assert.True(game.Received("2900 PET_GET_ALL"), game.Log);
+			Assert.True(game.Sees("小火狐"), string.Join(" | ", game.Texts));
+			game.Click("参战");
+			Assert.True(game.Received("2905 PET_SET_STATE int:1 byte:1"), game.Log);
+			Assert.True(game.Sees("休息"), string.Join(" | ", game.Texts));
+		}
+	}
+
+	[Fact]
+	public void StaminaPlusBuysStaminaWithDiamonds()
+	{
+		using (GameRun game = InWorld())
+		{
+			Control.fightGUI.GUIEvent(203);
+			Assert.True(game.Received("1022 GET_BUY_SHUZHI_INFO"), game.Log);
+			Assert.True(game.Sees("补充体力"), string.Join(" | ", game.Texts));
+			Assert.Contains("剩余次数：3/5", game.Texts);
+			game.Click("补充体力");
+			Assert.True(game.Received("1008 BUY_SHUZHI byte:10"), game.Log);
+			Assert.True(game.Sees("剩余次数：2/5"), string.Join(" | ", game.Texts));
+			Assert.Contains("40", game.Texts);
+			Assert.Equal(80, PlayerManager.player.iDiamond);
+		}
+	}
+
+	[Fact]
+	public void HonorWindowListsTheTitlesAndWearsOne()
+	{
+		using (GameRun game = InWorld())
+		{
+			Control.fightGUI.GUIEvent(200);
+			game.Click("称\n号");
+			game.Click("称号激活");
+			Assert.True(game.Received("2800 HONOR_INIT"), game.Log);
+			Assert.True(game.Sees("初出茅庐"), string.Join(" | ", game.Texts));
+			Assert.Contains("一代宗师", game.Texts);
+			game.Click("激活");
+			Assert.True(game.Received("2801 HONOR_WEAR int:1 byte:1"), game.Log);
+			Assert.True(game.Sees("卸下"), string.Join(" | ", game.Texts));
+			Assert.Equal(1, HonorManager.activated_honor_id);
+		}
+	}
+
+	[Fact]
+	public void FashionWindowStrengthensTheHeadwear()
+	{
+		using (GameRun game = InWorld())
+		{
+			// The fashion page as NPC functions and item jumps open it (equipment on the left).
+			Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(GUIDef.GUI_FashionStrengthenGUI, "0"));
+			Assert.True(game.Received("1700 GET_FASHION_INFO"), game.Log);
+			game.Click("强\n化");
+			Assert.True(game.Sees("当前强化等级.0"), string.Join(" | ", game.Texts));
+			game.Click("强化");
+			Assert.True(game.Received("1702 STRENGTHEN_FASHION byte:1"), game.Log);
+			Assert.True(game.Sees("当前强化等级.1"), string.Join(" | ", game.Texts));
+			Assert.Equal(900, PlayerManager.player.iJinBi);
+		}
+	}
+
+	[Fact]
+	public void MountGoldStrengthenNeedsMoreGoldThanItCosts()
+	{
+		// The player has 1000 gold; one strengthen costs 1000, and the window asks for more.
+		using (GameRun game = InWorld("int:1 int:500 int:10", "int:1 int:1000 int:10"))
+		{
+			Menu(BtnFunc.zuoqi);
+			Assert.True(game.Sees("踏雪乌骓"), string.Join(" | ", game.Texts));
+			Assert.Contains("0次", game.Texts);
+			game.Click("金币强化");
+			game.Frames(20);
+			Assert.DoesNotContain("4201", game.Log);
+		}
+	}
+
+	[Fact]
+	public void FashionStrengthenBeforeAnyFashionIsMadeShowsTheTip()
+	{
+		// The headwear is owned but not made (flag -1), so the slot's attribute level stays 0.
+		using (GameRun game = InWorld("float:0 short:1 int:1", "float:0 short:-1 int:1"))
+		{
+			Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(GUIDef.GUI_FashionStrengthenGUI, "0"));
+			Assert.True(game.Received("1700 GET_FASHION_INFO"), game.Log);
+			game.Click("强\n化");
+			game.Click("强化");
+			Assert.True(game.Sees("属性等级大于0才可以强化"), string.Join(" | ", game.Texts));
+			Assert.DoesNotContain("1702", game.Log);
+		}
+	}
+}

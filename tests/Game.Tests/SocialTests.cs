@@ -1,0 +1,208 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J42 chat, J43 friends, J44 team, J45 guild: in the world, through the HUD and the windows.</summary>
+public class SocialTests
+{
+	static string Replies() { return GameRun.Replies("world.txt") + GameRun.Replies("social.txt"); }
+
+	static bool Drawn(GameRun game, string prefix, int max = 300)
+	{
+		return game.Until(() => game.Texts.Exists(t => t.StartsWith(prefix)), max);
+	}
+
+	/// <summary>Clicks the first drawn button with that text (Host.Click takes the last).</summary>
+	static void ClickFirst(GameRun game, string text)
+	{
+		Assert.True(game.Until(() => Host.LastFrame.Exists(d => d.Kind == "Button" && d.Text == text)), "no button " + text + " | " + string.Join(" | ", game.Texts));
+		Rect r = Host.LastFrame.Find(d => d.Kind == "Button" && d.Text == text).Rect;
+		Host.Click(r.x + r.width / 2, r.y + r.height / 2);
+		game.Frames(3);
+	}
+
+	[Fact]
+	public void ChatSendsTheTypedLineAndShowsAnotherPlayersAnswer()
+	{
+		using (GameRun game = new GameRun(Replies()))
+		{
+			// Chat statics outlive a run in the test process: an earlier test's accepted line would
+			// still hold the world channel's cooldown against this run's restarted clock.
+			ChatSystemManager.LastSendTime[ChatMessageChannel.EMSGTYPE_WORLD] = -30f;
+			game.EnterWorld();
+			Control.fightGUI.GUIEvent(202);
+			game.Click("发送消息到世界频道");
+			game.Type(1, "大家好");
+			game.Click("发送");
+			Assert.True(game.Received("3003 POST_CHATMESSAGE short:4 long:-1 string:\"\" string:\"大家好\""), game.Log);
+			Assert.True(Drawn(game, "[世界][路人甲]:"), string.Join(" | ", game.Texts));
+			// The world channel's cooldown starts with the accepted line.
+			Assert.True(Drawn(game, "发送("));
+		}
+	}
+
+	[Fact]
+	public void FriendsListFromTheServerThenAddByNameAndChatPrivately()
+	{
+		using (GameRun game = new GameRun(Replies()))
+		{
+			game.EnterWorld();
+			Control.fightGUI.GUIEvent((int)BtnFunc.haoyou);
+			Assert.True(game.Received("3204 SOCIAL_LIST byte:0 byte:6 byte:1"), game.Log);
+			Assert.True(game.Sees("路人甲"));
+			game.Click("添加好友");
+			game.Type(1, "张三");
+			game.Click("确定");
+			Assert.True(game.Received("3201 SOCIAL_ADD string:\"张三\" int:-1 byte:1"), game.Log);
+			Assert.True(game.Sees("添加成功!"));
+			Assert.True(game.Sees("2/2"));
+			// Once the tip is gone, the new friend's row (the last) opens the private chat room.
+			Assert.True(game.Until(() => !game.Texts.Contains("添加成功!")));
+			game.Click("聊天");
+			game.Click("@张三:");
+			game.Type(1, "在吗");
+			game.Click("发送");
+			Assert.True(game.Received("3003 POST_CHATMESSAGE short:0 long:2003 string:\"张三\" string:\"在吗\""), game.Log);
+		}
+	}
+
+	[Fact]
+	public void AddingAFriendWithAnEmptyNameShowsTheTipAndSendsNothing()
+	{
+		using (GameRun game = new GameRun(Replies()))
+		{
+			game.EnterWorld();
+			Control.fightGUI.GUIEvent((int)BtnFunc.haoyou);
+			game.Click("添加好友");
+			game.Click("确定");
+			Assert.True(game.Sees("名称不能为空"));
+			Assert.DoesNotContain("SOCIAL_ADD", game.Log);
+		}
+	}
+
+	[Fact]
+	public void ATeamInvitationAcceptedOpensThePartyAndLeavingDissolvesIt()
+	{
+		string invite = "507 -> 12023 short:0 int:2002 string:\"路人甲\" int:101 string:\"幽暗森林\"\n";
+		using (GameRun game = new GameRun(Replies() + invite))
+		{
+			game.EnterWorld();
+			Assert.True(Drawn(game, "路人甲邀请你进入幽暗森林,是否同意?"), string.Join(" | ", game.Texts));
+			game.Click("同意");
+			Assert.True(game.Received("2024 REPLY_TEAM_INVITE byte:0 int:2002 int:101"), game.Log);
+			Assert.True(game.Sees("幽暗森林"));
+			Assert.True(game.Sees("路人甲"));
+			Assert.True(game.Sees("战力: 500"));
+			Assert.True(TeamManager.isInATeam);
+			game.Click("离开队伍");
+			Assert.True(game.Received("2022 EXIT_TEAM"), game.Log);
+			Assert.True(game.Sees("创建队伍"));
+			Assert.False(TeamManager.isInATeam);
+			// A new party led by the local player; the empty second seat's "+" invites a friend.
+			game.Click("创建队伍");
+			Assert.True(game.Received("2021 CREATE_TEAM int:101"), game.Log);
+			Assert.True(game.Until(() => TeamManager.IsLocalPlayerLeader()));
+			game.Frames(2);
+			Host.Click(715, 235);
+			game.Frames(3);
+			game.Click("路人甲");
+			Assert.True(game.Received("2023 TEAM_INVITE int:2002 int:101"), game.Log);
+		}
+	}
+
+	static void TipGone(GameRun game, string tip)
+	{
+		Assert.True(game.Sees(tip), tip + " | " + string.Join(" | ", game.Texts));
+		Assert.True(game.Until(() => !game.Texts.Contains(tip)));
+	}
+
+	[Fact]
+	public void GuildApplyApprovedThenMembersAndApplicationsInTheGuildWindow()
+	{
+		using (GameRun game = new GameRun(Replies()))
+		{
+			game.EnterWorld();
+			Control.fightGUI.GUIEvent((int)BtnFunc.gonghui);
+			Assert.True(game.Received("1524 GUILD_GET_RANK"), game.Log);
+			TipGone(game, "您当前没有公会,可以加入或创建(响应)公会");
+			ClickFirst(game, "申请");
+			Assert.True(game.Received("1531 GUILD_APPLY_JOIN long:5001"), game.Log);
+			// The approval the server pushes makes the client fetch its guild.
+			Assert.True(game.Received("1522 GUILD_GET_INFO"), game.Log);
+			Assert.True(game.Until(() => GuildManager.PlayerGuild != null && GuildManager.PlayerGuild.name == "青龙会"));
+			TipGone(game, "路人甲同意了您加入公会的请求!");
+			Assert.True(game.Until(() => !game.Texts.Contains("加入申请已提交,请等待公会管理人员审批结果")));
+			// The rankings' return button, then the HUD's guild button again.
+			Host.Click(1190, 55);
+			game.Frames(3);
+			Control.fightGUI.GUIEvent((int)BtnFunc.gonghui);
+			Assert.True(game.Sees("欢迎加入青龙会"), string.Join(" | ", game.Texts));
+			Assert.Contains("路人甲", game.Texts);
+			game.Click("成\n员");
+			Assert.True(game.Received("1523 GUILD_GET_MEMBERS long:5001"));
+			Assert.True(game.Sees("副会长"), string.Join(" | ", game.Texts));
+			Assert.Contains("在线成员：2/2", game.Texts);
+			game.Click("查看申请");
+			Assert.True(game.Received("1532 GUILD_GET_APPLYS"), game.Log);
+			game.Click("张三");
+			game.Click("同意");
+			Assert.True(game.Received("1535 GUILD_MANAGE_MEMBERS byte:2 string:\"\" int:2003"), game.Log);
+			Assert.True(game.Sees("当前没有玩家申请加入!"));
+			TipGone(game, "操作成功");
+			// A press outside closes the applications; the overview's treasury has its draws, but
+			// the player's contribution (0) is below the draw's cost (100).
+			Host.Click(20, 700);
+			game.Frames(3);
+			game.Click("总\n览");
+			game.Click("公会宝库");
+			Assert.True(game.Received("1540 GUILD_GET_TREASUTY_DATA"), game.Log);
+			Assert.True(game.Sees("强化石"));
+			game.Click("抽奖");
+			Assert.True(game.Sees("您的公会贡献不足"));
+			Assert.DoesNotContain("GUILD_DRAW_LOTTERY", game.Log);
+			TipGone(game, "您的公会贡献不足");
+			Host.Click(20, 700);
+			game.Frames(3);
+			// Flags: the guild has the plunders and the silver, so 夺旗 asks and then sends.
+			game.Click("夺旗");
+			Assert.True(game.Sees("青龙旗"));
+			game.Click("夺旗");
+			game.Click("确定");
+			Assert.True(game.Received("1537 GUILD_GRAB_FLAG int:1"), game.Log);
+			Assert.True(game.Until(() => GuildManager.PlayerGuild.flag_id == 1));
+		}
+	}
+
+	[Fact]
+	public void FoundingAGuildAsksForANameAndOpensTheFoundingsToBack()
+	{
+		using (GameRun game = new GameRun(Replies()))
+		{
+			game.EnterWorld();
+			Control.fightGUI.GUIEvent((int)BtnFunc.gonghui);
+			TipGone(game, "您当前没有公会,可以加入或创建(响应)公会");
+			game.Click("创建公会");
+			game.Click("确定");
+			TipGone(game, "公会名称不能为空");
+			Assert.DoesNotContain("GUILD_CREATE", game.Log);
+			game.Click("创建公会");
+			game.Type(1, "新公会");
+			game.Click("确定");
+			Assert.True(game.Received("1526 GUILD_CREATE string:\"新公会\""), game.Log);
+			Assert.True(game.Sees("恭喜您,公会创建申请成功,赶快号召小伙伴响应您的申请吧!"));
+			Assert.True(game.Received("1525 GUILD_GET_CREATE_EVENTS"), game.Log);
+			Assert.Equal("新公会", GuildManager.ResponsedGuild.name);
+		}
+	}
+
+	[Fact]
+	public void Explore()
+	{
+		using (GameRun game = new GameRun(Replies() + "507 -> 13005 short:6 long:0 int:0 string:\"<world><emergency>服务器将于十分钟后维护\"\n"))
+		{
+			game.EnterWorld();
+			game.Frames(60);
+			string a = string.Join("\n", Host.LastFrame.ConvertAll(d => d.Kind + " " + d.Text + " " + d.Rect));
+			System.IO.File.WriteAllText("/tmp/social/explore.txt", a + "\n" + game.Log);
+		}
+	}
+}
