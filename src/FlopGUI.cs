@@ -608,7 +608,7 @@ public class FlopGUI : IGUI
         if (reMsg.GetByte() == 1)
         {
             // A first byte of 1 means this flop was paid. The stored cost is deducted locally.
-            PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)iPayFlopType, iPayFlopValue, 1);
+            PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)iPayFlopType, -iPayFlopValue, 1);
         }
         // The fields below must be read in the server's order: index, type, id, count, name, icon,
         // quality, level, description.

@@ -78,6 +78,11 @@ public class GUIManager : MonoBehaviour
 				gui.Action();
 			}
 		}
+		// The banner of a newly opened system stands outside the window stack.
+		if (Control.gameStatus == Control.STATUS_GAMELOOP)
+		{
+			OpenNewSystemGUI.Instance.Action();
+		}
 		if (isNeedCheckGuide2 && guiList.Count == 0 && PlayerManager.isInScene)
 		{
 			isNeedCheckGuide2 = false;
@@ -93,6 +98,7 @@ public class GUIManager : MonoBehaviour
 			GUI.enabled = guiList.Count == 0;
 			Control.fightGUI.Draw();
 			GUI.enabled = true;
+			OpenNewSystemGUI.Instance.Draw();
 		}
 		if (control != null)
 		{
@@ -108,6 +114,12 @@ public class GUIManager : MonoBehaviour
 				gui.Draw();
 				GUI.enabled = true;
 			}
+		}
+		// The guides draw over every window: the task guide's arrow, the story guide's mask.
+		if (Control.gameStatus == Control.STATUS_GAMELOOP)
+		{
+			Control.guideManager.Draw();
+			Control.myGuideManager.Draw();
 		}
 		Graphics.DrawMission();
 	}

@@ -223,6 +223,8 @@ public class HelperFightingGUI : IGUI
             if (MyGUI.Button(new Rect(guiRes.rects[7].x + fx, guiRes.rects[7].y + fy, guiRes.rects[7].width, guiRes.rects[7].height), listBtns[i].strBtnName, CommonStyle.buttonStyle24) && sliderControl.IsClick)
             {
                 GUIEvent(listBtns[i].iEvent);
+                // The event has closed this panel and freed its layout.
+                return;
             }
         }
         GUI.EndGroup();

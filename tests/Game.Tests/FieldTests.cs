@@ -1,5 +1,8 @@
 using System;
 using System.Reflection;
+using FlatBuffers;
+using flatmsg.scenemsg;
+using flatmsg.sharemsg;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +29,26 @@ public class FieldTests
 		game.Frames(3);
 	}
 
+	/// <summary>
+	/// A town frame update (12101) as the answer to the player's moves (2100): the NPC 101 码头管理员
+	/// (unit 3001, model 1 of ti_ziyuan.dat) stands at (14,10) with its talk and its function 6 传送.
+	/// </summary>
+	static string NpcReply()
+	{
+		FlatBufferBuilder b = new FlatBufferBuilder(256);
+		StringOffset name = b.CreateString("码头管理员");
+		Offset<FrameUpdateResUnitNpc> npc = FrameUpdateResUnitNpc.CreateFrameUpdateResUnitNpc(b, b.CreateString("客官，要坐船去哪里？"), b.CreateString("6"), b.CreateString(""));
+		FrameUpdateResUnit.StartFrameUpdateResUnit(b);
+		FrameUpdateResUnit.AddUnitRefid(b, 3001);
+		FrameUpdateResUnit.AddUnitName(b, name);
+		FrameUpdateResUnit.AddUnitData(b, FrameUpdateResUnitData.CreateFrameUpdateResUnitData(b, 101, 64, 0, 1, 1, 0, 0, 0, 1, 0, 0, 0, 14000, 10000, 0, 1000, 1f, false, false));
+		FrameUpdateResUnit.AddNpc(b, npc);
+		VectorOffset units = FrameUpdateRes.CreateUnitsVector(b, new[] { FrameUpdateResUnit.EndFrameUpdateResUnit(b) });
+		b.Finish(FrameUpdateRes.CreateFrameUpdateRes(b, 0, 0, default(Offset<FrameUpdateResGameTime>), units, default(VectorOffset)).Value);
+		byte[] body = b.SizedByteArray();
+		return "2100 -> 12101 int:" + body.Length + " hex:" + Convert.ToHexString(body) + "\n";
+	}
+
 	[Fact]
 	public void TheMapListsTheTownAndTheWorldMapFliesToAnotherTownForSilver()
 	{
@@ -48,6 +71,125 @@ public class FieldTests
 			Assert.True(game.Until(() => SceneManager.sceneCore.iBaseId == 2 && Control.gameStatus == Control.STATUS_GAMELOOP), game.Log);
 			Assert.True(game.Sees("青石镇"));
 			Assert.Equal(4900, PlayerManager.player.iYinBi);
+		}
+	}
+
+	[Fact]
+	public void TheNpcFromTheMapTalksAndOffersItsFunctions()
+	{
+		var err = new System.IO.StringWriter(); Console.SetError(err);
+		using (GameRun game = InWorld(NpcReply()))
+		{
+			ClickMinimap(game);
+			Assert.True(game.Sees("领航员："));
+			// A tap on the map walks there (scene (20,20)); the walk brings the NPC into sight.
+			Host.Click(302, 498);
+			Assert.True(game.Received("2100 SCENE_FRAME_REQUEST"), game.Log);
+			Assert.True(game.Until(() => Control.npcManager.ExistNPC(3001)), game.Log);
+			// The map lists the NPCs in sight when it opens: close it (top right) and open it again.
+			Host.Click(1205, 65);
+			game.Frames(3);
+			ClickMinimap(game);
+			game.Click("NPC");
+			game.Click("　码头管理员");
+			Assert.True(game.Sees("客官，要坐船去哪里？"), string.Join(" | ", game.Texts) + " P " + PlayerManager.playerPos.CurrPosition + " " + PlayerManager.playerGameObject.transform.position + " N " + Control.npcManager.GetNPC(101)?.transform.position + " " + Control.npcManager.targetNPC?.checkFindroad + " " + Control.guiManager.FindGUI(GUIDef.GUI_GameStoryGUI) + err);
+			Assert.Contains("码头管理员", game.Texts);
+			game.Click("点击继续");
+			game.Click("传送");
+			Assert.True(game.Sees("领航员："), string.Join(" | ", game.Texts));
+		}
+	}
+
+	/// <summary>A stage frame update (12201, FlatBuffers) as the answer to a request.</summary>
+	static string StageFrame(string request, Func<FlatBufferBuilder, Offset<flatmsg.battlemsg.FrameUpdateResUnit>[]> units, Func<FlatBufferBuilder, Offset<flatmsg.battlemsg.FrameUpdateResPart>[]> parts)
+	{
+		FlatBufferBuilder b = new FlatBufferBuilder(512);
+		Offset<flatmsg.battlemsg.FrameUpdateResUnit>[] u = units(b);
+		Offset<flatmsg.battlemsg.FrameUpdateResPart>[] p = parts(b);
+		VectorOffset uv = u.Length > 0 ? flatmsg.battlemsg.FrameUpdateRes.CreateUnitsVector(b, u) : default(VectorOffset);
+		VectorOffset pv = p.Length > 0 ? flatmsg.battlemsg.FrameUpdateRes.CreatePartsVector(b, p) : default(VectorOffset);
+		flatmsg.battlemsg.FrameUpdateRes.StartFrameUpdateRes(b);
+		flatmsg.battlemsg.FrameUpdateRes.AddUnits(b, uv);
+		flatmsg.battlemsg.FrameUpdateRes.AddParts(b, pv);
+		b.Finish(flatmsg.battlemsg.FrameUpdateRes.EndFrameUpdateRes(b).Value);
+		byte[] body = b.SizedByteArray();
+		return request + " -> 12201 int:" + body.Length + " hex:" + Convert.ToHexString(body) + "\n";
+	}
+
+	/// <summary>The monster 山贼 (unit 5001, model 1, 500/500 hp) at (12,12), as the stage brings it.</summary>
+	static Offset<flatmsg.battlemsg.FrameUpdateResUnit>[] Bandit(FlatBufferBuilder b)
+	{
+		StringOffset name = b.CreateString("山贼");
+		flatmsg.battlemsg.FrameUpdateResUnit.StartFrameUpdateResUnit(b);
+		flatmsg.battlemsg.FrameUpdateResUnit.AddUnitRefid(b, 5001);
+		flatmsg.battlemsg.FrameUpdateResUnit.AddUnitName(b, name);
+		flatmsg.battlemsg.FrameUpdateResUnit.AddUnitData(b, FrameUpdateResUnitData.CreateFrameUpdateResUnitData(b, 9001, 2, 1, 2, 5, 0, 0, 0, 1, 0, 0, 0, 12000, 12000, 0, -1000, 1f, false, false));
+		MethodInfo attr = typeof(FrameUpdateResUnitAttr).GetMethod("CreateFrameUpdateResUnitAttr");
+		object[] args = new object[attr.GetParameters().Length];
+		args[0] = b;
+		for (int i = 1; i < args.Length; i++) args[i] = 0;
+		args[1] = 500; args[3] = 500; args[12] = 3000;
+		flatmsg.battlemsg.FrameUpdateResUnit.AddUnitAttr(b, (Offset<FrameUpdateResUnitAttr>)attr.Invoke(null, args));
+		return new[] { flatmsg.battlemsg.FrameUpdateResUnit.EndFrameUpdateResUnit(b) };
+	}
+
+	static Offset<flatmsg.battlemsg.FrameUpdateResPart> Part(FlatBufferBuilder b, flatmsg.battlemsg.FrameUpdateResAny type, int spec)
+	{
+		return flatmsg.battlemsg.FrameUpdateResPart.CreateFrameUpdateResPart(b, type, spec);
+	}
+
+	/// <summary>unit hits target for damage (factor 1000: no crit).</summary>
+	static Offset<flatmsg.battlemsg.FrameUpdateResPart> Hit(FlatBufferBuilder b, int unit, int target, int damage)
+	{
+		flatmsg.battlemsg.FrameUpdateResHit.StartDamagesVector(b, 1);
+		flatmsg.battlemsg.FrameUpdateResHitDamage.CreateFrameUpdateResHitDamage(b, target, 0, damage, 1000);
+		VectorOffset damages = b.EndVector();
+		return Part(b, flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResHit, flatmsg.battlemsg.FrameUpdateResHit.CreateFrameUpdateResHit(b, unit, 1, 0, 0, 0, damages).Value);
+	}
+
+	/// <summary>Skill 100 as the stage's skill files give it: one 0.5 s swing within 3 units.</summary>
+	static void SkillFile(GameRun game)
+	{
+		game.Asset("a/nan_zhanshi");
+		string file = Resource.S_DIR + "sk/100.json";
+		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+		System.IO.File.WriteAllText(file, "{\"max_attack_dis\":3,\"actions\":[{\"baseid\":1,\"animation\":\"gongji1\",\"time\":0.5}]}");
+		// As install and update do after they put files into the data folder.
+		Control.InitAssetDir();
+	}
+
+	/// <summary>Enters stage 102 as the stage window's 进入副本 does, until the stage's HUD is up.</summary>
+	static void EnterStage(GameRun game)
+	{
+		PlayerManager.playerSkills = null;
+		SkillFile(game);
+		FubenManager.HandleLoginCheckpoint(true, 102);
+		Assert.True(game.Received("2001 LOGIN_FUBEN int:102"), game.Log);
+		Assert.True(game.Until(() => !PlayerManager.isInScene && Control.gameStatus == Control.STATUS_GAMELOOP && SceneManager.isReady && SceneManager.sceneCore.GetUnit(5001) != null), game.Log);
+		game.Frames(5);
+	}
+
+	[Fact]
+	public void TheAttackButtonStrikesAMonsterAndADeathOffersARevive()
+	{
+		var err = new System.IO.StringWriter(); Console.SetError(err);
+		string fight = StageFrame("2001", Bandit, b => new Offset<flatmsg.battlemsg.FrameUpdateResPart>[0])
+			+ StageFrame("2200", b => new Offset<flatmsg.battlemsg.FrameUpdateResUnit>[0], b => new[] {
+				Hit(b, 1001, 5001, 120), Hit(b, 5001, 1001, 1000),
+				Part(b, flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResDeath, FrameUpdateResDeath.CreateFrameUpdateResDeath(b, 1001).Value) });
+		using (GameRun game = InWorld(fight))
+		{
+			EnterStage(game);
+			Rect attack = Field<Rect[]>(Control.fightGUI, "attackBtnRects")[0];
+			Host.Click(attack.center.x, attack.center.y);
+			Assert.True(game.Received("2200 FUBEN_FRAME_REQUEST"), game.Log + err);
+			Assert.True(game.Until(() => SceneManager.sceneCore.GetUnit(5001).CombatPart.iCurrHp == 380), game.Log + err);
+			Assert.True(game.Sees("原地复活"), string.Join(" | ", game.Texts) + err);
+			Assert.True(PlayerManager.playerState.IsDead);
+			game.Click("原地复活");
+			Assert.True(game.Received("2205 REVIVE_EX"), game.Log);
+			Assert.True(game.Until(() => !PlayerManager.playerState.IsDead && Control.guiManager.FindGUI(309) == null), game.Log);
+			Assert.Equal(90, PlayerManager.player.iDiamond);
 		}
 	}
 }

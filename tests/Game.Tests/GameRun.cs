@@ -32,7 +32,9 @@ public sealed partial class GameRun : IDisposable
 		Server = new StandIn.GameServer(repliesPath, logPath);
 		Server.Listen(Port);
 
+		FreshClient();
 		new GameObject("Control").AddComponent<Control>();
+		Host.Frames(1);
 		Until(() => Control.gameStatus == Control.STATUS_LOGO);
 		// Config.txt names the fixed login port; this run's server listens on its own.
 		MessageHandler.loginHost = "127.0.0.1";
@@ -90,6 +92,24 @@ public sealed partial class GameRun : IDisposable
 	{
 		if (Control.netManager != null) Control.netManager.CloseConnect();
 		Server.Stop();
+		if (Control.actorManager != null) Control.actorManager.FreeData();
+	}
+
+	/// <summary>
+	/// The game keeps much in statics, which a new process starts without; runs share one test
+	/// process, so Dispose frees the run's role data the way leaving a role does, and here what a
+	/// fresh client has (no awaited reply, no remembered accounts, no role lists) is put back.
+	/// </summary>
+	static void FreshClient()
+	{
+		typeof(MessageHandler).GetField("reqState", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, -2);
+		NetworkReqGUI.isShow = false;
+		PlayerManager.userNameAndPwdList.Clear();
+		PlayerManager.AlreadyCreateRoleList = null;
+		PlayerManager.CanCreateRoleList = null;
+		PlayerManager.allRoleGameObjDic = null;
+		PlayerManager.curShowRoleGameObj = null;
+		PlayerManager.playerGameObject = null;
 	}
 
 	/// <summary>The project root, two folders above this source file (builds may go elsewhere).</summary>

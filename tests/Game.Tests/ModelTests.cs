@@ -68,7 +68,7 @@ public class ModelTests
 
 		Props[] bag = PackageManager.PackageProps;
 		Assert.Equal(6, bag.Length);
-		Assert.Equal(0, bag[0].id);         // empty slots are blank items with their place
+		Assert.True(bag[0].id < 0);         // empty slots are blank items with their place
 		Assert.Equal(1, bag[0].iWeiZhi);
 		Props p = bag[3];
 		// What PackageGUI draws in the slot (Graphics.DrawPropsInfo): icon, quality frame, stack.

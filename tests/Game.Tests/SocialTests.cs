@@ -21,22 +21,43 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void ChatSendsTheTypedLineAndShowsAnotherPlayersAnswer()
+	public void ChatSendsTypedTextWithAFaceShowsTheAnswerAndANoticeAndEditsAPhrase()
 	{
-		using (GameRun game = new GameRun(Replies()))
+		string notice = "507 -> 13005 short:6 long:0 int:0 string:\"<world><emergency>服务器将于十分钟后维护\"\n";
+		// Chat statics outlive a run in the test process: an earlier test's accepted line would
+		// still hold the world channel's cooldown against this run's restarted clock.
+		ChatSystemManager.LastSendTime[ChatMessageChannel.EMSGTYPE_WORLD] = -30f;
+		using (GameRun game = new GameRun(Replies() + notice))
 		{
-			// Chat statics outlive a run in the test process: an earlier test's accepted line would
-			// still hold the world channel's cooldown against this run's restarted clock.
-			ChatSystemManager.LastSendTime[ChatMessageChannel.EMSGTYPE_WORLD] = -30f;
 			game.EnterWorld();
+			// A pushed system notice of the highest level scrolls across the billboard.
+			Assert.True(game.Sees("服务器将于十分钟后维护"), string.Join(" | ", game.Texts));
 			Control.fightGUI.GUIEvent(202);
 			game.Click("发送消息到世界频道");
 			game.Type(1, "大家好");
+			// The button beside the input opens the picker; its first face is appended as ^01,
+			// and a press outside closes the picker.
+			Host.Click(445, 670);
+			Assert.True(game.Sees("表　　情"));
+			Host.Click(775, 255);
+			game.Frames(3);
+			Host.Click(600, 400);
+			game.Frames(3);
 			game.Click("发送");
-			Assert.True(game.Received("3003 POST_CHATMESSAGE short:4 long:-1 string:\"\" string:\"大家好\""), game.Log);
+			Assert.True(game.Received("3003 POST_CHATMESSAGE short:4 long:-1 string:\"\" string:\"大家好^01\""), game.Log);
 			Assert.True(Drawn(game, "[世界][路人甲]:"), string.Join(" | ", game.Texts));
 			// The world channel's cooldown starts with the accepted line.
 			Assert.True(Drawn(game, "发送("));
+			// Phrases: the picker asks for them; the first is edited and saved.
+			Host.Click(445, 670);
+			game.Click("快 捷 语");
+			Assert.True(game.Received("3001 CHAT_GETPHRASES"), game.Log);
+			ClickFirst(game, "编辑");
+			game.Type(1, "集合了!");
+			game.Click("保存");
+			Assert.True(game.Received("3002 CHAT_EDITPHRASES short:0 string:\"集合了!\""), game.Log);
+			Assert.True(game.Sees("编辑快捷短语成功!"));
+			Assert.Equal("集合了!", ChatSystemManager.phraseList[0]);
 		}
 	}
 
@@ -118,6 +139,8 @@ public class SocialTests
 	[Fact]
 	public void GuildApplyApprovedThenMembersAndApplicationsInTheGuildWindow()
 	{
+		// Guild statics outlive a run in the test process; the game clears them when the account quits.
+		GuildManager.Reset();
 		using (GameRun game = new GameRun(Replies()))
 		{
 			game.EnterWorld();
@@ -175,6 +198,7 @@ public class SocialTests
 	[Fact]
 	public void FoundingAGuildAsksForANameAndOpensTheFoundingsToBack()
 	{
+		GuildManager.Reset();
 		using (GameRun game = new GameRun(Replies()))
 		{
 			game.EnterWorld();
@@ -191,18 +215,6 @@ public class SocialTests
 			Assert.True(game.Sees("恭喜您,公会创建申请成功,赶快号召小伙伴响应您的申请吧!"));
 			Assert.True(game.Received("1525 GUILD_GET_CREATE_EVENTS"), game.Log);
 			Assert.Equal("新公会", GuildManager.ResponsedGuild.name);
-		}
-	}
-
-	[Fact]
-	public void Explore()
-	{
-		using (GameRun game = new GameRun(Replies() + "507 -> 13005 short:6 long:0 int:0 string:\"<world><emergency>服务器将于十分钟后维护\"\n"))
-		{
-			game.EnterWorld();
-			game.Frames(60);
-			string a = string.Join("\n", Host.LastFrame.ConvertAll(d => d.Kind + " " + d.Text + " " + d.Rect));
-			System.IO.File.WriteAllText("/tmp/social/explore.txt", a + "\n" + game.Log);
 		}
 	}
 }

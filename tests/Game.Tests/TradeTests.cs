@@ -14,6 +14,7 @@ public class TradeTests
 		game.EnterWorld();
 		// Shop lists and mailboxes are statics that outlive a run in this process; a fresh client has none.
 		Control.businessManager.Reset();
+		BusinessManager.StoreSellList.Clear();
 		MailManager.Reset();
 		return game;
 	}
@@ -42,6 +43,11 @@ public class TradeTests
 		{
 			// The server sends the tasks on entering; its reply to the manager's own request stands in.
 			Control.taskManager.InitTask(true, null);
+			// The HUD's task list tracks a task: this one's guide is a hint.
+			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "【主】剿灭山贼" && d.Rect.x >= 0)), Drawn());
+			game.Click("【主】剿灭山贼");
+			Assert.True(game.Sees("山贼就在村外的树林里"), Drawn());
+			TipsGone(game);
 			LoadBag(game);
 			game.ClickHud(BtnFunc.renwu);
 			Assert.True(game.Sees("【支】采集药草"), Drawn());
