@@ -2959,9 +2959,9 @@ public static class GuildManager
                 winner_seq.Enqueue(msg.GetByte() == 1);
             }
             // Nodes and their winner flags are consumed in the order sent. BuildTree defines how
-            // that order maps to tree positions; its depth is the deepest level's index, one less
-            // than the level count that gives the 2^depth - 1 nodes.
-            MatchNode.BuildTree(ref dragon_tiger_match.match_tree_root, match_seq, winner_seq, dragon_tiger_match.match_tree_depth - 1);
+            // that order maps to tree positions. Levels count from 1 at the root, as MatchTreeGUI
+            // reads them, so the leaves sit at the level count that gives the 2^depth - 1 nodes.
+            MatchNode.BuildTree(ref dragon_tiger_match.match_tree_root, match_seq, winner_seq, dragon_tiger_match.match_tree_depth, 1);
 
             long bet_id = msg.GetLong();
             if (bet_id != -1)

@@ -541,6 +541,14 @@ public class Utils
 	/// </summary>
 	public static IEnumerator PrintScreen(int width, int height, int x, int y, bool hideUIAndJoystick, bool isShareToOther)
 	{
+		// The screenshot panel hides while the picture is taken (as its hint tells), and the HUD
+		// goes back to how the player left it.
+		PrintScreenGUI panel = Control.guiManager.FindGUI(GUIDef.GUI_PrintScreenGUI) as PrintScreenGUI;
+		bool uiHidden = Control.fightGUI.HideAllUI;
+		if (panel != null)
+		{
+			panel.SetActive(false);
+		}
 		if (hideUIAndJoystick)
 		{
 			Control.fightGUI.HideAllUI = true;
@@ -558,8 +566,12 @@ public class Utils
 		UnityEngine.Object.Destroy(tex);
 		if (hideUIAndJoystick)
 		{
-			Control.fightGUI.HideAllUI = false;
+			Control.fightGUI.HideAllUI = uiHidden;
 			Control.inputManager.HideJoystickTex(false);
+		}
+		if (panel != null && panel.GetGUIData() != null)
+		{
+			panel.SetActive(true);
 		}
 	}
 }

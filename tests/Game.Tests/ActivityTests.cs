@@ -27,6 +27,14 @@ public class ActivityTests
 	/// <summary>The HUD's button for a module (the icon buttons carry no text).</summary>
 	static void Menu(BtnFunc func) { Control.fightGUI.GUIEvent((int)func); }
 
+	/// <summary>The HUD's 福利 button, with the activity buttons loaded (4902; the server pushes them in the game).</summary>
+	static void OpenWelfare(GameRun game)
+	{
+		Control.rechargeAwardsManager.Notify(true, null);
+		Assert.True(game.Until(() => Control.rechargeAwardsManager.actBtnList.Count > 0), game.Log);
+		Menu(BtnFunc.fuli);
+	}
+
 	static string Drawn(GameRun game) { return string.Join(" | ", game.Texts); }
 
 	/// <summary>A tip holds the focus until it goes.</summary>
@@ -97,7 +105,6 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld("int:600 short:0", Team))
 		{
-			game.Asset("a/nan_zhanshi");
 			Menu(BtnFunc.zhanduijingji);
 			Assert.True(game.Sees("风云战队"), Drawn(game));
 			Assert.Contains("3胜-1负", game.Texts);
@@ -226,6 +233,150 @@ public class ActivityTests
 			Assert.True(game.Until(() => PlayerManager.player.bCamp == 1));
 			Assert.True(game.Received("3800 INIT_HORDE"), game.Log);
 			Assert.Null(Control.guiManager.FindGUI(GUIDef.GUI_HordeChooseGUI));
+		}
+	}
+
+	/// <summary>The dig-once button: PayActivityMainGUI at (20, 20), its panel area at (265, 70), rect 7 (30, 450, 160, 80).</summary>
+	const float DigX = 395, DigY = 580;
+
+	[Fact]
+	public void DigTreasureDigsOnceForFreeAndRecordsThePrize()
+	{
+		using (GameRun game = InWorld())
+		{
+			OpenWelfare(game);
+			Assert.True(game.Received("2700 INIT_DIG byte:0"), game.Log);
+			Assert.True(game.Sees("免费"), Drawn(game));
+			Assert.Contains("15", game.Texts);
+			Host.Click(DigX, DigY);
+			// The dig is sent when the two-second dig animation ends.
+			Assert.True(game.Received("2702 DIG int:3 byte:0"), game.Log);
+			Assert.True(game.Sees("14"), Drawn(game));
+			Assert.DoesNotContain("免费", game.Texts);
+		}
+	}
+
+	[Fact]
+	public void DigTreasureWithTooFewDiamondsSendsNothing()
+	{
+		using (GameRun game = InWorld("short:1 short:15 short:10 short:90", "short:0 short:15 short:200 short:90"))
+		{
+			OpenWelfare(game);
+			Assert.True(game.Sees("200"), Drawn(game));
+			Host.Click(DigX, DigY);
+			TipGone(game, "挖宝所需钻石不足...");
+			Assert.DoesNotContain("2702", game.Log);
+		}
+	}
+
+	[Fact]
+	public void WulinPartyStartsWithAFreeSeatAndClaimsTheCelebrationGift()
+	{
+		using (GameRun game = InWorld("byte:1 int:1 short:1 byte:13 int:1000", "byte:0 int:1 short:1 byte:12 int:1000"))
+		{
+			OpenWelfare(game);
+			game.Click("武林酒会");
+			Assert.True(game.Received("4502 WINE_PARTY_INIT"), game.Log);
+			Assert.True(game.Sees("路人甲"), Drawn(game));
+			Assert.Contains("暂无", game.Texts);
+			Assert.Contains("已结束", game.Texts);
+			game.Click("发起酒会");
+			Assert.True(game.Sees("嘉宾座位尚未满席，确定要发起酒会吗？"), Drawn(game));
+			game.Click("确定");
+			Assert.True(game.Received("4506 WINE_PARTY_START"), game.Log);
+			Assert.True(game.Until(() => game.Texts.Exists(t => t.StartsWith("剩"))), Drawn(game));
+			game.Click("酒会助兴");
+			Assert.True(game.Received("4504 WINE_PARTY_RECHARGE"), game.Log);
+			Assert.True(game.Sees("充值100钻"), Drawn(game));
+			game.Click("领取");
+			Assert.True(game.Received("4510 GET_AWARDS byte:0 int:1"), game.Log);
+			Assert.True(game.Sees("已领取"), Drawn(game));
+			Assert.Equal(2000, PlayerManager.player.iJinBi);
+		}
+	}
+
+	[Fact]
+	public void KillMonstersClaimsTheFinishedTask()
+	{
+		using (GameRun game = InWorld())
+		{
+			OpenWelfare(game);
+			game.Click("杀怪送礼");
+			Assert.True(game.Received("4508 KILL_MONSTERS_INIT"), game.Log);
+			Assert.True(game.Sees("剿灭山贼"), Drawn(game));
+			Assert.Contains("(12/10)", game.Texts);
+			Assert.Contains("(0/1)", game.Texts);
+			// The finished task is drawn last.
+			game.Click("领取");
+			Assert.True(game.Received("4510 GET_AWARDS byte:1 int:1"), game.Log);
+			Assert.True(game.Sees("(2/10)"), Drawn(game));
+			Assert.Contains("(2/3)", game.Texts);
+			Assert.Equal(6000, PlayerManager.player.iYinBi);
+		}
+	}
+
+	[Fact]
+	public void CollectionWithoutTheMaterialsSendsNoClaim()
+	{
+		using (GameRun game = InWorld())
+		{
+			OpenWelfare(game);
+			game.Click("收集兑换");
+			Assert.True(game.Received("4509 COLLECTION_INIT"), game.Log);
+			Assert.True(game.Sees("兑换神兵"), Drawn(game));
+			Assert.Contains("(0/2)", game.Texts);
+			game.Click("领取");
+			game.Frames(20);
+			Assert.DoesNotContain("GET_AWARDS", game.Log);
+		}
+	}
+
+	[Fact]
+	public void CampRewardListsTheCampTaskAndAcceptsIt()
+	{
+		using (GameRun game = InWorld())
+		{
+			Control.taskManager.InitTask(true, null);
+			Assert.True(game.Until(() => Control.taskManager.tasks.ContainsKey(3001)), game.Log);
+			// Nothing in the client opens the camp reward windows yet.
+			Control.guiManager.OpenGUI(new CampRewardOneGUI());
+			Assert.True(game.Sees("【阵】阵营巡逻"), Drawn(game));
+			Assert.Contains("当前进度(1/3)", game.Texts);
+			Assert.Contains(game.Texts, t => t.Contains("巡逻阵营边境"));
+			game.Click("接受");
+			Assert.True(game.Received("1421 TASK_ACCEPT int:3001"), game.Log);
+		}
+	}
+
+	[Fact]
+	public void GuildWarShowsTheBracketAndJoinsTheBattleTeam()
+	{
+		using (GameRun game = InWorld())
+		{
+			GuildManager.Reset();
+			// The guild the server reports when the player has one (on joining, or its approval).
+			GuildManager.InitGuildInfo(true, null);
+			Assert.True(game.Until(() => GuildManager.PlayerGuild != null), game.Log);
+			Menu(BtnFunc.gonghui);
+			game.Click("活\n动");
+			Assert.True(game.Received("1547 GUILD_GET_ACTIVITIES_DATA"), game.Log);
+			Assert.True(game.Sees("公会对战"), Drawn(game));
+			game.Click("查看");
+			Assert.True(game.Received("1558 GET_GUILD_MATCH_INFO"), game.Log);
+			Assert.True(game.Sees("玄武堂"), Drawn(game));
+			Assert.Contains("竞猜阶段", game.Texts);
+			Assert.Contains("尚无冠军", game.Texts);
+			Control.guiManager.CloseGUI(GUIDef.GUI_MatchTreeGUI);
+			game.Click("参战");
+			Assert.True(game.Received("1562 GET_GUILD_TEAM_INFO byte:6"), game.Log);
+			Assert.True(game.Sees("路人甲"), Drawn(game));
+			// The enemy stays hidden while the teams prepare.
+			Assert.Contains("备战中", game.Texts);
+			Assert.DoesNotContain("李四", game.Texts);
+			game.Click("加入战斗");
+			Assert.True(game.Received("1565 JOIN_GUILD_TEAM byte:6"), game.Log);
+			Assert.True(game.Sees("离开队伍"), Drawn(game));
+			Assert.Contains("测试角色", game.Texts);
 		}
 	}
 }

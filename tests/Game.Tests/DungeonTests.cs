@@ -13,9 +13,6 @@ public class DungeonTests
 	static GameRun World(string dungeons = null, string world = null)
 	{
 		GameRun game = new GameRun((world ?? GameRun.Replies("world.txt")) + (dungeons ?? GameRun.Replies("dungeons.txt")));
-		// Stage and tower data outlive a run in this process; a fresh client has none (as after quitting).
-		FubenManager.ClearFubenInfo();
-		TowerGUI.ClearTowerInfo();
 		game.EnterWorld();
 		Control.packageManager.InitPackageData(true, 1);
 		Control.vipManager.InitVipPermission();

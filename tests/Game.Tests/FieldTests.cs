@@ -75,9 +75,27 @@ public class FieldTests
 	}
 
 	[Fact]
+	public void AFlightAboveThePlayersLevelOrToWhereHeIsSendsNothing()
+	{
+		using (GameRun game = InWorld())
+		{
+			// 落霞谷 opens at level 30; the player is level 10.
+			FlyTo(game, 780, 115);
+			Assert.True(game.Sees("【30】级开放"), string.Join(" | ", game.Texts));
+			// The tip holds the focus for its 2 s. Then 新手村码头, where the player stands.
+			Assert.True(game.Until(() => !game.Texts.Contains("【30】级开放")));
+			Host.Click(180, 115);
+			game.Frames(3);
+			game.Click("前往");
+			Assert.True(game.Sees("你已经在当前场景！"), string.Join(" | ", game.Texts));
+			game.Frames(10);
+			Assert.DoesNotContain("GATE_TRANSMIT", game.Log);
+		}
+	}
+
+	[Fact]
 	public void TheNpcFromTheMapTalksAndOffersItsFunctions()
 	{
-		var err = new System.IO.StringWriter(); Console.SetError(err);
 		using (GameRun game = InWorld(NpcReply()))
 		{
 			ClickMinimap(game);
@@ -92,7 +110,7 @@ public class FieldTests
 			ClickMinimap(game);
 			game.Click("NPC");
 			game.Click("　码头管理员");
-			Assert.True(game.Sees("客官，要坐船去哪里？"), string.Join(" | ", game.Texts) + " P " + PlayerManager.playerPos.CurrPosition + " " + PlayerManager.playerGameObject.transform.position + " N " + Control.npcManager.GetNPC(101)?.transform.position + " " + Control.npcManager.targetNPC?.checkFindroad + " " + Control.guiManager.FindGUI(GUIDef.GUI_GameStoryGUI) + err);
+			Assert.True(game.Sees("客官，要坐船去哪里？"), string.Join(" | ", game.Texts));
 			Assert.Contains("码头管理员", game.Texts);
 			game.Click("点击继续");
 			game.Click("传送");
@@ -147,10 +165,14 @@ public class FieldTests
 		return Part(b, flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResHit, flatmsg.battlemsg.FrameUpdateResHit.CreateFrameUpdateResHit(b, unit, 1, 0, 0, 0, damages).Value);
 	}
 
-	/// <summary>Skill 100 as the stage's skill files give it: one 0.5 s swing within 3 units.</summary>
+	/// <summary>
+	/// Skill 100 as the stage's skill files give it (one 0.5 s swing within 3 units) and the silver
+	/// drop's model (ti_wupin_moxing.dat).
+	/// </summary>
 	static void SkillFile(GameRun game)
 	{
 		game.Asset("a/nan_zhanshi");
+		game.Asset("ef/sk/dl_yinbi");
 		string file = Resource.S_DIR + "sk/100.json";
 		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
 		System.IO.File.WriteAllText(file, "{\"max_attack_dis\":3,\"actions\":[{\"baseid\":1,\"animation\":\"gongji1\",\"time\":0.5}]}");
@@ -169,10 +191,19 @@ public class FieldTests
 		game.Frames(5);
 	}
 
+	/// <summary>
+	/// A skill button of the stage HUD. They are touch buttons (MultipleButton.UpdateMobile) and the
+	/// engine stand-in has no touches, so this does what FightGUI.Update does on a touch of button i.
+	/// </summary>
+	static void Attack(int i)
+	{
+		typeof(FightGUI).GetField("clickPlayerSkill", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Control.fightGUI, PlayerManager.playerSkills[i]);
+		Control.fightGUI.GUIEvent(208);
+	}
+
 	[Fact]
 	public void TheAttackButtonStrikesAMonsterAndADeathOffersARevive()
 	{
-		var err = new System.IO.StringWriter(); Console.SetError(err);
 		string fight = StageFrame("2001", Bandit, b => new Offset<flatmsg.battlemsg.FrameUpdateResPart>[0])
 			+ StageFrame("2200", b => new Offset<flatmsg.battlemsg.FrameUpdateResUnit>[0], b => new[] {
 				Hit(b, 1001, 5001, 120), Hit(b, 5001, 1001, 1000),
@@ -180,16 +211,120 @@ public class FieldTests
 		using (GameRun game = InWorld(fight))
 		{
 			EnterStage(game);
-			Rect attack = Field<Rect[]>(Control.fightGUI, "attackBtnRects")[0];
-			Host.Click(attack.center.x, attack.center.y);
-			Assert.True(game.Received("2200 FUBEN_FRAME_REQUEST"), game.Log + err);
-			Assert.True(game.Until(() => SceneManager.sceneCore.GetUnit(5001).CombatPart.iCurrHp == 380), game.Log + err);
-			Assert.True(game.Sees("原地复活"), string.Join(" | ", game.Texts) + err);
+			Attack(0);
+			Assert.True(game.Received("2200 FUBEN_FRAME_REQUEST"), game.Log);
+			Assert.True(game.Until(() => SceneManager.sceneCore.GetUnit(5001).CombatPart.iCurrHp == 380), game.Log);
+			Assert.True(game.Sees("原地复活"), string.Join(" | ", game.Texts));
 			Assert.True(PlayerManager.playerState.IsDead);
+			// A stage allows 3 revives (ti_changjing_canshu.dat); the first costs 10 diamonds.
+			Assert.Contains("剩余复活次数3", game.Texts);
+			Assert.Contains("10", game.Texts);
 			game.Click("原地复活");
 			Assert.True(game.Received("2205 REVIVE_EX"), game.Log);
 			Assert.True(game.Until(() => !PlayerManager.playerState.IsDead && Control.guiManager.FindGUI(309) == null), game.Log);
 			Assert.Equal(90, PlayerManager.player.iDiamond);
+		}
+	}
+
+	/// <summary>field.txt with the flight landing in the wild: 幽风林 (scene 309, type 8) as a stage login.</summary>
+	static string Wild()
+	{
+		string replies = GameRun.Replies("field.txt");
+		int from = replies.IndexOf("2003 -> 12000");
+		Assert.True(from >= 0);
+		int to = replies.IndexOf('\n', from);
+		return replies.Remove(from, to - from).Insert(from, "2003 -> 12001 short:0 int:1001 int:309 long:4 long:0 short:1 long:0 int:0 int:0 string:\"幽风林\" byte:8 byte:0 string:xinshoucun float:50 float:0 float:50 float:0 float:0 float:1 int:100 int:100 float:5 float:60 float:6.2 byte:0 short:0 string:\"\" string:\"\" string:\"\"");
+	}
+
+	/// <summary>
+	/// The player's auto-battle behaviour tree as install puts it into the data folder (bt/): the
+	/// interface table and PlayerAi.ai, here a tree with no branches.
+	/// </summary>
+	static void BehaviourFiles()
+	{
+		System.IO.Directory.CreateDirectory(Resource.S_DIR + "bt");
+		System.IO.File.WriteAllText(Resource.S_DIR + "bt/bt_interface.ini", "");
+		System.IO.File.WriteAllText(Resource.S_DIR + "bt/PlayerAi.ai", "<Node></Node>");
+	}
+
+	/// <summary>Map → 世界 → the flight point at (x, y) on the world map → 前往.</summary>
+	static void FlyTo(GameRun game, float x, float y)
+	{
+		ClickMinimap(game);
+		game.Click("世界");
+		Host.Click(x, y);
+		game.Frames(3);
+		game.Click("前往");
+	}
+
+	[Fact]
+	public void TheWildHangUpButtonSetsThePotionAndReviveLimitsAndStarts()
+	{
+		HangUpGUI.iAutoUseHPPercent = 30;
+		HangUpGUI.iAutoReliveTime = 0;
+		using (GameRun game = new GameRun(GameRun.Replies("world.txt") + Wild()))
+		{
+			game.EnterWorld();
+			BehaviourFiles();
+			FlyTo(game, 180, 295);
+			game.Click("确定");
+			Assert.True(game.Received("2003 GATE_TRANSMIT int:10001001 int:30800201"), game.Log);
+			Assert.True(game.Until(() => SceneManager.sceneCore.eSceneType == ComponentEngine.ESceneType.EWild && Control.gameStatus == Control.STATUS_GAMELOOP && SceneManager.isReady), game.Log);
+			game.Frames(5);
+			Rect hangUp = Field<Rect[]>(Control.fightGUI, "otherRectsFuben")[2];
+			Host.Click(hangUp.center.x, hangUp.center.y);
+			Assert.True(game.Sees("挂机设置"), string.Join(" | ", game.Texts));
+			game.Click("30");
+			game.Click("5");
+			game.Click("0");
+			game.Click("确定");
+			Assert.True(game.Sees("50"), string.Join(" | ", game.Texts));
+			// At most as many revives as the scene allows (3 in ti_changjing_canshu.dat).
+			game.Click("0");
+			game.Click("9");
+			game.Click("确定");
+			Assert.True(game.Sees("3"), string.Join(" | ", game.Texts));
+			game.Click("开始挂机");
+			Assert.True(game.Until(() => PlayerManager.playerState.IsAiControl), string.Join(" | ", game.Texts));
+			Assert.Equal(50, HangUpGUI.iAutoUseHPPercent);
+			Assert.Equal(3, HangUpGUI.iAutoReliveTime);
+		}
+	}
+
+	[Fact]
+	public void AKilledMonsterDropsSilverThatFliesToThePlayerAndIsPickedUp()
+	{
+		// The attack kills the bandit, which drops loot 7001: 300 silver for the player (12202, state 0).
+		string fight = StageFrame("2001", Bandit, b => new Offset<flatmsg.battlemsg.FrameUpdateResPart>[0])
+			+ StageFrame("2200", b => new Offset<flatmsg.battlemsg.FrameUpdateResUnit>[0], b => new[] {
+				Hit(b, 1001, 5001, 500),
+				Part(b, flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResDeath, FrameUpdateResDeath.CreateFrameUpdateResDeath(b, 5001).Value) })
+			+ "2200 -> 12202 short:0 byte:0 long:7001 int:5001 int:1001 int:0 int:0 byte:1 int:13 int:300 string:银币 string:yinbi byte:1 short:1 string:\"\" byte:0 byte:0 byte:0 byte:0\n";
+		using (GameRun game = InWorld(fight))
+		{
+			EnterStage(game);
+			Attack(0);
+			Assert.True(game.Received("2200 FUBEN_FRAME_REQUEST"), game.Log);
+			Assert.True(game.Until(() => ActorManager.allDropActor.ContainsKey(7001)), game.Log);
+			Assert.True(game.Until(() => SceneManager.sceneCore.GetUnit(5001) == null || SceneManager.sceneCore.GetUnit(5001).IsDead), game.Log);
+			Assert.True(game.Received("2202 PICK_DROPS long:7001", 600), game.Log);
+			Assert.True(game.Until(() => !ActorManager.allDropActor.ContainsKey(7001)), game.Log);
+			Assert.Equal(5300, PlayerManager.player.iYinBi);
+		}
+	}
+
+	[Fact]
+	public void AnItemsSourcesListItsNpcAndItsWildAreaOnTheWorldMap()
+	{
+		using (GameRun game = InWorld())
+		{
+			// As the pet window's 获取途径 opens it for a pet item.
+			Control.guiManager.OpenGUI(new PropsDropInfoGUI(2001));
+			Assert.True(game.Sees("获取途径"));
+			Assert.Contains("杂货商", game.Texts);
+			game.Click("幽风林");
+			Assert.True(game.Sees("幽风林：野外挂机之地，5级开放。"), string.Join(" | ", game.Texts));
+			Assert.Equal(309, TransmitManager.trackSceneId);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -5,9 +6,9 @@ using Xunit;
 /// guides and newly opened systems: in the world, with world.txt and misc.txt.</summary>
 public class MiscTests
 {
-	static GameRun InWorld(string extra = "")
+	static GameRun InWorld()
 	{
-		GameRun game = new GameRun(GameRun.Replies("world.txt") + GameRun.Replies("misc.txt") + extra);
+		GameRun game = new GameRun(GameRun.Replies("world.txt") + GameRun.Replies("misc.txt"));
 		game.EnterWorld();
 		return game;
 	}
@@ -41,7 +42,8 @@ public class MiscTests
 	{
 		using (GameRun game = InWorld())
 		{
-			// The announcements come with the update log the server sends after entering.
+			// The announcements are the update log the server sends after entering; here the test
+			// asks for it with the manager's own request.
 			Control.dailyLoginManager.InitPostData(true, null);
 			Assert.True(game.Received("605 INIT_UPDATE_LOG"), game.Log);
 			game.ClickHud(BtnFunc.zhuchengxiaozhushou);
@@ -73,29 +75,121 @@ public class MiscTests
 		}
 	}
 
+	/// <summary>The HUD's chat: a line typed into the world channel and sent.</summary>
+	static void Chat(GameRun game, string line)
+	{
+		if (Control.guiManager.FindGUI(GUIDef.GUI_ChatMainGUI) == null)
+		{
+			Control.fightGUI.GUIEvent(202);
+		}
+		game.Click("发送消息到世界频道");
+		game.Type(1, line);
+		game.Click("发送");
+	}
+
 	[Fact]
-	public void Explore()
+	public void GmHelpListsTheCommandsAndSendsOneWithCheckedParameters()
 	{
 		using (GameRun game = InWorld())
 		{
-			Control.fightGUI.GUIEvent(202);
-			game.Click("发送消息到世界频道");
-			game.Type(1, "$help");
-			game.Click("发送");
+			// The first $ line fetches the command list, then $help opens the command window.
+			Chat(game, "$help");
 			Assert.True(game.Received("4000 GM_INIT_CMD_LIST"), game.Log);
 			Assert.True(game.Sees("指令分类列表"), string.Join(" | ", game.Texts));
-			System.Console.WriteLine("GM " + string.Join(" | ", Host.LastFrame.ConvertAll(d => d.Kind + ":" + d.Text + d.Rect)));
 			game.Click("角色");
-			System.Console.WriteLine("GM2 " + string.Join(" | ", game.Texts));
 			game.Click("添加物品");
-			System.Console.WriteLine("GM3 " + string.Join(" | ", Host.LastFrame.ConvertAll(d => d.Kind + ":" + d.Text + d.Rect)));
+			Assert.True(game.Sees("<数量>："), string.Join(" | ", game.Texts));
+			// A parameter of the wrong type shows the command's format and sends nothing.
 			game.Type(2, "1001");
 			game.Type(3, "x");
 			game.Click("发送指令");
-			System.Console.WriteLine("GM4 " + string.Join(" | ", game.Texts));
-			game.Frames(5);
-			System.Console.WriteLine("GM5 " + string.Join(" | ", game.Texts));
-			System.Console.WriteLine(game.Log);
+			Assert.True(game.Sees("命令提示：\n<道具id> <数量>"), string.Join(" | ", game.Texts));
+			game.Click("确定");
+			game.Type(3, "5");
+			game.Click("发送指令");
+			Assert.True(game.Received("4001 GM_EXEC_CMD int:101 string:\"$additem\u001F1001\u001F5\""), game.Log);
+			Assert.True(game.Sees("返回的json：\n{\"result\":\"ok\"}"), string.Join(" | ", game.Texts));
+		}
+	}
+
+	[Fact]
+	public void FeedbackIsCheckedAndSentAndTheScreenshotPanelSavesAPicture()
+	{
+		using (GameRun game = InWorld())
+		{
+			// Settings → 联系客服: an empty message is refused before any request.
+			game.ClickHud(BtnFunc.shezhi);
+			game.Click("联系客服");
+			Assert.True(game.Sees("提交BUG"), string.Join(" | ", game.Texts));
+			game.Click("发送");
+			Assert.True(game.Sees("请输入内容！"));
+			Assert.True(game.Until(() => !game.Texts.Contains("请输入内容！")));
+			game.Click("游戏建议");
+			game.Type(1, "希望增加更多副本");
+			game.Click("发送");
+			Assert.True(game.Received("4002 FEEDBACK short:3 string:\"希望增加更多副本\""), game.Log);
+			Assert.True(game.Sees("您的问题已提交成功，感谢您对游戏的支持与热爱，客服人员将第一时间通过系统邮件给予回复处理，敬请留意！"), string.Join(" | ", game.Texts));
+			game.Click("确定");
+			// The helper's 拍照截图 opens the screenshot panel; 隐藏UI hides the HUD, which stays
+			// hidden after the picture is saved.
+			Control.fightGUI.GUIEvent(212);
+			game.Click("拍照截图");
+			game.Click("隐藏UI");
+			Assert.True(Control.fightGUI.HideAllUI);
+			game.Click("截屏");
+			Assert.True(game.Until(() => Directory.Exists(Resource.I_DIR) && Directory.GetFiles(Resource.I_DIR, "*.png").Length == 1), Resource.I_DIR);
+			Assert.True(game.Sees("隐藏UI"));
+			Assert.True(Control.fightGUI.HideAllUI);
+		}
+	}
+
+	[Fact]
+	public void RegisterWindowShowsTheTermsOfService()
+	{
+		using (GameRun game = new GameRun(GameRun.Replies("login.txt")))
+		{
+			Host.Click(640, 360);
+			game.Frames(3);
+			game.Click("注册");
+			game.Click("《游戏服务条款》");
+			Assert.True(game.Sees("游戏服务条款"), string.Join(" | ", game.Texts));
+			Assert.Contains(game.Texts, t => t.Contains("注册即表示同意本条款的全部内容"));
+			game.Click("确定");
+			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_QuabeVelServiceGUI) == null));
+			Assert.Contains("确定注册", game.Texts);
+		}
+	}
+
+	[Fact]
+	public void ALevelUpAnnouncesTheNewSystemAndItsGuideHoldsTheHudUntilFollowed()
+	{
+		// The GM command's answer here is the level-up to 11, where 图鉴 opens (ti_kaifang) and
+		// guide 1 (ti_yindao) starts.
+		string levelUp = "4001 -> 11002 short:0 int:1001 short:10 short:11 int:0 int:1200 short:1 int:0 int:100 short:0 #";
+		using (GameRun game = new GameRun(GameRun.Replies("world.txt") + GameRun.Replies("misc.txt").Replace("4001 -> 14001", levelUp)))
+		{
+			game.EnterWorld();
+			game.ClickHud(BtnFunc.tujian);
+			Assert.True(game.Sees("11级开放！"), string.Join(" | ", game.Texts));
+			Assert.True(game.Until(() => !Control.guiManager.IsHaveOpenGUI()));
+			Chat(game, "$addexp 100");
+			Assert.True(game.Received("4001 GM_EXEC_CMD int:102 string:\"$addexp 100\""), game.Log);
+			Assert.True(game.Until(() => PlayerManager.player.iLevel == 11), game.Log);
+			Assert.True(game.Sees("点击这里展开更多功能"), string.Join(" | ", game.Texts));
+			// The banner waits for the chat window to close.
+			GuiData chat = Control.guiManager.FindGUI(GUIDef.GUI_ChatMainGUI).GetGUIData();
+			Host.Click(chat.x + 565, chat.y + 35);
+			Assert.True(game.Sees("开启新系统 [图鉴]"), string.Join(" | ", game.Texts));
+			// While the guide runs, a HUD button outside its mark does nothing.
+			game.ClickHud(BtnFunc.shangcheng);
+			Assert.Null(Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI));
+			Assert.True(Control.myGuideManager.IsGuiding);
+			// The marked button (更多) ends the guide; the banner then closes on its own.
+			Host.Click(1159 + 56, 591 + 56);
+			game.Frames(3);
+			Assert.False(Control.myGuideManager.IsGuiding);
+			Assert.True(game.Until(() => !game.Texts.Contains("开启新系统 [图鉴]")));
+			Assert.True(game.Until(() => !game.Texts.Contains("点击这里展开更多功能")));
 		}
 	}
 }

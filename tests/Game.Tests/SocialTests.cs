@@ -139,8 +139,6 @@ public class SocialTests
 	[Fact]
 	public void GuildApplyApprovedThenMembersAndApplicationsInTheGuildWindow()
 	{
-		// Guild statics outlive a run in the test process; the game clears them when the account quits.
-		GuildManager.Reset();
 		using (GameRun game = new GameRun(Replies()))
 		{
 			game.EnterWorld();
@@ -192,13 +190,24 @@ public class SocialTests
 			game.Click("确定");
 			Assert.True(game.Received("1537 GUILD_GRAB_FLAG int:1"), game.Log);
 			Assert.True(game.Until(() => GuildManager.PlayerGuild.flag_id == 1));
+			TipGone(game, "夺旗成功");
+			Host.Click(1250, 700);
+			game.Frames(3);
+			// Bets: the open land war's bracket (its reply builds the match tree), then the bet on a guild.
+			game.Click("活\n动");
+			ClickFirst(game, "查看");
+			Assert.True(game.Received("1558 GET_GUILD_MATCH_INFO"), game.Log);
+			game.Click("冠军竞猜");
+			game.Click("青龙会");
+			game.Click("确定竞猜");
+			Assert.True(game.Received("1559 BET_GUILD_MATCH long:5001 int:1000"), game.Log);
+			Assert.True(game.Sees("已竞猜"));
 		}
 	}
 
 	[Fact]
 	public void FoundingAGuildAsksForANameAndOpensTheFoundingsToBack()
 	{
-		GuildManager.Reset();
 		using (GameRun game = new GameRun(Replies()))
 		{
 			game.EnterWorld();

@@ -92,7 +92,7 @@ public class TradeTests
 	}
 
 	[Fact]
-	public void J36_TheReputationShopSellsAndBuysBack()
+	public void J36_TheReputationShopSellsGoodsAndBuysFromTheBag()
 	{
 		using (GameRun game = World())
 		{
@@ -109,7 +109,7 @@ public class TradeTests
 			Assert.True(game.Sees("是否花费 50 银币，购买物品？\n 【止血草】 x 5"), Drawn());
 			game.Click("确定");
 			Assert.True(game.Received("3301 BUY_FROM_NPC int:1 short:1 long:-1"), game.Log);
-			Assert.True(game.Until(() => PlayerManager.player.iYinBi == 4900), Drawn());
+			Assert.True(game.Until(() => PlayerManager.player.iYinBi == 4950), Drawn());
 
 			game.Click("出\n售");
 			Assert.True(game.Sees("出售"), Drawn());
@@ -172,7 +172,7 @@ public class TradeTests
 			Assert.Contains("你激动的打开了幸运宝箱，获得：[银币]x5000", game.Texts);
 			// A tap outside the log closes it.
 			Host.Click(640, 705);
-			Assert.True(game.Until(() => !game.Texts.Contains("幸运轨迹") || Control.guiManager.FindGUI(605) == null), Drawn());
+			Assert.True(game.Until(() => Control.guiManager.FindGUI(605) == null), Drawn());
 			game.Click("抽1次");
 			Assert.True(game.Received("3501 START_LUCKY_LOTTERY int:1 byte:1"), game.Log);
 			Assert.True(game.Sees("15/100"), Drawn());
