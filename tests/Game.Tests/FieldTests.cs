@@ -192,13 +192,13 @@ public class FieldTests
 	}
 
 	/// <summary>
-	/// A skill button of the stage HUD. They are touch buttons (MultipleButton.UpdateMobile) and the
-	/// engine stand-in has no touches, so this does what FightGUI.Update does on a touch of button i.
+	/// A tap on skill button i of the stage HUD (a touch button, MultipleButton.UpdateMobile).
 	/// </summary>
 	static void Attack(int i)
 	{
-		typeof(FightGUI).GetField("clickPlayerSkill", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Control.fightGUI, PlayerManager.playerSkills[i]);
-		Control.fightGUI.GUIEvent(208);
+		Rect r = ((Rect[])typeof(FightGUI).GetField("attackBtnRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Control.fightGUI))[i];
+		Host.Touch(r.center.x, r.center.y);
+		Host.Frames(3);
 	}
 
 	[Fact]

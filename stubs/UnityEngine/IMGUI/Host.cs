@@ -15,7 +15,7 @@ namespace UnityEngine
 		}
 
 		// One queued input event per frame, in order.
-		class Input1 { public EventType Type; public Vector2 Point; public KeyCode Key; }
+		class Input1 { public EventType Type; public Vector2 Point; public KeyCode Key; public bool Touch; }
 
 		static readonly Queue<Input1> queue = new Queue<Input1>();
 		static readonly Dictionary<int, string> typing = new Dictionary<int, string>(), typingNow = new Dictionary<int, string>();
@@ -31,6 +31,14 @@ namespace UnityEngine
 		{
 			queue.Enqueue(new Input1 { Type = EventType.MouseDown, Point = new Vector2(x, y) });
 			queue.Enqueue(new Input1 { Type = EventType.MouseUp, Point = new Vector2(x, y) });
+		}
+
+		// A tap on the touch screen at a screen point (top-left origin): a touch that begins, then
+		// the next frame ends, there; as on a phone, the mouse follows the finger.
+		public static void Touch(float x, float y)
+		{
+			queue.Enqueue(new Input1 { Type = EventType.MouseDown, Point = new Vector2(x, y), Touch = true });
+			queue.Enqueue(new Input1 { Type = EventType.MouseUp, Point = new Vector2(x, y), Touch = true });
 		}
 
 		// Clicks the centre of the last frame's drawn control with that text (the topmost, drawn last).
@@ -102,6 +110,9 @@ namespace UnityEngine
 
 			Input.mouseDown = Input.mouseUp = false;
 			Input.keyDown = Input.keyUp = KeyCode.None;
+			Input.touches = ev != null && ev.Touch
+				? new[] { new Touch { position = new Vector2(ev.Point.x, Screen.height - ev.Point.y), phase = ev.Type == EventType.MouseDown ? TouchPhase.Began : TouchPhase.Ended } }
+				: new Touch[0];
 			if (ev != null)
 			{
 				switch (ev.Type)

@@ -22,14 +22,19 @@ namespace UnityEngine
 		internal static Vector2 mouse;
 		internal static bool mouseHeld, mouseDown, mouseUp;
 		internal static KeyCode keyDown, keyUp;
+		internal static Touch[] touches = new Touch[0];
 
 		// Unity's: bottom-left origin, y up.
 		public static Vector3 mousePosition { get { return new Vector3(mouse.x, Screen.height - mouse.y, 0f); } }
 
-		// The host has a mouse (left button only) and no touch screen.
-		public static int touchCount { get { return 0; } }
+		// One finger at most: a tap the host queued (Host.Touch).
+		public static int touchCount { get { return touches.Length; } }
 
-		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
+		public static Touch GetTouch(int index)
+		{
+			if (index < 0 || index >= touches.Length) throw new ArgumentException("Index out of bounds.");
+			return touches[index];
+		}
 
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
