@@ -14,7 +14,8 @@
 // "type:value" with type byte, sbyte, short, int, long, float, string or hex (raw bytes); a string
 // with spaces is quoted ("a b", \" and \\ escape). Every line of a request code is sent, in file
 // order, each time that request arrives; a request without a line gets no answer. # starts a
-// comment line. Example:  600 -> 10600 short:0 int:-1 byte:3 short:0 short:0
+// comment line. {PORT} stands for the last PORT given (the game port; GameRun fills in its own).
+// Example:  600 -> 10600 short:0 int:-1 byte:3 short:0 short:0
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,12 +33,13 @@ namespace StandIn
 		private readonly Dictionary<short, List<KeyValuePair<short, byte[]>>> replies = new Dictionary<short, List<KeyValuePair<short, byte[]>>>();
 		private readonly Dictionary<short, string[]> layouts = new Dictionary<short, string[]>();
 		private readonly List<TcpListener> listeners = new List<TcpListener>();
+		private readonly List<TcpClient> clients = new List<TcpClient>();
 		private readonly TextWriter logFile;
 		private readonly object logLock = new object();
 
-		public GameServer(string repliesFile, string logPath)
+		public GameServer(string repliesFile, string logPath, string port = "{PORT}")
 		{
-			LoadReplies(repliesFile);
+			LoadReplies(repliesFile, port);
 			string requests = Path.Combine(AppContext.BaseDirectory, "requests.txt");
 			if (File.Exists(requests))
 			{
@@ -74,7 +76,7 @@ namespace StandIn
 				Console.Error.WriteLine("usage: GameServer REPLIES_FILE PORT [PORT ...] [--log FILE]");
 				return 1;
 			}
-			GameServer server = new GameServer(repliesFile, logPath);
+			GameServer server = new GameServer(repliesFile, logPath, ports[ports.Count - 1].ToString());
 			foreach (int port in ports)
 			{
 				server.Listen(port);
@@ -100,6 +102,7 @@ namespace StandIn
 			return bound;
 		}
 
+		/// <summary>Stops listening and drops the connected clients, as a server going down.</summary>
 		public void Stop()
 		{
 			lock (listeners)
@@ -109,6 +112,8 @@ namespace StandIn
 					listener.Stop();
 				}
 				listeners.Clear();
+				clients.ForEach(c => c.Close());
+				clients.Clear();
 			}
 		}
 
@@ -119,6 +124,10 @@ namespace StandIn
 				while (true)
 				{
 					TcpClient client = listener.AcceptTcpClient();
+					lock (listeners)
+					{
+						clients.Add(client);
+					}
 					Thread thread = new Thread(() => Serve(client, port));
 					thread.IsBackground = true;
 					thread.Start();
@@ -276,13 +285,13 @@ namespace StandIn
 
 		private static readonly Regex Field = new Regex("(\\w+):(\"(?:[^\"\\\\]|\\\\.)*\"|\\S*)");
 
-		private void LoadReplies(string path)
+		private void LoadReplies(string path, string port)
 		{
 			int lineNo = 0;
 			foreach (string raw in File.ReadAllLines(path))
 			{
 				lineNo++;
-				string line = raw.Trim();
+				string line = raw.Trim().Replace("{PORT}", port);
 				if (line.Length == 0 || line.StartsWith("#"))
 				{
 					continue;

@@ -258,6 +258,38 @@ public class AccountTests : IDisposable
 		}
 	}
 
+	[Fact]
+	public void TheServersLogoutNoticeInTheWorldTakesThePlayerBackToLogin()
+	{
+		// The account was logged in elsewhere: the game server answers the client's next heartbeat
+		// (every 10 s) with the logout notice.
+		using (GameRun game = new GameRun(WorldReplies() + "508 -> 10506 short:1\n"))
+		{
+			game.EnterWorld();
+			Assert.True(game.Received("508 HEART_PACKET long:1001", 900), game.Log);
+			Assert.True(game.Sees("账号已下线，请重新登录！（1）"));
+			game.Click("确定");
+			Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is UserLoginGUI));
+			Assert.True(game.Sees("快速进入"));
+			Assert.Equal(Control.STATUS_LOGIN, Control.gameStatus);
+		}
+	}
+
+	[Fact]
+	public void WhenTheGameServerGoesDownInTheWorldItsOKReturnsToLogin()
+	{
+		using (GameRun game = new GameRun(WorldReplies()))
+		{
+			game.EnterWorld();
+			game.Server.Stop();
+			Assert.True(game.Sees("与服务器的连接已断开，请重新登录！"));
+			game.Click("确定");
+			Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is UserLoginGUI));
+			Assert.True(game.Sees("快速进入"));
+			Assert.Equal(Control.STATUS_LOGIN, Control.gameStatus);
+		}
+	}
+
 	/// <summary>A copy of Resources whose Config.txt ends with the given lines (a later line wins).</summary>
 	static string OwnData(string configLines)
 	{
@@ -332,7 +364,8 @@ public class AccountTests : IDisposable
 			files["client/android/1/version(1.0.0).txt"] = Encoding.UTF8.GetBytes("{\"client_ver\":\"1.0.0\",\"res_ver\":\"1.1\",\"file_name\":\"moling.apk\",\"file_size\":\"0\",\"md5\":\"\",\"download_url\":\"" + url + "\",\"res_dir\":\"res\",\"sections\":\"0\"}");
 			files["res/android/fl_zip.txt"] = Encoding.UTF8.GetBytes("1\n" + zipBytes.Length + "\nres.zip\n-\n" + zipBytes.Length + "\n");
 			files["res/android/res.zip"] = zipBytes;
-			StartOn(OwnData("enableUpdate=true\nupdate_url=" + url));
+			// Not installed first: an install records only list 0, and 1.0 → 1.1 changes section 1.
+			StartOn(OwnData("enableInstall=false\nenableUpdate=true\nupdate_url=" + url));
 			Assert.True(Until(() => Control.gameStatus == Control.STATUS_CHECKVER));
 			Assert.True(Sees("发现新版本资源，请更新！"));
 			Host.Click("确定");

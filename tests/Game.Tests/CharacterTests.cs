@@ -8,9 +8,9 @@ using Xunit;
 /// </summary>
 public class CharacterTests
 {
-	static GameRun World()
+	static GameRun World(string world = null)
 	{
-		GameRun game = new GameRun(GameRun.Replies("world.txt") + GameRun.Replies("character.txt"));
+		GameRun game = new GameRun((world ?? GameRun.Replies("world.txt")) + GameRun.Replies("character.txt"));
 		// The bag and the worn equipment live in static fields; an earlier test's role lets go of
 		// them as the game does when a role is left (ActorManager.FreeData).
 		Control.packageManager.Reset();
@@ -225,6 +225,103 @@ public class CharacterTests
 			game.Click("合成");
 			Assert.True(game.Received("1105 STONES_COMPOSE long:1003 long:1003 long:1003"), game.Log);
 			Assert.True(game.Sees("获得：二级红宝石"), Drawn());
+		}
+	}
+
+	/// <summary>
+	/// World() with role data (604) that holds, in place of world.txt's none, a develop record of the
+	/// weapon slot (6): strengthen 0/20, stars 0/10 with the next at 80%; spirit holes 0 (nothing
+	/// gathered), 1 (open) and 2 (opens at level 20); gem holes 1 (a sapphire, max HP +100) to 4
+	/// (empty). Gathering a spirit was done 0 times today and costs 100 gold.
+	/// </summary>
+	static GameRun DevelopWorld()
+	{
+		string none = "short:0 short:0 int:0 short:0 short:5";
+		string world = GameRun.Replies("world.txt");
+		Assert.Contains(none, world);
+		string hole = " int:0 short:0 string:\"\" string:\"\" string:\"\" short:0";
+		string record = "short:0 short:0 int:100 short:1 byte:6 short:0 short:20 short:0 short:10 float:0.8"
+			+ " short:3 byte:0 short:0 short:0 int:0 byte:0 short:0 short:0 byte:1 short:1 short:0 int:0 byte:0 short:0 short:10"
+			+ " byte:2 short:20 short:0 int:0 byte:0 short:0 short:10"
+			+ " short:4 byte:1 int:20100002 short:1 string:\"蓝宝石\" string:icon_lanbaoshi string:\"镶嵌后提升生命\" short:1 byte:4 int:100"
+			+ " byte:2" + hole + " byte:3" + hole + " byte:4" + hole + " short:5";
+		return World(world.Replace(none, record));
+	}
+
+	static bool Shows(string part)
+	{
+		return Host.LastFrame.Any(d => d.Text != null && d.Text.Contains(part));
+	}
+
+	[Fact]
+	public void J26_AddingAStarSpendsTheStarStoneAndShowsTheNextStarsCost()
+	{
+		using (GameRun game = DevelopWorld())
+		{
+			PutOnTheSword(game);
+			game.Click("烙\n星");
+			Assert.True(game.Until(() => Shows("成功率：80.00%") && Shows("1/1")), Drawn());
+			Assert.Contains("2000", game.Texts);
+			game.Click("烙星");
+			Assert.True(game.Received("1102 HIT_STARS byte:6"), game.Log);
+			// Star 2 needs 2 star stones and 4000 silver, at 60%.
+			Assert.True(game.Until(() => Shows("成功率：60.00%") && Shows("0/2")), Drawn());
+			Assert.Contains("4000", game.Texts);
+			Assert.Equal(3000, PlayerManager.player.iYinBi);
+			Assert.Equal(1, EquipmentManager.DressEquip[5].iCurStarsLevel);
+		}
+	}
+
+	[Fact]
+	public void J26_ARubyGoesIntoTheFirstEmptyHoleAndTheSapphireComesOutForItsLevelsSilver()
+	{
+		using (GameRun game = DevelopWorld())
+		{
+			PutOnTheSword(game);
+			game.Click("宝\n石");
+			Assert.True(game.Until(() => Shows("生命上限")), Drawn());
+			game.Click("镶嵌");
+			Assert.True(game.Received("1103 INSERT_STONES byte:6 byte:2 long:1003"), game.Log);
+			Assert.True(game.Sees("宝石镶嵌成功！"), Drawn());
+			Assert.True(game.Until(() => Shows("攻　　击")), Drawn());
+			Assert.Equal(2, PackageManager.PackageProps[2].iCurStack);
+
+			// The sapphire's hole (1); removing a level 1 gem costs 500 silver (ti_baoshi_zhaichu).
+			Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is FullScreenGUI && Control.inputManager.GetState()), Drawn());
+			Rect name = Host.LastFrame.First(d => d.Text == "Lv.10青锋剑").Rect;
+			Host.Click(name.x - 60, name.y + 153);
+			Assert.True(game.Sees("500"), Drawn());
+			game.Click("摘除");
+			Assert.True(game.Received("1104 STONES_REMOVED byte:6 byte:1"), game.Log);
+			Assert.True(game.Sees("宝石摘除成功！"), Drawn());
+			Assert.True(game.Until(() => !Shows("生命上限")), Drawn());
+			Assert.Equal(4500, PlayerManager.player.iYinBi);
+		}
+	}
+
+	[Fact]
+	public void J26_AGatheredSpiritIsSealedIntoTheOpenHole()
+	{
+		using (GameRun game = DevelopWorld())
+		{
+			PutOnTheSword(game);
+			game.Click("封\n灵");
+			Assert.True(game.Until(() => Shows("今日已聚灵")), Drawn());
+			Assert.Contains("角色达到20级开放", game.Texts);
+			Assert.Contains("100", game.Texts);
+			game.Click("聚灵");
+			Assert.True(game.Received("1108 EQUIP_JULING byte:6"), game.Log);
+			// A quality 2 spirit refines into 20 spirit energy (ti_fengling_pinzhi).
+			Assert.True(game.Sees("提炼获得灵气："), Drawn());
+			Assert.Contains("防　　御：30", game.Texts);
+			Assert.Contains("20", game.Texts);
+			Assert.Equal(900, PlayerManager.player.iJinBi);
+			game.Click("封灵");
+			Assert.True(game.Received("1110 EQUIP_FENGLING byte:6 byte:1"), game.Log);
+			Assert.True(game.Sees("1/10"), Drawn());
+			Assert.Contains("防　　御：30", game.Texts);
+			Assert.Contains("升级", game.Texts);
+			Assert.True(Shows("今日已聚灵"), Drawn());
 		}
 	}
 

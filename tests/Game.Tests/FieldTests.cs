@@ -165,26 +165,10 @@ public class FieldTests
 		return Part(b, flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResHit, flatmsg.battlemsg.FrameUpdateResHit.CreateFrameUpdateResHit(b, unit, 1, 0, 0, 0, damages).Value);
 	}
 
-	/// <summary>
-	/// Skill 100 as the stage's skill files give it (one 0.5 s swing within 3 units) and the silver
-	/// drop's model (ti_wupin_moxing.dat).
-	/// </summary>
-	static void SkillFile(GameRun game)
-	{
-		game.Asset("a/nan_zhanshi");
-		game.Asset("ef/sk/dl_yinbi");
-		string file = Resource.S_DIR + "sk/100.json";
-		System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
-		System.IO.File.WriteAllText(file, "{\"max_attack_dis\":3,\"actions\":[{\"baseid\":1,\"animation\":\"gongji1\",\"time\":0.5}]}");
-		// As install and update do after they put files into the data folder.
-		Control.InitAssetDir();
-	}
-
 	/// <summary>Enters stage 102 as the stage window's 进入副本 does, until the stage's HUD is up.</summary>
 	static void EnterStage(GameRun game)
 	{
 		PlayerManager.playerSkills = null;
-		SkillFile(game);
 		FubenManager.HandleLoginCheckpoint(true, 102);
 		Assert.True(game.Received("2001 LOGIN_FUBEN int:102"), game.Log);
 		Assert.True(game.Until(() => !PlayerManager.isInScene && Control.gameStatus == Control.STATUS_GAMELOOP && SceneManager.isReady && SceneManager.sceneCore.GetUnit(5001) != null), game.Log);
@@ -236,17 +220,6 @@ public class FieldTests
 		return replies.Remove(from, to - from).Insert(from, "2003 -> 12001 short:0 int:1001 int:309 long:4 long:0 short:1 long:0 int:0 int:0 string:\"幽风林\" byte:8 byte:0 string:xinshoucun float:50 float:0 float:50 float:0 float:0 float:1 int:100 int:100 float:5 float:60 float:6.2 byte:0 short:0 string:\"\" string:\"\" string:\"\"");
 	}
 
-	/// <summary>
-	/// The player's auto-battle behaviour tree as install puts it into the data folder (bt/): the
-	/// interface table and PlayerAi.ai, here a tree with no branches.
-	/// </summary>
-	static void BehaviourFiles()
-	{
-		System.IO.Directory.CreateDirectory(Resource.S_DIR + "bt");
-		System.IO.File.WriteAllText(Resource.S_DIR + "bt/bt_interface.ini", "");
-		System.IO.File.WriteAllText(Resource.S_DIR + "bt/PlayerAi.ai", "<Node></Node>");
-	}
-
 	/// <summary>Map → 世界 → the flight point at (x, y) on the world map → 前往.</summary>
 	static void FlyTo(GameRun game, float x, float y)
 	{
@@ -265,7 +238,6 @@ public class FieldTests
 		using (GameRun game = new GameRun(GameRun.Replies("world.txt") + Wild()))
 		{
 			game.EnterWorld();
-			BehaviourFiles();
 			FlyTo(game, 180, 295);
 			game.Click("确定");
 			Assert.True(game.Received("2003 GATE_TRANSMIT int:10001001 int:30800201"), game.Log);

@@ -8,7 +8,8 @@ using Xunit;
 /// the local player is unit 1001 (role 1001 测试角色, level 10, profession 1 战士, camp 1; 100
 /// diamonds, 1000 gold, 5000 silver) at (10,0,10) in the town scene 1 新手村. Other units come by
 /// the town frame update 12101 (WorldTests.PasserbyReply: answering the move request 2100), their
-/// models by ti_ziyuan.dat ids (1 = nan_zhanshi) and Asset("a/NAME").
+/// models by ti_ziyuan.dat ids (1 = nan_zhanshi). The models, scene and skill files the client reads
+/// from its data folder come with the first-run install (Resources/AllRes).
 /// </summary>
 public sealed partial class GameRun
 {
@@ -44,8 +45,6 @@ public sealed partial class GameRun
 		// The client tells the login server from the game server ({PORT}) by address, so the login
 		// server gets a port of its own.
 		MessageHandler.loginPort = Server.Listen(0);
-		Asset("a/nan_zhanshi");
-		Asset("sc/xinshoucun");
 		Login();
 		Click("确定");
 		Click("进入游戏");
