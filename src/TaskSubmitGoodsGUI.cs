@@ -92,7 +92,7 @@ public class TaskSubmitGoodsGUI : IGUI
 	{
 		GUI.DrawTexture(this.guiRes.rects[3], this.guiRes.images[3] as Texture);
 		GUI.Label(this.guiRes.rects[6], "是否提交以下物品", CommonText.str24middleStyles[10]);
-		if (this.te.xuqiu_wupin != null)
+		if (this.te.xuqiu_wupin != null && this.te.xuqiu_wupin.Length > 0)
 		{
 			if (this.te.xuqiu_wupin.Length == 1)
 			{
@@ -124,8 +124,8 @@ public class TaskSubmitGoodsGUI : IGUI
 		}
 		else
 		{
-			// A step with no required item list closes the dialog on its first draw, before any
-			// buttons are made, so there is nothing to submit.
+			// A step with no required items (TaskManager reads an empty list) closes the dialog on its
+			// first draw, before any buttons are made, so there is nothing to submit.
 			this.GUIEvent(1);
 			return;
 		}

@@ -184,6 +184,10 @@ namespace StandIn
 			catch (IOException)
 			{
 			}
+			catch (ObjectDisposedException)
+			{
+				// Stop closed the connection between two reads.
+			}
 			Log("[" + port + "] client closed");
 		}
 

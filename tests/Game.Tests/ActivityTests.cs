@@ -27,10 +27,9 @@ public class ActivityTests
 	/// <summary>The HUD's button for a module (the icon buttons carry no text).</summary>
 	static void Menu(BtnFunc func) { Control.fightGUI.GUIEvent((int)func); }
 
-	/// <summary>The HUD's 福利 button, with the activity buttons loaded (4902; the server pushes them in the game).</summary>
+	/// <summary>The HUD's 福利 button, with the activity buttons the server pushed on entering (14902).</summary>
 	static void OpenWelfare(GameRun game)
 	{
-		Control.rechargeAwardsManager.Notify(true, null);
 		Assert.True(game.Until(() => Control.rechargeAwardsManager.actBtnList.Count > 0), game.Log);
 		Menu(BtnFunc.fuli);
 	}
@@ -336,7 +335,7 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Control.taskManager.InitTask(true, null);
+			// The tasks the server pushed on entering (11420).
 			Assert.True(game.Until(() => Control.taskManager.tasks.ContainsKey(3001)), game.Log);
 			// Nothing in the client opens the camp reward windows yet.
 			Control.guiManager.OpenGUI(new CampRewardOneGUI());

@@ -9,15 +9,11 @@ public class DungeonTests
 		+ " short:1 byte:1 int:13 int:1500 string:银币 string:yinbi byte:1 short:1 string:\"\" short:1 byte:2 int:2001 int:1 string:小还丹 string:xhd byte:2 short:1 string:\"\""
 		+ " short:1 byte:2 int:2002 int:2 string:铁矿石 string:tks byte:1 short:1 string:\"\" short:1 byte:FREE byte:1 byte:11 int:10\n";
 
-	/// <summary>In the world, with the bag and the VIP data loaded as their windows load them.</summary>
+	/// <summary>In the world, with the bag, the VIP data and the pay-activity buttons the server pushes on entering (dungeons.txt, 604).</summary>
 	static GameRun World(string dungeons = null, string world = null)
 	{
 		GameRun game = new GameRun((world ?? GameRun.Replies("world.txt")) + (dungeons ?? GameRun.Replies("dungeons.txt")));
 		game.EnterWorld();
-		Control.packageManager.InitPackageData(true, 1);
-		Control.vipManager.InitVipPermission();
-		Assert.True(game.Received("-> 11900"));
-		game.Frames(3);
 		return game;
 	}
 
@@ -192,10 +188,6 @@ public class DungeonTests
 	{
 		using (GameRun game = World())
 		{
-			// The activity buttons as the recharge and month-card managers ask for them.
-			Control.rechargeAwardsManager.Notify(true, null);
-			Assert.True(game.Received("-> 14902"));
-			game.Frames(3);
 			Menu(BtnFunc.fuli);
 			Assert.True(game.Received("4500 PREROGATIVE_FUBEN_INIT"));
 			Assert.True(game.Sees("聚宝洞(VIP0-10)"));

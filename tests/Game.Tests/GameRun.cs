@@ -110,6 +110,7 @@ public sealed partial class GameRun : IDisposable
 		PlayerManager.allRoleGameObjDic = null;
 		PlayerManager.curShowRoleGameObj = null;
 		PlayerManager.playerGameObject = null;
+		PlayerManager.playerState = null;
 		foreach (ChatMessageChannel channel in ChatSystemManager.LastSendTime.Keys.ToList()) ChatSystemManager.LastSendTime[channel] = -30f;
 	}
 

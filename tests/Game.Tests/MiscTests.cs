@@ -42,10 +42,7 @@ public class MiscTests
 	{
 		using (GameRun game = InWorld())
 		{
-			// The announcements are the update log the server sends after entering; here the test
-			// asks for it with the manager's own request.
-			Control.dailyLoginManager.InitPostData(true, null);
-			Assert.True(game.Received("605 INIT_UPDATE_LOG"), game.Log);
+			// The announcements are the update log the server pushed on entering (10605).
 			game.ClickHud(BtnFunc.zhuchengxiaozhushou);
 			Assert.True(game.Sees("我要变强"), string.Join(" | ", game.Texts));
 			Assert.Contains("看看谁是最强的侠客", game.Texts);

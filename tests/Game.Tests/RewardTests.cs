@@ -3,8 +3,7 @@ using Xunit;
 
 /// <summary>J58 sign-in and the reward tabs, J59 VIP tiers, J60 recharge, first charge and month
 /// card, J61 pay activities, J62 reward popups: in the world, with world.txt and rewards.txt.
-/// The daily-login data and the pay-activity buttons are pushed by the server after entering;
-/// here the tests ask for them with the managers' own requests.</summary>
+/// The daily-login data and the pay-activity buttons are pushed by the server on entering (604).</summary>
 public class RewardTests
 {
 	static GameRun InWorld()
@@ -17,7 +16,6 @@ public class RewardTests
 	/// <summary>The HUD's 奖励 button, with the daily-login data loaded.</summary>
 	static void OpenRewards(GameRun game)
 	{
-		Control.dailyLoginManager.InitDailyLoginData(true, null);
 		Assert.True(game.Until(() => DailyLoginManager.aLoginDays != null), game.Log);
 		Control.fightGUI.GUIEvent((int)BtnFunc.jiangli);
 	}
@@ -25,7 +23,6 @@ public class RewardTests
 	/// <summary>The HUD's 福利 button, with the activity buttons loaded.</summary>
 	static void OpenWelfare(GameRun game)
 	{
-		Control.rechargeAwardsManager.Notify(true, null);
 		Assert.True(game.Until(() => Control.rechargeAwardsManager.actBtnList.Count > 0), game.Log);
 		Control.fightGUI.GUIEvent((int)BtnFunc.fuli);
 	}

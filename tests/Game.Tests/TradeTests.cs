@@ -41,8 +41,7 @@ public class TradeTests
 	{
 		using (GameRun game = World())
 		{
-			// The server sends the tasks on entering; its reply to the manager's own request stands in.
-			Control.taskManager.InitTask(true, null);
+			// The tasks the server pushed on entering (11420).
 			// The HUD's task list tracks a task: this one's guide is a hint.
 			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "【主】剿灭山贼" && d.Rect.x >= 0)), Drawn());
 			game.Click("【主】剿灭山贼");
@@ -75,7 +74,6 @@ public class TradeTests
 	{
 		using (GameRun game = World())
 		{
-			Control.taskManager.InitTask(true, null);
 			game.ClickHud(BtnFunc.renwu);
 			game.Click("日\n常");
 			Assert.True(game.Sees("击败妖兽: (3/10)"), Drawn());
@@ -184,9 +182,7 @@ public class TradeTests
 	{
 		using (GameRun game = World())
 		{
-			// The server's notice of the pay-activity buttons, asked for here.
-			Control.rechargeAwardsManager.Notify(true, null);
-			Assert.True(game.Received("-> 14902"), game.Log);
+			// The pay-activity buttons the server pushed on entering (14902).
 			game.ClickHud(BtnFunc.fuli);
 			Assert.True(game.Received("6401 REFRESH_MYSTERY int:0"), game.Log);
 			Assert.True(game.Sees("2000银币"), Drawn());
