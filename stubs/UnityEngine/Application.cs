@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		// Levels in the order first loaded; OnLevelWasLoaded gets the place (the start scene is 0).
 		internal static readonly List<string> levels = new List<string>();
-		internal static string openedURL;
 
 		public static string loadedLevelName { get; internal set; } = "";
 		public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : RuntimePlatform.LinuxPlayer;
@@ -21,9 +20,6 @@ namespace UnityEngine
 
 		// Folders under the run folder, made when first asked for.
 		public static string persistentDataPath => RunFolder("persistent");
-		public static string dataPath => RunFolder("data");
-		public static string streamingAssetsPath => RunFolder("streaming");
-		public static string temporaryCachePath => RunFolder("cache");
 
 		static string RunFolder(string name) => Directory.CreateDirectory(Path.Combine(PlayerLoop.runFolder, name)).FullName;
 
@@ -37,9 +33,6 @@ namespace UnityEngine
 		}
 
 		public static void Quit() => PlayerLoop.Quit();
-
-		// Nothing is opened; the address is kept.
-		public static void OpenURL(string url) => openedURL = url;
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -89,20 +82,12 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		internal static int requestedWidth, requestedHeight;
-		internal static bool requestedFullScreen;
-
 		public static int width => 1280;
 		public static int height => 720;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
-		// The window stays 1280 x 720; the request is kept.
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			requestedWidth = width;
-			requestedHeight = height;
-			requestedFullScreen = fullscreen;
-		}
+		// The window stays 1280 x 720.
+		public static void SetResolution(int width, int height, bool fullscreen) { }
 	}
 
 	public static class SleepTimeout
@@ -113,11 +98,10 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		internal static int qualityLevel;
-
 		public static int vSyncCount { get; set; } = 1;
 
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => qualityLevel = index;
+		// Nothing is drawn, so the level changes nothing.
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 
 	public static class RenderSettings

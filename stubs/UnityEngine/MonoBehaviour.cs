@@ -27,35 +27,23 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(IEnumerator routine) => routines.RemoveAll(c => c.root == routine && c.Stop());
-		public void StopCoroutine(Coroutine routine) => routines.RemoveAll(c => c == routine && c.Stop());
 		public void StopAllCoroutines() => routines.RemoveAll(c => c.Stop());
 	}
 
 	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	// A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal readonly IEnumerator root;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		object wait;
-		float resumeAt;
 		int yieldFrame;
 		internal bool done;
 
 		internal Coroutine(IEnumerator routine)
 		{
-			root = routine;
 			stack.Push(routine);
 		}
 
@@ -64,10 +52,8 @@ namespace UnityEngine
 		// Whatever was yielded lets it go on no earlier than the next frame.
 		internal bool Ready => !done && Time.frameCount > yieldFrame && (wait switch
 		{
-			WaitForSeconds _ => Time.time >= resumeAt,
 			WWW w => w.isDone,
 			AsyncOperation a => a.isDone,
-			Coroutine c => c.done,
 			_ => true
 		});
 
@@ -100,8 +86,6 @@ namespace UnityEngine
 				}
 				wait = top.Current;
 				yieldFrame = Time.frameCount;
-				if (wait is WaitForSeconds s)
-					resumeAt = Time.time + s.seconds;
 				return;
 			}
 		}

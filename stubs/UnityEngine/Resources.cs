@@ -54,7 +54,7 @@ namespace UnityEngine
 
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
 
-		static Texture2D Placeholder(string path) => new Texture2D(64, 64) { name = Path.GetFileNameWithoutExtension(path) };
+		internal static Texture2D Placeholder(string path) => new Texture2D(64, 64) { name = Path.GetFileNameWithoutExtension(path) };
 
 		static TextAsset FromFile(string file) => new TextAsset { name = Path.GetFileNameWithoutExtension(file), data = File.ReadAllBytes(file) };
 
@@ -83,7 +83,7 @@ namespace UnityEngine
 
 		static string FileName => Path.Combine(PlayerLoop.runFolder, "playerprefs.json");
 
-		// Each value is kept with its kind: "i:5", "f:0.5", "s:text".
+		// Each value is kept with its kind: "i:5", "s:text".
 		static Dictionary<string, string> Prefs => prefs ??= File.Exists(FileName)
 			? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FileName))
 			: new Dictionary<string, string>();
@@ -97,22 +97,14 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string v ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string v ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
 		public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
-		public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
 		public static void SetString(string key, string value) => Set(key, 's', value);
 		public static bool HasKey(string key) => Prefs.ContainsKey(key);
 
 		public static void DeleteKey(string key)
 		{
 			Prefs.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Prefs.Clear();
 			Save();
 		}
 

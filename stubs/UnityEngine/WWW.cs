@@ -28,7 +28,7 @@ namespace UnityEngine
 		public string text => Encoding.UTF8.GetString(bytes);
 
 		// Images are not decoded: a blank placeholder.
-		public Texture2D texture => new Texture2D(64, 64) { name = Path.GetFileNameWithoutExtension(url) };
+		public Texture2D texture => Resources.Placeholder(url);
 
 		public AssetBundle assetBundle => error != null ? null : bundle ??= new AssetBundle(Path.GetFileNameWithoutExtension(url));
 

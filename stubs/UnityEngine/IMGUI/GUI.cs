@@ -51,7 +51,7 @@ namespace UnityEngine
 			Vector2 p = ToLocal(Event.current.screenPosition);
 			float ax = p.x + ox, ay = p.y + oy;
 			return ax >= cx0 && ax < cx1 && ay >= cy0 && ay < cy1
-				&& p.x >= r.x && p.x < r.x + r.width && p.y >= r.y && p.y < r.y + r.height;
+				&& r.Contains(p);
 		}
 
 		static bool IsMouse(Event e) { return e != null && (e.type == EventType.MouseDown || e.type == EventType.MouseUp); }

@@ -47,8 +47,8 @@ namespace UnityEngine
 			for (int i = LastFrame.Count - 1; i >= 0; i--)
 			{
 				if (LastFrame[i].Text != text) continue;
-				Rect r = LastFrame[i].Rect;
-				Click(r.x + r.width / 2f, r.y + r.height / 2f);
+				Vector2 c = LastFrame[i].Rect.center;
+				Click(c.x, c.y);
 				return true;
 			}
 			return false;
