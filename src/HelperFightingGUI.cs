@@ -224,6 +224,8 @@ public class HelperFightingGUI : IGUI
             {
                 GUIEvent(listBtns[i].iEvent);
                 // The event has closed this panel and freed its layout.
+                GUI.EndGroup();
+                GUI.EndGroup();
                 return;
             }
         }
