@@ -199,10 +199,7 @@ public class ActorManager : MonoBehaviour
 	public void QuitAccountFreeData()
 	{
 		Control.messageHandler.Logout();
-		Control.netManager.CloseConnect();
-		FreeData();
-		Control.sceneManager.FreeScene();
-		Application.LoadLevel("Login");
+		LeaveToLogin();
 		if (Config.enableLogin)
 		{
 			Control.gameStatus = Control.STATUS_LOGO;
@@ -216,10 +213,16 @@ public class ActorManager : MonoBehaviour
 	//回到选服: 断开游戏服, 释放数据, 打开选服界面
 	public void BackToSelectServer()
 	{
+		LeaveToLogin();
+		Control.guiManager.OpenGUI(new ServerFirstChoiceGUI(false));
+	}
+
+	/// <summary>Closes the game server's connection, frees the role and the scene and loads the login level.</summary>
+	void LeaveToLogin()
+	{
 		Control.netManager.CloseConnect();
 		FreeData();
 		Control.sceneManager.FreeScene();
 		Application.LoadLevel("Login");
-		Control.guiManager.OpenGUI(new ServerFirstChoiceGUI(false));
 	}
 }

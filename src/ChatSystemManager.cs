@@ -164,7 +164,7 @@ public static class ChatSystemManager
     /// <summary>
     /// TAG_HEAD of the player link (PlayerHyperlinkEvent) that ChatMessage.PlayerString writes.
     /// </summary>
-    public static readonly string player_tag_head = "<player>";
+    public static readonly string player_tag_head = ChatMessage.TAG_PLAYER_HEAD;
 
     /// <summary>
     /// Registrations without both tags are ignored. A second registration with an existing TAG_HEAD

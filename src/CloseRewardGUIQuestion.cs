@@ -7,7 +7,7 @@ public class CloseRewardGUIQuestion : IGUIEvent
 	public void ProcessOK()
 	{
 		Control.guiManager.CloseGUI();
-		Control.guiManager.CloseGUI(552);
+		Control.guiManager.CloseGUI(GUIDef.GUI_RewardMainGUI);
 	}
 
 	public void ProcessCancel()

@@ -1336,6 +1336,17 @@ public class EquipmentManager
         return false;
     }
 
+    /// <summary>
+    /// The develop tables load on first use (here and in Props.CalCulateTotalAttr).
+    /// </summary>
+    public static void LoadDevelopTables()
+    {
+        if (tableStrengthen == null) { tableStrengthen = new TableStrengthen(); }
+        if (tableHitStars == null) { tableHitStars = new TableHitStars(); }
+        if (tableFengLing == null) { tableFengLing = new TableFengLing(); }
+        if (tableRemoveStone == null) { tableRemoveStone = new TableRemoveStone(); }
+    }
+
     public void CheckWitchCanDevelop()
     {
         if (DressEquipDevelop == null || DressEquipDevelop.Length <= 0 || DressEquip == null || DressEquip.Length <= 0)
@@ -1345,11 +1356,7 @@ public class EquipmentManager
 
         // Reset only after the guard, so if data is missing the previous count is kept.
         iCanDevelopCount = 0;
-        // The develop tables load on first use (Props.CalCulateTotalAttr loads the first two).
-        if (tableStrengthen == null) { tableStrengthen = new TableStrengthen(); }
-        if (tableHitStars == null) { tableHitStars = new TableHitStars(); }
-        if (tableFengLing == null) { tableFengLing = new TableFengLing(); }
-        if (tableRemoveStone == null) { tableRemoveStone = new TableRemoveStone(); }
+        LoadDevelopTables();
 
         for (int i = 0; i < DressEquipDevelop.Length; i++)
         {

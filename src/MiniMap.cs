@@ -180,7 +180,7 @@ public class MiniMap : MonoBehaviour
     /// Maps world x and z to picture pixels with y flipped, because GUI y grows downward. Example:
     /// scene 100 high, picture 200 high, z = 25 gives destY = 2 * 75 = 150.
     /// </summary>
-    private void GetImageXY(float x ,float y ,out float destX, out float destY)
+    internal void GetImageXY(float x ,float y ,out float destX, out float destY)
     {
         float temp_y = sceneHeight - y;
 

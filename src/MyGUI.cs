@@ -44,7 +44,7 @@ public class MyGUI
 	{
 		if (!string.IsNullOrEmpty(text))
 		{
-			string plain = Regex.Replace(text, "<[^>]+>", string.Empty);
+			string plain = text.IndexOf('<') < 0 ? text : Regex.Replace(text, "<[^>]+>", string.Empty);
 			edgeStyle.font = style.font;
 			edgeStyle.fontSize = style.fontSize;
 			edgeStyle.alignment = style.alignment;

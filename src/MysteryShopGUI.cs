@@ -139,14 +139,14 @@ public class MysteryShopGUI : IGUI
 				ShopItem item = msm.buyItemList[i];
 				Vector2 o = new Vector2(i % COLUMNS * unit.width, i / COLUMNS * unit.height);
 				Graphics.DrawTextureWithPixBorder(new Rect(o.x, o.y, unit.width, unit.height), guiRes.images[8], 10);
-				DrawItem(Offset(guiRes.rects[9], o), item);
-				GUI.Label(Offset(guiRes.rects[10], o), item.strName, CommonText.str18leftStyles[item.quality]);
-				GUI.Label(Offset(guiRes.rects[11], o), CostString(item.costType, item.costCount), CommonText.str18leftStyles[5]);
+				DrawItem(Utils.OffsetRect(guiRes.rects[9], o.x, o.y), item);
+				GUI.Label(Utils.OffsetRect(guiRes.rects[10], o.x, o.y), item.strName, CommonText.str18leftStyles[item.quality]);
+				GUI.Label(Utils.OffsetRect(guiRes.rects[11], o.x, o.y), CostString(item.costType, item.costCount), CommonText.str18leftStyles[5]);
 				if (item.buyFlag == 1)
 				{
-					MyGUI.Button(Offset(guiRes.rects[12], o), "已购买", CommonStyle.buttonGrayStyle);
+					MyGUI.Button(Utils.OffsetRect(guiRes.rects[12], o.x, o.y), "已购买", CommonStyle.buttonGrayStyle);
 				}
-				else if (MyGUI.Button(Offset(guiRes.rects[12], o), "购买", CommonStyle.buttonStyle35) && sliderControl.IsClick)
+				else if (MyGUI.Button(Utils.OffsetRect(guiRes.rects[12], o.x, o.y), "购买", CommonStyle.buttonStyle35) && sliderControl.IsClick)
 				{
 					GUIEvent(item.id);
 				}
@@ -180,11 +180,6 @@ public class MysteryShopGUI : IGUI
 		string name;
 		EnumManager.strEnumEconomicValue.TryGetValue(type, out name);
 		return count + name;
-	}
-
-	static Rect Offset(Rect rect, Vector2 o)
-	{
-		return new Rect(rect.x + o.x, rect.y + o.y, rect.width, rect.height);
 	}
 
 	/// <summary>

@@ -240,15 +240,7 @@ public class Props
 			aFengLingAttr = develop.aFengLingAttr;
 			aStonesAttr = develop.aStones;
 
-			// 表格首次使用时载入
-			if (EquipmentManager.tableStrengthen == null)
-			{
-				EquipmentManager.tableStrengthen = new TableStrengthen();
-			}
-			if (EquipmentManager.tableHitStars == null)
-			{
-				EquipmentManager.tableHitStars = new TableHitStars();
-			}
+			EquipmentManager.LoadDevelopTables();
 			if (iCurStrengLevel > 0)
 			{
 				strengAttr = EquipmentManager.tableStrengthen.CalulateStrengAttr(iPropsLevel, iPosition, iQuality, iCurStrengLevel);

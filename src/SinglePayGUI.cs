@@ -109,7 +109,7 @@ public class SinglePayGUI : IGUI
 				Suit suit = pack.suits[j];
 				Graphics.DrawTextureWithPixBorder(new Rect(row.x, y, row.width, row.height), guiRes.images[3], 10);
 				string name = pack.suits.Count > 1 ? pack.name + "<color=lime>[可选套餐" + (j + 1) + "]</color>" : pack.name;
-				GUI.Label(Offset(guiRes.rects[4], y), name, CommonText.str22leftStyles[10]);
+				GUI.Label(Utils.OffsetRect(guiRes.rects[4], 0f, y), name, CommonText.str22leftStyles[10]);
 				int n = 0;
 				foreach (Reward[] rewards in new Reward[][] { suit.pas, suit.prizes })
 				{
@@ -127,9 +127,9 @@ public class SinglePayGUI : IGUI
 				// times: 0 nothing to claim yet, below 0 claimed, above 0 claimable that often.
 				if (pack.times <= 0)
 				{
-					MyGUI.Button(Offset(guiRes.rects[7], y), pack.times < 0 ? "已领取" : "领取", CommonStyle.buttonGrayStyle);
+					MyGUI.Button(Utils.OffsetRect(guiRes.rects[7], 0f, y), pack.times < 0 ? "已领取" : "领取", CommonStyle.buttonGrayStyle);
 				}
-				else if (MyGUI.Button(Offset(guiRes.rects[7], y), "领取(" + pack.times + ")", CommonStyle.buttonStyle35) && sliderControl.IsClick)
+				else if (MyGUI.Button(Utils.OffsetRect(guiRes.rects[7], 0f, y), "领取(" + pack.times + ")", CommonStyle.buttonStyle35) && sliderControl.IsClick)
 				{
 					act_id = act.id;
 					pack_id = pack.id;
@@ -143,11 +143,6 @@ public class SinglePayGUI : IGUI
 		GUI.EndGroup();
 		GUI.Label(guiRes.rects[8], string.Format("<color={0}>{1}</color>\n<color={2}>活动时间：</color><color={3}>{4}至{5}</color>",
 			CommonText.strTextColors[10], act.des, CommonText.strTextColors[4], CommonText.strTextColors[1], act.start_time, act.end_time), CommonText.str22leftStyles[0]);
-	}
-
-	static Rect Offset(Rect rect, float y)
-	{
-		return new Rect(rect.x, rect.y + y, rect.width, rect.height);
 	}
 
 	public void GUIEvent(int eventType)

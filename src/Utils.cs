@@ -348,9 +348,7 @@ public class Utils
 	/// </summary>
 	public static void CoordinateConversion(float x, float z, out float mapX, out float mapY)
 	{
-		MiniMap map = Control.sceneManager.miniMap;
-		mapX = map.mapPicWidth / map.sceneWidth * x;
-		mapY = map.mapPicHeight / map.sceneHeight * (map.sceneHeight - z);
+		Control.sceneManager.miniMap.GetImageXY(x, z, out mapX, out mapY);
 	}
 
 	public static void CoordinateConversionReversion(float mapX, float mapY, out float x, out float z)

@@ -40,7 +40,8 @@ namespace ComponentEngine
 			{
 				DomeUnitCore unit = move.Key;
 				// A unit stepped by an earlier entry's finish may have been replaced or removed.
-				if (!units.ContainsKey(unit.iRealId) || units[unit.iRealId].Value != move.Value)
+				KeyValuePair<DomeUnitCore, ActionBase> current;
+				if (!units.TryGetValue(unit.iRealId, out current) || current.Value != move.Value)
 				{
 					continue;
 				}

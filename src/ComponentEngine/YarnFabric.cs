@@ -148,15 +148,9 @@ namespace ComponentEngine
 		uint Respect(Interval<uint> interval, YarnMeta meta)
 		{
 			uint tag = 1u;
-			foreach (KeyValuePair<Interval<uint>, YarnData> pair in Overlapping(affairs_, interval, meta.respect_affairs))
-			{
-				if (pair.Key.Start <= interval.Start)
-				{
-					return 0;
-				}
-				tag |= 2u;
-			}
-			foreach (KeyValuePair<Interval<uint>, YarnData> pair in Overlapping(actions_, interval, meta.respect_actions))
+			List<KeyValuePair<Interval<uint>, YarnData>> respected = Overlapping(affairs_, interval, meta.respect_affairs);
+			respected.AddRange(Overlapping(actions_, interval, meta.respect_actions));
+			foreach (KeyValuePair<Interval<uint>, YarnData> pair in respected)
 			{
 				if (pair.Key.Start <= interval.Start)
 				{
