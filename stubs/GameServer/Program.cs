@@ -37,7 +37,7 @@ namespace StandIn
 		private readonly TextWriter logFile;
 		private readonly object logLock = new object();
 
-		public GameServer(string repliesFile, string logPath, string port = "{PORT}")
+		public GameServer(string repliesFile, string logPath, string port)
 		{
 			LoadReplies(repliesFile, port);
 			string requests = Path.Combine(AppContext.BaseDirectory, "requests.txt");
@@ -167,16 +167,8 @@ namespace StandIn
 						}
 						foreach (KeyValuePair<short, byte[]> reply in list)
 						{
-							byte[] packet = new byte[6 + reply.Value.Length];
-							packet[0] = (byte)(reply.Value.Length >> 24);
-							packet[1] = (byte)(reply.Value.Length >> 16);
-							packet[2] = (byte)(reply.Value.Length >> 8);
-							packet[3] = (byte)reply.Value.Length;
-							packet[4] = (byte)(reply.Key >> 8);
-							packet[5] = (byte)reply.Key;
-							reply.Value.CopyTo(packet, 6);
-							stream.Write(packet, 0, packet.Length);
-							Log("[" + port + "]   -> " + reply.Key + " (" + reply.Value.Length + " bytes)");
+							stream.Write(reply.Value, 0, reply.Value.Length);
+							Log("[" + port + "]   -> " + reply.Key + " (" + (reply.Value.Length - 6) + " bytes)");
 						}
 					}
 				}
@@ -324,7 +316,12 @@ namespace StandIn
 					list = new List<KeyValuePair<short, byte[]>>();
 					replies[request] = list;
 				}
-				list.Add(new KeyValuePair<short, byte[]>(reply, body.ToArray()));
+				// Each reply is framed once, here: body length, reply code, body.
+				MemoryStream packet = new MemoryStream();
+				WriteBig(packet, body.Length, 4);
+				WriteBig(packet, reply, 2);
+				body.WriteTo(packet);
+				list.Add(new KeyValuePair<short, byte[]>(reply, packet.ToArray()));
 			}
 		}
 

@@ -25,19 +25,12 @@ public class AccountTests : IDisposable
 
 	static string Replies() { return GameRun.Replies("login.txt") + GameRun.Replies("account.txt"); }
 
-	/// <summary>Logo → a tap → the login window.</summary>
-	static void OpenLogin(GameRun game)
-	{
-		Host.Click(640, 360);
-		game.Frames(3);
-	}
-
 	/// <summary>Logo → login window → 设置 (the login page of the settings window).</summary>
 	static void OpenLoginSettings(GameRun game)
 	{
-		OpenLogin(game);
+		game.OpenLogin();
 		game.Click("设置");
-		Assert.True(game.Sees("系统设置"), string.Join(" | ", game.Texts));
+		Assert.True(game.Sees("系统设置"), GameRun.Drawn());
 	}
 
 	[Fact]
@@ -45,7 +38,7 @@ public class AccountTests : IDisposable
 	{
 		using (GameRun game = new GameRun(Replies()))
 		{
-			OpenLogin(game);
+			game.OpenLogin();
 			game.Click("注册");
 			game.Type(1, "newuser1");
 			game.Type(2, "secret1");
@@ -65,7 +58,7 @@ public class AccountTests : IDisposable
 	{
 		using (GameRun game = new GameRun(Replies()))
 		{
-			OpenLogin(game);
+			game.OpenLogin();
 			game.Click("注册");
 			game.Type(1, "newuser1");
 			game.Type(2, "secret1");
@@ -82,7 +75,7 @@ public class AccountTests : IDisposable
 	{
 		using (GameRun game = new GameRun(Replies()))
 		{
-			OpenLogin(game);
+			game.OpenLogin();
 			game.Click("快速进入");
 			game.Type(1, "guest12");
 			game.Click("完成注册");
@@ -100,7 +93,7 @@ public class AccountTests : IDisposable
 	{
 		using (GameRun game = new GameRun(Replies()))
 		{
-			OpenLogin(game);
+			game.OpenLogin();
 			game.Click("快速进入");
 			game.Type(1, "abc");
 			game.Click("完成注册");
@@ -314,21 +307,12 @@ public class AccountTests : IDisposable
 		Host.Frames(1);
 	}
 
-	static bool Until(Func<bool> done, int max = 600)
-	{
-		for (int i = 0; i < max && !done(); i++) Host.Frames(1);
-		return done();
-	}
-
-	static bool Sees(string text) { return Until(() => Host.LastFrame.Any(d => d.Text == text), 300); }
+	static bool Sees(string text) { return GameRun.RunUntil(() => Host.LastFrame.Any(d => d.Text == text), 300); }
 
 	/// <summary>The update server: a plain file server of the given files on a free loopback port.</summary>
 	static HttpListener FileServer(Dictionary<string, byte[]> files, out string url)
 	{
-		System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
+		url = "http://127.0.0.1:" + GameRun.FreePort() + "/";
 		HttpListener http = new HttpListener();
 		http.Prefixes.Add(url);
 		http.Start();
@@ -366,12 +350,12 @@ public class AccountTests : IDisposable
 			files["res/android/res.zip"] = zipBytes;
 			// Not installed first: an install records only list 0, and 1.0 → 1.1 changes section 1.
 			StartOn(OwnData("enableInstall=false\nenableUpdate=true\nupdate_url=" + url));
-			Assert.True(Until(() => Control.gameStatus == Control.STATUS_CHECKVER));
+			Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_CHECKVER));
 			Assert.True(Sees("发现新版本资源，请更新！"));
 			Host.Click("确定");
-			Assert.True(Until(() => Control.gameStatus == Control.STATUS_LOGO), string.Join(" | ", Host.LastFrame.Select(d => d.Text)));
+			Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO), GameRun.Drawn());
 			string downloaded = Resource.S_DIR + "d/ti_update_test.dat";
-			Assert.True(Until(() => File.Exists(downloaded) && !File.Exists(Resource.S_DIR + "res.zip")));
+			Assert.True(GameRun.RunUntil(() => File.Exists(downloaded) && !File.Exists(Resource.S_DIR + "res.zip")));
 			Assert.Equal(table, File.ReadAllBytes(downloaded));
 			Assert.Equal("1.1", PlayerPrefs.GetString("resourceVer"));
 			Assert.True(Sees("点击屏幕继续"));
@@ -386,7 +370,7 @@ public class AccountTests : IDisposable
 		StartOn(OwnData("enableUpdate=true\nupdate_url=" + url));
 		Assert.True(Sees("检测更新失败(-3)"));
 		Host.Click("确定");
-		Assert.True(Until(() => PlayerLoop.QuitRequested));
+		Assert.True(GameRun.RunUntil(() => PlayerLoop.QuitRequested));
 	}
 
 	[Fact]
@@ -400,7 +384,7 @@ public class AccountTests : IDisposable
 		File.WriteAllText(Path.Combine(allRes, "fl_0.txt"), "2\n9\nd/ti_a.dat\n-\n4\nd/ti_b.dat\n-\n5\n");
 		File.WriteAllText(Path.Combine(allRes, "AllRes.bytes"), "AAAABBBBB");
 		StartOn(dir);
-		Assert.True(Until(() => Control.gameStatus == Control.STATUS_LOGO));
+		Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO));
 		Assert.Equal("AAAA", File.ReadAllText(Resource.S_DIR + "d/ti_a.dat"));
 		Assert.Equal("BBBBB", File.ReadAllText(Resource.S_DIR + "d/ti_b.dat"));
 		Assert.Equal(Config.buildTime, File.ReadAllText(Resource.S_DIR + "client/build.dat").Trim());
@@ -409,7 +393,7 @@ public class AccountTests : IDisposable
 		// The next start finds the install done (same build time) and does not install again.
 		File.Delete(Resource.S_DIR + "d/ti_a.dat");
 		StartOn(dir);
-		Assert.True(Until(() => Control.gameStatus == Control.STATUS_LOGO || Control.gameStatus == Control.STATUS_INSTALL));
+		Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO || Control.gameStatus == Control.STATUS_INSTALL));
 		Assert.Equal(Control.STATUS_LOGO, Control.gameStatus);
 		Assert.False(File.Exists(Resource.S_DIR + "d/ti_a.dat"));
 	}
@@ -419,7 +403,7 @@ public class AccountTests : IDisposable
 	{
 		string dir = OwnData("");
 		StartOn(dir);
-		Assert.True(Until(() => Control.gameStatus == Control.STATUS_LOGO));
+		Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO));
 		// What a finished client download leaves (UpdateManager.Finish) before the package installs.
 		PlayerPrefs.SetString("updateClientVer", "1.1.0");
 		PlayerPrefs.SetString("clientFileName", "moling.apk");
@@ -427,6 +411,6 @@ public class AccountTests : IDisposable
 		Assert.True(Sees("新版本客户端未安装，需要触发安装！"));
 		Assert.Equal(Control.STATUS_INSTALL_APK, Control.gameStatus);
 		Host.Click("确定");
-		Assert.True(Until(() => PlayerLoop.QuitRequested));
+		Assert.True(GameRun.RunUntil(() => PlayerLoop.QuitRequested));
 	}
 }

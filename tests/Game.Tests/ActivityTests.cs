@@ -24,37 +24,18 @@ public class ActivityTests
 		return game;
 	}
 
-	/// <summary>The HUD's button for a module (the icon buttons carry no text).</summary>
-	static void Menu(BtnFunc func) { Control.fightGUI.GUIEvent((int)func); }
-
-	/// <summary>The HUD's 福利 button, with the activity buttons the server pushed on entering (14902).</summary>
-	static void OpenWelfare(GameRun game)
-	{
-		Assert.True(game.Until(() => Control.rechargeAwardsManager.actBtnList.Count > 0), game.Log);
-		Menu(BtnFunc.fuli);
-	}
-
-	static string Drawn(GameRun game) { return string.Join(" | ", game.Texts); }
-
-	/// <summary>A tip holds the focus until it goes.</summary>
-	static void TipGone(GameRun game, string tip)
-	{
-		Assert.True(game.Sees(tip), tip + " | " + Drawn(game));
-		Assert.True(game.Until(() => !game.Texts.Contains(tip)));
-	}
-
 	[Fact]
 	public void ActivityEntranceShowsTheFirstModesRewardsAndEntersIt()
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.huodong);
+			GameRun.Menu(BtnFunc.huodong);
 			Assert.True(game.Received("2410 GET_REWARD_SHOW_INFO int:0 int:1"), game.Log);
-			Assert.True(game.Sees("可能获得奖励"), Drawn(game));
+			Assert.True(game.Sees("可能获得奖励"), GameRun.Drawn());
 			Assert.Contains("组队副本", game.Texts);
 			Assert.Contains("组队副本开放", game.Texts);
 			game.Click("进入");
-			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_TeamFubenGUI) != null), Drawn(game));
+			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_TeamFubenGUI) != null), GameRun.Drawn());
 		}
 	}
 
@@ -63,18 +44,18 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.kuafu);
-			Assert.True(game.Sees("群龙盛宴"), Drawn(game));
+			GameRun.Menu(BtnFunc.kuafu);
+			Assert.True(game.Sees("群龙盛宴"), GameRun.Drawn());
 			// 群龙盛宴 (level 15) is the fourth icon of the first row: a first tap selects it, a second enters.
 			Host.Click(1015, 170);
-			Assert.True(game.Until(() => game.Texts.Exists(t => t.StartsWith("跨服公会赛每周五"))), Drawn(game));
+			Assert.True(game.Until(() => game.Texts.Exists(t => t.StartsWith("跨服公会赛每周五"))), GameRun.Drawn());
 			Host.Click(1015, 170);
-			TipGone(game, "角色达到15级开启");
+			game.TipGone("角色达到15级开启");
 			// 跨服阵营战 (not open yet) starts the second row.
 			Host.Click(265, 390);
 			game.Frames(3);
 			Host.Click(265, 390);
-			TipGone(game, "跨服阵营战暂未开放，敬请期待！");
+			game.TipGone("跨服阵营战暂未开放，敬请期待！");
 		}
 	}
 
@@ -83,14 +64,14 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.zhanduijingji);
+			GameRun.Menu(BtnFunc.zhanduijingji);
 			Assert.True(game.Received("1500 GET_ARENA_INFO byte:0"), game.Log);
-			Assert.True(game.Sees("青铜"), Drawn(game));
+			Assert.True(game.Sees("青铜"), GameRun.Drawn());
 			game.Click("创建战队");
 			game.Type(1, "风云战队");
 			game.Click("确定");
 			Assert.True(game.Received("1501 CREATE_ARENA string:\"风云战队\""), game.Log);
-			TipGone(game, "队伍创建成功!");
+			game.TipGone("队伍创建成功!");
 			Assert.Equal(50, PlayerManager.player.iDiamond);
 			Assert.True(game.Received("1500 GET_ARENA_INFO byte:1"), game.Log);
 		}
@@ -104,16 +85,16 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld("int:600 short:0", Team))
 		{
-			Menu(BtnFunc.zhanduijingji);
-			Assert.True(game.Sees("风云战队"), Drawn(game));
+			GameRun.Menu(BtnFunc.zhanduijingji);
+			Assert.True(game.Sees("风云战队"), GameRun.Drawn());
 			Assert.Contains("3胜-1负", game.Texts);
 			Assert.Contains("本周获得：30", game.Texts);
 			game.Click("匹配");
 			Assert.True(game.Received("1508 MATCH_ARENA byte:0"), game.Log);
 			game.Click("参战");
 			Assert.True(game.Received("1510 JOIN_ARENA_FIGHT"), game.Log);
-			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_AthleticsCalcGUI) != null), Drawn(game));
-			Assert.True(game.Sees("天下战队"), Drawn(game));
+			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_AthleticsCalcGUI) != null), GameRun.Drawn());
+			Assert.True(game.Sees("天下战队"), GameRun.Drawn());
 			Assert.Contains("+25", game.Texts);
 			Assert.Contains("张三", game.Texts);
 			Assert.Equal(1200, PlayerManager.player.iJinBi);
@@ -127,9 +108,9 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.zhenying);
+			GameRun.Menu(BtnFunc.zhenying);
 			Assert.True(game.Received("3800 INIT_HORDE"), game.Log);
-			Assert.True(game.Sees("阵营平均等级：8"), Drawn(game));
+			Assert.True(game.Sees("阵营平均等级：8"), GameRun.Drawn());
 			Assert.Contains("路人甲", game.Texts);
 			Assert.Contains("空缺", game.Texts);
 			game.Click("转移");
@@ -137,14 +118,14 @@ public class ActivityTests
 			Assert.True(game.Received("3802 TRANSFER_HORDE short:2"), game.Log);
 			Assert.True(game.Until(() => PlayerManager.player.bCamp == 2));
 			Assert.Equal(80, PlayerManager.player.iDiamond);
-			Assert.True(game.Until(() => game.Texts.Exists(t => t.Contains("极天斗府"))), Drawn(game));
+			Assert.True(game.Until(() => game.Texts.Exists(t => t.Contains("极天斗府"))), GameRun.Drawn());
 			game.Click("盟主选拔");
 			Assert.True(game.Received("3803 HORDE_VOTE_INIT"), game.Log);
-			Assert.True(game.Sees("选出本阵营的盟主"), Drawn(game));
+			Assert.True(game.Sees("选出本阵营的盟主"), GameRun.Drawn());
 			Assert.Contains("60.00%", game.Texts);
 			game.Click("投票");
 			Assert.True(game.Received("3804 HORDE_VOTE int:2001"), game.Log);
-			TipGone(game, "路人甲感谢您的投票！");
+			game.TipGone("路人甲感谢您的投票！");
 			Assert.Null(Control.guiManager.FindGUI(GUIDef.GUI_HordeVoteGUI));
 		}
 	}
@@ -154,9 +135,9 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld("float:0.35 float:0.1 short:8", "float:0.35 float:0.1 short:20"))
 		{
-			Menu(BtnFunc.zhenying);
+			GameRun.Menu(BtnFunc.zhenying);
 			game.Click("盟主选拔");
-			Assert.True(game.Sees("投票"), Drawn(game));
+			Assert.True(game.Sees("投票"), GameRun.Drawn());
 			game.Click("投票");
 			game.Frames(20);
 			Assert.DoesNotContain("HORDE_VOTE int", game.Log);
@@ -168,18 +149,18 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.zhenying);
+			GameRun.Menu(BtnFunc.zhenying);
 			game.Click("活\n动");
 			Assert.True(game.Received("3808 HORDE_ACTIVITY_INIT"), game.Log);
-			Assert.True(game.Sees("每周六 20:00"), Drawn(game));
+			Assert.True(game.Sees("每周六 20:00"), GameRun.Drawn());
 			game.Click("发起");
-			TipGone(game, "暂未开放，敬请期待！");
+			game.TipGone("暂未开放，敬请期待！");
 			game.Click("参与");
-			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_TaskGUI) != null), Drawn(game));
+			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_TaskGUI) != null), GameRun.Drawn());
 			Control.guiManager.CloseGUI(GUIDef.GUI_TaskGUI);
 			game.Click("福\n利");
 			Assert.True(game.Received("3805 HORDE_WELFARE_INIT"), game.Log);
-			Assert.True(game.Sees("荣誉兑换道具"), Drawn(game));
+			Assert.True(game.Sees("荣誉兑换道具"), GameRun.Drawn());
 			// The last row is the faction shop.
 			game.Click("打开");
 			Assert.True(game.Received("3300 NPC_SELL_LIST int:3001"), game.Log);
@@ -194,12 +175,12 @@ public class ActivityTests
 			// The faction entry of an item's source list opens the treasury this way.
 			Control.hordeManager.OpenHordeTreasureGUI();
 			Assert.True(game.Received("3806 HORDE_TREASURE_INIT"), game.Log);
-			Assert.True(game.Sees("阵营神兵"), Drawn(game));
+			Assert.True(game.Sees("阵营神兵"), GameRun.Drawn());
 			Assert.Contains("5000", game.Texts);
 			Assert.Contains("2", game.Texts);
 			game.Click("抽奖");
 			Assert.True(game.Received("3807 HORDE_SWEEPSTAKE"), game.Log);
-			Assert.True(game.Sees("4500"), Drawn(game));
+			Assert.True(game.Sees("4500"), GameRun.Drawn());
 			Assert.Contains("1", game.Texts);
 		}
 	}
@@ -210,9 +191,9 @@ public class ActivityTests
 		using (GameRun game = InWorld("3806 -> 13806 short:0 short:2", "3806 -> 13806 short:0 short:0"))
 		{
 			Control.hordeManager.OpenHordeTreasureGUI();
-			Assert.True(game.Sees("阵营神兵"), Drawn(game));
+			Assert.True(game.Sees("阵营神兵"), GameRun.Drawn());
 			game.Click("抽奖");
-			TipGone(game, "今日抽奖次数已用完，请明日再来！");
+			game.TipGone("今日抽奖次数已用完，请明日再来！");
 			Assert.DoesNotContain("HORDE_SWEEPSTAKE", game.Log);
 		}
 	}
@@ -222,11 +203,11 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld("int:1001 byte:1 short:0 int:100", "int:1001 byte:0 short:0 int:100"))
 		{
-			Menu(BtnFunc.zhenying);
-			TipGone(game, "完成主线任务后，即可选择加入阵营！");
+			GameRun.Menu(BtnFunc.zhenying);
+			game.TipGone("完成主线任务后，即可选择加入阵营！");
 			// Nothing in the client opens the choice yet.
 			Control.guiManager.OpenGUI(new HordeChooseGUI());
-			Assert.True(game.Sees("八方飞意，无人无我应天行！"), Drawn(game));
+			Assert.True(game.Sees("八方飞意，无人无我应天行！"), GameRun.Drawn());
 			game.Click("加入我们");
 			Assert.True(game.Received("3801 JOIN_HORDE short:1"), game.Log);
 			Assert.True(game.Until(() => PlayerManager.player.bCamp == 1));
@@ -243,14 +224,14 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld())
 		{
-			OpenWelfare(game);
+			game.OpenWelfare();
 			Assert.True(game.Received("2700 INIT_DIG byte:0"), game.Log);
-			Assert.True(game.Sees("免费"), Drawn(game));
+			Assert.True(game.Sees("免费"), GameRun.Drawn());
 			Assert.Contains("15", game.Texts);
 			Host.Click(DigX, DigY);
 			// The dig is sent when the two-second dig animation ends.
 			Assert.True(game.Received("2702 DIG int:3 byte:0"), game.Log);
-			Assert.True(game.Sees("14"), Drawn(game));
+			Assert.True(game.Sees("14"), GameRun.Drawn());
 			Assert.DoesNotContain("免费", game.Texts);
 		}
 	}
@@ -260,10 +241,10 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld("short:1 short:15 short:10 short:90", "short:0 short:15 short:200 short:90"))
 		{
-			OpenWelfare(game);
-			Assert.True(game.Sees("200"), Drawn(game));
+			game.OpenWelfare();
+			Assert.True(game.Sees("200"), GameRun.Drawn());
 			Host.Click(DigX, DigY);
-			TipGone(game, "挖宝所需钻石不足...");
+			game.TipGone("挖宝所需钻石不足...");
 			Assert.DoesNotContain("2702", game.Log);
 		}
 	}
@@ -273,23 +254,23 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld("byte:1 int:1 short:1 byte:13 int:1000", "byte:0 int:1 short:1 byte:12 int:1000"))
 		{
-			OpenWelfare(game);
+			game.OpenWelfare();
 			game.Click("武林酒会");
 			Assert.True(game.Received("4502 WINE_PARTY_INIT"), game.Log);
-			Assert.True(game.Sees("路人甲"), Drawn(game));
+			Assert.True(game.Sees("路人甲"), GameRun.Drawn());
 			Assert.Contains("暂无", game.Texts);
 			Assert.Contains("已结束", game.Texts);
 			game.Click("发起酒会");
-			Assert.True(game.Sees("嘉宾座位尚未满席，确定要发起酒会吗？"), Drawn(game));
+			Assert.True(game.Sees("嘉宾座位尚未满席，确定要发起酒会吗？"), GameRun.Drawn());
 			game.Click("确定");
 			Assert.True(game.Received("4506 WINE_PARTY_START"), game.Log);
-			Assert.True(game.Until(() => game.Texts.Exists(t => t.StartsWith("剩"))), Drawn(game));
+			Assert.True(game.Until(() => game.Texts.Exists(t => t.StartsWith("剩"))), GameRun.Drawn());
 			game.Click("酒会助兴");
 			Assert.True(game.Received("4504 WINE_PARTY_RECHARGE"), game.Log);
-			Assert.True(game.Sees("充值100钻"), Drawn(game));
+			Assert.True(game.Sees("充值100钻"), GameRun.Drawn());
 			game.Click("领取");
 			Assert.True(game.Received("4510 GET_AWARDS byte:0 int:1"), game.Log);
-			Assert.True(game.Sees("已领取"), Drawn(game));
+			Assert.True(game.Sees("已领取"), GameRun.Drawn());
 			Assert.Equal(2000, PlayerManager.player.iJinBi);
 		}
 	}
@@ -299,16 +280,16 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld())
 		{
-			OpenWelfare(game);
+			game.OpenWelfare();
 			game.Click("杀怪送礼");
 			Assert.True(game.Received("4508 KILL_MONSTERS_INIT"), game.Log);
-			Assert.True(game.Sees("剿灭山贼"), Drawn(game));
+			Assert.True(game.Sees("剿灭山贼"), GameRun.Drawn());
 			Assert.Contains("(12/10)", game.Texts);
 			Assert.Contains("(0/1)", game.Texts);
 			// The finished task is drawn last.
 			game.Click("领取");
 			Assert.True(game.Received("4510 GET_AWARDS byte:1 int:1"), game.Log);
-			Assert.True(game.Sees("(2/10)"), Drawn(game));
+			Assert.True(game.Sees("(2/10)"), GameRun.Drawn());
 			Assert.Contains("(2/3)", game.Texts);
 			Assert.Equal(6000, PlayerManager.player.iYinBi);
 		}
@@ -319,10 +300,10 @@ public class ActivityTests
 	{
 		using (GameRun game = InWorld())
 		{
-			OpenWelfare(game);
+			game.OpenWelfare();
 			game.Click("收集兑换");
 			Assert.True(game.Received("4509 COLLECTION_INIT"), game.Log);
-			Assert.True(game.Sees("兑换神兵"), Drawn(game));
+			Assert.True(game.Sees("兑换神兵"), GameRun.Drawn());
 			Assert.Contains("(0/2)", game.Texts);
 			game.Click("领取");
 			game.Frames(20);
@@ -339,7 +320,7 @@ public class ActivityTests
 			Assert.True(game.Until(() => Control.taskManager.tasks.ContainsKey(3001)), game.Log);
 			// Nothing in the client opens the camp reward windows yet.
 			Control.guiManager.OpenGUI(new CampRewardOneGUI());
-			Assert.True(game.Sees("【阵】阵营巡逻"), Drawn(game));
+			Assert.True(game.Sees("【阵】阵营巡逻"), GameRun.Drawn());
 			Assert.Contains("当前进度(1/3)", game.Texts);
 			Assert.Contains(game.Texts, t => t.Contains("巡逻阵营边境"));
 			game.Click("接受");
@@ -356,25 +337,25 @@ public class ActivityTests
 			// The guild the server reports when the player has one (on joining, or its approval).
 			GuildManager.InitGuildInfo(true, null);
 			Assert.True(game.Until(() => GuildManager.PlayerGuild != null), game.Log);
-			Menu(BtnFunc.gonghui);
+			GameRun.Menu(BtnFunc.gonghui);
 			game.Click("活\n动");
 			Assert.True(game.Received("1547 GUILD_GET_ACTIVITIES_DATA"), game.Log);
-			Assert.True(game.Sees("公会对战"), Drawn(game));
+			Assert.True(game.Sees("公会对战"), GameRun.Drawn());
 			game.Click("查看");
 			Assert.True(game.Received("1558 GET_GUILD_MATCH_INFO"), game.Log);
-			Assert.True(game.Sees("玄武堂"), Drawn(game));
+			Assert.True(game.Sees("玄武堂"), GameRun.Drawn());
 			Assert.Contains("竞猜阶段", game.Texts);
 			Assert.Contains("尚无冠军", game.Texts);
 			Control.guiManager.CloseGUI(GUIDef.GUI_MatchTreeGUI);
 			game.Click("参战");
 			Assert.True(game.Received("1562 GET_GUILD_TEAM_INFO byte:6"), game.Log);
-			Assert.True(game.Sees("路人甲"), Drawn(game));
+			Assert.True(game.Sees("路人甲"), GameRun.Drawn());
 			// The enemy stays hidden while the teams prepare.
 			Assert.Contains("备战中", game.Texts);
 			Assert.DoesNotContain("李四", game.Texts);
 			game.Click("加入战斗");
 			Assert.True(game.Received("1565 JOIN_GUILD_TEAM byte:6"), game.Log);
-			Assert.True(game.Sees("离开队伍"), Drawn(game));
+			Assert.True(game.Sees("离开队伍"), GameRun.Drawn());
 			Assert.Contains("测试角色", game.Texts);
 		}
 	}

@@ -19,16 +19,11 @@ public class CharacterTests
 		return game;
 	}
 
-	static string Drawn()
-	{
-		return string.Join("\n", Host.LastFrame.Select(d => d.Kind + " " + d.Text + " " + d.Rect));
-	}
-
 	/// <summary>The HUD's portrait opens the role screen: equipment left, attributes right.</summary>
 	static void OpenAttributes(GameRun game)
 	{
 		Host.Click(60, 40);
-		Assert.True(game.Sees("角色属性"), Drawn());
+		Assert.True(game.Sees("角色属性"), GameRun.Drawn());
 	}
 
 	/// <summary>The role screen's bag tab (beside the equipment slots) puts the bag on the right.</summary>
@@ -36,7 +31,7 @@ public class CharacterTests
 	{
 		OpenAttributes(game);
 		Host.Click(590, 295);
-		Assert.True(game.Sees("仓库"), Drawn());
+		Assert.True(game.Sees("仓库"), GameRun.Drawn());
 		Assert.True(game.Received("1300 INIT_PACKAGE byte:1"), game.Log);
 		game.Frames(2);
 	}
@@ -45,9 +40,9 @@ public class CharacterTests
 	static void ClickBagSlot(GameRun game, int i, string name)
 	{
 		// A tip of the last action holds the focus until it fades; input waits for awaited answers.
-		Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is FullScreenGUI && Control.inputManager.GetState()), Drawn());
+		Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is FullScreenGUI && Control.inputManager.GetState()), GameRun.Drawn());
 		Host.Click(795 + i % 4 * 100, 145 + i / 4 * 100);
-		Assert.True(game.Sees(name), Drawn());
+		Assert.True(game.Sees(name), GameRun.Drawn());
 	}
 
 	static int Count(string text)
@@ -64,13 +59,13 @@ public class CharacterTests
 			Assert.Contains("攻　　击：100", game.Texts);
 			game.Click("威\n望");
 			Assert.True(game.Received("1012 INIT_SHENGWANG_LEVEL byte:0"), game.Log);
-			Assert.True(game.Sees("1.初出茅庐"), Drawn());
+			Assert.True(game.Sees("1.初出茅庐"), GameRun.Drawn());
 			Assert.Contains("20/100", game.Texts);
 
 			Control.guiManager.CloseAllGUI();
 			Control.playerManager.RequestOtherPlayerData(true, 20002);
 			Assert.True(game.Received("1014 OTHER_PLAYER_DATA int:20002"), game.Log);
-			Assert.True(game.Sees("查看玩家"), Drawn());
+			Assert.True(game.Sees("查看玩家"), GameRun.Drawn());
 			Assert.Contains("Lv30 风行者", game.Texts);
 			Assert.Contains("Lv10 测试角色", game.Texts);
 		}
@@ -85,11 +80,11 @@ public class CharacterTests
 			Assert.Equal(1, Count("5"));
 			ClickBagSlot(game, 1, "铜宝箱");
 			game.Click("开启");
-			Assert.True(game.Sees("请输入使用数量"), Drawn());
+			Assert.True(game.Sees("请输入使用数量"), GameRun.Drawn());
 			game.Click("2");
 			game.Click("确定");
 			Assert.True(game.Received("1205 USE_TREASURE_BOX long:1002 short:2"), game.Log);
-			Assert.True(game.Until(() => Count("5") == 0 && Count("3") == 2), Drawn());
+			Assert.True(game.Until(() => Count("5") == 0 && Count("3") == 2), GameRun.Drawn());
 		}
 	}
 
@@ -101,28 +96,28 @@ public class CharacterTests
 			OpenBag(game);
 			ClickBagSlot(game, 1, "铜宝箱");
 			game.Click("拆分");
-			Assert.True(game.Sees("输入拆分数量"), Drawn());
+			Assert.True(game.Sees("输入拆分数量"), GameRun.Drawn());
 			game.Click("9");
 			Assert.Contains("输入超出限制！", game.Texts);
-			Assert.True(game.Sees("4"), Drawn());
+			Assert.True(game.Sees("4"), GameRun.Drawn());
 			game.Click("退格");
 			game.Click("2");
 			game.Click("确定");
 			Assert.True(game.Received("1302 SPLIT_PROPS byte:1 short:2 short:2"), game.Log);
-			Assert.True(game.Until(() => Count("2") == 1 && Count("3") == 2), Drawn());
+			Assert.True(game.Until(() => Count("2") == 1 && Count("3") == 2), GameRun.Drawn());
 
 			ClickBagSlot(game, 3, "师门信物");
 			game.Click("销毁");
-			Assert.True(game.Sees("确定"), Drawn());
+			Assert.True(game.Sees("确定"), GameRun.Drawn());
 			game.Click("确定");
 			Assert.True(game.Received("1201 THROW_PROPS byte:1 int:4"), game.Log);
-			Assert.True(game.Sees("销毁成功"), Drawn());
+			Assert.True(game.Sees("销毁成功"), GameRun.Drawn());
 
 			ClickBagSlot(game, 4, "Lv10皮甲");
 			game.Click("出售");
 			game.Click("确定");
 			Assert.True(game.Received("3302 PROPS_SELL short:1 hex:00000000000003ED"), game.Log);
-			Assert.True(game.Sees("出售成功，获得120银币！"), Drawn());
+			Assert.True(game.Sees("出售成功，获得120银币！"), GameRun.Drawn());
 		}
 	}
 
@@ -135,17 +130,17 @@ public class CharacterTests
 			game.Click("整理");
 			Assert.True(game.Received("1304 ARRANGE_PACKAGE byte:1"), game.Log);
 			// The sorted bag comes again as 11300; the button counts down before it sorts again.
-			Assert.True(game.Until(() => game.Log.Split("-> 11300").Length == 4 && !game.Texts.Contains("整理")), Drawn());
+			Assert.True(game.Until(() => game.Log.Split("-> 11300").Length == 4 && !game.Texts.Contains("整理")), GameRun.Drawn());
 
 			// 4 locked slots follow the 16 open ones; each costs 30 of the role's 100 diamonds.
 			Host.Click(1095, 545);
-			Assert.True(game.Sees("您的钻石数量不足，是否马上充值？"), Drawn());
+			Assert.True(game.Sees("您的钻石数量不足，是否马上充值？"), GameRun.Drawn());
 			game.Click("取消");
 			Host.Click(795, 545);
-			Assert.True(game.Sees("是否花费30钻石扩容至17格？"), Drawn());
+			Assert.True(game.Sees("是否花费30钻石扩容至17格？"), GameRun.Drawn());
 			game.Click("确定");
 			Assert.True(game.Received("1301 EXPAND_PACKAGE byte:1 int:17"), game.Log);
-			Assert.True(game.Sees("背包扩容成功！"), Drawn());
+			Assert.True(game.Sees("背包扩容成功！"), GameRun.Drawn());
 			Assert.Equal(17, PackageManager.PackageProps.Length);
 			Assert.Equal(70, PlayerManager.player.iDiamond);
 		}
@@ -158,16 +153,16 @@ public class CharacterTests
 		{
 			OpenBag(game);
 			game.Click("仓库");
-			Assert.True(game.Sees("随\n身\n仓\n库"), Drawn());
+			Assert.True(game.Sees("随\n身\n仓\n库"), GameRun.Drawn());
 			Assert.Contains(Host.LastFrame, d => d.Text == "2" && d.Rect.x < 620);
 			ClickBagSlot(game, 2, "红宝石");
 			game.Click("放入仓库");
 			Assert.True(game.Received("1303 MOVE_PROPS byte:1 short:3"), game.Log);
-			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "3" && d.Rect.x < 620)), Drawn());
+			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "3" && d.Rect.x < 620)), GameRun.Drawn());
 			Assert.DoesNotContain(Host.LastFrame, d => d.Text == "3" && d.Rect.x > 660);
 
 			Host.Click(135, 145);
-			Assert.True(game.Sees("蓝宝石"), Drawn());
+			Assert.True(game.Sees("蓝宝石"), GameRun.Drawn());
 			game.Click("取回背包");
 			Assert.True(game.Received("1303 MOVE_PROPS byte:2 short:1"), game.Log);
 		}
@@ -182,7 +177,7 @@ public class CharacterTests
 		Assert.True(game.Received("1100 CHANGE_EQUIPMENT short:6 long:1001"), game.Log);
 		game.Frames(5);
 		Host.Click(500, 370);
-		Assert.True(game.Sees("已装备"), Drawn());
+		Assert.True(game.Sees("已装备"), GameRun.Drawn());
 		// The panel asks for the star stone adding a star costs; input waits for the answer.
 		Assert.True(game.Until(() => game.Log.Contains("-> 11200") && Control.inputManager.GetState()), game.Log);
 	}
@@ -197,7 +192,7 @@ public class CharacterTests
 			Assert.Equal(1001, EquipmentManager.DressEquip[5].id);
 			game.Click("卸下");
 			Assert.True(game.Received("1100 CHANGE_EQUIPMENT short:6 long:-1"), game.Log);
-			Assert.True(game.Sees("仓库"), Drawn());
+			Assert.True(game.Sees("仓库"), GameRun.Drawn());
 			Assert.Equal(1001, PackageManager.PackageProps[0].id);
 			Assert.True(EquipmentManager.DressEquip[5].id <= 0);
 		}
@@ -213,18 +208,18 @@ public class CharacterTests
 			Assert.Contains("1000", game.Texts);
 			game.Click("强化");
 			Assert.True(game.Received("1101 STRONG_EQUIPMENT byte:6"), game.Log);
-			Assert.True(game.Sees("当前强化：1级"), Drawn());
+			Assert.True(game.Sees("当前强化：1级"), GameRun.Drawn());
 			Assert.Equal(4000, PlayerManager.player.iYinBi);
 
 			Control.guiManager.CloseAllGUI();
 			OpenBag(game);
 			ClickBagSlot(game, 2, "红宝石");
 			game.Click("合成");
-			Assert.True(game.Sees("宝石合成"), Drawn());
+			Assert.True(game.Sees("宝石合成"), GameRun.Drawn());
 			game.Click("一键选择");
 			game.Click("合成");
 			Assert.True(game.Received("1105 STONES_COMPOSE long:1003 long:1003 long:1003"), game.Log);
-			Assert.True(game.Sees("获得：二级红宝石"), Drawn());
+			Assert.True(game.Sees("获得：二级红宝石"), GameRun.Drawn());
 		}
 	}
 
@@ -260,12 +255,12 @@ public class CharacterTests
 		{
 			PutOnTheSword(game);
 			game.Click("烙\n星");
-			Assert.True(game.Until(() => Shows("成功率：80.00%") && Shows("1/1")), Drawn());
+			Assert.True(game.Until(() => Shows("成功率：80.00%") && Shows("1/1")), GameRun.Drawn());
 			Assert.Contains("2000", game.Texts);
 			game.Click("烙星");
 			Assert.True(game.Received("1102 HIT_STARS byte:6"), game.Log);
 			// Star 2 needs 2 star stones and 4000 silver, at 60%.
-			Assert.True(game.Until(() => Shows("成功率：60.00%") && Shows("0/2")), Drawn());
+			Assert.True(game.Until(() => Shows("成功率：60.00%") && Shows("0/2")), GameRun.Drawn());
 			Assert.Contains("4000", game.Texts);
 			Assert.Equal(3000, PlayerManager.player.iYinBi);
 			Assert.Equal(1, EquipmentManager.DressEquip[5].iCurStarsLevel);
@@ -279,22 +274,22 @@ public class CharacterTests
 		{
 			PutOnTheSword(game);
 			game.Click("宝\n石");
-			Assert.True(game.Until(() => Shows("生命上限")), Drawn());
+			Assert.True(game.Until(() => Shows("生命上限")), GameRun.Drawn());
 			game.Click("镶嵌");
 			Assert.True(game.Received("1103 INSERT_STONES byte:6 byte:2 long:1003"), game.Log);
-			Assert.True(game.Sees("宝石镶嵌成功！"), Drawn());
-			Assert.True(game.Until(() => Shows("攻　　击")), Drawn());
+			Assert.True(game.Sees("宝石镶嵌成功！"), GameRun.Drawn());
+			Assert.True(game.Until(() => Shows("攻　　击")), GameRun.Drawn());
 			Assert.Equal(2, PackageManager.PackageProps[2].iCurStack);
 
 			// The sapphire's hole (1); removing a level 1 gem costs 500 silver (ti_baoshi_zhaichu).
-			Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is FullScreenGUI && Control.inputManager.GetState()), Drawn());
+			Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is FullScreenGUI && Control.inputManager.GetState()), GameRun.Drawn());
 			Rect name = Host.LastFrame.First(d => d.Text == "Lv.10青锋剑").Rect;
 			Host.Click(name.x - 60, name.y + 153);
-			Assert.True(game.Sees("500"), Drawn());
+			Assert.True(game.Sees("500"), GameRun.Drawn());
 			game.Click("摘除");
 			Assert.True(game.Received("1104 STONES_REMOVED byte:6 byte:1"), game.Log);
-			Assert.True(game.Sees("宝石摘除成功！"), Drawn());
-			Assert.True(game.Until(() => !Shows("生命上限")), Drawn());
+			Assert.True(game.Sees("宝石摘除成功！"), GameRun.Drawn());
+			Assert.True(game.Until(() => !Shows("生命上限")), GameRun.Drawn());
 			Assert.Equal(4500, PlayerManager.player.iYinBi);
 		}
 	}
@@ -306,22 +301,22 @@ public class CharacterTests
 		{
 			PutOnTheSword(game);
 			game.Click("封\n灵");
-			Assert.True(game.Until(() => Shows("今日已聚灵")), Drawn());
+			Assert.True(game.Until(() => Shows("今日已聚灵")), GameRun.Drawn());
 			Assert.Contains("角色达到20级开放", game.Texts);
 			Assert.Contains("100", game.Texts);
 			game.Click("聚灵");
 			Assert.True(game.Received("1108 EQUIP_JULING byte:6"), game.Log);
 			// A quality 2 spirit refines into 20 spirit energy (ti_fengling_pinzhi).
-			Assert.True(game.Sees("提炼获得灵气："), Drawn());
+			Assert.True(game.Sees("提炼获得灵气："), GameRun.Drawn());
 			Assert.Contains("防　　御：30", game.Texts);
 			Assert.Contains("20", game.Texts);
 			Assert.Equal(900, PlayerManager.player.iJinBi);
 			game.Click("封灵");
 			Assert.True(game.Received("1110 EQUIP_FENGLING byte:6 byte:1"), game.Log);
-			Assert.True(game.Sees("1/10"), Drawn());
+			Assert.True(game.Sees("1/10"), GameRun.Drawn());
 			Assert.Contains("防　　御：30", game.Texts);
 			Assert.Contains("升级", game.Texts);
-			Assert.True(Shows("今日已聚灵"), Drawn());
+			Assert.True(Shows("今日已聚灵"), GameRun.Drawn());
 		}
 	}
 
@@ -332,19 +327,19 @@ public class CharacterTests
 		{
 			OpenBag(game);
 			game.Click("提炼");
-			Assert.True(game.Sees("装备|宠物蛋提炼"), Drawn());
+			Assert.True(game.Sees("装备|宠物蛋提炼"), GameRun.Drawn());
 			Assert.Contains("50", game.Texts);
 			Assert.Contains("青锋剑", game.Texts);
 			game.Click("橙色及以下装备");
 			game.Click("绿色及以下装备");
-			Assert.True(game.Until(() => !game.Texts.Contains("青锋剑")), Drawn());
+			Assert.True(game.Until(() => !game.Texts.Contains("青锋剑")), GameRun.Drawn());
 			Assert.Contains("皮甲", game.Texts);
 			Assert.Contains("20", game.Texts);
 			game.Click("提炼");
-			Assert.True(game.Sees("重新配置"), Drawn());
+			Assert.True(game.Sees("重新配置"), GameRun.Drawn());
 			game.Click("提炼");
 			Assert.True(game.Received("1306 PROPS_EXTRACT short:1 hex:00000000000003ED"), game.Log);
-			Assert.True(game.Sees("提炼成功，获得金币30；"), Drawn());
+			Assert.True(game.Sees("提炼成功，获得金币30；"), GameRun.Drawn());
 		}
 	}
 }

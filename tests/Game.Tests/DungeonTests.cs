@@ -17,12 +17,10 @@ public class DungeonTests
 		return game;
 	}
 
-	static void Menu(BtnFunc func) { Control.fightGUI.GUIEvent((int)func); }
-
 	/// <summary>The HUD's stage button, then a stage's icon on the chapter map (101 at 200,220, 102 at 450,300).</summary>
 	static void OpenStage(GameRun game, int stage)
 	{
-		Menu(BtnFunc.fuben);
+		GameRun.Menu(BtnFunc.fuben);
 		Assert.True(game.Sees("第一章 初入江湖"));
 		if (stage == 101) Host.Click(250, 270); else Host.Click(500, 350);
 		Assert.True(game.Received("2015 GET_FUBEN_INFO int:" + stage));
@@ -58,7 +56,7 @@ public class DungeonTests
 		{
 			OpenStage(game, 102);
 			game.Click("进入副本");
-			Assert.True(game.Sees("体力不足，无法进入！\nTips:公会温泉可以恢复体力哦~"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("体力不足，无法进入！\nTips:公会温泉可以恢复体力哦~"), GameRun.Drawn());
 			game.Frames(20);
 			Assert.DoesNotContain("LOGIN_FUBEN", game.Log);
 		}
@@ -105,7 +103,7 @@ public class DungeonTests
 	{
 		using (GameRun game = World())
 		{
-			Menu(BtnFunc.zuduifuben);
+			GameRun.Menu(BtnFunc.zuduifuben);
 			Assert.True(game.Received("2016 GET_TEAMZONE_INFO"));
 			Assert.True(game.Received("2015 GET_FUBEN_INFO int:301"));
 			Assert.True(game.Sees("击败妖王"));
@@ -122,12 +120,12 @@ public class DungeonTests
 		string world = GameRun.Replies("world.txt").Replace("short:10 int:0 int:1000", "short:30 int:0 int:1000");
 		using (GameRun game = World(null, world))
 		{
-			Menu(BtnFunc.jiqingtafang);
+			GameRun.Menu(BtnFunc.jiqingtafang);
 			Assert.True(game.Received("2014 GET_ALL_TAFANG_INFO"));
 			Assert.True(game.Sees("水晶之塔"));
 			Assert.Contains("烈焰之塔", game.Texts);
 			game.Click("风行者 ");
-			Assert.True(game.Sees("最速通关"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("最速通关"), GameRun.Drawn());
 			Assert.Contains("通关战力：5000", game.Texts);
 			Host.Click(50, 50);
 			game.Click("快速进入");
@@ -140,7 +138,7 @@ public class DungeonTests
 	{
 		using (GameRun game = World())
 		{
-			Menu(BtnFunc.yongzheshilian);
+			GameRun.Menu(BtnFunc.yongzheshilian);
 			Assert.True(game.Received("1400 GET_SHILIAN"));
 			Assert.True(game.Sees("山贼试炼"));
 			Assert.Contains("击败30名山贼", game.Texts);
@@ -174,7 +172,7 @@ public class DungeonTests
 	{
 		using (GameRun game = World())
 		{
-			Menu(BtnFunc.baguazhenfa);
+			GameRun.Menu(BtnFunc.baguazhenfa);
 			Assert.True(game.Received("1805 INIT_FUBEN_REWARD byte:0"));
 			Assert.True(game.Sees("剩余闯阵次数：2次"));
 			Assert.Contains("免费刷新", game.Texts);
@@ -188,7 +186,7 @@ public class DungeonTests
 	{
 		using (GameRun game = World())
 		{
-			Menu(BtnFunc.fuli);
+			GameRun.Menu(BtnFunc.fuli);
 			Assert.True(game.Received("4500 PREROGATIVE_FUBEN_INIT"));
 			Assert.True(game.Sees("聚宝洞(VIP0-10)"));
 			Assert.Contains("每日 10:00-22:00", game.Texts);
@@ -204,7 +202,7 @@ public class DungeonTests
 		const string fight = "\n2058 -> 12061 short:0 int:1001 string:测试角色 byte:1 short:1 short:0 int:2002 string:路人甲 byte:1 short:0 byte:0 short:0\n";
 		using (GameRun game = World(GameRun.Replies("dungeons.txt") + fight))
 		{
-			Menu(BtnFunc.quanminleitai);
+			GameRun.Menu(BtnFunc.quanminleitai);
 			Assert.True(game.Received("2056 GET_LEITAI_INFO"));
 			Assert.True(game.Sees("获胜场数：0"));
 			game.Click("报名");
@@ -222,7 +220,7 @@ public class DungeonTests
 	{
 		using (GameRun game = World())
 		{
-			Menu(BtnFunc.jiqingtafang);
+			GameRun.Menu(BtnFunc.jiqingtafang);
 			Assert.True(game.Sees("水晶之塔"));
 			game.Click("快速进入");
 			game.Frames(20);

@@ -16,15 +16,10 @@ public class FieldTests
 		return game;
 	}
 
-	static T Field<T>(object o, string name)
-	{
-		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-	}
-
 	/// <summary>The HUD's minimap (FightGUI draws it with a button over it that opens the map).</summary>
 	static void ClickMinimap(GameRun game)
 	{
-		Rect r = Field<Rect[]>(Control.fightGUI, "otherRects")[4];
+		Rect r = GameRun.Field<Rect[]>(Control.fightGUI, "otherRects")[4];
 		Host.Click(r.center.x, r.center.y);
 		game.Frames(3);
 	}
@@ -55,17 +50,17 @@ public class FieldTests
 		using (GameRun game = InWorld())
 		{
 			ClickMinimap(game);
-			Assert.True(game.Sees("领航员："), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("领航员："), GameRun.Drawn());
 			game.Click("停泊点");
-			Assert.True(game.Sees("　新手村码头"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("　新手村码头"), GameRun.Drawn());
 			game.Click("跳转点");
-			Assert.True(game.Sees("　新手村出口"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("　新手村出口"), GameRun.Drawn());
 			game.Click("世界");
-			Assert.True(game.Sees("新手村码头：从这里可以飞往各地。"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("新手村码头：从这里可以飞往各地。"), GameRun.Drawn());
 			Host.Click(480, 115);
-			Assert.True(game.Sees("青石镇：江湖人士聚集的小镇。"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("青石镇：江湖人士聚集的小镇。"), GameRun.Drawn());
 			game.Click("前往");
-			Assert.True(game.Sees("是否花费【银币 x 100】进行传送？"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("是否花费【银币 x 100】进行传送？"), GameRun.Drawn());
 			game.Click("确定");
 			Assert.True(game.Received("2003 GATE_TRANSMIT int:10001001 int:10002001"), game.Log);
 			Assert.True(game.Until(() => SceneManager.sceneCore.iBaseId == 2 && Control.gameStatus == Control.STATUS_GAMELOOP), game.Log);
@@ -81,13 +76,13 @@ public class FieldTests
 		{
 			// 落霞谷 opens at level 30; the player is level 10.
 			FlyTo(game, 780, 115);
-			Assert.True(game.Sees("【30】级开放"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("【30】级开放"), GameRun.Drawn());
 			// The tip holds the focus for its 2 s. Then 新手村码头, where the player stands.
 			Assert.True(game.Until(() => !game.Texts.Contains("【30】级开放")));
 			Host.Click(180, 115);
 			game.Frames(3);
 			game.Click("前往");
-			Assert.True(game.Sees("你已经在当前场景！"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("你已经在当前场景！"), GameRun.Drawn());
 			game.Frames(10);
 			Assert.DoesNotContain("GATE_TRANSMIT", game.Log);
 		}
@@ -110,11 +105,11 @@ public class FieldTests
 			ClickMinimap(game);
 			game.Click("NPC");
 			game.Click("　码头管理员");
-			Assert.True(game.Sees("客官，要坐船去哪里？"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("客官，要坐船去哪里？"), GameRun.Drawn());
 			Assert.Contains("码头管理员", game.Texts);
 			game.Click("点击继续");
 			game.Click("传送");
-			Assert.True(game.Sees("领航员："), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("领航员："), GameRun.Drawn());
 		}
 	}
 
@@ -180,7 +175,7 @@ public class FieldTests
 	/// </summary>
 	static void Attack(int i)
 	{
-		Rect r = ((Rect[])typeof(FightGUI).GetField("attackBtnRects", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Control.fightGUI))[i];
+		Rect r = GameRun.Field<Rect[]>(Control.fightGUI, "attackBtnRects")[i];
 		Host.Touch(r.center.x, r.center.y);
 		Host.Frames(3);
 	}
@@ -198,7 +193,7 @@ public class FieldTests
 			Attack(0);
 			Assert.True(game.Received("2200 FUBEN_FRAME_REQUEST"), game.Log);
 			Assert.True(game.Until(() => SceneManager.sceneCore.GetUnit(5001).CombatPart.iCurrHp == 380), game.Log);
-			Assert.True(game.Sees("原地复活"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("原地复活"), GameRun.Drawn());
 			Assert.True(PlayerManager.playerState.IsDead);
 			// A stage allows 3 revives (ti_changjing_canshu.dat); the first costs 10 diamonds.
 			Assert.Contains("剩余复活次数3", game.Texts);
@@ -243,21 +238,21 @@ public class FieldTests
 			Assert.True(game.Received("2003 GATE_TRANSMIT int:10001001 int:30800201"), game.Log);
 			Assert.True(game.Until(() => SceneManager.sceneCore.eSceneType == ComponentEngine.ESceneType.EWild && Control.gameStatus == Control.STATUS_GAMELOOP && SceneManager.isReady), game.Log);
 			game.Frames(5);
-			Rect hangUp = Field<Rect[]>(Control.fightGUI, "otherRectsFuben")[2];
+			Rect hangUp = GameRun.Field<Rect[]>(Control.fightGUI, "otherRectsFuben")[2];
 			Host.Click(hangUp.center.x, hangUp.center.y);
-			Assert.True(game.Sees("挂机设置"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("挂机设置"), GameRun.Drawn());
 			game.Click("30");
 			game.Click("5");
 			game.Click("0");
 			game.Click("确定");
-			Assert.True(game.Sees("50"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("50"), GameRun.Drawn());
 			// At most as many revives as the scene allows (3 in ti_changjing_canshu.dat).
 			game.Click("0");
 			game.Click("9");
 			game.Click("确定");
-			Assert.True(game.Sees("3"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("3"), GameRun.Drawn());
 			game.Click("开始挂机");
-			Assert.True(game.Until(() => PlayerManager.playerState.IsAiControl), string.Join(" | ", game.Texts));
+			Assert.True(game.Until(() => PlayerManager.playerState.IsAiControl), GameRun.Drawn());
 			Assert.Equal(50, HangUpGUI.iAutoUseHPPercent);
 			Assert.Equal(3, HangUpGUI.iAutoReliveTime);
 		}
@@ -295,7 +290,7 @@ public class FieldTests
 			Assert.True(game.Sees("获取途径"));
 			Assert.Contains("杂货商", game.Texts);
 			game.Click("幽风林");
-			Assert.True(game.Sees("幽风林：野外挂机之地，5级开放。"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("幽风林：野外挂机之地，5级开放。"), GameRun.Drawn());
 			Assert.Equal(309, TransmitManager.trackSceneId);
 		}
 	}

@@ -32,16 +32,8 @@ public sealed partial class GameRun
 	/// </summary>
 	public void ToRoleList()
 	{
-		// The role screens' statics outlive a run in this process; a fresh client has none.
-		PlayerManager.AlreadyCreateRoleList = null;
-		PlayerManager.CanCreateRoleList = null;
-		PlayerManager.allRoleGameObjDic = null;
-		PlayerManager.curShowRoleGameObj = null;
-		PlayerManager.playerGameObject = null;
-		// So do an awaited reply and a wait the last run left (input stays off while they last):
-		// the reply counts as come.
+		// An awaited reply the last run left (input stays off while it lasts) counts as come.
 		typeof(MessageHandler).GetField("reqState", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
-		NetworkReqGUI.isShow = false;
 		// The client tells the login server from the game server ({PORT}) by address, so the login
 		// server gets a port of its own.
 		MessageHandler.loginPort = Server.Listen(0);
@@ -70,24 +62,42 @@ public sealed partial class GameRun
 	public void ClickHud(BtnFunc func)
 	{
 		object fight = Control.fightGUI;
-		object btn = ((System.Collections.IDictionary)Field(fight, "allBtns"))[func];
+		object btn = Field<System.Collections.IDictionary>(fight, "allBtns")[func];
 		Assert.True(btn != null, "no HUD button " + func);
-		string area = Field(btn, "showArea").ToString();
+		string area = Field<object>(btn, "showArea").ToString();
 		bool inMenu = area == "bottom_1" || area == "bottom_2" || area == "bottomRight_1";
 		bool underMenu = area == "bottom_3" || area == "bottomRight_2";
-		if ((inMenu || underMenu) && inMenu != (bool)Field(fight, "isMenuShow_1"))
+		if ((inMenu || underMenu) && inMenu != Field<bool>(fight, "isMenuShow_1"))
 		{
-			Rect more = ((Rect[])Field(fight, "playerRectsScene"))[26];
+			Rect more = Field<Rect[]>(fight, "playerRectsScene")[26];
 			Host.Click(more.center.x, more.center.y);
 			Frames(30);
 		}
-		Rect r = (Rect)Field(btn, "rect");
+		Rect r = Field<Rect>(btn, "rect");
 		Host.Click(r.center.x, r.center.y);
 		Frames(3);
 	}
 
-	static object Field(object o, string name)
+	/// <summary>An instance field of o, private ones too.</summary>
+	public static T Field<T>(object o, string name)
 	{
-		return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+	}
+
+	/// <summary>The HUD's button for a module (the icon buttons carry no text; ButtonList hands its function to FightGUI).</summary>
+	public static void Menu(BtnFunc func) { Control.fightGUI.GUIEvent((int)func); }
+
+	/// <summary>The HUD's 福利 button, with the activity buttons the server pushed on entering (14902).</summary>
+	public void OpenWelfare()
+	{
+		Assert.True(Until(() => Control.rechargeAwardsManager.actBtnList.Count > 0), Log);
+		Menu(BtnFunc.fuli);
+	}
+
+	/// <summary>A tip holds the focus until it goes.</summary>
+	public void TipGone(string tip)
+	{
+		Assert.True(Sees(tip), tip + "\n" + Drawn());
+		Assert.True(Until(() => !Texts.Contains(tip)));
 	}
 }

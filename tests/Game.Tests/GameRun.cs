@@ -24,12 +24,9 @@ public sealed partial class GameRun : IDisposable
 		PlayerLoop.Setup(Path.Combine(Root, "Resources"), run);
 		string repliesPath = Path.Combine(run, "replies.txt");
 		logPath = Path.Combine(run, "server.log");
-		System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		free.Start();
-		Port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		File.WriteAllText(repliesPath, replies.Replace("{PORT}", Port.ToString()));
-		Server = new StandIn.GameServer(repliesPath, logPath);
+		Port = FreePort();
+		File.WriteAllText(repliesPath, replies);
+		Server = new StandIn.GameServer(repliesPath, logPath, Port.ToString());
 		Server.Listen(Port);
 
 		FreshClient();
@@ -49,7 +46,10 @@ public sealed partial class GameRun : IDisposable
 	public void Frames(int n) { Host.Frames(n); }
 
 	/// <summary>Runs frames until the condition holds (at most max frames); false if it never did.</summary>
-	public bool Until(Func<bool> done, int max = 600)
+	public bool Until(Func<bool> done, int max = 600) { return RunUntil(done, max); }
+
+	/// <summary>Until, for a run without a game server.</summary>
+	public static bool RunUntil(Func<bool> done, int max = 600)
 	{
 		for (int i = 0; i < max; i++)
 		{
@@ -61,12 +61,28 @@ public sealed partial class GameRun : IDisposable
 
 	public List<string> Texts { get { return Host.LastFrame.Select(d => d.Text).ToList(); } }
 
+	/// <summary>What the last frame drew, a control a line (kind, text, rect): for failure messages.</summary>
+	public static string Drawn()
+	{
+		return string.Join("\n", Host.LastFrame.Select(d => d.Kind + " " + d.Text + " " + d.Rect));
+	}
+
+	/// <summary>A free loopback port.</summary>
+	public static int FreePort()
+	{
+		System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		return port;
+	}
+
 	public bool Sees(string text, int max = 300) { return Until(() => Texts.Contains(text), max); }
 
 	/// <summary>Waits until a control with that text is drawn, clicks it and runs the two frames of the click.</summary>
 	public void Click(string text)
 	{
-		Assert.True(Sees(text), "not drawn: " + text + " | drawn: " + string.Join(" | ", Texts));
+		Assert.True(Sees(text), "not drawn: " + text + "\n" + Drawn());
 		Host.Click(text);
 		Host.Frames(3);
 	}
@@ -78,11 +94,17 @@ public sealed partial class GameRun : IDisposable
 
 	public bool Received(string part, int max = 300) { return Until(() => Log.Contains(part), max); }
 
-	/// <summary>Logo → login window → account and password typed → 登录.</summary>
-	public void Login(string account = "tester", string password = "secret")
+	/// <summary>Logo → a tap → the login window.</summary>
+	public void OpenLogin()
 	{
 		Host.Click(640, 360);
 		Host.Frames(3);
+	}
+
+	/// <summary>Logo → login window → account and password typed → 登录.</summary>
+	public void Login(string account = "tester", string password = "secret")
+	{
+		OpenLogin();
 		Type(1, account);
 		Type(2, password);
 		Click("登录");

@@ -27,17 +27,14 @@ public class GrowthTests
 		return game;
 	}
 
-	/// <summary>The HUD's menu button for a module (ButtonList hands its function to FightGUI).</summary>
-	static void Menu(BtnFunc func) { Control.fightGUI.GUIEvent((int)func); }
-
 	[Fact]
 	public void SkillButtonOpensTheSkillsAndUpgradesTheSelectedOne()
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.jineng);
+			GameRun.Menu(BtnFunc.jineng);
 			Assert.True(game.Received("1600 HEROSOUL_INIT"), game.Log);
-			Assert.True(game.Sees("烈焰斩"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("烈焰斩"), GameRun.Drawn());
 			Assert.Contains("(Lv.1)", game.Texts);
 			Assert.Contains("造成100%伤害", game.Texts);
 			game.Click("升级");
@@ -52,9 +49,9 @@ public class GrowthTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.fabao);
+			GameRun.Menu(BtnFunc.fabao);
 			Assert.True(game.Received("1800 MAGICWEAPON_INIT"), game.Log);
-			Assert.True(game.Sees("乾坤圈"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("乾坤圈"), GameRun.Drawn());
 			Assert.Contains("上古神器，攻守兼备", game.Texts);
 			game.Click("召唤");
 			Assert.True(game.Received("1803 MAGICWEAPON_SUMMON int:101 byte:1"), game.Log);
@@ -68,13 +65,13 @@ public class GrowthTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.zuoqi);
+			GameRun.Menu(BtnFunc.zuoqi);
 			Assert.True(game.Received("4200 MOUNT_INIT_DATA"), game.Log);
-			Assert.True(game.Sees("踏雪乌骓"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("踏雪乌骓"), GameRun.Drawn());
 			Assert.Contains("1/10", game.Texts);
 			game.Click("金币强化");
 			Assert.True(game.Received("4201 MOUNT_TRAIN"), game.Log);
-			Assert.True(game.Sees("2/10"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("2/10"), GameRun.Drawn());
 		}
 	}
 
@@ -83,12 +80,12 @@ public class GrowthTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Menu(BtnFunc.chongwu);
+			GameRun.Menu(BtnFunc.chongwu);
 			Assert.True(game.Received("2900 PET_GET_ALL"), game.Log);
-			Assert.True(game.Sees("小火狐"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("小火狐"), GameRun.Drawn());
 			game.Click("参战");
 			Assert.True(game.Received("2905 PET_SET_STATE int:1 byte:1"), game.Log);
-			Assert.True(game.Sees("休息"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("休息"), GameRun.Drawn());
 		}
 	}
 
@@ -99,11 +96,11 @@ public class GrowthTests
 		{
 			Control.fightGUI.GUIEvent(203);
 			Assert.True(game.Received("1022 GET_BUY_SHUZHI_INFO"), game.Log);
-			Assert.True(game.Sees("补充体力"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("补充体力"), GameRun.Drawn());
 			Assert.Contains("剩余次数：3/5", game.Texts);
 			game.Click("补充体力");
 			Assert.True(game.Received("1008 BUY_SHUZHI byte:10"), game.Log);
-			Assert.True(game.Sees("剩余次数：2/5"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("剩余次数：2/5"), GameRun.Drawn());
 			Assert.Contains("40", game.Texts);
 			Assert.Equal(80, PlayerManager.player.iDiamond);
 		}
@@ -118,11 +115,11 @@ public class GrowthTests
 			game.Click("称\n号");
 			game.Click("称号激活");
 			Assert.True(game.Received("2800 HONOR_INIT"), game.Log);
-			Assert.True(game.Sees("初出茅庐"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("初出茅庐"), GameRun.Drawn());
 			Assert.Contains("一代宗师", game.Texts);
 			game.Click("激活");
 			Assert.True(game.Received("2801 HONOR_WEAR int:1 byte:1"), game.Log);
-			Assert.True(game.Sees("卸下"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("卸下"), GameRun.Drawn());
 			Assert.Equal(1, HonorManager.activated_honor_id);
 		}
 	}
@@ -136,10 +133,10 @@ public class GrowthTests
 			Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(GUIDef.GUI_FashionStrengthenGUI, "0"));
 			Assert.True(game.Received("1700 GET_FASHION_INFO"), game.Log);
 			game.Click("强\n化");
-			Assert.True(game.Sees("当前强化等级.0"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("当前强化等级.0"), GameRun.Drawn());
 			game.Click("强化");
 			Assert.True(game.Received("1702 STRENGTHEN_FASHION byte:1"), game.Log);
-			Assert.True(game.Sees("当前强化等级.1"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("当前强化等级.1"), GameRun.Drawn());
 			Assert.Equal(900, PlayerManager.player.iJinBi);
 		}
 	}
@@ -150,8 +147,8 @@ public class GrowthTests
 		// The player has 1000 gold; one strengthen costs 1000, and the window asks for more.
 		using (GameRun game = InWorld("int:1 int:500 int:10", "int:1 int:1000 int:10"))
 		{
-			Menu(BtnFunc.zuoqi);
-			Assert.True(game.Sees("踏雪乌骓"), string.Join(" | ", game.Texts));
+			GameRun.Menu(BtnFunc.zuoqi);
+			Assert.True(game.Sees("踏雪乌骓"), GameRun.Drawn());
 			Assert.Contains("0次", game.Texts);
 			game.Click("金币强化");
 			game.Frames(20);
@@ -169,7 +166,7 @@ public class GrowthTests
 			Assert.True(game.Received("1700 GET_FASHION_INFO"), game.Log);
 			game.Click("强\n化");
 			game.Click("强化");
-			Assert.True(game.Sees("属性等级大于0才可以强化"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("属性等级大于0才可以强化"), GameRun.Drawn());
 			Assert.DoesNotContain("1702", game.Log);
 		}
 	}

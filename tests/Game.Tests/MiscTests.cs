@@ -21,7 +21,7 @@ public class MiscTests
 			game.ClickHud(BtnFunc.paihang);
 			Assert.True(game.Received("2600 RANK_INIT"), game.Log);
 			Assert.True(game.Received("2601 RANK_GET_DATA int:1"), game.Log);
-			Assert.True(game.Sees("路人甲"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("路人甲"), GameRun.Drawn());
 			Assert.Contains("龙枪卫", game.Texts);
 			Assert.Contains("您的排名:2", game.Texts);
 			Assert.Contains("您的等级:10", game.Texts);
@@ -33,7 +33,7 @@ public class MiscTests
 			game.Click("等级榜");
 			game.Click("战力排行");
 			Assert.True(game.Received("2601 RANK_GET_DATA int:2"), game.Log);
-			Assert.True(game.Sees("您尚未上榜,请多加努力!"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("您尚未上榜,请多加努力!"), GameRun.Drawn());
 		}
 	}
 
@@ -44,25 +44,25 @@ public class MiscTests
 		{
 			// The announcements are the update log the server pushed on entering (10605).
 			game.ClickHud(BtnFunc.zhuchengxiaozhushou);
-			Assert.True(game.Sees("我要变强"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("我要变强"), GameRun.Drawn());
 			Assert.Contains("看看谁是最强的侠客", game.Texts);
 			// Today's activities leave out the one above the player's level (跨服争霸, level 20).
 			game.Click("日程");
-			Assert.True(game.Sees("20:00-21:00"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("20:00-21:00"), GameRun.Drawn());
 			Assert.Contains("世界BOSS", game.Texts);
 			Assert.DoesNotContain("跨服争霸", game.Texts);
 			// The week lists both by start time; a cell opens the activity's details.
 			game.Click("周历");
-			Assert.True(game.Sees("跨服争霸"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("跨服争霸"), GameRun.Drawn());
 			Assert.True(game.Texts.IndexOf("10:00") < game.Texts.IndexOf("20:00"));
 			game.Click("世界BOSS");
-			Assert.True(game.Sees("20:00:00-21:00:00"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("20:00:00-21:00:00"), GameRun.Drawn());
 			Assert.Contains("团队", game.Texts);
 			Host.Click(5, 700);
 			game.Frames(3);
 			Assert.Null(Control.guiManager.FindGUI(GUIDef.GUI_HelperWeekDetailGUI));
 			game.Click("公告");
-			Assert.True(game.Sees("周末双倍经验，不要错过"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("周末双倍经验，不要错过"), GameRun.Drawn());
 			// 前往 on a growth entry opens its system in place of the helper.
 			game.Click("成长");
 			game.Click("前往");
@@ -92,20 +92,20 @@ public class MiscTests
 			// The first $ line fetches the command list, then $help opens the command window.
 			Chat(game, "$help");
 			Assert.True(game.Received("4000 GM_INIT_CMD_LIST"), game.Log);
-			Assert.True(game.Sees("指令分类列表"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("指令分类列表"), GameRun.Drawn());
 			game.Click("角色");
 			game.Click("添加物品");
-			Assert.True(game.Sees("<数量>："), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("<数量>："), GameRun.Drawn());
 			// A parameter of the wrong type shows the command's format and sends nothing.
 			game.Type(2, "1001");
 			game.Type(3, "x");
 			game.Click("发送指令");
-			Assert.True(game.Sees("命令提示：\n<道具id> <数量>"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("命令提示：\n<道具id> <数量>"), GameRun.Drawn());
 			game.Click("确定");
 			game.Type(3, "5");
 			game.Click("发送指令");
 			Assert.True(game.Received("4001 GM_EXEC_CMD int:101 string:\"$additem\u001F1001\u001F5\""), game.Log);
-			Assert.True(game.Sees("返回的json：\n{\"result\":\"ok\"}"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("返回的json：\n{\"result\":\"ok\"}"), GameRun.Drawn());
 		}
 	}
 
@@ -117,7 +117,7 @@ public class MiscTests
 			// Settings → 联系客服: an empty message is refused before any request.
 			game.ClickHud(BtnFunc.shezhi);
 			game.Click("联系客服");
-			Assert.True(game.Sees("提交BUG"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("提交BUG"), GameRun.Drawn());
 			game.Click("发送");
 			Assert.True(game.Sees("请输入内容！"));
 			Assert.True(game.Until(() => !game.Texts.Contains("请输入内容！")));
@@ -125,7 +125,7 @@ public class MiscTests
 			game.Type(1, "希望增加更多副本");
 			game.Click("发送");
 			Assert.True(game.Received("4002 FEEDBACK short:3 string:\"希望增加更多副本\""), game.Log);
-			Assert.True(game.Sees("您的问题已提交成功，感谢您对游戏的支持与热爱，客服人员将第一时间通过系统邮件给予回复处理，敬请留意！"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("您的问题已提交成功，感谢您对游戏的支持与热爱，客服人员将第一时间通过系统邮件给予回复处理，敬请留意！"), GameRun.Drawn());
 			game.Click("确定");
 			// The helper's 拍照截图 opens the screenshot panel; 隐藏UI hides the HUD, which stays
 			// hidden after the picture is saved.
@@ -145,11 +145,10 @@ public class MiscTests
 	{
 		using (GameRun game = new GameRun(GameRun.Replies("login.txt")))
 		{
-			Host.Click(640, 360);
-			game.Frames(3);
+			game.OpenLogin();
 			game.Click("注册");
 			game.Click("《游戏服务条款》");
-			Assert.True(game.Sees("游戏服务条款"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("游戏服务条款"), GameRun.Drawn());
 			Assert.Contains(game.Texts, t => t.Contains("注册即表示同意本条款的全部内容"));
 			game.Click("确定");
 			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_QuabeVelServiceGUI) == null));
@@ -167,16 +166,16 @@ public class MiscTests
 		{
 			game.EnterWorld();
 			game.ClickHud(BtnFunc.tujian);
-			Assert.True(game.Sees("11级开放！"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("11级开放！"), GameRun.Drawn());
 			Assert.True(game.Until(() => !Control.guiManager.IsHaveOpenGUI()));
 			Chat(game, "$addexp 100");
 			Assert.True(game.Received("4001 GM_EXEC_CMD int:102 string:\"$addexp 100\""), game.Log);
 			Assert.True(game.Until(() => PlayerManager.player.iLevel == 11), game.Log);
-			Assert.True(game.Sees("点击这里展开更多功能"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("点击这里展开更多功能"), GameRun.Drawn());
 			// The banner waits for the chat window to close.
 			GuiData chat = Control.guiManager.FindGUI(GUIDef.GUI_ChatMainGUI).GetGUIData();
 			Host.Click(chat.x + 565, chat.y + 35);
-			Assert.True(game.Sees("开启新系统 [图鉴]"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("开启新系统 [图鉴]"), GameRun.Drawn());
 			// While the guide runs, a HUD button outside its mark does nothing.
 			game.ClickHud(BtnFunc.shangcheng);
 			Assert.Null(Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI));

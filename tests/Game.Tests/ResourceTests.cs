@@ -32,10 +32,7 @@ public class ResourceTests
 		Setup();
 		new GameObject("Control").AddComponent<Control>();
 		Host.Frames(1);
-		for (int i = 0; i < 300 && Control.gameStatus != Control.STATUS_LOGO; i++)
-		{
-			Host.Frames(1);
-		}
+		GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO, 300);
 		Assert.Equal(Control.STATUS_LOGO, Control.gameStatus);
 
 		// As RechargeManager calls it once the server has made the order.

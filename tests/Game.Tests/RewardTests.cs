@@ -17,21 +17,7 @@ public class RewardTests
 	static void OpenRewards(GameRun game)
 	{
 		Assert.True(game.Until(() => DailyLoginManager.aLoginDays != null), game.Log);
-		Control.fightGUI.GUIEvent((int)BtnFunc.jiangli);
-	}
-
-	/// <summary>The HUD's 福利 button, with the activity buttons loaded.</summary>
-	static void OpenWelfare(GameRun game)
-	{
-		Assert.True(game.Until(() => Control.rechargeAwardsManager.actBtnList.Count > 0), game.Log);
-		Control.fightGUI.GUIEvent((int)BtnFunc.fuli);
-	}
-
-	/// <summary>A tip holds the focus until it goes.</summary>
-	static void TipGone(GameRun game, string tip)
-	{
-		Assert.True(game.Sees(tip), string.Join(" | ", game.Texts));
-		Assert.True(game.Until(() => !game.Texts.Contains(tip)));
+		GameRun.Menu(BtnFunc.jiangli);
 	}
 
 	[Fact]
@@ -40,10 +26,10 @@ public class RewardTests
 		using (GameRun game = InWorld())
 		{
 			OpenRewards(game);
-			Assert.True(game.Sees("本月累计签到2天，剩余补签1次，签到天数越多奖励越丰厚哦！"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("本月累计签到2天，剩余补签1次，签到天数越多奖励越丰厚哦！"), GameRun.Drawn());
 			game.Click("签到");
 			Assert.True(game.Received("2401 DAILY_LOGIN"), game.Log);
-			TipGone(game, "签到成功，获得[豪礼]奖励！");
+			game.TipGone("签到成功，获得[豪礼]奖励！");
 			Assert.Contains("已签到", game.Texts);
 			Assert.Contains("本月累计签到3天，剩余补签1次，签到天数越多奖励越丰厚哦！", game.Texts);
 			// Leaving with the 2-day monthly reward unclaimed asks first; 确定 closes the window.
@@ -62,12 +48,12 @@ public class RewardTests
 			game.Click("兑换");
 			game.Type(1, "ab-12");
 			game.Click("兑换");
-			TipGone(game, "请输入正确的CD-KEY");
+			game.TipGone("请输入正确的CD-KEY");
 			Assert.DoesNotContain("SEND_CDKEY", game.Log);
 			game.Type(1, "GiftAB12");
 			game.Click("兑换");
 			Assert.True(game.Received("2411 SEND_CDKEY string:\"giftab12\""), game.Log);
-			TipGone(game, "无效的CD-KEY！");
+			game.TipGone("无效的CD-KEY！");
 			game.Click("邀请");
 			Assert.True(game.Received("4300 INIT_INVITE_REWARD"), game.Log);
 			game.Click("接受邀请");
@@ -81,14 +67,14 @@ public class RewardTests
 	{
 		using (GameRun game = InWorld())
 		{
-			Control.fightGUI.GUIEvent((int)BtnFunc.vip);
+			GameRun.Menu(BtnFunc.vip);
 			Assert.True(game.Received("1901 INIT_VIP_AWARD"), game.Log);
-			Assert.True(game.Sees("温馨提示：累计充值100钻可升级为VIP1，享受VIP特权！"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("温馨提示：累计充值100钻可升级为VIP1，享受VIP特权！"), GameRun.Drawn());
 			Assert.Contains("每日可领取VIP1礼包", game.Texts);
 			// The daily reward's 领取 is drawn after the tier reward's.
 			game.Click("领取");
 			Assert.True(game.Received("1902 GET_VIP_AWARD byte:0"), game.Log);
-			TipGone(game, "获得：金币 x1000");
+			game.TipGone("获得：金币 x1000");
 			Assert.Contains("已领取", game.Texts);
 			// The right page arrow: VIPDesGUI at (90, 40), rect 33 (1010, 578, 60, 50).
 			Host.Click(1130, 643);
@@ -105,7 +91,7 @@ public class RewardTests
 		{
 			try
 			{
-				Control.fightGUI.GUIEvent((int)BtnFunc.shouchong);
+				GameRun.Menu(BtnFunc.shouchong);
 				Assert.True(game.Received("4900 RECHARGE_AWARDS_INIT byte:1"), game.Log);
 				Assert.True(game.Sees("首充好礼"));
 				// Config.txt has recharge off: the buy button only says so.
@@ -117,7 +103,7 @@ public class RewardTests
 				// A channel build with recharge on: the packs, an order, the SDK's answer.
 				Config.enablePay = true;
 				Config.enableLogin = true;
-				Control.fightGUI.GUIEvent((int)BtnFunc.shouchong);
+				GameRun.Menu(BtnFunc.shouchong);
 				Assert.True(game.Sees("首充好礼"));
 				Host.Click(875, 600);
 				Assert.True(game.Received("1009 GET_RECHARGE_LIST"), game.Log);
@@ -145,9 +131,9 @@ public class RewardTests
 	{
 		using (GameRun game = InWorld())
 		{
-			OpenWelfare(game);
+			game.OpenWelfare();
 			Assert.True(game.Received("2408 RECHARGE_CARD_LIST"), game.Log);
-			Assert.True(game.Sees("剩余领取天数：30天"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("剩余领取天数：30天"), GameRun.Drawn());
 			game.Click("领取");
 			Assert.True(game.Received("2409 GET_RECHARGE_CARD int:1"), game.Log);
 			Assert.True(game.Sees("剩余领取天数：29天"));
@@ -160,13 +146,13 @@ public class RewardTests
 	{
 		using (GameRun game = InWorld())
 		{
-			OpenWelfare(game);
+			game.OpenWelfare();
 			Assert.True(game.Sees("月卡"));
 			game.Click("首充");
 			Assert.True(game.Received("4900 RECHARGE_AWARDS_INIT byte:1"), game.Log);
 			game.Click("领取(1)");
 			Assert.True(game.Received("4901 RECHARGE_AWARDS_GET_AWARDS int:101 int:201 int:1"), game.Log);
-			TipGone(game, "获得：钻石 x100\n获得：神兵 x1\n获得：强化石 x5");
+			game.TipGone("获得：钻石 x100\n获得：神兵 x1\n获得：强化石 x5");
 			Assert.Contains("领取", game.Texts);
 		}
 	}

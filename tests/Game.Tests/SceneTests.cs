@@ -12,10 +12,7 @@ public class SceneTests
 		string root = GameRun.Root;
 		PlayerLoop.Setup(Path.Combine(root, "Resources"), Path.Combine(Path.GetTempPath(), "SceneTests-" + Guid.NewGuid().ToString("N")));
 		new GameObject("Control").AddComponent<Control>();
-		for (int i = 0; i < 300 && Control.gameStatus != Control.STATUS_LOGO; i++)
-		{
-			Host.Frames(1);
-		}
+		GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO, 300);
 
 		// A scene as SceneManager.LoginScene and Control.OnSceneWasLoaded leave it: a core whose
 		// local player is 7, its limits, a camera for the player to follow.
@@ -42,10 +39,7 @@ public class SceneTests
 		born.bornPos = new Vector3(3, 0, 4);
 		born.isEulerAngles = true;
 		Control.assetManager.SetLocalPlayerAsset(born);
-		for (int i = 0; i < 300 && Control.gameStatus != Control.STATUS_GAMELOOP; i++)
-		{
-			Host.Frames(1);
-		}
+		GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_GAMELOOP, 300);
 
 		// Born, kept under its id, and the scene has started.
 		Assert.Equal(Control.STATUS_GAMELOOP, Control.gameStatus);

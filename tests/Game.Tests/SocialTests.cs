@@ -14,9 +14,9 @@ public class SocialTests
 	/// <summary>Clicks the first drawn button with that text (Host.Click takes the last).</summary>
 	static void ClickFirst(GameRun game, string text)
 	{
-		Assert.True(game.Until(() => Host.LastFrame.Exists(d => d.Kind == "Button" && d.Text == text)), "no button " + text + " | " + string.Join(" | ", game.Texts));
-		Rect r = Host.LastFrame.Find(d => d.Kind == "Button" && d.Text == text).Rect;
-		Host.Click(r.x + r.width / 2, r.y + r.height / 2);
+		Assert.True(game.Until(() => Host.LastFrame.Exists(d => d.Kind == "Button" && d.Text == text)), "no button " + text + " | " + GameRun.Drawn());
+		Vector2 c = Host.LastFrame.Find(d => d.Kind == "Button" && d.Text == text).Rect.center;
+		Host.Click(c.x, c.y);
 		game.Frames(3);
 	}
 
@@ -24,14 +24,11 @@ public class SocialTests
 	public void ChatSendsTypedTextWithAFaceShowsTheAnswerAndANoticeAndEditsAPhrase()
 	{
 		string notice = "507 -> 13005 short:6 long:0 int:0 string:\"<world><emergency>服务器将于十分钟后维护\"\n";
-		// Chat statics outlive a run in the test process: an earlier test's accepted line would
-		// still hold the world channel's cooldown against this run's restarted clock.
-		ChatSystemManager.LastSendTime[ChatMessageChannel.EMSGTYPE_WORLD] = -30f;
 		using (GameRun game = new GameRun(Replies() + notice))
 		{
 			game.EnterWorld();
 			// A pushed system notice of the highest level scrolls across the billboard.
-			Assert.True(game.Sees("服务器将于十分钟后维护"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("服务器将于十分钟后维护"), GameRun.Drawn());
 			Control.fightGUI.GUIEvent(202);
 			game.Click("发送消息到世界频道");
 			game.Type(1, "大家好");
@@ -45,7 +42,7 @@ public class SocialTests
 			game.Frames(3);
 			game.Click("发送");
 			Assert.True(game.Received("3003 POST_CHATMESSAGE short:4 long:-1 string:\"\" string:\"大家好^01\""), game.Log);
-			Assert.True(Drawn(game, "[世界][路人甲]:"), string.Join(" | ", game.Texts));
+			Assert.True(Drawn(game, "[世界][路人甲]:"), GameRun.Drawn());
 			// The world channel's cooldown starts with the accepted line.
 			Assert.True(Drawn(game, "发送("));
 			// Phrases: the picker asks for them; the first is edited and saved.
@@ -67,7 +64,7 @@ public class SocialTests
 		using (GameRun game = new GameRun(Replies()))
 		{
 			game.EnterWorld();
-			Control.fightGUI.GUIEvent((int)BtnFunc.haoyou);
+			GameRun.Menu(BtnFunc.haoyou);
 			Assert.True(game.Received("3204 SOCIAL_LIST byte:0 byte:6 byte:1"), game.Log);
 			Assert.True(game.Sees("路人甲"));
 			game.Click("添加好友");
@@ -92,7 +89,7 @@ public class SocialTests
 		using (GameRun game = new GameRun(Replies()))
 		{
 			game.EnterWorld();
-			Control.fightGUI.GUIEvent((int)BtnFunc.haoyou);
+			GameRun.Menu(BtnFunc.haoyou);
 			game.Click("添加好友");
 			game.Click("确定");
 			Assert.True(game.Sees("名称不能为空"));
@@ -107,7 +104,7 @@ public class SocialTests
 		using (GameRun game = new GameRun(Replies() + invite))
 		{
 			game.EnterWorld();
-			Assert.True(Drawn(game, "路人甲邀请你进入幽暗森林,是否同意?"), string.Join(" | ", game.Texts));
+			Assert.True(Drawn(game, "路人甲邀请你进入幽暗森林,是否同意?"), GameRun.Drawn());
 			game.Click("同意");
 			Assert.True(game.Received("2024 REPLY_TEAM_INVITE byte:0 int:2002 int:101"), game.Log);
 			Assert.True(game.Sees("幽暗森林"));
@@ -130,37 +127,31 @@ public class SocialTests
 		}
 	}
 
-	static void TipGone(GameRun game, string tip)
-	{
-		Assert.True(game.Sees(tip), tip + " | " + string.Join(" | ", game.Texts));
-		Assert.True(game.Until(() => !game.Texts.Contains(tip)));
-	}
-
 	[Fact]
 	public void GuildApplyApprovedThenMembersAndApplicationsInTheGuildWindow()
 	{
 		using (GameRun game = new GameRun(Replies()))
 		{
 			game.EnterWorld();
-			Control.fightGUI.GUIEvent((int)BtnFunc.gonghui);
+			GameRun.Menu(BtnFunc.gonghui);
 			Assert.True(game.Received("1524 GUILD_GET_RANK"), game.Log);
-			TipGone(game, "您当前没有公会,可以加入或创建(响应)公会");
+			game.TipGone("您当前没有公会,可以加入或创建(响应)公会");
 			ClickFirst(game, "申请");
 			Assert.True(game.Received("1531 GUILD_APPLY_JOIN long:5001"), game.Log);
 			// The approval the server pushes makes the client fetch its guild.
 			Assert.True(game.Received("1522 GUILD_GET_INFO"), game.Log);
 			Assert.True(game.Until(() => GuildManager.PlayerGuild != null && GuildManager.PlayerGuild.name == "青龙会"));
-			TipGone(game, "路人甲同意了您加入公会的请求!");
+			game.TipGone("路人甲同意了您加入公会的请求!");
 			Assert.True(game.Until(() => !game.Texts.Contains("加入申请已提交,请等待公会管理人员审批结果")));
 			// The rankings' return button, then the HUD's guild button again.
 			Host.Click(1190, 55);
 			game.Frames(3);
-			Control.fightGUI.GUIEvent((int)BtnFunc.gonghui);
-			Assert.True(game.Sees("欢迎加入青龙会"), string.Join(" | ", game.Texts));
+			GameRun.Menu(BtnFunc.gonghui);
+			Assert.True(game.Sees("欢迎加入青龙会"), GameRun.Drawn());
 			Assert.Contains("路人甲", game.Texts);
 			game.Click("成\n员");
 			Assert.True(game.Received("1523 GUILD_GET_MEMBERS long:5001"));
-			Assert.True(game.Sees("副会长"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("副会长"), GameRun.Drawn());
 			Assert.Contains("在线成员：2/2", game.Texts);
 			game.Click("查看申请");
 			Assert.True(game.Received("1532 GUILD_GET_APPLYS"), game.Log);
@@ -168,7 +159,7 @@ public class SocialTests
 			game.Click("同意");
 			Assert.True(game.Received("1535 GUILD_MANAGE_MEMBERS byte:2 string:\"\" int:2003"), game.Log);
 			Assert.True(game.Sees("当前没有玩家申请加入!"));
-			TipGone(game, "操作成功");
+			game.TipGone("操作成功");
 			// A press outside closes the applications; the overview's treasury has its draws, but
 			// the player's contribution (0) is below the draw's cost (100).
 			Host.Click(20, 700);
@@ -180,7 +171,7 @@ public class SocialTests
 			game.Click("抽奖");
 			Assert.True(game.Sees("您的公会贡献不足"));
 			Assert.DoesNotContain("GUILD_DRAW_LOTTERY", game.Log);
-			TipGone(game, "您的公会贡献不足");
+			game.TipGone("您的公会贡献不足");
 			Host.Click(20, 700);
 			game.Frames(3);
 			// Flags: the guild has the plunders and the silver, so 夺旗 asks and then sends.
@@ -190,7 +181,7 @@ public class SocialTests
 			game.Click("确定");
 			Assert.True(game.Received("1537 GUILD_GRAB_FLAG int:1"), game.Log);
 			Assert.True(game.Until(() => GuildManager.PlayerGuild.flag_id == 1));
-			TipGone(game, "夺旗成功");
+			game.TipGone("夺旗成功");
 			Host.Click(1250, 700);
 			game.Frames(3);
 			// Bets: the open land war's bracket (its reply builds the match tree), then the bet on a guild.
@@ -211,11 +202,11 @@ public class SocialTests
 		using (GameRun game = new GameRun(Replies()))
 		{
 			game.EnterWorld();
-			Control.fightGUI.GUIEvent((int)BtnFunc.gonghui);
-			TipGone(game, "您当前没有公会,可以加入或创建(响应)公会");
+			GameRun.Menu(BtnFunc.gonghui);
+			game.TipGone("您当前没有公会,可以加入或创建(响应)公会");
 			game.Click("创建公会");
 			game.Click("确定");
-			TipGone(game, "公会名称不能为空");
+			game.TipGone("公会名称不能为空");
 			Assert.DoesNotContain("GUILD_CREATE", game.Log);
 			game.Click("创建公会");
 			game.Type(1, "新公会");

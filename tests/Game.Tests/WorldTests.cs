@@ -181,7 +181,7 @@ public class WorldTests
 			MatchCollection sent = Regex.Matches(game.Log, @"2100 SCENE_FRAME_REQUEST int:-?\d+ short:1 int:(\d+) int:(\d+)");
 			Match last = sent[sent.Count - 1];
 			Assert.True(int.Parse(last.Groups[1].Value) > 10000 && last.Groups[2].Value == "10000", last.Value);
-			Assert.True(game.Sees("路人甲"), string.Join(" | ", game.Texts));
+			Assert.True(game.Sees("路人甲"), GameRun.Drawn());
 			game.Frames(10);
 			Vector3 passerby = SceneManager.sceneCore.GetUnit(2001).GameObject.transform.position;
 			Assert.True(Mathf.Abs(passerby.x - 16f) < 0.5f && Mathf.Abs(passerby.z - 12f) < 0.5f, passerby.ToString());
