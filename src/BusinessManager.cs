@@ -36,7 +36,6 @@ public class BusinessManager
 		NotNeedLevel = 0
 	}
 
-
 	public class LuckyStoreData
 	{
 		public int iCurYuanNeng;

@@ -19,7 +19,6 @@ public class CommonFont
     // 小号 2，不随屏幕缩放（MyTextView 的参数）
     public static int Small2 = 2;
 
-
   
 
     public static void Load(bool isLoad)

@@ -445,7 +445,6 @@ public class Control: MonoBehaviour {
 	}
 	
 	public void SetLoadingData(int loadtype, int id, int laststatus)
-
 	{
 		loadType = loadtype;
 		lastGameStatus = laststatus;

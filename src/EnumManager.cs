@@ -247,7 +247,6 @@ public class EnumManager {
 		public const int eCF_Trial_Complete = 1;
 	}
 
-
 	public EnumManager()
 	{
 		InitData();

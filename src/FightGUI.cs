@@ -2145,7 +2145,6 @@ public class FightGUI : MonoBehaviour
 
 	public void SwitchModule(int eventType)
 	{
-
 		switch (eventType) {
 		#region 低级 --------------
 		case (int)BtnFunc.renwu:

@@ -308,7 +308,6 @@ public enum ETargetType
 {
 	eNull = 0,
 	EEnemy = 1,
-
 	EFriend = 2,
 	EFriendAndSelf = 3,
 	EAllNotSelf = 4,

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Base of the scripts on fighting actors (player, monsters, other players): the spawn data,
@@ -11,6 +12,12 @@ public class MilitaryState : MonoBehaviour
 	protected Transform trans;
 	protected CharacterController character;
 	protected AnimationControl animationControl;
+
+	// AI state: skill id to the time it was last used (-1 never), whether the last round of
+	// actions has finished, whether the AI runs.
+	protected Dictionary<int, float> coldSkill = new Dictionary<int, float>();
+	protected bool isCompleteLastRound;
+	protected bool isAiEnable;
 
 	public long ActorId
 	{

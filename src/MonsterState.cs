@@ -4,12 +4,6 @@ using UnityEngine;
 /// </summary>
 public class MonsterState : MilitaryState
 {
-    // AI state: skill id to the time it was last used (-1 never), whether the last round of
-    // actions has finished, whether the AI runs.
-    private System.Collections.Generic.Dictionary<int, float> coldSkill = new System.Collections.Generic.Dictionary<int, float>();
-    private bool isCompleteLastRound;
-    private bool isAiEnable;
-
     void Start()
     {
     }

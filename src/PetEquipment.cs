@@ -19,6 +19,12 @@ public class PetEquipment
 	//升级材料
 	public class LevelUpProp : MountProp
 	{
+		// The name PetManager reads the owned count by; MountProp keeps it as HadCount.
+		public int HaveCount
+		{
+			get { return HadCount; }
+			set { HadCount = value; }
+		}
 	}
 
 	public int iType;

@@ -337,10 +337,10 @@ public class PetManager
                             continue;
                         }
                         
-                        levelUpProp.HadCount = Control.packageManager.GetPropsNumByID(levelUpProp.iProp);
+                        levelUpProp.HaveCount = Control.packageManager.GetPropsNumByID(levelUpProp.iProp);
                         // One missing material blocks the upgrade. For example, needing 3 while
                         // holding 2 sets canLevelUp to false.
-                        if (levelUpProp.iNeedCount > levelUpProp.HadCount)
+                        if (levelUpProp.iNeedCount > levelUpProp.HaveCount)
                         {
                             _pe.canLevelUp = false;
                         }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
+using ComponentEngine;
 
 /// <summary>
 /// Visual, sound and shake effects that are fired together at one bone.
@@ -131,7 +132,7 @@ public class VisualManager
             return null;
         }
         
-        float dist = (position - ComponentEngine.DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
+        float dist = (position - DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
         if (dist > ShockDistanceLimitSqr)
         {
             return null;
@@ -274,7 +275,7 @@ public class VisualManager
         {
             return null;
         }
-        float dist = (bone.position - ComponentEngine.DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
+        float dist = (bone.position - DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
         if (dist > VisualDistanceLimitSqr)
         {
             return null;
@@ -409,7 +410,7 @@ public class VisualManager
         {
             return null;
         }
-        float dist = (go.transform.position - ComponentEngine.DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
+        float dist = (go.transform.position - DomeSceneCore.Instance.LocalPlayerUnit.Position.CurrPosition).sqrMagnitude;
         if (dist > SoundDistanceLimitSqr)
         {
             return null;

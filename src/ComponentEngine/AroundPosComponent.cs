@@ -59,13 +59,15 @@ namespace ComponentEngine
                 {
                     float first = angle;
                     angle += 45;
-                    // Steps on by 45 degrees, wrapping at 360, to the next free slot (or round to the first).
-                    while(first != angle && all_angle.Contains(angle))
+                    while(first != angle)
                     {
-                        angle += 45;
-                        if(angle >= 360)
+                        if(first > 360)
                         {
-                            angle -= 360;
+                            first -= 360;
+                        }
+                        if(all_angle.Contains(first))
+                        {
+                            first += 45;
                         }
                     }
                     return GetPos(unitObject,angle,radius);

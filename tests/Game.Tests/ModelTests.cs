@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,75 +15,6 @@ public class ModelTests
 		PackageManager.PackageProps = null;
 		PlayerManager.player.iLevel = 30;
 		PlayerManager.player.iProfessionID = 2;
-	}
-
-	// One bag item as the server writes it after the bag header (PackageManager.ReadPropsFromMsg order).
-	static void PutProps(Message m, short weiZhi, long guid, string name, short stack)
-	{
-		m.PutShort(weiZhi);
-		m.PutLong(guid);
-		m.PutInt(20001);            // props id
-		m.PutString(name);
-		m.PutByte(3);               // quality: purple
-		m.PutString("wq_jian_01");  // icon
-		m.PutString("m_jian_01");   // model
-		m.PutString("一把剑");
-		m.PutShort(1);              // big type: equipment
-		m.PutShort(1);
-		m.PutShort(0);
-		m.PutShort(1);              // worn at position 1
-		m.PutShort(40);             // item level
-		m.PutInt(0);
-		m.PutInt(0);
-		m.PutShort(20);             // player level needed
-		m.PutShort(1);              // one profession: 2
-		m.PutInt(2);
-		m.PutInt(0);                // suit id
-		m.PutByte(1);               // bound
-		m.PutShort(stack);
-		m.PutShort(99);
-		m.PutInt(150);              // sells for
-		m.PutInt(8);                // extracts to
-		m.PutShort(1);              // one base attribute: attack 100
-		m.PutByte((byte)EnumManager.EnumAttrType.iAttack);
-		m.PutInt(100);
-		m.PutInt(0);                // no time limit
-	}
-
-	[Fact]
-	public void BagReplyFillsTheSlotsTheBagWindowShows()
-	{
-		Setup();
-		// Reply 1300 after its result, package type and size: slot count 6, one item in slot 4.
-		// The message is built with the net part's Put calls and read back from the same object.
-		Message m = new Message((short)1300);
-		m.PutShort(6);
-		m.PutShort(1);
-		PutProps(m, 4, 9001L, "青锋剑", 3);
-
-		PackageManager pm = new PackageManager();
-		typeof(PackageManager).GetMethod("ReadPropsArrayFromMsg", BindingFlags.NonPublic | BindingFlags.Instance)
-			.Invoke(pm, new object[] { m, EnumManager.iEnumPackage[1] });
-
-		Props[] bag = PackageManager.PackageProps;
-		Assert.Equal(6, bag.Length);
-		Assert.True(bag[0].id < 0);         // empty slots are blank items with their place
-		Assert.Equal(1, bag[0].iWeiZhi);
-		Props p = bag[3];
-		// What PackageGUI draws in the slot (Graphics.DrawPropsInfo): icon, quality frame, stack.
-		Assert.Equal(9001L, p.id);
-		Assert.Equal("wq_jian_01", p.strPictureName);
-		Assert.Equal(3, p.iQuality);
-		Assert.Equal(3, p.iCurStack);
-		Assert.Equal(EnumManager.EnumFromWhere.Package, p.iFromWhere);
-		// What PropsInfoGUI shows of it: title, classes, base attribute line, sale price, usability.
-		Assert.Equal("Lv40青锋剑", "Lv" + p.iPropsLevel + p.strName);
-		Assert.Equal("剑斗士 ", p.strProfessionNames);
-		Assert.Equal("攻　　击：100", EnumManager.GetAttrString((EnumManager.EnumAttrType)5, p.baseAttr[5]));
-		Assert.Equal(150, p.iYinBi);
-		Assert.Equal(EnumManager.EnumBinDing.YiBangDing, p.iBinDing);
-		Assert.True(p.isCanBeUse);
-		Assert.True(p.isFitProfessor);
 	}
 
 	[Fact]

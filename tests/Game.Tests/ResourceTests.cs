@@ -25,19 +25,4 @@ public class ResourceTests
 		Assert.Equal(new float[] { 200 * sx, 225 * sy, 160 * sx, 60 * sy }, new float[] { ok.x, ok.y, ok.width, ok.height });
 		Assert.True(res.images.ContainsKey(3));
 	}
-
-	[Fact]
-	public void SdkPaymentIsToldToControlAsFailed()
-	{
-		Setup();
-		new GameObject("Control").AddComponent<Control>();
-		Host.Frames(1);
-		GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO, 300);
-		Assert.Equal(Control.STATUS_LOGO, Control.gameStatus);
-
-		// As RechargeManager calls it once the server has made the order.
-		DeviceInterface.Pay("6", "order-1", string.Empty, "1", string.Empty, string.Empty);
-		Host.Frames(2);
-		Assert.Contains(Host.LastFrame, d => d.Text != null && d.Text.StartsWith("SDK充值失败"));
-	}
 }

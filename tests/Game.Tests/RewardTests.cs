@@ -129,8 +129,11 @@ public class RewardTests
 	[Fact]
 	public void WelfareOpensTheMonthCardAndClaimsTodaysDiamonds()
 	{
-		using (GameRun game = InWorld())
+		// The shipped card is not bought; here it is, with today's diamonds to take and 30 days left.
+		string bought = GameRun.Replies("rewards.txt").Replace("short:30 byte:0 byte:0 short:0", "short:30 byte:1 byte:1 short:30");
+		using (GameRun game = new GameRun(GameRun.Replies("world.txt") + bought))
 		{
+			game.EnterWorld();
 			game.OpenWelfare();
 			Assert.True(game.Received("2408 RECHARGE_CARD_LIST"), game.Log);
 			Assert.True(game.Sees("剩余领取天数：30天"), GameRun.Drawn());
