@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using FlatBuffers;
 using flatmsg.scenemsg;
 using flatmsg.sharemsg;
@@ -180,22 +182,36 @@ public class FieldTests
 		Host.Frames(3);
 	}
 
-	[Fact]
-	public void TheAttackButtonStrikesAMonsterAndADeathOffersARevive()
+	/// <summary>Until the client has sent an attack with skill 100 (普通攻击) in a frame request (2200: frame, 1 attack, its number, skill).</summary>
+	static bool Attacked(GameRun game)
 	{
-		string fight = StageFrame("2001", Bandit, b => new Offset<flatmsg.battlemsg.FrameUpdateResPart>[0])
+		return game.Until(() => Regex.IsMatch(game.Log, "2200 FUBEN_FRAME_REQUEST int:[0-9]+ hex:0001[0-9A-F]{8}00000064"));
+	}
+
+	/// <summary>The bandit's frame on landing in the wild, and each frame request answered with the player's blow, the bandit's and the player's death.</summary>
+	static string WildFight()
+	{
+		return StageFrame("2003", Bandit, b => new Offset<flatmsg.battlemsg.FrameUpdateResPart>[0])
 			+ StageFrame("2200", b => new Offset<flatmsg.battlemsg.FrameUpdateResUnit>[0], b => new[] {
 				Hit(b, 1001, 5001, 120), Hit(b, 5001, 1001, 1000),
 				Part(b, flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResDeath, FrameUpdateResDeath.CreateFrameUpdateResDeath(b, 1001).Value) });
-		using (GameRun game = InWorld(fight))
+	}
+
+	[Fact]
+	public void TheAttackButtonStrikesAMonsterAndADeathOffersARevive()
+	{
+		// The skills come with entering the world (11015 under 604): in the wild no stage entry asks.
+		PlayerManager.playerSkills = null;
+		using (GameRun game = new GameRun(GameRun.Replies("world.txt") + Wild() + WildFight()))
 		{
-			EnterStage(game);
+			game.EnterWorld();
+			FlyToWild(game);
 			Attack(0);
-			Assert.True(game.Received("2200 FUBEN_FRAME_REQUEST"), game.Log);
+			Assert.True(Attacked(game), game.Log);
 			Assert.True(game.Until(() => SceneManager.sceneCore.GetUnit(5001).CombatPart.iCurrHp == 380), game.Log);
 			Assert.True(game.Sees("原地复活"), GameRun.Drawn());
 			Assert.True(PlayerManager.playerState.IsDead);
-			// A stage allows 3 revives (ti_changjing_canshu.dat); the first costs 10 diamonds.
+			// 幽风林 allows 3 revives (ti_changjing_canshu.dat); the first costs 10 diamonds.
 			Assert.Contains("剩余复活次数3", game.Texts);
 			Assert.Contains("10", game.Texts);
 			game.Click("原地复活");
@@ -205,14 +221,14 @@ public class FieldTests
 		}
 	}
 
-	/// <summary>field.txt with the flight landing in the wild: 幽风林 (scene 309, type 8) as a stage login.</summary>
+	/// <summary>field.txt with the flight landing in the wild: 幽风林 (scene 309, type 8) as a stage login, the player born at (10,10) beside the bandit.</summary>
 	static string Wild()
 	{
 		string replies = GameRun.Replies("field.txt");
 		int from = replies.IndexOf("2003 -> 12000");
 		Assert.True(from >= 0);
 		int to = replies.IndexOf('\n', from);
-		return replies.Remove(from, to - from).Insert(from, "2003 -> 12001 short:0 int:1001 int:309 long:4 long:0 short:1 long:0 int:0 int:0 string:\"幽风林\" byte:8 byte:0 string:xinshoucun float:50 float:0 float:50 float:0 float:0 float:1 int:100 int:100 float:5 float:60 float:6.2 byte:0 short:0 string:\"\" string:\"\" string:\"\"");
+		return replies.Remove(from, to - from).Insert(from, "2003 -> 12001 short:0 int:1001 int:309 long:4 long:0 short:1 long:0 int:0 int:0 string:\"幽风林\" byte:8 byte:0 string:xinshoucun float:10 float:0 float:10 float:0 float:0 float:1 int:100 int:100 float:5 float:60 float:6.2 byte:0 short:0 string:\"\" string:\"\" string:\"\"");
 	}
 
 	/// <summary>Map → 世界 → the flight point at (x, y) on the world map → 前往.</summary>
@@ -225,37 +241,59 @@ public class FieldTests
 		game.Click("前往");
 	}
 
+	/// <summary>The flight to 幽风林 (50 silver), until the wild scene's HUD is up with the bandit in it.</summary>
+	static void FlyToWild(GameRun game)
+	{
+		FlyTo(game, 180, 295);
+		game.Click("确定");
+		Assert.True(game.Received("2003 GATE_TRANSMIT int:10001001 int:30800201"), game.Log);
+		Assert.True(game.Until(() => SceneManager.sceneCore.eSceneType == ComponentEngine.ESceneType.EWild && Control.gameStatus == Control.STATUS_GAMELOOP && SceneManager.isReady && SceneManager.sceneCore.GetUnit(5001) != null), game.Log);
+		game.Frames(5);
+	}
+
 	[Fact]
 	public void TheWildHangUpButtonSetsThePotionAndReviveLimitsAndStarts()
 	{
 		HangUpGUI.iAutoUseHPPercent = 30;
 		HangUpGUI.iAutoReliveTime = 0;
-		using (GameRun game = new GameRun(GameRun.Replies("world.txt") + Wild()))
+		TextWriter stderr = Console.Error;
+		StringWriter errors = new StringWriter();
+		Console.SetError(errors);
+		try
 		{
-			game.EnterWorld();
-			FlyTo(game, 180, 295);
-			game.Click("确定");
-			Assert.True(game.Received("2003 GATE_TRANSMIT int:10001001 int:30800201"), game.Log);
-			Assert.True(game.Until(() => SceneManager.sceneCore.eSceneType == ComponentEngine.ESceneType.EWild && Control.gameStatus == Control.STATUS_GAMELOOP && SceneManager.isReady), game.Log);
-			game.Frames(5);
-			Rect hangUp = GameRun.Field<Rect[]>(Control.fightGUI, "otherRectsFuben")[2];
-			Host.Click(hangUp.center.x, hangUp.center.y);
-			Assert.True(game.Sees("挂机设置"), GameRun.Drawn());
-			game.Click("30");
-			game.Click("5");
-			game.Click("0");
-			game.Click("确定");
-			Assert.True(game.Sees("50"), GameRun.Drawn());
-			// At most as many revives as the scene allows (3 in ti_changjing_canshu.dat).
-			game.Click("0");
-			game.Click("9");
-			game.Click("确定");
-			Assert.True(game.Sees("3"), GameRun.Drawn());
-			game.Click("开始挂机");
-			Assert.True(game.Until(() => PlayerManager.playerState.IsAiControl), GameRun.Drawn());
-			Assert.Equal(50, HangUpGUI.iAutoUseHPPercent);
-			Assert.Equal(3, HangUpGUI.iAutoReliveTime);
+			using (GameRun game = new GameRun(GameRun.Replies("world.txt") + Wild() + WildFight()))
+			{
+				game.EnterWorld();
+				FlyToWild(game);
+				Rect hangUp = GameRun.Field<Rect[]>(Control.fightGUI, "otherRectsFuben")[2];
+				Host.Click(hangUp.center.x, hangUp.center.y);
+				Assert.True(game.Sees("挂机设置"), GameRun.Drawn());
+				game.Click("30");
+				game.Click("5");
+				game.Click("0");
+				game.Click("确定");
+				Assert.True(game.Sees("50"), GameRun.Drawn());
+				// At most as many revives as the scene allows (3 in ti_changjing_canshu.dat).
+				game.Click("0");
+				game.Click("9");
+				game.Click("确定");
+				Assert.True(game.Sees("3"), GameRun.Drawn());
+				game.Click("开始挂机");
+				Assert.True(game.Until(() => PlayerManager.playerState.IsAiControl), GameRun.Drawn());
+				Assert.Equal(50, HangUpGUI.iAutoUseHPPercent);
+				Assert.Equal(3, HangUpGUI.iAutoReliveTime);
+				// The AI (bt/PlayerAi.ai) attacks the bandit on its own; each blow back kills the
+				// player, who revives himself 3 times, and the fourth death ends the auto battle.
+				Assert.True(Attacked(game), game.Log);
+				Assert.True(game.Until(() => !PlayerManager.playerState.IsAiControl, 1500), game.Log);
+				Assert.Equal(3, Regex.Matches(game.Log, "2205 REVIVE_EX").Count);
+			}
 		}
+		finally
+		{
+			Console.SetError(stderr);
+		}
+		Assert.DoesNotContain("Exception", errors.ToString());
 	}
 
 	[Fact]
