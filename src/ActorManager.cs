@@ -217,12 +217,18 @@ public class ActorManager : MonoBehaviour
 		Control.guiManager.OpenGUI(new ServerFirstChoiceGUI(false));
 	}
 
-	/// <summary>Closes the game server's connection, frees the role and the scene and loads the login level.</summary>
+	/// <summary>
+	/// Closes the game server's connection, frees the role and the scene and loads the login level.
+	/// The next login asks for its own role list and has no role in play yet.
+	/// </summary>
 	void LeaveToLogin()
 	{
 		Control.netManager.CloseConnect();
 		FreeData();
 		Control.sceneManager.FreeScene();
+		PlayerManager.AlreadyCreateRoleList = null;
+		PlayerManager.CanCreateRoleList = null;
+		Control.messageHandler.SetRoleID(0);
 		Application.LoadLevel("Login");
 	}
 }

@@ -368,13 +368,16 @@ public class MessageHandler
 			return null;
 		}
 
-		/// <summary>The listed server at the address this client connected to (the first one if several share it).</summary>
+		/// <summary>
+		/// The listed server this client connected to. The server windows connect with the chosen
+		/// entry's own address string, so of several servers on one address it is the chosen one.
+		/// </summary>
 		public void SetCurLoginServer(string ip, int port)
 		{
 			curLoginServer = null;
 			foreach (ServerInfo server in servers)
 			{
-				if (server.ip == ip && server.port == port)
+				if (ReferenceEquals(server.ip, ip) && server.port == port)
 				{
 					curLoginServer = server;
 					return;

@@ -17,10 +17,6 @@ public class SettingGUI : IGUI
     private const int EVENT_STUCK = 2;
     private const int EVENT_BACK_ROLE = 3;
     private const int EVENT_BIND_ACCOUNT = 4;
-    /// <summary>
-    /// EVENT_BIND_ACCOUNT is handled in GUIEvent, but the bind button is drawn grey and its result
-    /// is never checked, so nothing on this window raises it.
-    /// </summary>
     private const int EVENT_CLOSE = 5;
     private const int EVENT_FOUND_PWD = 6;
     private const int EVENT_MODIFY_PWD = 7;
@@ -418,8 +414,10 @@ public class SettingGUI : IGUI
                 GUIEvent(EVENT_BACK_ROLE);
                 return;
             }
-            // Drawn for looks only; its click result is ignored.
-            MyGUI.Button(guiRes.rects[46], "绑定账号", CommonStyle.buttonGrayStyle);
+            if (MyGUI.Button(guiRes.rects[46], "绑定账号", CommonStyle.buttonGrayStyle))
+            {
+                GUIEvent(EVENT_BIND_ACCOUNT);
+            }
         }
         else if (page_type == 1)
         {

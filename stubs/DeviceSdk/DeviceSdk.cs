@@ -3,8 +3,9 @@ using System;
 
 /// <summary>
 /// Answers as the phone does: "Method|code|text" (code 1 success, 0 failure) sent through
-/// SendMessage, which the game points at Control.DeviceCallback. Sign-in refuses and payment
-/// answers unpaid; only a test that sets answerPaid gets a paid answer.
+/// SendMessage, which the game points at Control.DeviceCallback. Sign-in signs in this machine's
+/// user (the channel token the login server gets); payment answers unpaid, only a test that sets
+/// answerPaid gets a paid answer.
 /// </summary>
 public static class DeviceSdk
 {
@@ -13,7 +14,7 @@ public static class DeviceSdk
 
 	public static void Login()
 	{
-		SendMessage("SdkLogin|0|渠道登录不可用");
+		SendMessage("SdkLogin|1|" + Environment.UserName);
 	}
 
 	public static void Pay(string amount, string orderId, string ext, string roleId, string productName, string productDesc)

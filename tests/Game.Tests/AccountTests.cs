@@ -218,10 +218,7 @@ public class AccountTests : IDisposable
 		{
 			game.EnterWorld();
 			game.ClickHud(BtnFunc.shezhi);
-			Assert.True(game.Sees("绑定账号"));
-			// The settings window draws 绑定账号 grey and ignores its click; this is the event it
-			// handles for it.
-			((SettingGUI)Control.guiManager.GetCurrentGUI()).GUIEvent(4);
+			game.Click("绑定账号");
 			Assert.True(game.Sees("请输入绑定邮箱"));
 			game.Type(1, "me@mail.cn");
 			game.Type(2, "123456");
@@ -233,7 +230,7 @@ public class AccountTests : IDisposable
 	}
 
 	[Fact]
-	public void FromTheWorldBackToTheRolesThenOutToTheLoginWindow()
+	public void FromTheWorldBackToTheRolesThenOutAndAnotherAccountSeesItsOwnRoles()
 	{
 		using (GameRun game = new GameRun(WorldReplies()))
 		{
@@ -248,6 +245,29 @@ public class AccountTests : IDisposable
 			Assert.True(game.Until(() => Control.guiManager.GetCurrentGUI() is UserLoginGUI));
 			Assert.True(game.Sees("快速进入"));
 			Assert.Equal(Control.STATUS_LOGIN, Control.gameStatus);
+			// Another account, whose login and game server (a second stand-in) list its own role.
+			string replies = Path.Combine(Path.GetTempPath(), "other-" + Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(replies, WorldReplies().Replace("测试角色", "另一角色"));
+			int port = GameRun.FreePort();
+			StandIn.GameServer other = new StandIn.GameServer(replies, null, port.ToString());
+			try
+			{
+				other.Listen(port);
+				MessageHandler.loginPort = other.Listen(0);
+				game.Type(1, "other1");
+				game.Type(2, "secret");
+				game.Click("登录");
+				game.Click("确定");
+				game.Click("进入游戏");
+				Assert.True(game.Sees("另一角色"), GameRun.Drawn());
+				Assert.DoesNotContain("测试角色", game.Texts);
+				// No role is in play yet: the heartbeat carries none.
+				Assert.Equal(0L, NetManager.roleid);
+			}
+			finally
+			{
+				other.Stop();
+			}
 		}
 	}
 

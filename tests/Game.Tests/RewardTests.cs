@@ -87,10 +87,20 @@ public class RewardTests
 	public void FirstChargeBuyListsThePacksAndTheUnpaidAnswerShowsTheSdkMessage()
 	{
 		bool pay = Config.enablePay, login = Config.enableLogin;
-		using (GameRun game = InWorld())
+		using (GameRun game = new GameRun(GameRun.Replies("world.txt") + GameRun.Replies("rewards.txt")))
 		{
 			try
 			{
+				// A channel build: the logo's tap signs in through the SDK, the login server gets its token.
+				Config.enableLogin = true;
+				MessageHandler.loginPort = game.Server.Listen(0);
+				game.OpenLogin();
+				Assert.True(game.Received("505 CHANNEL_LOGIN string:\"1\" string:\"1.0.0\" string:\"0\" string:\"\" string:\"" + System.Environment.UserName + "\""), game.Log);
+				game.Click("确定");
+				game.Click("进入游戏");
+				Assert.True(game.Until(() => PlayerManager.curShowRoleGameObj != null && !NetworkReqGUI.isShow), game.Log);
+				game.Click("开始");
+				Assert.True(game.Until(() => Control.gameStatus == Control.STATUS_GAMELOOP && PlayerManager.playerGameObject != null), game.Log);
 				GameRun.Menu(BtnFunc.shouchong);
 				Assert.True(game.Received("4900 RECHARGE_AWARDS_INIT byte:1"), game.Log);
 				Assert.True(game.Sees("首充好礼"));
@@ -100,9 +110,8 @@ public class RewardTests
 				Assert.True(game.Sees("亲，充值功能暂未开放！"));
 				game.Click("确定");
 				Assert.DoesNotContain("GET_RECHARGE_LIST", game.Log);
-				// A channel build with recharge on: the packs, an order, the SDK's answer.
+				// Recharge on: the packs, an order, the SDK's answer.
 				Config.enablePay = true;
-				Config.enableLogin = true;
 				GameRun.Menu(BtnFunc.shouchong);
 				Assert.True(game.Sees("首充好礼"));
 				Host.Click(875, 600);
@@ -110,6 +119,7 @@ public class RewardTests
 				game.Click("￥ 6");
 				Assert.True(game.Received("1010 GET_RECHARGE_ORDER int:1"), game.Log);
 				Assert.True(game.Sees("SDK充值失败！= 未支付"));
+				Assert.Equal(100, PlayerManager.player.iDiamond);
 				// Paid, the client waits for the server's diamond sync instead.
 				game.Click("确定");
 				DeviceSdk.answerPaid = true;

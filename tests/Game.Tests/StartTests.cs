@@ -20,10 +20,12 @@ public class StartTests
 	}
 
 	[Fact]
-	public void LoginSendsTheTypedAccountAndTheReplyListsItsServers()
+	public void LoginSendsTheTypedAccountAndTheTappedOneOfItsServersIsEntered()
 	{
 		using (GameRun game = new GameRun(LoginReplies()))
 		{
+			// The client tells the login server from the game server by address: a port of its own.
+			MessageHandler.loginPort = game.Server.Listen(0);
 			game.Login("tester", "secret");
 			Assert.True(game.Received("500 LOGIN string:\"tester\""), game.Log);
 			Assert.True(game.Sees("一区 青龙"));
@@ -31,6 +33,10 @@ public class StartTests
 			game.Click("点击换区");
 			Assert.True(game.Sees("二区 白虎"));
 			Assert.Contains("一区 青龙", game.Texts);
+			// Both are on one address and port: the one tapped is the one entered.
+			game.Click("二区 白虎");
+			game.Click("进入游戏");
+			Assert.True(game.Received("509 SELECT_SERVER long:10001 int:2"), game.Log);
 		}
 	}
 
