@@ -1,7 +1,9 @@
 // The start: does Unity's part and nothing more. It points the engine stand-in at the data folder,
 // creates a GameObject with Control, and runs frames, with input from an optional script.
 //   dotnet run --project play -- [--script FILE] [--frames N] [--data DIR] [--run DIR]
-// Script lines: frames N | click X Y | click TEXT | type N TEXT | key NAME | screen | quit
+// Script lines: frames N | click X Y | click TEXT | touch X Y | drag X1 Y1 X2 Y2 STEPS | type N TEXT
+//   | key NAME | screen | quit
+// When the game quits (Application.Quit), no more frames run and the program ends.
 using System;
 using System.IO;
 using UnityEngine;
@@ -24,8 +26,8 @@ static class Program
 		new GameObject("Control").AddComponent<Control>();
 		if (script == null)
 		{
-			Host.Frames(frames);
-			PrintScreen();
+			if (Frames(frames))
+				PrintScreen();
 			return 0;
 		}
 		foreach (string raw in File.ReadAllLines(script))
@@ -35,10 +37,17 @@ static class Program
 			string[] w = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			switch (w[0])
 			{
-				case "frames": Host.Frames(int.Parse(w[1])); break;
+				case "frames":
+					if (!Frames(int.Parse(w[1]))) return 0;
+					break;
 				case "click":
 					if (w.Length == 3 && float.TryParse(w[1], out float x) && float.TryParse(w[2], out float y)) Host.Click(x, y);
 					else if (!Host.Click(line.Substring(6).Trim())) Console.WriteLine("click: nothing drawn with text '" + line.Substring(6).Trim() + "'");
+					break;
+				case "touch": Host.Touch(float.Parse(w[1]), float.Parse(w[2])); break;
+				case "drag":
+					float[] d = Array.ConvertAll(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)[1..], float.Parse);
+					Host.Drag(d[0], d[1], d[2], d[3], (int)d[4]);
 					break;
 				case "type": Host.Type(int.Parse(w[1]), w.Length > 2 ? w[2] : ""); break;
 				case "key": Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
@@ -48,6 +57,16 @@ static class Program
 			}
 		}
 		return 0;
+	}
+
+	// Runs n frames; false (after saying so) once the game has quit.
+	static bool Frames(int n)
+	{
+		for (int i = 0; i < n && !PlayerLoop.QuitRequested; i++)
+			Host.Frames(1);
+		if (PlayerLoop.QuitRequested)
+			Console.WriteLine("the game quit (Application.Quit)");
+		return !PlayerLoop.QuitRequested;
 	}
 
 	static void PrintScreen()

@@ -6,7 +6,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public static class Application
 	{
@@ -14,7 +14,8 @@ namespace UnityEngine
 		internal static readonly List<string> levels = new List<string>();
 
 		public static string loadedLevelName { get; internal set; } = "";
-		public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : RuntimePlatform.LinuxPlayer;
+		// The game is built for Android phones (it installs .apk client packages).
+		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
 

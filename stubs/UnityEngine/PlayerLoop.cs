@@ -15,9 +15,11 @@ namespace UnityEngine
 		internal static string resourcesFolder = Path.GetFullPath("Resources"), runFolder = Path.GetFullPath("run");
 		internal static AsyncOperation pendingLoad;
 		internal static string pendingLevel;
+		static bool quitting;
 
-		// Set by Application.Quit, after OnApplicationQuit has run; the host stops on it.
-		public static bool QuitRequested { get; internal set; }
+		// Application.Quit lets its frame finish; the next frame only sends OnApplicationQuit and sets
+		// this, and no script runs after. The host stops on it.
+		public static bool QuitRequested { get; private set; }
 
 		// Where Resources.Load reads and where the run's files go; forgets every object and all state.
 		public static void Setup(string resourcesFolder, string runFolder)
@@ -28,7 +30,7 @@ namespace UnityEngine
 			doomed.Clear();
 			pendingLoad = null;
 			pendingLevel = null;
-			QuitRequested = false;
+			quitting = QuitRequested = false;
 			Application.loadedLevelName = "";
 			Application.levels.Clear();
 			Time.Reset();
@@ -39,6 +41,15 @@ namespace UnityEngine
 		// One frame without the GUI: level load, Start, FixedUpdate, Update, coroutines, LateUpdate, destroys.
 		public static void Update()
 		{
+			if (quitting && !QuitRequested)
+			{
+				foreach (MonoBehaviour b in Scripts())
+					if (b.awoken)
+						Invoke(b, "OnApplicationQuit");
+				QuitRequested = true;
+			}
+			if (QuitRequested)
+				return;
 			Time.NextFrame();
 			DestroyDue();
 			if (pendingLoad != null && pendingLoad.allowSceneActivation)
@@ -66,7 +77,11 @@ namespace UnityEngine
 		}
 
 		// One OnGUI pass; the caller has set Event.current.
-		public static void OnGUI() => Call("OnGUI");
+		public static void OnGUI()
+		{
+			if (!QuitRequested)
+				Call("OnGUI");
+		}
 
 		internal static IEnumerable<GameObject> Live() => objects.Where(go => !go.destroyed).ToArray();
 
@@ -167,13 +182,7 @@ namespace UnityEngine
 					Invoke(b, "OnLevelWasLoaded", level);
 		}
 
-		internal static void Quit()
-		{
-			foreach (MonoBehaviour b in Scripts())
-				if (b.awoken)
-					Invoke(b, "OnApplicationQuit");
-			QuitRequested = true;
-		}
+		internal static void Quit() => quitting = true;
 
 		internal static void Destroy(Object obj, float t)
 		{

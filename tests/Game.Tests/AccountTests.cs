@@ -374,6 +374,20 @@ public class AccountTests : IDisposable
 	}
 
 	[Fact]
+	public void InTheWorldThePhonesBackKeyAsksAndItsOKQuitsTheGame()
+	{
+		GameRun game = new GameRun(GameRun.Replies("world.txt"));
+		game.EnterWorld();
+		Host.Key(KeyCode.Escape);
+		Assert.True(game.Sees("确定要离开游戏?"), GameRun.Drawn());
+		game.Click("确定");
+		Assert.True(GameRun.RunUntil(() => PlayerLoop.QuitRequested));
+		Assert.True(game.Received("506 LOGOUT long:1001"), game.Log);
+		// The game has ended (OnApplicationQuit freed its data): only the server stand-in is left to stop.
+		game.Server.Stop();
+	}
+
+	[Fact]
 	public void FirstRunInstallsTheBundledResourcesOnceAndGoesOnToTheLogo()
 	{
 		string dir = OwnData("enableInstall=true");
