@@ -8,15 +8,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		internal List<Coroutine> routines = new List<Coroutine>();
-
-		internal override Object Clone()
-		{
-			MonoBehaviour b = (MonoBehaviour)base.Clone();
-			b.awoken = b.started = false;
-			b.routines = new List<Coroutine>();
-			return b;
-		}
+		internal readonly List<Coroutine> routines = new List<Coroutine>();
 
 		// Runs the routine up to its first yield now, then once a frame after Update.
 		public Coroutine StartCoroutine(IEnumerator routine)

@@ -1,6 +1,9 @@
 // Part of the stand-in for the Unity engine: Object, the base of everything the engine owns.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -46,6 +49,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, position, (Quaternion?)rotation);
 
+		// A GameObject (or a component's GameObject) is copied with all below it, as Unity does it.
 		static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (Dead(original))
@@ -57,7 +61,11 @@ namespace UnityEngine
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
-			GameObject clone = PlayerLoop.CloneTree(source, null);
+			Dictionary<Object, Object> copies = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+			GameObject clone = CopyTree(source, null, copies);
+			foreach (KeyValuePair<Object, Object> c in copies)
+				if (c.Key is Component from && !(from is Transform))
+					CopyFields(from, (Component)c.Value, copies);
 			clone.name = source.name + "(Clone)";
 			if (position.HasValue)
 				clone.transform.position = position.Value;
@@ -65,7 +73,92 @@ namespace UnityEngine
 				clone.transform.rotation = rotation.Value;
 			if (clone.activeInHierarchy)
 				PlayerLoop.ActiveChanged(clone, true);
-			return original is Component c ? clone.components[source.components.IndexOf(c)] : clone;
+			return copies[original];
+		}
+
+		// A copy of the object and all below it, in the scene and not yet awake; copies maps each
+		// original (GameObject, Transform, component) to its copy. A script is made anew (its
+		// constructor and field initializers run); an engine part copies its state.
+		static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> copies)
+		{
+			GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelfFlag = source.activeSelfFlag };
+			Transform t = go.transform, s = source.transform;
+			copies[source] = go;
+			copies[s] = t;
+			t.parentT = parent;
+			parent?.children.Add(t);
+			t.localPosition = s.localPosition;
+			t.localRotation = s.localRotation;
+			t.localScale = s.localScale;
+			foreach (Component c in source.components)
+			{
+				if (c is Transform || c.destroyed)
+					continue;
+				Component copy = c is MonoBehaviour ? (Component)Activator.CreateInstance(c.GetType(), true) : (Component)c.Clone();
+				copy.go = go;
+				go.components.Add(copy);
+				copies[c] = copy;
+			}
+			foreach (Transform child in s.children)
+				CopyTree(child.go, t, copies);
+			return go;
+		}
+
+		// A script gets what Unity serializes: its enabled state and its public fields of
+		// serializable types. References to objects of the copied tree point at their copies, in
+		// scripts and in engine parts (a renderer's bones).
+		static void CopyFields(Component from, Component to, Dictionary<Object, Object> copies)
+		{
+			bool script = to is MonoBehaviour;
+			if (script)
+				((Behaviour)to).enabled = ((Behaviour)from).enabled;
+			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (script ? f.IsPublic && !f.IsInitOnly && Serialized(f.FieldType) : typeof(Object).IsAssignableFrom(Element(f.FieldType) ?? f.FieldType))
+						f.SetValue(to, Copy(f.GetValue(from), f.FieldType, copies));
+		}
+
+		// A one-dimensional array's or a List's element type.
+		static Type Element(Type t) => t.IsArray && t.GetArrayRank() == 1 ? t.GetElementType()
+			: t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+
+		// Unity's serializable field types: primitives, enums, strings, Unity objects and value
+		// types, the project's [Serializable] classes and structs, and arrays and Lists of these.
+		static bool Serialized(Type t, bool inList = false)
+		{
+			Type e = Element(t);
+			if (e != null)
+				return !inList && Serialized(e, true);
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsValueType && t.Namespace == "UnityEngine"
+				|| (t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsAbstract && !t.IsGenericType && t.Namespace?.StartsWith("System") != true;
+		}
+
+		static object Copy(object value, Type type, Dictionary<Object, Object> copies)
+		{
+			if (value == null || value is string || type.IsValueType && (type.IsPrimitive || type.IsEnum || type.Namespace == "UnityEngine"))
+				return value;
+			if (value is Object o)
+				return copies.TryGetValue(o, out Object copy) ? copy : o;
+			Type e = Element(type);
+			if (type.IsArray)
+			{
+				Array from = (Array)value, to = Array.CreateInstance(e, from.Length);
+				for (int i = 0; i < from.Length; i++)
+					to.SetValue(Copy(from.GetValue(i), e, copies), i);
+				return to;
+			}
+			if (e != null)
+			{
+				IList list = (IList)Activator.CreateInstance(type);
+				foreach (object item in (IList)value)
+					list.Add(Copy(item, e, copies));
+				return list;
+			}
+			object made = Activator.CreateInstance(type, true);
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (!f.IsInitOnly && Serialized(f.FieldType))
+					f.SetValue(made, Copy(f.GetValue(value), f.FieldType, copies));
+			return made;
 		}
 
 		// Only live objects of active GameObjects in the scene are found, as in Unity.

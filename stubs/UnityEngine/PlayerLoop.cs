@@ -224,28 +224,5 @@ namespace UnityEngine
 			obj.destroyed = true;
 			(obj as Component)?.go.components.Remove((Component)obj);
 		}
-
-		// A copy of the object and all below it, in the scene and not yet awake.
-		internal static GameObject CloneTree(GameObject source, Transform parent)
-		{
-			GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelfFlag = source.activeSelfFlag };
-			Transform t = go.transform, s = source.transform;
-			t.parentT = parent;
-			parent?.children.Add(t);
-			t.localPosition = s.localPosition;
-			t.localRotation = s.localRotation;
-			t.localScale = s.localScale;
-			foreach (Component c in source.components)
-			{
-				if (c is Transform || c.destroyed)
-					continue;
-				Component copy = (Component)c.Clone();
-				copy.go = go;
-				go.components.Add(copy);
-			}
-			foreach (Transform child in s.children)
-				CloneTree(child.go, t);
-			return go;
-		}
 	}
 }

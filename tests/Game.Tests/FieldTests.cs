@@ -26,13 +26,14 @@ public class FieldTests
 
 	/// <summary>
 	/// A town frame update (12101) as the answer to the player's moves (2100): the NPC 101 码头管理员
-	/// (unit 3001, model 1 of ti_ziyuan.dat) stands at (14,10) with its talk and its function 6 传送.
+	/// (unit 3001, model 1 of ti_ziyuan.dat) stands at (14,10) with its talk and its functions 6 传送
+	/// and 7 公会宝库.
 	/// </summary>
 	static string NpcReply()
 	{
 		FlatBufferBuilder b = new FlatBufferBuilder(256);
 		StringOffset name = b.CreateString("码头管理员");
-		Offset<FrameUpdateResUnitNpc> npc = FrameUpdateResUnitNpc.CreateFrameUpdateResUnitNpc(b, b.CreateString("客官，要坐船去哪里？"), b.CreateString("6"), b.CreateString(""));
+		Offset<FrameUpdateResUnitNpc> npc = FrameUpdateResUnitNpc.CreateFrameUpdateResUnitNpc(b, b.CreateString("客官，要坐船去哪里？"), b.CreateString("6|7"), b.CreateString(""));
 		FrameUpdateResUnit.StartFrameUpdateResUnit(b);
 		FrameUpdateResUnit.AddUnitRefid(b, 3001);
 		FrameUpdateResUnit.AddUnitName(b, name);
@@ -110,6 +111,16 @@ public class FieldTests
 			game.Click("点击继续");
 			game.Click("传送");
 			Assert.True(game.Sees("领航员："), GameRun.Drawn());
+			// A second talk copies the NPC's model again for its windows; 公会宝库 answers a player without a guild with a talk.
+			Host.Click(1205, 65);
+			game.Frames(3);
+			ClickMinimap(game);
+			game.Click("NPC");
+			game.Click("　码头管理员");
+			Assert.True(game.Sees("客官，要坐船去哪里？"), GameRun.Drawn());
+			game.Click("点击继续");
+			game.Click("公会宝库");
+			Assert.True(game.Sees("您已经不是本公会的成员了!"), GameRun.Drawn());
 		}
 	}
 
