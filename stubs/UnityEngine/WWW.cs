@@ -56,7 +56,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Real bundles cannot be read here: the main asset is an empty prefab named after the file.
+	// Real bundles cannot be read here: the main asset is a blank model prefab named after the file.
 	public class AssetBundle : Object
 	{
 		readonly List<Object> loaded = new List<Object>();
@@ -64,7 +64,7 @@ namespace UnityEngine
 		internal AssetBundle(string name)
 		{
 			this.name = name;
-			mainAsset = Keep(new GameObject(name, false));
+			mainAsset = Keep(Model(name));
 		}
 
 		public Object mainAsset { get; }
@@ -75,11 +75,20 @@ namespace UnityEngine
 			return o;
 		}
 
+		// A model prefab as the game reads one, without art: drawn by a SkinnedMeshRenderer whose
+		// mesh is blank, so it has no bones and no materials.
+		static GameObject Model(string name)
+		{
+			GameObject go = new GameObject(name, false);
+			go.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { name = name };
+			return go;
+		}
+
 		// A prefab or a texture of that name, as blank as the main asset; nothing else is in the bundle.
 		public Object Load(string name, Type type)
 		{
 			if (type == typeof(GameObject))
-				return Keep(new GameObject(name, false));
+				return Keep(Model(name));
 			if (typeof(Texture).IsAssignableFrom(type))
 				return Keep(new Texture2D(64, 64) { name = name });
 			return null;

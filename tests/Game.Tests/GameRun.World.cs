@@ -16,7 +16,7 @@ public sealed partial class GameRun
 	/// <summary>
 	/// An asset file the client reads from its data folder (Resource.S_DIR), as install or update
 	/// would have put it there: "a/NAME" a model, "sc/NAME" a scene. The engine stand-in reads any
-	/// file as a bundle whose main asset is an empty prefab, so the file is empty. A unit whose model
+	/// file as a bundle whose main asset is a blank model prefab, so the file is empty. A unit whose model
 	/// file is missing never finishes loading and holds up every unit born after it.
 	/// </summary>
 	public void Asset(string path)

@@ -127,7 +127,9 @@ public class GrowthTests
 	[Fact]
 	public void FashionWindowStrengthensTheHeadwear()
 	{
-		using (GameRun game = InWorld())
+		const string strengthen = "1702 -> 11702 byte:1 short:0 int:1 short:1 int:5 int:20 int:40 byte:12 int:200 short:1";
+		// Wearing (1703): state 0, slot 1, fashion 401.
+		using (GameRun game = InWorld(strengthen, strengthen + "\n1703 -> 11703 short:0 byte:1 int:401"))
 		{
 			// The fashion page as NPC functions and item jumps open it (equipment on the left).
 			Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(GUIDef.GUI_FashionStrengthenGUI, "0"));
@@ -138,6 +140,12 @@ public class GrowthTests
 			Assert.True(game.Received("1702 STRENGTHEN_FASHION byte:1"), game.Log);
 			Assert.True(game.Sees("当前强化等级.1"), GameRun.Drawn());
 			Assert.Equal(900, PlayerManager.player.iJinBi);
+			// Worn, the made headwear is put on the player's model (a queued model change, made at once).
+			game.Click("兑\n换");
+			game.Click("装备");
+			Assert.True(game.Received("1703 CHANGE_FASHION byte:1 int:401"), game.Log);
+			Assert.True(game.Sees("卸下"), GameRun.Drawn());
+			Assert.True(game.Until(() => GameRun.Field<System.Collections.ICollection>(Control.assetManager, "actorBornQueue").Count == 0));
 		}
 	}
 

@@ -84,6 +84,9 @@ public class WorldTests
 			Assert.True(game.Received("601 CREATE_ROLE string:\"随机侠客\" int:1"), game.Log);
 			Assert.True(game.Sees("选择角色"));
 			Assert.Contains("随机侠客", game.Texts);
+			// The role screen puts the new role's parts on its model (a queued model change) before the world loads.
+			Assert.True(game.Until(() => Control.gameStatus != Control.STATUS_CREATE_CHAR || GameRun.Field<System.Collections.ICollection>(Control.assetManager, "actorBornQueue").Count == 0));
+			Assert.Equal(Control.STATUS_CREATE_CHAR, Control.gameStatus);
 			Assert.True(game.Received("604 INIT_SYN int:1002"), game.Log);
 		}
 	}
