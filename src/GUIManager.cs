@@ -56,6 +56,10 @@ public class GUIManager : MonoBehaviour
 
 	private List<IGUI> guiList = new List<IGUI>();
 	private Control control;
+	// The window whose Draw is running, and whether it has closed (itself) meanwhile: windows go on
+	// drawing after that, so its Close, which frees its layout, waits until the Draw returns.
+	private IGUI drawingGUI;
+	private bool drawingClosed;
 
 	void Awake()
 	{
@@ -111,8 +115,10 @@ public class GUIManager : MonoBehaviour
 			{
 				SetShowOrigin(data);
 				GUI.enabled = data.isFocus;
+				drawingGUI = gui;
 				gui.Draw();
 				GUI.enabled = true;
+				FinishDrawClose();
 			}
 		}
 		// The guides draw over every window: the task guide's arrow, the story guide's mask.
@@ -122,6 +128,20 @@ public class GUIManager : MonoBehaviour
 			Control.myGuideManager.Draw();
 		}
 		Graphics.DrawMission();
+	}
+
+	/// <summary>
+	/// The drawn window's Draw has returned (or it opens again): the Close it waits for runs now.
+	/// </summary>
+	void FinishDrawClose()
+	{
+		IGUI gui = drawingGUI;
+		drawingGUI = null;
+		if (drawingClosed)
+		{
+			drawingClosed = false;
+			Closed(gui);
+		}
 	}
 
 	static void SetShowOrigin(GuiData data)
@@ -143,6 +163,11 @@ public class GUIManager : MonoBehaviour
 		if (gui == null)
 		{
 			return;
+		}
+		// A window opening again in its own Draw closes at once, before its Init.
+		if (gui == drawingGUI)
+		{
+			FinishDrawClose();
 		}
 		if (guiList.Contains(gui))
 		{
@@ -204,7 +229,6 @@ public class GUIManager : MonoBehaviour
 			return;
 		}
 		guiList.RemoveAt(index);
-		gui.Close();
 		if (index == guiList.Count)
 		{
 			SetFocus(true);
@@ -232,19 +256,25 @@ public class GUIManager : MonoBehaviour
 	{
 		IGUI[] list = guiList.ToArray();
 		guiList.Clear();
+		SetFocus(true);
 		for (int i = list.Length - 1; i >= 0; i--)
 		{
-			list[i].Close();
-		}
-		SetFocus(true);
-		foreach (IGUI gui in list)
-		{
-			Closed(gui);
+			Closed(list[i]);
 		}
 	}
 
+	/// <summary>
+	/// Close and the closed event of a window taken off the stack; for the window being drawn both
+	/// wait until its Draw returns (FinishDrawClose).
+	/// </summary>
 	private void Closed(IGUI gui)
 	{
+		if (gui == drawingGUI)
+		{
+			drawingClosed = true;
+			return;
+		}
+		gui.Close();
 		if (OnGUIClosed != null)
 		{
 			OnGUIClosed(gui);
