@@ -2,10 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 功能按钮列表: one HUD row (direction 0) or column (1) of function buttons, iconWidth apart,
-/// laid out from the anchor (x, y) away from the screen corner named by corner (0 top-left,
-/// 1 top-right, 2 bottom-left, 3 bottom-right): a row on a right corner runs to the left, a
-/// column on a bottom corner runs up. A click raises the button's function on the fight HUD.
+/// 功能按钮列表: one HUD row (direction 0) or column (1) of function buttons, iconWidth apart.
+/// The anchor (x, y) is the list's corner named by corner (0 top-left, 1 top-right, 2 bottom-left,
+/// 3 bottom-right): on a right corner the first button ends at the anchor and a row runs to the
+/// left, on a bottom corner it ends at the anchor and a column runs up. A click raises the
+/// button's function on the fight HUD.
 /// </summary>
 class ButtonList
 {
@@ -63,12 +64,15 @@ class ButtonList
 	public void UpdateRects(float speed, bool isMenuStatus)
 	{
 		float t = Mathf.Clamp01(isMenuStatus ? 1f - speed : speed);
-		float sx = direction == 0 ? (corner % 2 == 0 ? 1f : -1f) : 0f;
-		float sy = direction == 1 ? (corner < 2 ? 1f : -1f) : 0f;
+		bool right = corner % 2 == 1, bottom = corner >= 2;
+		float sx = direction == 0 ? (right ? -1f : 1f) : 0f;
+		float sy = direction == 1 ? (bottom ? -1f : 1f) : 0f;
+		float x = right ? anchor.x - iconWidth : anchor.x;
+		float y = bottom ? anchor.y - iconWidth : anchor.y;
 		for (int i = 0; i < btns.Count; i++)
 		{
 			float d = (isReverse ? length - (i + 1) * iconWidth : i * iconWidth) * t;
-			btns[i].rect = new Rect(anchor.x + sx * d, anchor.y + sy * d, iconWidth, iconWidth);
+			btns[i].rect = new Rect(x + sx * d, y + sy * d, iconWidth, iconWidth);
 		}
 	}
 

@@ -74,6 +74,7 @@ public sealed partial class GameRun
 			Frames(30);
 		}
 		Rect r = Field<Rect>(btn, "rect");
+		Assert.True(r.x >= 0 && r.y >= 0 && r.xMax <= Screen.width && r.yMax <= Screen.height, func + " not whole on the screen: " + r);
 		Host.Click(r.center.x, r.center.y);
 		Frames(3);
 	}

@@ -32,7 +32,8 @@ public class GrowthTests
 	{
 		using (GameRun game = InWorld())
 		{
-			GameRun.Menu(BtnFunc.jineng);
+			// The skill button lies beside 更多, not under it.
+			game.ClickHud(BtnFunc.jineng);
 			Assert.True(game.Received("1600 HEROSOUL_INIT"), game.Log);
 			Assert.True(game.Sees("烈焰斩"), GameRun.Drawn());
 			Assert.Contains("(Lv.1)", game.Texts);
