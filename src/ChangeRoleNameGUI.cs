@@ -26,7 +26,7 @@ public class ChangeRoleNameGUI : IGUI
 		gdata.isShow = false;
 		gdata.id = 68;
 
-		guiRes = new GUIResource("ChangeRoleNameGUI");
+		guiRes = new GUIResource("ChangeRoleNameGUI", true, -1, -1);
 
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

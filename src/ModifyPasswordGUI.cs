@@ -56,7 +56,7 @@ public class ModifyPasswordGUI : IGUI
 		gdata = new GuiData();
 		gdata.isShow = false;
 		gdata.id = 57;
-		guiRes = new GUIResource("ModifyPasswordGUI");
+		guiRes = new GUIResource("ModifyPasswordGUI", true, -1, -1);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;
 		gdata.width = guiRes.width;

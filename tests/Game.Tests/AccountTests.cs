@@ -125,6 +125,8 @@ public class AccountTests : IDisposable
 			OpenLoginSettings(game);
 			game.Click("修改密码");
 			Assert.True(game.Sees("更改密码"));
+			// The window stands in the middle of the screen.
+			Assert.Equal(new Vector2(Screen.width / 2f, Screen.height / 2f), Control.guiManager.GetGUIRect().center);
 			game.Type(1, "tester1");
 			game.Type(2, "oldpwd1");
 			game.Type(3, "newpwd1");

@@ -141,6 +141,7 @@ public class WorldTests
 			game.EnterWorld();
 			Host.Click(63, 43);
 			game.Click("改名");
+			Assert.Equal(new Vector2(Screen.width / 2f, Screen.height / 2f), Control.guiManager.GetGUIRect().center);
 			game.Type(1, "新名字");
 			game.Click("确定");
 			Assert.True(game.Received("1006 MODIFY_PLAYER_NAME string:\"新名字\""), game.Log);
