@@ -42,7 +42,7 @@ public class SocialTests
 			game.Frames(3);
 			game.Click("发送");
 			Assert.True(game.Received("3003 POST_CHATMESSAGE short:4 long:-1 string:\"\" string:\"大家好^01\""), game.Log);
-			Assert.True(Drawn(game, "[世界][路人甲]:"), GameRun.Drawn());
+			Assert.True(game.Sees("[世界][路人甲]:你好,测试角色"), GameRun.Drawn());
 			// The world channel's cooldown starts with the accepted line.
 			Assert.True(Drawn(game, "发送("));
 			// Phrases: the picker asks for them; the first is edited and saved.

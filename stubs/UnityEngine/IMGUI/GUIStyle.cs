@@ -48,7 +48,10 @@ namespace UnityEngine
 		public Font font;
 		public int fontSize;
 		public TextAnchor alignment;
-		public bool wordWrap, richText;
+		public bool wordWrap;
+		// A runtime style starts with rich text on: tags in its text format it and take no room
+		// (the chat measures and clips its colour-tagged blocks with a new GUIStyle()).
+		public bool richText = true;
 		public TextClipping clipping;
 		public float fixedHeight;
 
