@@ -189,6 +189,8 @@ public class DropState : MonoBehaviour
 
     public void DestroySelf()
     {
+        // Destroy acts at the frame's end: this frame's Update must not send the pick again.
+        enabled = false;
         Object.Destroy(gameObject);
     }
 

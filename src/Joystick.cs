@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// 摇杆: the move stick. A press that starts in InputManager.rectJoyStick is followed while held;
 /// position is the thumb's offset from the stick centre over its radius, clamped to length 1,
-/// x to the right and y up (0,0 when released). Disabled (HideJoystickTex) it neither moves nor
-/// draws.
+/// x to the right and y up (0,0 when released). A press over an open window is the window's,
+/// as CameraFollow leaves it. Disabled (HideJoystickTex) it neither moves nor draws.
 /// </summary>
 public class Joystick : MonoBehaviour
 {
@@ -34,7 +34,7 @@ public class Joystick : MonoBehaviour
 	{
 		InputManager input = Control.inputManager;
 		Vector2 mouse = input.ScaledScreenMousePosition;
-		if (input.GetMouseButtonDown(0) && InputManager.rectJoyStick.Contains(mouse))
+		if (input.GetMouseButtonDown(0) && InputManager.rectJoyStick.Contains(mouse) && !Control.guiManager.GetGUIRect().Contains(mouse))
 		{
 			isHeld = true;
 		}

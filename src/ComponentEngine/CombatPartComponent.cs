@@ -119,6 +119,19 @@ namespace ComponentEngine
         /// </summary>
         private List<ElemImplement> elems = new List<ElemImplement>();
 
+        // The scene's Updated reaches the part only while it is registered.
+        public override void Activated()
+        {
+            base.Activated();
+            DomeComponentMeta.RegistryObject(this);
+        }
+
+        public override void Deactivated()
+        {
+            DomeComponentMeta.UnRegistryObject(this);
+            base.Deactivated();
+        }
+
         public void SetAttribute(EnumAttrType type,int value)
         {
             // Negative inputs are stored as 0 for every attribute, including the float ones. No

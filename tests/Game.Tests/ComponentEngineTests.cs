@@ -71,4 +71,45 @@ public class ComponentEngineTests
 
 		scene.FreeData();
 	}
+
+	[Fact]
+	public void AHitThatRegainsHpPutsItsBulletsElementOnTheCasterForItsTime()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "ComponentEngineTests-" + Guid.NewGuid().ToString("N"));
+		PlayerLoop.Setup(Path.Combine(dir, "Resources"), Path.Combine(dir, "run"));
+		CommonTexture2.LoadFightTexture(true);
+		DomeSceneCore scene = new DomeSceneCore();
+		scene.LocalPlayerId = 1;
+		scene.eSceneType = ESceneType.EScene;
+		DomeUnitCore player = Spawn(1, EUnitType.EPlayer, 1, Vector3.zero);
+		player.CombatPart.SetAttribute(EnumAttrType.iMaxHp, 100);
+		player.CombatPart.SetAttribute(EnumAttrType.iCurrHp, 50);
+
+		// A frame where the player's blow wins him 20 HP; its bullet's hit, as a skill file
+		// writes it, carries an element of 0.3 s.
+		FrameHitSync hit = new FrameHitSync(1, 0);
+		hit.iHpRegain = 20;
+		hit.hurts = new Dictionary<int, FrameHitSync.HitDamage>();
+		hit.skill_hit = Newtonsoft.Json.JsonConvert.DeserializeObject<Hit>("{\"elems\":[{\"func\":\"BaseElem\",\"time\":0.3}]}", JsonFileManager.Jss);
+		scene.AppendFrameAction(new List<FrameSync> { hit });
+		PlayerLoop.Update();
+		float attached = Time.time;
+		scene.FixedUpdate();
+		Assert.Equal(70, player.CombatPart.iCurrHp);
+		List<ElemImplement> elems = GameRun.Field<List<ElemImplement>>(player.CombatPart, "elems");
+		Assert.Single(elems);
+
+		// It lasts its time, then the combat part drops it.
+		Stopwatch clock = Stopwatch.StartNew();
+		while (elems.Count > 0 && clock.Elapsed.TotalSeconds < 2)
+		{
+			Thread.Sleep(10);
+			PlayerLoop.Update();
+			scene.Update();
+		}
+		Assert.Empty(elems);
+		Assert.InRange(Time.time - attached, 0.3f, 0.6f);
+
+		scene.FreeData();
+	}
 }

@@ -276,6 +276,9 @@ public class FieldTests
 			Assert.True(game.Until(() => SceneManager.sceneCore.GetUnit(5001) == null || SceneManager.sceneCore.GetUnit(5001).IsDead), game.Log);
 			Assert.True(game.Received("2202 PICK_DROPS long:7001", 600), game.Log);
 			Assert.True(game.Until(() => !ActorManager.allDropActor.ContainsKey(7001)), game.Log);
+			// Picked once: the answer ends the pick requests a landed drop repeats every 30 frames.
+			game.Frames(40);
+			Assert.Equal(1, game.Log.Split("2202 PICK_DROPS").Length - 1);
 			Assert.Equal(5300, PlayerManager.player.iYinBi);
 		}
 	}

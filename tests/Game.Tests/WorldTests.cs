@@ -187,4 +187,25 @@ public class WorldTests
 			Assert.True(Mathf.Abs(passerby.x - 16f) < 0.5f && Mathf.Abs(passerby.z - 12f) < 0.5f, passerby.ToString());
 		}
 	}
+
+	[Fact]
+	public void ATapOnTheMapWalksThePlayerToThatPlace()
+	{
+		using (GameRun game = new GameRun(World()))
+		{
+			game.EnterWorld();
+			Rect minimap = GameRun.Field<Rect[]>(Control.fightGUI, "otherRects")[4];
+			Host.Click(minimap.center.x, minimap.center.y);
+			Assert.True(game.Sees("领航员："), GameRun.Drawn());
+			// A tap on the map where the stick lies under it, held over a slow frame (a scene step
+			// of 100 ms passes while it is down): the map's 560 x 560 picture of the 100 x 100
+			// scene, drawn from x 190, puts (330,560) at (25, 8.9).
+			Host.Click(330, 560);
+			game.Frames(1);
+			System.Threading.Thread.Sleep(150);
+			Assert.True(game.Until(() => PlayerManager.playerState.CurrNavPathPoint == null, 1500), game.Log);
+			Vector3 at = PlayerManager.playerGameObject.transform.position;
+			Assert.True(Mathf.Abs(at.x - 25f) < 0.5f && Mathf.Abs(at.z - 8.9f) < 0.5f, at + "\n" + game.Log);
+		}
+	}
 }
