@@ -13,7 +13,6 @@ namespace UnityEngine
 		// Levels in the order first loaded; OnLevelWasLoaded gets the place (the start scene is 0).
 		internal static readonly List<string> levels = new List<string>();
 
-		public static string loadedLevelName { get; internal set; } = "";
 		// The game is built for Android phones (it installs .apk client packages).
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool runInBackground { get; set; }

@@ -31,7 +31,6 @@ namespace UnityEngine
 			pendingLoad = null;
 			pendingLevel = null;
 			quitting = QuitRequested = false;
-			Application.loadedLevelName = "";
 			Application.levels.Clear();
 			Time.Reset();
 			PlayerPrefs.prefs = null;
@@ -172,7 +171,6 @@ namespace UnityEngine
 				if (go.transform.parent == null && !go.kept)
 					DestroyNow(go);
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-			Application.loadedLevelName = pendingLevel;
 			if (!Application.levels.Contains(pendingLevel))
 				Application.levels.Add(pendingLevel);
 			int level = Application.levels.IndexOf(pendingLevel) + 1;
