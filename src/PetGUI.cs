@@ -270,6 +270,7 @@ public class PetGUI : IGUI
                 this.iSelectedPropIndex = 0;
                 selectedProp = PetManager.petProps[0];
             }
+            selectedProp.ModifyUseTime(this.selectedPet);
         }
 
         // Equipment always starts on slot 0 when the list is not empty.

@@ -79,7 +79,8 @@ public class GrowthTests
 	[Fact]
 	public void PetButtonListsThePetsAndSendsOneToBattle()
 	{
-		using (GameRun game = InWorld())
+		// With 1 pet prop: an attack aptitude pill (type 2, aptitude 1), 10 uses of +20.
+		using (GameRun game = InWorld("short:0 short:0 float:0.8", "short:0 short:1 int:2 byte:1 int:6002 string:\"攻击资质丹\" string:\"\" int:10 int:20 float:0.8"))
 		{
 			GameRun.Menu(BtnFunc.chongwu);
 			Assert.True(game.Received("2900 PET_GET_ALL"), game.Log);
@@ -87,6 +88,10 @@ public class GrowthTests
 			game.Click("参战");
 			Assert.True(game.Received("2905 PET_SET_STATE int:1 byte:1"), game.Log);
 			Assert.True(game.Sees("休息"), GameRun.Drawn());
+			// The training tab shows the pill chosen on opening with the aptitude it raises.
+			game.Click("培\n养");
+			Assert.True(game.Sees("攻击资质丹"), GameRun.Drawn());
+			Assert.Contains("攻击资质:", game.Texts);
 		}
 	}
 
