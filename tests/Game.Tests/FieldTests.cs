@@ -73,6 +73,21 @@ public class FieldTests
 	}
 
 	[Fact]
+	public void WalkingIntoTheJumpPointAsksForItsJump()
+	{
+		// Born a few steps from the town's exit (新手村出口, about (80,80)), whose portal the install ships.
+		string replies = GameRun.Replies("world.txt").Replace("xinshoucun float:10 float:0 float:10", "xinshoucun float:75 float:0 float:75");
+		using (GameRun game = new GameRun(replies + GameRun.Replies("field.txt")))
+		{
+			game.EnterWorld();
+			ClickMinimap(game);
+			game.Click("跳转点");
+			game.Click("　新手村出口");
+			Assert.True(game.Received("2003 GATE_TRANSMIT int:10001002 int:30800201", 600), game.Log);
+		}
+	}
+
+	[Fact]
 	public void AFlightAboveThePlayersLevelOrToWhereHeIsSendsNothing()
 	{
 		using (GameRun game = InWorld())
