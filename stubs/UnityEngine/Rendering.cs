@@ -27,9 +27,14 @@ namespace UnityEngine
 		public static Camera main => PlayerLoop.Live().Where(go => go.tag == "MainCamera" && go.activeInHierarchy)
 			.Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
+		// As in Unity, the viewport is the part of rect that lies on the screen (0..1).
 		public Rect pixelRect
 		{
-			get => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
+			get
+			{
+				float x0 = Mathf.Clamp01(rect.xMin), y0 = Mathf.Clamp01(rect.yMin);
+				return new Rect(x0 * Screen.width, y0 * Screen.height, (Mathf.Clamp01(rect.xMax) - x0) * Screen.width, (Mathf.Clamp01(rect.yMax) - y0) * Screen.height);
+			}
 			set => rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height);
 		}
 

@@ -151,6 +151,11 @@ public class WorldTests
 			Assert.True(game.Sees("恭喜您！角色更名成功O(∩_∩)O~"));
 			Assert.Equal("新名字", PlayerManager.player.strName);
 			Assert.Equal("新名字", PlayerManager.AlreadyCreateRoleList[0].strNickName);
+			// Closed, the window's model view leaves the scene's camera whole: the name shows over the player.
+			game.TipGone("恭喜您！角色更名成功O(∩_∩)O~");
+			Host.Click(1205, 40);
+			Assert.True(game.Until(() => !Control.guiManager.IsHaveOpenGUI()));
+			Assert.True(game.Until(() => Host.LastFrame.Exists(d => d.Text == "新名字" && new Rect(0, 0, Screen.width, Screen.height).Contains(d.Rect.center))), GameRun.Drawn());
 		}
 	}
 
