@@ -42,7 +42,7 @@ static class Program
 					break;
 				case "click":
 					if (w.Length == 3 && float.TryParse(w[1], out float x) && float.TryParse(w[2], out float y)) Host.Click(x, y);
-					else if (!Host.Click(line.Substring(6).Trim())) Console.WriteLine("click: nothing drawn with text '" + line.Substring(6).Trim() + "'");
+					else if (!Host.Click(line.Substring(6).Trim(' '))) Console.WriteLine("click: nothing drawn with text '" + line.Substring(6).Trim(' ') + "'");
 					break;
 				case "touch": Host.Touch(float.Parse(w[1]), float.Parse(w[2])); break;
 				case "drag":
