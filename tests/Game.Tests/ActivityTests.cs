@@ -100,6 +100,7 @@ public class ActivityTests
 			Assert.Equal(1200, PlayerManager.player.iJinBi);
 			game.Click("确定");
 			Assert.True(game.Received("2011"), game.Log);
+			Assert.True(game.Until(() => SceneManager.sceneCore.eSceneType == ComponentEngine.ESceneType.EScene), game.Log);
 		}
 	}
 
