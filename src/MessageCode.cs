@@ -91,8 +91,9 @@ public class MessageCode
 	public const short ENJOYGUILDSPA_NOJOINDAYS = -5;
 
 	public const short PICKGUILDBENEFIT_NOROOM = -3;
-	public const byte Type_Gonghui_Dividend = (byte)GuildBenefitType.Dividends;
-	public const byte Type_Gonghui_LandsYields = (byte)GuildBenefitType.LandYields;
+	/// <summary>The claim types GuildMainGUI sends (1 dividends, 2 land yields), echoed by the reply.</summary>
+	public const byte Type_Gonghui_Dividend = 1;
+	public const byte Type_Gonghui_LandsYields = 2;
 
 	public const short UPGRADEGUILDFACILITY_NORIGHT = -3;
 	public const short UPGRADEGUILDFACILITY_MAXLEVEL = -4;

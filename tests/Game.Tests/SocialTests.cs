@@ -184,6 +184,12 @@ public class SocialTests
 			game.TipGone("夺旗成功");
 			Host.Click(1250, 700);
 			game.Frames(3);
+			// Welfare: the dividends picked (the reply echoes the claim type sent) show as picked.
+			game.Click("福\n利");
+			game.Click("领取");
+			Assert.True(game.Received("1544 GUILD_GET_BENEFIT byte:1"), game.Log);
+			Assert.True(game.Sees("已领取"), GameRun.Drawn());
+			Assert.True(game.Until(() => Control.guiManager.FindGUI(11) == null, 400), GameRun.Drawn());
 			// Bets: the open land war's bracket (its reply builds the match tree), then the bet on a guild.
 			game.Click("活\n动");
 			ClickFirst(game, "查看");
