@@ -40,7 +40,9 @@ public class TradeTests
 		using (GameRun game = World())
 		{
 			// The tasks the server pushed on entering (11420).
-			// The HUD's task list tracks a task: this one's guide is a hint.
+			// The HUD's task list tracks a task: this one's guide is a hint. The list came before the
+			// scene, so in a fresh client the panel starts slid out and its tab slides it in.
+			if (!Control.fightGUI.isMenuStatus_2) Host.Click(35, 279);
 			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "【主】剿灭山贼" && d.Rect.x >= 0)), GameRun.Drawn());
 			game.Click("【主】剿灭山贼");
 			Assert.True(game.Sees("山贼就在村外的树林里"), GameRun.Drawn());
