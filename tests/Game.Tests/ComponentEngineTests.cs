@@ -25,16 +25,22 @@ public class ComponentEngineTests
 		return unit;
 	}
 
-	[Fact]
-	public void FrameSyncMoveCarriesAMonsterAwayAndTheLocalPlayersAiIsToldItLeft()
+	/// <summary>A fresh engine and a town scene whose local player is unit 1.</summary>
+	static DomeSceneCore TownScene()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "ComponentEngineTests-" + Guid.NewGuid().ToString("N"));
 		PlayerLoop.Setup(Path.Combine(dir, "Resources"), Path.Combine(dir, "run"));
 		CommonTexture2.LoadFightTexture(true);
-
 		DomeSceneCore scene = new DomeSceneCore();
 		scene.LocalPlayerId = 1;
 		scene.eSceneType = ESceneType.EScene;
+		return scene;
+	}
+
+	[Fact]
+	public void FrameSyncMoveCarriesAMonsterAwayAndTheLocalPlayersAiIsToldItLeft()
+	{
+		DomeSceneCore scene = TownScene();
 		scene.iCurrSelfFrameNumber = 10;
 		DomeUnitCore player = Spawn(1, EUnitType.EPlayer, 1, Vector3.zero);
 		player.StartAiControl(20, null);
@@ -75,12 +81,7 @@ public class ComponentEngineTests
 	[Fact]
 	public void AHitThatRegainsHpPutsItsBulletsElementOnTheCasterForItsTime()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "ComponentEngineTests-" + Guid.NewGuid().ToString("N"));
-		PlayerLoop.Setup(Path.Combine(dir, "Resources"), Path.Combine(dir, "run"));
-		CommonTexture2.LoadFightTexture(true);
-		DomeSceneCore scene = new DomeSceneCore();
-		scene.LocalPlayerId = 1;
-		scene.eSceneType = ESceneType.EScene;
+		DomeSceneCore scene = TownScene();
 		DomeUnitCore player = Spawn(1, EUnitType.EPlayer, 1, Vector3.zero);
 		player.CombatPart.SetAttribute(EnumAttrType.iMaxHp, 100);
 		player.CombatPart.SetAttribute(EnumAttrType.iCurrHp, 50);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using FlatBuffers;
@@ -117,28 +116,29 @@ public class FieldTests
 			Host.Click(302, 498);
 			Assert.True(game.Received("2100 SCENE_FRAME_REQUEST"), game.Log);
 			Assert.True(game.Until(() => Control.npcManager.ExistNPC(3001)), game.Log);
-			// The map lists the NPCs in sight when it opens: close it (top right) and open it again.
-			Host.Click(1205, 65);
-			game.Frames(3);
-			ClickMinimap(game);
-			game.Click("NPC");
-			game.Click("　码头管理员");
-			Assert.True(game.Sees("客官，要坐船去哪里？"), GameRun.Drawn());
+			// The map lists the NPCs in sight when it opens: close it and open it again.
+			TalkFromTheMap(game);
 			Assert.Contains("码头管理员", game.Texts);
 			game.Click("点击继续");
 			game.Click("传送");
 			Assert.True(game.Sees("领航员："), GameRun.Drawn());
 			// A second talk copies the NPC's model again for its windows; 公会宝库 answers a player without a guild with a talk.
-			Host.Click(1205, 65);
-			game.Frames(3);
-			ClickMinimap(game);
-			game.Click("NPC");
-			game.Click("　码头管理员");
-			Assert.True(game.Sees("客官，要坐船去哪里？"), GameRun.Drawn());
+			TalkFromTheMap(game);
 			game.Click("点击继续");
 			game.Click("公会宝库");
 			Assert.True(game.Sees("您已经不是本公会的成员了!"), GameRun.Drawn());
 		}
+	}
+
+	/// <summary>Closes the open map (top right), opens it again and talks to 码头管理员 from its NPC list.</summary>
+	static void TalkFromTheMap(GameRun game)
+	{
+		Host.Click(1205, 65);
+		game.Frames(3);
+		ClickMinimap(game);
+		game.Click("NPC");
+		game.Click("　码头管理员");
+		Assert.True(game.Sees("客官，要坐船去哪里？"), GameRun.Drawn());
 	}
 
 	/// <summary>A stage frame update (12201, FlatBuffers) as the answer to a request.</summary>
@@ -282,10 +282,7 @@ public class FieldTests
 	{
 		HangUpGUI.iAutoUseHPPercent = 30;
 		HangUpGUI.iAutoReliveTime = 0;
-		TextWriter stderr = Console.Error;
-		StringWriter errors = new StringWriter();
-		Console.SetError(errors);
-		try
+		string errors = GameRun.StdErr(() =>
 		{
 			using (GameRun game = new GameRun(GameRun.Replies("world.txt") + Wild() + WildFight()))
 			{
@@ -314,12 +311,8 @@ public class FieldTests
 				Assert.True(game.Until(() => !PlayerManager.playerState.IsAiControl, 1500), game.Log);
 				Assert.Equal(3, Regex.Matches(game.Log, "2205 REVIVE_EX").Count);
 			}
-		}
-		finally
-		{
-			Console.SetError(stderr);
-		}
-		Assert.DoesNotContain("Exception", errors.ToString());
+		});
+		Assert.DoesNotContain("Exception", errors);
 	}
 
 	[Fact]

@@ -79,6 +79,23 @@ public sealed partial class GameRun
 		Frames(3);
 	}
 
+	/// <summary>What the engine wrote to stderr (where it logs a script's exceptions) while act ran.</summary>
+	public static string StdErr(System.Action act)
+	{
+		TextWriter stderr = System.Console.Error;
+		StringWriter errors = new StringWriter();
+		System.Console.SetError(errors);
+		try
+		{
+			act();
+		}
+		finally
+		{
+			System.Console.SetError(stderr);
+		}
+		return errors.ToString();
+	}
+
 	/// <summary>An instance field of o, private ones too.</summary>
 	public static T Field<T>(object o, string name)
 	{

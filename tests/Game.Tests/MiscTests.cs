@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -29,12 +28,7 @@ public class MiscTests
 			// A row's menu: 添加好友 asks the server to add 路人甲 as a friend. The menu closes in its
 			// own draw and draws on, and nothing throws (the engine logs an exception to stderr).
 			game.Click("路人甲");
-			TextWriter stderr = Console.Error;
-			StringWriter errors = new StringWriter();
-			Console.SetError(errors);
-			game.Click("添加好友");
-			Console.SetError(stderr);
-			Assert.DoesNotContain("Exception", errors.ToString());
+			Assert.DoesNotContain("Exception", GameRun.StdErr(() => game.Click("添加好友")));
 			Assert.True(game.Received("3201 SOCIAL_ADD string:\"路人甲\" int:2001 byte:1"), game.Log);
 			// The second sub-board has no rows yet: its request goes out and the player is not on it.
 			game.Click("等级榜");
