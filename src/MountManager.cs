@@ -830,6 +830,7 @@ public class MountManager
                         mount.strModel = reMsg.GetString();
                         mount.strIcon = reMsg.GetString();
                         mount.fSpeed = reMsg.GetFloat();
+                        fSpeed = mount.fSpeed;     //所有坐骑速度相同
                         // This string is read and dropped only to keep the read position aligned;
                         // the field order must match what the server writes.
                         reMsg.GetString();

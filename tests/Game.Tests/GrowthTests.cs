@@ -70,6 +70,7 @@ public class GrowthTests
 			Assert.True(game.Received("4200 MOUNT_INIT_DATA"), game.Log);
 			Assert.True(game.Sees("踏雪乌骓"), GameRun.Drawn());
 			Assert.Contains("1/10", game.Texts);
+			Assert.Contains("1.5", game.Texts);
 			game.Click("金币强化");
 			Assert.True(game.Received("4201 MOUNT_TRAIN"), game.Log);
 			Assert.True(game.Sees("2/10"), GameRun.Drawn());
