@@ -1472,9 +1472,7 @@ public class HeroSoulGUI : IGUI
                 break;
             case 6:    // 激活套装
                 {
-                    // The prompt text depends on the top tab, not the set type, so tempStr is not
-                    // used here.
-                    if (preTabSelectIndex == 0)
+                    if (tempStr == "攻击")
                     {
                         string questionStirng = string.Format("消耗<color={0}>[{1}金币]</color>可提升攻击等级\n是否进行激活？", CommonText.strTextColors[4], tempSuits.cost);
                         QuestionGUI questionGUI = new QuestionGUI(questionStirng, new HeroSoulActivateQuestion(tempSuits.id), "激活");
