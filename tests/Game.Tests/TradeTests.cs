@@ -70,6 +70,28 @@ public class TradeTests
 	}
 
 	[Fact]
+	public void J35_TheNewPlayerGuideOfTheNextMainTaskPointsAtItUntilTapped()
+	{
+		using (GameRun game = World())
+		{
+			// 1002 剿灭山贼 has a new-player guide (Data/1002.dat); it starts when the task tops the
+			// list: once the finished 1001 is handed in and the task screen is left.
+			game.ClickHud(BtnFunc.renwu);
+			game.Click("提交");
+			Assert.True(game.Received("1424 TASK_FINISH int:1001 byte:0"), game.Log);
+			Assert.True(game.Until(() => !game.Texts.Contains("【主】拜见村长")), GameRun.Drawn());
+			TipsGone(game);
+			Host.Click(50, 40);
+			Assert.True(game.Sees("点这里去剿灭山贼"), GameRun.Drawn());
+			// The arrowed task on the HUD's list takes the tap: the guide goes on (its last step) and
+			// the task's hint shows.
+			Host.Click(130, 330);
+			Assert.True(game.Sees("山贼就在村外的树林里"), GameRun.Drawn());
+			Assert.DoesNotContain("点这里去剿灭山贼", game.Texts);
+		}
+	}
+
+	[Fact]
 	public void J35_DailyActivityChestIsClaimedAndADailyTaskFinishedForDiamonds()
 	{
 		using (GameRun game = World())
