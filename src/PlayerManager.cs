@@ -749,6 +749,7 @@ public class PlayerManager
                             MessageHandler.serverList.GetCurLoginSever().name, string.Empty);
                         DeviceInterface.FBPlugins(Control.messageEvents.serverID, lastLoginRole.ToString(), string.Empty);
                         Control.myGuideManager.LoadGuideDataFromDat();
+                        NoviceGuideManager.InitGuidPropsData();
                         break;
                     case 1:
                         msg = "版本兼容！";

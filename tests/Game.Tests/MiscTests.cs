@@ -189,4 +189,27 @@ public class MiscTests
 			Assert.True(game.Until(() => !game.Texts.Contains("点击这里展开更多功能")));
 		}
 	}
+
+	[Fact]
+	public void ANewItemInTheGuideTableOpensTheUsePromptWhoseButtonUsesIt()
+	{
+		// An empty bag comes on entering; the GM command's answer puts a new copper box (in
+		// ti_yindao_wupin) into bag slot 1.
+		string bag = "604 -> 11300 short:0 byte:1 short:40 short:16 short:0\n"
+			+ "4001 -> 11305 short:0 byte:1 short:1 short:1 long:1011 int:50100001 string:\"铜宝箱\" byte:1 string:icon_tongbaoxiang string:\"\" string:\"打开可获得银币\""
+			+ " short:5 short:1 short:0 short:0 short:1 int:0 int:0 short:1 short:0 int:0 byte:3 short:1 short:99 int:10 int:0 short:0 int:-1\n";
+		using (GameRun game = new GameRun(GameRun.Replies("world.txt") + GameRun.Replies("misc.txt") + bag))
+		{
+			game.EnterWorld();
+			Chat(game, "$additem 50100001 1");
+			game.Click("确定");
+			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_GetPropsTipsGUI) == null));
+			GuiData chat = Control.guiManager.FindGUI(GUIDef.GUI_ChatMainGUI).GetGUIData();
+			Host.Click(chat.x + 565, chat.y + 35);
+			// The prompt waits for the windows to close, then its button (立即使用) opens the box.
+			Assert.True(game.Until(() => UsePropsGUI.Instance.GetGUIData().isShow), game.Log);
+			UsePropsGUI.Instance.GUIEvent(1);
+			Assert.True(game.Received("1205 USE_TREASURE_BOX long:1011 short:1"), game.Log);
+		}
+	}
 }
