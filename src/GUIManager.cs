@@ -99,10 +99,21 @@ public class GUIManager : MonoBehaviour
 		GUI.matrix = gui_matrix;
 		if (Control.gameStatus == Control.STATUS_GAMELOOP && Control.fightGUI != null)
 		{
+			// The item-use prompt lies over the HUD's buttons: it takes a tap before them and is
+			// painted after them.
+			bool repaint = Event.current.type == EventType.Repaint;
+			if (!repaint)
+			{
+				UsePropsGUI.Instance.Draw();
+			}
 			GUI.enabled = guiList.Count == 0;
 			Control.fightGUI.Draw();
 			GUI.enabled = true;
 			OpenNewSystemGUI.Instance.Draw();
+			if (repaint)
+			{
+				UsePropsGUI.Instance.Draw();
+			}
 		}
 		if (control != null)
 		{

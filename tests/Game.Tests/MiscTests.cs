@@ -207,8 +207,8 @@ public class MiscTests
 			GuiData chat = Control.guiManager.FindGUI(GUIDef.GUI_ChatMainGUI).GetGUIData();
 			Host.Click(chat.x + 565, chat.y + 35);
 			// The prompt waits for the windows to close, then its button (立即使用) opens the box.
-			Assert.True(game.Until(() => UsePropsGUI.Instance.GetGUIData().isShow), game.Log);
-			UsePropsGUI.Instance.GUIEvent(1);
+			Assert.True(game.Sees("立即使用"), GameRun.Drawn());
+			game.Click("立即使用");
 			Assert.True(game.Received("1205 USE_TREASURE_BOX long:1011 short:1"), game.Log);
 		}
 	}
