@@ -85,6 +85,13 @@ public class MiscTests
 		game.Click("发送");
 	}
 
+	/// <summary>Taps the chat window's close button.</summary>
+	static void CloseChat()
+	{
+		GuiData chat = Control.guiManager.FindGUI(GUIDef.GUI_ChatMainGUI).GetGUIData();
+		Host.Click(chat.x + 565, chat.y + 35);
+	}
+
 	[Fact]
 	public void GmHelpListsTheCommandsAndSendsOneWithCheckedParameters()
 	{
@@ -174,8 +181,7 @@ public class MiscTests
 			Assert.True(game.Until(() => PlayerManager.player.iLevel == 11), game.Log);
 			Assert.True(game.Sees("点击这里展开更多功能"), GameRun.Drawn());
 			// The banner waits for the chat window to close.
-			GuiData chat = Control.guiManager.FindGUI(GUIDef.GUI_ChatMainGUI).GetGUIData();
-			Host.Click(chat.x + 565, chat.y + 35);
+			CloseChat();
 			Assert.True(game.Sees("开启新系统 [图鉴]"), GameRun.Drawn());
 			// While the guide runs, a HUD button outside its mark does nothing.
 			game.ClickHud(BtnFunc.shangcheng);
@@ -204,8 +210,7 @@ public class MiscTests
 			Chat(game, "$additem 50100001 1");
 			game.Click("确定");
 			Assert.True(game.Until(() => Control.guiManager.FindGUI(GUIDef.GUI_GetPropsTipsGUI) == null));
-			GuiData chat = Control.guiManager.FindGUI(GUIDef.GUI_ChatMainGUI).GetGUIData();
-			Host.Click(chat.x + 565, chat.y + 35);
+			CloseChat();
 			// The prompt waits for the windows to close, then its button (立即使用) opens the box.
 			Assert.True(game.Sees("立即使用"), GameRun.Drawn());
 			game.Click("立即使用");
