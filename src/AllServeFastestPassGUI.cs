@@ -42,7 +42,7 @@ public class AllServeFastestPassGUI : IGUI
         gData.width = guiRes.width;
         gData.height = guiRes.height;
 
-        Rect rect = guiRes.rects[20];
+        Rect rect = guiRes.rects[25];
         rect.x += gData.x;
         rect.y += gData.y;
         slide = new Slide(rect, Control.inputManager, -1, SlideType.UpDown, 1000f);
