@@ -633,8 +633,10 @@ public class SceneSharedAssetEvent : IAssetEvent
     /// </summary>
     public override bool OnAssetLoad(Asset asset)
     {
-        // The bundle is read before the null test below, so a null asset throws here instead of
-        // being skipped.
+        // A null asset, or a cached entry whose bundle was already released, is skipped; its
+        // objects were added to the cache when the bundle was first loaded.
+        if (asset == null || asset.assset_bundle == null)
+            return true;
         UnityEngine.Object[] objs = asset.assset_bundle.LoadAll();
 
         if (asset != null && objs.Length > 0)
