@@ -756,10 +756,13 @@ public class ArenaGUI : IGUI
 
             if (log.winRoleID == PlayerManager.player.id) //赢
             {
-                fightData.totalWin++;
-                // The streak is taken from the server's count, not incremented locally. The same
-                // applies on a loss, where it is the loser's count.
-                fightData.currentWin = log.winWinCount;
+                if (fightData != null)
+                {
+                    fightData.totalWin++;
+                    // The streak is taken from the server's count, not incremented locally. The same
+                    // applies on a loss, where it is the loser's count.
+                    fightData.currentWin = log.winWinCount;
+                }
 
                 log.winRoleName = "你";
                 isSelfFough = true;
@@ -768,8 +771,11 @@ public class ArenaGUI : IGUI
             }
             else if (log.loseRoleID == PlayerManager.player.id)//输
             {
-                fightData.totalLose++;
-                fightData.currentWin = log.loseWinCount;
+                if (fightData != null)
+                {
+                    fightData.totalLose++;
+                    fightData.currentWin = log.loseWinCount;
+                }
 
                 log.loseRoleName = "你";
                 isSelfFough = true;
@@ -812,7 +818,7 @@ public class ArenaGUI : IGUI
 
             // Must run after currentWin is updated above, so a new streak is reflected in the best
             // streak.
-            if (fightData.currentWin > fightData.maxWin)
+            if (fightData != null && fightData.currentWin > fightData.maxWin)
             {
                 fightData.maxWin = fightData.currentWin;
             }
