@@ -618,7 +618,7 @@ public class AthleticsTeamManager
 			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(451);
 			// The cached team counters are updated only while the arena window is open. isWin 1
 			// counts as a win; 0 counts as a loss, and both add to the current total.
-			if (athleticsGUI != null)
+			if (athleticsGUI != null && AthleticsGUI.athleticsTeam != null)
 			{
 				if (this.isWin == 1)
 				{
