@@ -318,6 +318,10 @@ public class AudioManager : MonoBehaviour
                                 currMusic.loopTimes--;
                             }
                         }
+                        else
+                        {
+                            currMusic.loopTimes = 0;
+                        }
                     }
                 }
                 break;
@@ -333,7 +337,9 @@ public class AudioManager : MonoBehaviour
                 }
                 break;
             case EMUSIC_TYPE.EMUSIC_BOSS:
-                if (!musicSource.isPlaying && !isSwitching)
+                // While a load is pending, musicDirty stays set so this runs again next frame.
+                if (isSwitching) return;
+                if (musicDirty || !musicSource.isPlaying)
                 {
                     if (spMusicList.Count > 0)
                     {
@@ -349,7 +355,9 @@ public class AudioManager : MonoBehaviour
                 }
                 break;
             case EMUSIC_TYPE.EMUSIC_LOGIN:
-                if (!musicSource.isPlaying && !isSwitching)
+                // While a load is pending, musicDirty stays set so this runs again next frame.
+                if (isSwitching) return;
+                if (!musicSource.isPlaying)
                 {
                     // Login track loops without end and fades in over 10 seconds.
                     currMusic = new MusicItem("yy_feijian", -1, 0, 10, 10);
