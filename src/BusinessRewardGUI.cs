@@ -338,9 +338,9 @@ public class BusinessRewardGUI : IGUI {
                     ytemp += Y_12;
                 }
             }
-            // The scroll height comes from reward_lines alone, not from the goal section above it.
-            // With 7 rewards, reward_lines is (7+5)/5 = 2, so Ytemp is 2 * X_92.
-            Ytemp = X_92 * reward_lines;
+            // The scroll height adds the reward rows and their gaps to the goal and reward title sections above them.
+            // With 7 rewards, reward_lines is (7+5)/5 = 2, so 2 * X_92 plus the line gaps is added.
+            Ytemp += ytemp + X_92 * reward_lines;
             // flagCalc is cleared only here, after every cached height has been filled. Because of
             // this, one whole Window pass must run with showTask set before the caches become
             // valid.
