@@ -57,12 +57,13 @@ public class CameraCut : CameraAnimationBase
 		// the camera jumps, and 0 mid-shot. With 3 shots, per = 1/3 gives sin(pi) = 0 and alpha 1.
 		float alpha = 1 - Mathf.Abs(Mathf.Sin(Percent * Mathf.PI * posList.Count));
 
-		// stColor only exists when bIsStartFade was set at Start; any other path here draws a
-		// texture that was never created.
-		if (bIsStartFade || isEnded)
+		// stColor only exists when bIsStartFade was set at Start, and etColor only when bIsEndFade
+		// was set; a fade is drawn only with a texture that was created.
+		Texture2D fadeTex = isEnded ? (bIsEndFade ? etColor : null) : (bIsStartFade ? stColor : null);
+		if (fadeTex != null)
 		{
 			GUI.color = new Color(1, 1, 1, alpha);
-			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), stColor, ScaleMode.StretchToFill, true);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeTex, ScaleMode.StretchToFill, true);
 			GUI.color = Color.white;
 		}
 	}
