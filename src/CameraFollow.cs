@@ -170,6 +170,11 @@ public class CameraFollow : MonoBehaviour
 		desiredDistance = distance;
 
 		cameraDir = default(Vector3);
+
+		if (leaf_transparent == null)
+			leaf_transparent = Shader.Find("TalraLia/Transparent/Leaf");
+		if (diffuse_transparent == null)
+			diffuse_transparent = Shader.Find("TalraLia/Transparent/Diffuse");
     }
 	
 
@@ -312,9 +317,10 @@ public class CameraFollow : MonoBehaviour
 					if (transparent_hits.Exists((RaycastHit item) => {
 						return item.transform.gameObject == hit_entity;
 					}) == false) {
-						MeshRenderer render_com = hit_entity.GetComponent<MeshRenderer> ();
+						MeshRenderer render_com = hit_entity != null ? hit_entity.GetComponent<MeshRenderer> () : null;
 						// Restores the original shared materials stored when the object was faded.
-						render_com.sharedMaterials = allready_transparent_gameobjects [hit_entity];
+						if (render_com != null)
+							render_com.sharedMaterials = allready_transparent_gameobjects [hit_entity];
 						allready_transparent_gameobjects.Remove(hit_entity);
 					}
 				}
@@ -356,8 +362,8 @@ public class CameraFollow : MonoBehaviour
 	Dictionary<GameObject, Material[]> allready_transparent_gameobjects = new Dictionary<GameObject, Material[]>();
 	List<RaycastHit> transparent_hits = new List<RaycastHit> ();
 
-    static Shader leaf_transparent = Shader.Find("TalraLia/Transparent/Leaf");
-    static Shader diffuse_transparent = Shader.Find("TalraLia/Transparent/Diffuse");
+    static Shader leaf_transparent;
+    static Shader diffuse_transparent;
 
     /// <summary>
     /// Unwraps at most one turn before clamping, so an angle such as 400 becomes 40.
