@@ -364,9 +364,9 @@ public class CampRewardOneGUI:IGUI
                 }
             }
 
-            // The scroll height comes only from the reward grid, reward_lines times one cell
-            // height. Title and goal heights above the grid are not added to it.
-            tempY = X_92 * reward_lines;
+            // The scroll height is the title and goal heights above the grid plus the reward grid,
+            // reward_lines times one cell height and its line spacing.
+            tempY += (X_92 + Y_12) * reward_lines;
             if (flagCalc)
             {
                 flagCalc = false;
