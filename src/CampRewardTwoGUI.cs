@@ -358,9 +358,9 @@ public class CampRewardTwoGUI : IGUI {
 						}
 					}
 
-					// Scroll height counts only reward lines; the title and objective heights
-					// above are not added in.
-					tempY = X_92 * reward_lines;
+					// Scroll height adds the reward lines, with their row spacing, to the title and
+					// objective heights above.
+					tempY += (X_92 + Y_12) * reward_lines;
 					// Clearing flagCalc here ends the measuring pass; sideHeight2 is at least the
 					// visible pane height.
 					if (flagCalc) {
