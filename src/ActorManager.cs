@@ -73,6 +73,11 @@ public class ActorManager : MonoBehaviour
 		createRoleState = null;
 		isCreateRoleLoading = false;
 		state.isload = false;
+		if (model == null)
+		{
+			SetRoleUIEnable();
+			return;
+		}
 
 		model.name = state.strProfessionName;
 		model.transform.localScale = state.scale;

@@ -38,7 +38,7 @@ public class CharacterDownloader
 		}
 		public override void OnAssetLoadFailed(string error)
 		{
-			
+			characterBase[strAssetName] = null;
 		}
 	}
 	
@@ -60,7 +60,7 @@ public class CharacterDownloader
 		
 		public override void OnAssetLoadFailed(string error)
 		{
-			
+			characterAnimation[strAssetName] = new UnityEngine.Object[0];
 		}
 	}
 	
@@ -79,6 +79,9 @@ public class CharacterDownloader
 		
 		public override bool OnAssetLoad(Asset asset)
 		{
+			// A repeat request is served from the asset cache, whose bundle was already released;
+			// the first request stored the element.
+			if (asset.assset_bundle == null && characterElementAssets.ContainsKey(strAssetName)) return true;
 			ElementAsset elementAsset = new ElementAsset(isSkinElement);
 			if (isSkinElement)
 			{
@@ -104,7 +107,7 @@ public class CharacterDownloader
 			{
 				elementAsset.rendererObject = asset.main_asset;
 			}
-			characterElementAssets.Add(strAssetName, elementAsset);
+			characterElementAssets[strAssetName] = elementAsset;
 			return true;
 		}
 		
@@ -114,7 +117,7 @@ public class CharacterDownloader
 			// A failed load still stores an entry, flagged NotFountAsset. This lets IsDone stop
 			// waiting, and Generate and GenerateModel skip the part.
 			elementAsset.NotFountAsset = true;
-			characterElementAssets.Add(strAssetName, elementAsset);
+			characterElementAssets[strAssetName] = elementAsset;
 		}
 	}
 	
@@ -230,6 +233,7 @@ public class CharacterDownloader
 				if (!characterAnimation.ContainsKey(anim))
 				{
 					status = AssetManager.Instance.LoadAsset(new CharacterAnimationAssetRequest(anim, anim), Resource.S_DIR + "a/");
+					if (!status) this.currentCharacterAnimation.Remove(anim);
 				}
 			}
 		}
@@ -285,7 +289,7 @@ public class CharacterDownloader
 	
 	public GameObject GetCurrCharacterObject(int realId)
 	{
-		if (this.currentCharacterBase == null || this.currentCharacterBase == string.Empty)
+		if (this.currentCharacterBase == null || this.currentCharacterBase == string.Empty || characterBase[currentCharacterBase] == null)
 		{
 			return null;
 		}
@@ -506,6 +510,7 @@ public class CharacterDownloader
 		}
 
 		SkinnedMeshRenderer rootSkin = root.GetComponent<SkinnedMeshRenderer>();
+		if (rootSkin == null) return;
 		rootSkin.sharedMesh = new Mesh();
 		// useMatrices false keeps source vertices in their own space, with no transform applied.
 		rootSkin.sharedMesh.CombineMeshes(combineInstances.ToArray(), false, false);

@@ -155,6 +155,10 @@ public class MilitaryBornSync : BornSync
     /// </summary>
     public override void OnCharacterLoad(GameObject character)
     {
+        if (character == null)
+        {
+            return;
+        }
         character.name = strName;
 
         // Snaps the spawn position onto the terrain height first, so the model is placed on the
