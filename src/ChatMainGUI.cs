@@ -120,9 +120,10 @@ public class ChatMainGUI : IGUI
 
 	public void OnNewMessage(ChatMessage chatMessage)
 	{
-		// Only channels registered by Reset have lists; messages for any other channel are
-		// ignored, and this call fails if Reset has not yet created msg_view_lists.
-		if (!msg_view_lists.ContainsKey(chatMessage.channel))
+		// Only channels registered by Reset have lists; messages for any other channel except
+		// trumpet are ignored, and this call fails if Reset has not yet created msg_view_lists.
+		if (!msg_view_lists.ContainsKey(chatMessage.channel)
+			&& chatMessage.channel != ChatMessageChannel.EMSGTYPE_TRUMPET)
 		{
 			return;
 		}
@@ -220,6 +221,10 @@ public class ChatMainGUI : IGUI
 
 		for (int i = 0; i < channel_to_display.Length; i++)
 		{
+			if (!msg_view_lists.ContainsKey(channel_to_display[i]))
+			{
+				continue;
+			}
 			var lview = msg_view_lists[channel_to_display[i]];
 			lview.AddLast(msg_view);
 
