@@ -205,7 +205,7 @@ public class ChatRoomGUI : IGUI
 
     private void WindowFunc(int id)
     {
-        // Message blocks are drawn only in the Layout event.
+        // Message blocks are skipped in the Layout event.
         bool is_layout = Event.current.type == EventType.Layout;
 
         Graphics.DrawTextureWithPixBorder(guiRes.rects[29], guiRes.images[29], 10);
@@ -363,7 +363,7 @@ public class ChatRoomGUI : IGUI
                 }
             }
 
-            if (is_layout)
+            if (!is_layout)
             {
                 //绘制消息块
                 for (int i = 0; i < mv.viewBlocks.Count; ++i)
