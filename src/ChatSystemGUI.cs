@@ -643,9 +643,8 @@ public static class ChatSystemGUI
 
             string firstWord = chatMessage.messageText.Substring(i, numChars);
             gc.text = firstWord;
-            // This measures with textStyle, not text_style, so wrapping follows the default style
-            // even when a custom style is passed in.
-            float newWidth = viewBlock.rect.xMax + textStyle.CalcSize(gc).x;
+            // This measures with text_style, so wrapping follows the style the text is drawn with.
+            float newWidth = viewBlock.rect.xMax + text_style.CalcSize(gc).x;
 
             // A single run wider than the row still goes on the new line and overflows it; it is
             // never split.
@@ -678,7 +677,7 @@ public static class ChatSystemGUI
             gc.text = viewBlock.content + ViewBlock.end_tag;
             // The whole block is measured again after each run, so that kerning and the closing
             // tag are counted and widths are not summed.
-            viewBlock.rect.width = textStyle.CalcSize(gc).x;
+            viewBlock.rect.width = text_style.CalcSize(gc).x;
             viewBlock.rect.height = curH;
 
 
