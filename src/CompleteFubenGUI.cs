@@ -301,6 +301,11 @@ public  class CompleteFubenGUI:IGUI
 				moveRects[0] = guiRes.rects[31];
 				moveTexs = new Texture2D[1];
 				moveTexs[0] = guiRes.images[31];
+				isScaleCompleteNeed = false;
+				iCurrMoveIndex = 0;
+				startRect = moveRects[iCurrMoveIndex];
+				startRect.x = 0;
+				fEndPosX = moveRects[iCurrMoveIndex].x;
 			}
 		}
 		else
