@@ -517,6 +517,10 @@ namespace ComponentEngine
         /// </summary>
         public bool Flee(float radius = -1, float speed = -1, float scale = 1, int action_flag = 1)
         {
+            if (masterScript == null)
+            {
+                return false;
+            }
             Vector3 dis = this.Entity.Position.CurrPosition - masterScript.Position.CurrPosition;
             if (dis.sqrMagnitude < radius*radius)
             {
@@ -562,7 +566,7 @@ namespace ComponentEngine
             {
                 // For example, with 3 skills, a value of 2 gives skillDatas[1], while a value of 7
                 // gives a random skill.
-                if(skill <= skillDatas.Count)
+                if(skill > 0 && skill <= skillDatas.Count)
                 {
                     selectSkill = skillDatas[skill - 1];
                 }
@@ -596,7 +600,7 @@ namespace ComponentEngine
         {
             if (currAction != null&& currAction is CombatAction)
             {
-                if (currAction.iExpectedFrameno <= DomeSceneCore.Instance.iCurrSelfFrameNumber)
+                if (currAction.iExpectedFrameno > DomeSceneCore.Instance.iCurrSelfFrameNumber)
                 {
                     return false;
                 }
