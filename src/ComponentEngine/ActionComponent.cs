@@ -514,7 +514,7 @@ namespace ComponentEngine {
             }
             // A null pointer here means the skill had no action to play, so the actor goes back to
             // idle.
-            if (current_skill_helper.current_action_pointer != null) {
+            if (current_skill_helper != null && current_skill_helper.current_action_pointer != null) {
                 last_attack_id = combatAction.attack_id;
                 current_skill_helper.current_action_pointer.iAttackNumber = combatAction.attack_id;
                 this.PlayAction(current_skill_helper.current_action_pointer);
@@ -539,7 +539,7 @@ namespace ComponentEngine {
         private SkillHelper _NewSkillAndAction(Skill skill, int id, int attack_id, int action_baseid, bool has_target_pos, Vector3 target_pos) {
             this.current_skill_helper = new SkillHelper(skill, unit, id, attack_id, has_target_pos, target_pos);
             // If the baseid is never found, current_skill_helper becomes null. PlaySkill then
-            // reads current_action_pointer from it right after this call.
+            // checks it for null right after this call.
             while (current_skill_helper.current_action_pointer.action.baseid != action_baseid) {
                 current_skill_helper.SwitchToNextAction();
                 if (current_skill_helper.current_action_pointer == null) {
