@@ -59,15 +59,21 @@ namespace ComponentEngine
                 {
                     float first = angle;
                     angle += 45;
-                    while(first != angle)
+                    int steps = 1;
+                    while(first != angle && steps < 8)
                     {
-                        if(first > 360)
+                        if(angle >= 360)
                         {
-                            first -= 360;
+                            angle -= 360;
                         }
-                        if(all_angle.Contains(first))
+                        if(all_angle.Contains(angle))
                         {
-                            first += 45;
+                            angle += 45;
+                            steps++;
+                        }
+                        else
+                        {
+                            break;
                         }
                     }
                     return GetPos(unitObject,angle,radius);
