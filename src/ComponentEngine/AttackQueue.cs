@@ -166,9 +166,9 @@ namespace ComponentEngine
 						}
 						for (int j=next_index; j < skillData.actions.Count; ++j) {
 							if (skillData.actions [j].triger_mode == ActionTriggerMode.Click) {
-								// Stores the next window on the running attack, measured from the
+								// Stores the next window on the buffered attack, measured from the
 								// start of the chosen action.
-								this.currAttackData.click_valid_time = skillData.actions [i].time + skillData.actions [j].click_valid_time;
+								att.click_valid_time = skillData.actions [i].time + skillData.actions [j].click_valid_time;
 								break;
 							}
 						}
