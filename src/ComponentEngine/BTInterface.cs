@@ -37,9 +37,9 @@ namespace ComponentEngine
                     }
                     break;
                 case 3:
-                    // Unlike the other cases, this one does not check parmV for null before
-                    // reading its Length.
-                    if (node.parmV.Length > 0)
+                    // Like the other cases, this one checks parmV for null before reading its
+                    // Length.
+                    if (node.parmV != null && node.parmV.Length > 0)
                     {
                         ret = obj.WithinAttackRadius((float)node.parmV[0]);
                     }
@@ -124,17 +124,17 @@ namespace ComponentEngine
                 case 15:
                     if (node.parmV != null)
                     {
-                        // Because the Length > 0 branch is tested first, the longer branches below
-                        // can never run. Only the first parameter is ever passed through.
-                        if (node.parmV.Length > 0)
+                        // Each branch matches an exact parameter count, so every parameter given
+                        // is passed through.
+                        if (node.parmV.Length == 1)
                         {
                             ret = obj.Pursue((float)node.parmV[0]);
                         }
-                        else if (node.parmV.Length > 1)
+                        else if (node.parmV.Length == 2)
                         {
                             ret = obj.Pursue((float)node.parmV[0], (float)node.parmV[1]);
                         }
-                        else if (node.parmV.Length > 2)
+                        else if (node.parmV.Length == 3)
                         {
                             ret = obj.Pursue((float)node.parmV[0], (float)node.parmV[1], (float)node.parmV[2], 1);
 
@@ -152,19 +152,19 @@ namespace ComponentEngine
                 case 16:
                     if (node.parmV != null)
                     {
-                        if (node.parmV.Length > 0)
+                        if (node.parmV.Length == 1)
                         {
                             ret = obj.Follow((byte)node.parmV[0]);
                         }
-                        else if (node.parmV.Length > 1)
+                        else if (node.parmV.Length == 2)
                         {
                             ret = obj.Follow((byte)node.parmV[0], (float)node.parmV[1]);
                         }
-                        else if (node.parmV.Length > 2)
+                        else if (node.parmV.Length == 3)
                         {
                             ret = obj.Follow((byte)node.parmV[0], (float)node.parmV[1], (float)node.parmV[2]);
                         }
-                        else if (node.parmV.Length > 3)
+                        else if (node.parmV.Length == 4)
                         {
                             ret = obj.Follow((byte)node.parmV[0], (float)node.parmV[1], (float)node.parmV[2], (float)node.parmV[3]);
                         }
@@ -187,23 +187,23 @@ namespace ComponentEngine
                 case 18:
                     if (node.parmV != null)
                     {
-                        if (node.parmV.Length > 0)
+                        if (node.parmV.Length == 1)
                         {
                             ret = obj.Wander((byte)node.parmV[0]);
                         }
-                        else if (node.parmV.Length > 1)
+                        else if (node.parmV.Length == 2)
                         {
                             ret = obj.Wander((byte)node.parmV[0], node.parmV[1]);
                         }
-                        else if (node.parmV.Length > 2)
+                        else if (node.parmV.Length == 3)
                         {
                             ret = obj.Wander((byte)node.parmV[0], node.parmV[1], (int)node.parmV[2]);
                         }
-                        else if (node.parmV.Length > 3)
+                        else if (node.parmV.Length == 4)
                         {
                             ret = obj.Wander((byte)node.parmV[0], node.parmV[1], (int)node.parmV[2], node.parmV[3]);
                         }
-                        else if (node.parmV.Length > 4)
+                        else if (node.parmV.Length == 5)
                         {
                             ret = obj.Wander((byte)node.parmV[0], node.parmV[1], (int)node.parmV[2], node.parmV[3], node.parmV[4]);
                         }
@@ -231,15 +231,15 @@ namespace ComponentEngine
                 case 20:
                     if (node.parmV != null)
                     {
-                        if (node.parmV.Length > 0)
+                        if (node.parmV.Length == 1)
                         {
                             ret = obj.Flee((float)node.parmV[0]);
                         }
-                        else if (node.parmV.Length > 1)
+                        else if (node.parmV.Length == 2)
                         {
                             ret = obj.Flee((float)node.parmV[0], (float)node.parmV[1]);
                         }
-                        else if (node.parmV.Length > 2)
+                        else if (node.parmV.Length == 3)
                         {
                             ret = obj.Flee((float)node.parmV[0], (float)node.parmV[1], (float)node.parmV[2]);
                         }
@@ -266,15 +266,15 @@ namespace ComponentEngine
                 case 22:
                     if (node.parmV != null)
                     {
-                        if (node.parmV.Length > 0)
+                        if (node.parmV.Length == 1)
                         {
                             ret = obj.ForProtest((int)node.parmV[0]);
                         }
-                        else if (node.parmV.Length > 1)
+                        else if (node.parmV.Length == 2)
                         {
                             ret = obj.ForProtest((int)node.parmV[0], (float)node.parmV[1]);
                         }
-                        else if (node.parmV.Length > 2)
+                        else if (node.parmV.Length == 3)
                         {
                             ret = obj.ForProtest((int)node.parmV[0], (float)node.parmV[1], (float)node.parmV[2]);
                         }
@@ -291,7 +291,7 @@ namespace ComponentEngine
                 case 23:
                     if (node.parmV != null)
                     {
-                        if (node.parmV.Length > 0)
+                        if (node.parmV.Length == 1)
                         {
                             ret = obj.Summon((int)node.parmV[0]);
                         }
@@ -310,15 +310,15 @@ namespace ComponentEngine
                 case 25:
                     if (node.parmV != null)
                     {
-                        if (node.parmV.Length > 0)
+                        if (node.parmV.Length == 1)
                         {
                             ret = obj.Dodge((float)node.parmV[0]);
                         }
-                        else if (node.parmV.Length > 1)
+                        else if (node.parmV.Length == 2)
                         {
                             ret = obj.Dodge((float)node.parmV[0], (float)node.parmV[1]);
                         }
-                        else if (node.parmV.Length > 2)
+                        else if (node.parmV.Length == 3)
                         {
                             ret = obj.Dodge((float)node.parmV[0], (float)node.parmV[1], (float)node.parmV[2]);
                         }
@@ -331,7 +331,7 @@ namespace ComponentEngine
                 case 26:
                     if (node.parmV != null)
                     {
-                        if (node.parmV.Length > 0)
+                        if (node.parmV.Length == 1)
                         {
                             ret = obj.Dispper((int)node.parmV[0]);
                         }
