@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 namespace  ComponentEngine
 {
@@ -187,7 +188,7 @@ namespace  ComponentEngine
 				if (type == EBehaviorNodeType.Cooldown)
 				{
 					bt.id = temp_id;
-					bt.cdTime = float.Parse(xmlElement.GetAttribute("cd"));
+					bt.cdTime = float.Parse(xmlElement.GetAttribute("cd"), CultureInfo.InvariantCulture);
 					temp_id++;
 				}
 				else if (type == EBehaviorNodeType.Decorate)
@@ -363,7 +364,7 @@ namespace  ComponentEngine
 								}
 								else
 								{
-									node.parmV[vLen++] = Convert.ToDouble(e[1]);
+									node.parmV[vLen++] = Convert.ToDouble(e[1], CultureInfo.InvariantCulture);
 								}
 								e = null;
 							}
@@ -373,7 +374,7 @@ namespace  ComponentEngine
 							}
 							else
 							{
-								node.parmV[vLen++] = Convert.ToDouble(all_parm[i]);
+								node.parmV[vLen++] = Convert.ToDouble(all_parm[i], CultureInfo.InvariantCulture);
 							}
 						}
 						
