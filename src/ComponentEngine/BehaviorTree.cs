@@ -271,10 +271,10 @@ namespace  ComponentEngine
 			{
                 time = cdTimeDict[node.id];
                 // Elapsed time is compared with a strict greater-than, so when the cooldown
-                // expires the entry is removed and the call succeeds.
+                // expires the timer restarts and the call succeeds.
                 if (Time.realtimeSinceStartup - time > node.cdTime)
                 {
-                    cdTimeDict.Remove(node.id);
+                    cdTimeDict[node.id] = Time.realtimeSinceStartup;
                     return true;
                 }
                 return false;
@@ -304,9 +304,9 @@ namespace  ComponentEngine
 				{
 					return false;
 				}
-				// The stored value starts at 1 and goes up on each pass while it is not above
-				// time, so a count of n gives n+1 passes in all.
-				if (t > time)
+				// The stored value starts at 1 and goes up on each pass while it is below
+				// time, so a count of n gives n passes in all; -1 never refuses.
+				if (time != -1 && t >= time)
 				{
 					return false;
 				}
