@@ -47,7 +47,10 @@ namespace ComponentEngine
                     last_pos = new_position;  
                     return new_velocity;  
                 }  
-                return Vector3.zero;  
+                Vector3 end_position = move_curve.Interp(1f);
+                Vector3 rest = end_position - last_pos;
+                last_pos = end_position;
+                return rest;  
             }  
         }  
     
