@@ -1286,7 +1286,7 @@ namespace ComponentEngine
             skill.iSkillType = (byte)skillType;
             skill.hadTargetPos = false;
             // The attack number only advances when the local player accepts the attack.
-            if (localPlayerUnit.DoAction(skill, this))
+            if (localPlayerUnit != null && localPlayerUnit.DoAction(skill, this))
             {
                 iAttackNumber++;
                 return true;
@@ -1321,7 +1321,7 @@ namespace ComponentEngine
 				// Non-waypoint moves pass the goal scaled by 1000. Waypoint travel uses the raw
 				// position.
 				FrameMoveSync move = new FrameMoveSync(LocalPlayerId, (uint)(iCurrSelfFrameNumber), new Vector3(pos.x * 1000f, 0, pos.z * 1000f), type);
-				if (localPlayerUnit.DoAction(move, this))
+				if (localPlayerUnit != null && localPlayerUnit.DoAction(move, this))
 				{
 					// The input is only recorded and queued when the unit accepts the move.
 					localPlayerMove = moveInput;
@@ -1333,7 +1333,7 @@ namespace ComponentEngine
 				FrameTravelSync keyboard_move = new FrameTravelSync(LocalPlayerId, (uint)(iCurrSelfFrameNumber));
 				keyboard_move.goalPos = new Vector3(pos.x, 0, pos.z);
                 keyboard_move.isLocalPlayer = true;
-                if (localPlayerUnit.DoAction(keyboard_move, this))
+                if (localPlayerUnit != null && localPlayerUnit.DoAction(keyboard_move, this))
 				{
 					localPlayerMove = moveInput;
 					this.InputCache.Enqueue(moveInput);
