@@ -99,6 +99,7 @@ namespace ComponentEngine
                     else if (iActionBaseId == index)
                     {
                         asetLength += actionList[i].time;
+                        index++;
                     }
                     else
                     {
