@@ -218,10 +218,13 @@ namespace ComponentEngine
         {
             // 先释放原有家族图标
             if (strGuildTex != null && strGuildTex != icon && guildTex != null)
+            {
                 Resource.FreeIcon(strGuildTex);
+                guildTex = null;
+                strGuildTex = null;
+            }
 
-            // An empty name returns after the free, so the old name and texture fields are left as
-            // they were.
+            // An empty name returns after the free, so the old name is left as it was.
             if ((name == null || name == string.Empty))
                 return;
             strGuildName = string.Format("{0} {1}", name, duty);
