@@ -8,7 +8,7 @@ namespace ComponentEngine
     /// </summary>
     public class Knuthran2
     {
-        public struct knuthran2_state_t
+        public class knuthran2_state_t
         {
             public UInt32 x0;
             public UInt32 x1;
