@@ -14,7 +14,7 @@ namespace ComponentEngine
         };
 
         public Minstd() { }
-        private uint minstd_get(minstd_state_t vstate)
+        private uint minstd_get(ref minstd_state_t vstate)
         {
 
             // A = 16807, M = 2147483647, Q = 127773 (m div a), R = 2836 (m mod a)
@@ -36,15 +36,15 @@ namespace ComponentEngine
 
             return vstate.x;
         }
-        private double minstd_get_double(minstd_state_t vstate)
+        private double minstd_get_double(ref minstd_state_t vstate)
         {
-            return minstd_get(vstate) / ((double)2147483647);
+            return minstd_get(ref vstate) / ((double)2147483647);
         }
 
         /// <summary>
         /// Zero is a fixed point of this generator, so a zero seed is replaced with 1.
         /// </summary>
-        private void minstd_set(minstd_state_t vstate, UInt32 s)
+        private void minstd_set(ref minstd_state_t vstate, UInt32 s)
         {
             if (s == 0)
                 s = 1;
