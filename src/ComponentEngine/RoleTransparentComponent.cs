@@ -469,11 +469,14 @@ namespace ComponentEngine
                             }
                         }
                     }
-                    // These defaults are always written after the search above, so every material
-                    // ends up using _MainColor with alpha 1.
-                    oldColors[i][j] = Color.white;
-                    colorProperty[i][j] = "_MainColor";
-                    defaultColorA[i][j] = 1;
+                    // These defaults are written when the search above found no property, so such
+                    // a material uses _MainColor with alpha 1.
+                    if (colorProperty[i][j] == null)
+                    {
+                        oldColors[i][j] = Color.white;
+                        colorProperty[i][j] = "_MainColor";
+                        defaultColorA[i][j] = 1;
+                    }
 
                 }
             }            
