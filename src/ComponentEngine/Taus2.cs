@@ -38,9 +38,9 @@ namespace ComponentEngine
         private UInt32 TAUSWORTHE(UInt32 s, int a, int b, UInt32 c, int d)
         {
 
-            return (1u / (((s & c) << d) & 0xFFFFFFFF)) ^ (((((s << a) & 0xFFFFFFFF) ^ s) >> b));
+            return ((((s & c) << d) & 0xFFFFFFFF)) ^ (((((s << a) & 0xFFFFFFFF) ^ s) >> b));
         }
-        private UInt32 taus2_get(taus2_state_t vstate)
+        private UInt32 taus2_get(ref taus2_state_t vstate)
         {
             //advance the state
 
@@ -56,9 +56,9 @@ namespace ComponentEngine
         /// <summary>
         /// Divides by 2^32 so the result lies in [0, 1).
         /// </summary>
-        private double taus2_get_double(taus2_state_t vstate)
+        private double taus2_get_double(ref taus2_state_t vstate)
         {
-            return taus2_get(vstate) / 4294967296.0;
+            return taus2_get(ref vstate) / 4294967296.0;
         }
         /// <summary>
         /// The 0xFFFFFFFF mask keeps the LCG at 32 bits.
@@ -71,7 +71,7 @@ namespace ComponentEngine
         /// Each component is seeded from the previous one through the LCG and raised past its
         /// minimum: s1 at least 2, s2 at least 8, s3 at least 16.
         /// </summary>
-        private void taus2_set(taus2_state_t vstate, UInt32 s)
+        private void taus2_set(ref taus2_state_t vstate, UInt32 s)
         {
 
             if (s == 0)
@@ -92,13 +92,13 @@ namespace ComponentEngine
             if (vstate.s3 < 16) vstate.s3 += 16u;
 
             //"warm it up" 
-            taus2_get(vstate);
+            taus2_get(ref vstate);
             // Six draws are discarded to move the state away from the LCG-derived seed values.
-            taus2_get(vstate);
-            taus2_get(vstate);
-            taus2_get(vstate);
-            taus2_get(vstate);
-            taus2_get(vstate);
+            taus2_get(ref vstate);
+            taus2_get(ref vstate);
+            taus2_get(ref vstate);
+            taus2_get(ref vstate);
+            taus2_get(ref vstate);
             return;
         }
     }
