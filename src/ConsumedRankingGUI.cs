@@ -94,11 +94,14 @@ public class ConsumedRankingGUI : IGUI
         TEMP_Y = (int)pam.GetGUIData().y + (int)pam.SonGUIRect.y;
         sliderControl = new SliderControl(new Rect(guiRes.rects[14].x + TEMP_X, guiRes.rects[14].y + TEMP_Y, guiRes.rects[14].width, guiRes.rects[14].height), Control.inputManager, pam.GetGUIData());
         // There is one claim for the whole tab, so its target is fixed at the first pack's first
-        // suit. act.packs must hold at least one pack with at least one suit, and act must not be
-        // null, since it is read here without a check.
+        // suit. When act has no such suit, the pack and suit ids keep their previous values. act
+        // must not be null, since it is read here without a check.
         act_id = act.id;
-        pack_id = act.packs[0].id;
-        set_id = act.packs[0].suits[0].id;
+        if (act.packs != null && act.packs.Length > 0 && act.packs[0].suits.Count > 0)
+        {
+            pack_id = act.packs[0].id;
+            set_id = act.packs[0].suits[0].id;
+        }
         sliderControl.SlideToTop();
 	}
 	//释放
