@@ -79,9 +79,8 @@ public class CreateRoleGUI : IGUI
         gdata.width = guiRes.width - 10;
         gdata.height = guiRes.height - 10;
 
-        // Count is read before the null check below, so a null class list throws here rather than
-        // being skipped.
-        int len = PlayerManager.CanCreateRoleList.Count;
+        // A null class list counts as zero rows, so the row setup below is skipped.
+        int len = PlayerManager.CanCreateRoleList != null ? PlayerManager.CanCreateRoleList.Count : 0;
         rectSelect = new Rect[len];
         rectUnSelect = new Rect[len];
         rectName = new Rect[len];
@@ -455,6 +454,10 @@ public class CreateRoleGUI : IGUI
 
     public void AddWeapon()
     {
+        if (PlayerManager.CanCreateRoleList == null)
+        {
+            return;
+        }
         Role ro = PlayerManager.CanCreateRoleList[curShowIndex];
     }
 
