@@ -55,13 +55,14 @@ public class DailyFirstPayGUI : IGUI
         gdata.height = guiRes.height;
 
         // When no daily-first-pay activity exists, act and suit stay null, and later code that
-        // reads suit or act.start_time has no guard for that.
+        // reads act.start_time has no guard for that. An activity without packs leaves only suit
+        // null, which the later code checks for.
         if (Control.rechargeAwardsManager.acts.TryGetValue((int)DailyType.DAILY_FIRST_PAY, out act))
         {
             image_1 = Resource.GetIcon(act.image_1, 1, 1);
             image_2 = Resource.GetIcon(act.image_2, 1, 1);
 
-            if (act.packs.Length > 0)
+            if (act.packs != null && act.packs.Length > 0)
             {
                 suit = act.packs[0].suits[0];
             }
@@ -81,7 +82,11 @@ public class DailyFirstPayGUI : IGUI
 
         // sideWidth is the distance the strip may scroll: every item past the first visible slot.
         // With 4 pas entries and 3 prizes it is (4 + 3 - 1) slot widths.
-        if (suit.prizes != null)
+        if (suit == null)
+        {
+            sideWidth = 0;
+        }
+        else if (suit.prizes != null)
         {
             // One pas entry is drawn outside the strip, but the extra slot for the initial view
             // makes the count come out as pas.Length + prizes.Length - 1 either way.
@@ -174,17 +179,20 @@ public class DailyFirstPayGUI : IGUI
 
             // The first pas entry is the headline reward, shown large on its own, so the strip
             // loop starts at index 1.
-            Graphics.DrawRewardInfo(guiRes.rects[20], suit.pas[0], false);
-            if (GUI.Button(guiRes.rects[20], string.Empty, CommonStyle.rectEmptyButtonStyle))
+            if (suit != null)
             {
-                this.selectReward = suit.pas[0];
-                GUIEvent((int)GuiEventType.View);
+                Graphics.DrawRewardInfo(guiRes.rects[20], suit.pas[0], false);
+                if (GUI.Button(guiRes.rects[20], string.Empty, CommonStyle.rectEmptyButtonStyle))
+                {
+                    this.selectReward = suit.pas[0];
+                    GUIEvent((int)GuiEventType.View);
+                }
+
+                GUI.Label(guiRes.rects[16], suit.pas[0].strName, CommonText.str20middleStyles[4]);//物品名
+
+                //数量
+                MyGUI.Label(guiRes.rects[8], act.packs[0].pack_value, CommonText.str22leftStyles[7]);
             }
-
-            GUI.Label(guiRes.rects[16], suit.pas[0].strName, CommonText.str20middleStyles[4]);//物品名
-
-            //数量
-            MyGUI.Label(guiRes.rects[8], act.packs[0].pack_value, CommonText.str22leftStyles[7]);
         }
 
         GUI.DrawTexture(guiRes.rects[5], guiRes.images[5]);
@@ -200,7 +208,7 @@ public class DailyFirstPayGUI : IGUI
             {
                 //创建内部物品
                 int temp = 0;
-                if (suit.pas != null)
+                if (suit != null && suit.pas != null)
                 {
                     for (int i = 1; i < suit.pas.Length; i++)
                     {
@@ -217,7 +225,7 @@ public class DailyFirstPayGUI : IGUI
                 }
 
                 //VIP奖励
-                if (suit.prizes != null)
+                if (suit != null && suit.prizes != null)
                 {
                     for (int i = 0; i < suit.prizes.Length; i++)
                     {
@@ -245,6 +253,12 @@ public class DailyFirstPayGUI : IGUI
             string.Format("<color={0}>{1}</color>\n{2}", 
             CommonText.strTextColors[(int)ColorType.Gray],
             act.des, actTimeDes), CommonText.str22leftStyles[0]);
+
+        // Without a pack there is no suit to claim or switch to, so the buttons are not drawn.
+        if (suit == null)
+        {
+            return;
+        }
 
         // times decides the claim button: 0 shows a disabled claim, a negative value shows already
         // claimed, and a positive value is the remaining count and the only state that can be
@@ -321,9 +335,10 @@ public class DailyFirstPayGUI : IGUI
             if (index != suitId)
             {
                 suitId = index;
-                // Swapping suit changes what the strip draws, but sideWidth is not recomputed
+                // Swapping suit changes what the strip draws, so sideWidth is recomputed
                 // here.
                 suit = act.packs[0].suits[index];
+                sideWidth = (suit.pas.Length + (suit.prizes != null ? suit.prizes.Length : 0) - 1) * guiRes.rects[18].width;
             }
         }
         else if (eventType == (int)GuiEventType.View)//查看物品
