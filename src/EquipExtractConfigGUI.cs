@@ -270,6 +270,8 @@ public class EquipExtractConfigGUI : IGUI
                         {
                             this.curSelectProps = PackageManager.listExtOrSellProps[i];
                             this.GUIEvent(GuiEventType.RemoveExtOrSell);
+                            GUI.EndGroup();
+                            GUI.EndGroup();
                             return;
                         }
                     }
@@ -285,6 +287,8 @@ public class EquipExtractConfigGUI : IGUI
                         {
                             this.curSelectProps = PackageManager.listExtOrSellProps[i];
                             this.GUIEvent(GuiEventType.AddExtOrSell);
+                            GUI.EndGroup();
+                            GUI.EndGroup();
                             return;
                         }
                     }
