@@ -249,8 +249,8 @@ public class FashionManager
                             }
                         }
                         FullScreenGUI fs = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.GUIName.FullScreenGUI);
-                        FashionStrengthenGUI fg = (FashionStrengthenGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
-                        PlayerEquipGUI pg = (PlayerEquipGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.PlayerEquipGUI);
+                        FashionStrengthenGUI fg = fs == null ? null : (FashionStrengthenGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
+                        PlayerEquipGUI pg = fs == null ? null : (PlayerEquipGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.PlayerEquipGUI);
                         if (fg != null && pg != null)
                         {
                             fg.SetTargetFashion(pg.iSelectIndex);
@@ -324,11 +324,13 @@ public class FashionManager
                                 }
                             }
                             FullScreenGUI fs = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.GUIName.FullScreenGUI);
-                            FashionStrengthenGUI fg = (FashionStrengthenGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
-                            // Assumes the full-screen GUI and its fashion child exist whenever a
-                            // combine reply arrives. Either missing throws here.
-                            fg.targetFashion = fd;
-                            fg.RefreshFashionsAttr();
+                            FashionStrengthenGUI fg = fs == null ? null : (FashionStrengthenGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
+                            // The window may have closed before the combine reply arrived.
+                            if (fg != null)
+                            {
+                                fg.targetFashion = fd;
+                                fg.RefreshFashionsAttr();
+                            }
                             break;
                         }
                     }
@@ -424,16 +426,19 @@ public class FashionManager
                                 Debuger.Log("--->强化时装成功");
                                 Debuger.Log("--->强化xiaohao_shuliang" + xiaohao_shuliang);
                                 FullScreenGUI fs = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.GUIName.FullScreenGUI);
-                                FashionStrengthenGUI fg = (FashionStrengthenGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
+                                FashionStrengthenGUI fg = fs == null ? null : (FashionStrengthenGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
                                 // The GUI's targetFashion is updated field by field as well, since
                                 // the GUI reads from it rather than from fd.
-                                fg.targetFashion.dress.qianghua_dengji = fd.dress.qianghua_dengji;
-                                if (fd.fashoinProperty != null)
-                                    fg.targetFashion.fashoinProperty = fd.fashoinProperty;
-                                fg.targetFashion.dress.xiaohao_type = fd.dress.xiaohao_type;
-                                fg.targetFashion.dress.xiaohao_shuliang = fd.dress.xiaohao_shuliang;
-                                fg.targetFashion.dress.needjuese_dengji = fd.dress.needjuese_dengji;
-                                fg.RefreshFashionsAttr();
+                                if (fg != null)
+                                {
+                                    fg.targetFashion.dress.qianghua_dengji = fd.dress.qianghua_dengji;
+                                    if (fd.fashoinProperty != null)
+                                        fg.targetFashion.fashoinProperty = fd.fashoinProperty;
+                                    fg.targetFashion.dress.xiaohao_type = fd.dress.xiaohao_type;
+                                    fg.targetFashion.dress.xiaohao_shuliang = fd.dress.xiaohao_shuliang;
+                                    fg.targetFashion.dress.needjuese_dengji = fd.dress.needjuese_dengji;
+                                    fg.RefreshFashionsAttr();
+                                }
                                 break;
                             }
                         }
@@ -636,7 +641,7 @@ public class FashionManager
                                 }
                             }
                             FullScreenGUI fs = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.GUIName.FullScreenGUI);
-                            FashionStrengthenGUI fg = (FashionStrengthenGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
+                            FashionStrengthenGUI fg = fs == null ? null : (FashionStrengthenGUI)fs.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
                             if (fg != null)
                                 fg.ResetWeartestFashion();
                             break;
@@ -705,10 +710,11 @@ public class FashionManager
                         if (fd.iPosition == returnBuwei)
                         {
                             FullScreenGUI fg = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.GUIName.FullScreenGUI);
-                            FashionStrengthenGUI f = (FashionStrengthenGUI)fg.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
+                            FashionStrengthenGUI f = fg == null ? null : (FashionStrengthenGUI)fg.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
                             // Resets the GUI's selection to the first entry, because the list it
                             // indexes is about to shrink.
-                            f.selectIndex = 0;
+                            if (f != null)
+                                f.selectIndex = 0;
                             fd.activeLevel = fashionLevel;
                             if (fashoinProperty != null)
                                 fd.fashoinProperty = fashoinProperty;
@@ -1149,9 +1155,9 @@ public class FashionManager
     public void CalculateFashionScore()
     {
         iFashionScore = 0;
-        // fashionDress must not be null here. Every caller runs after InitFashionDress or a server
-        // reply.
-        for (int i = 0; i < fashionDress.Length; i++)
+        // fashionDress may be null here, for example after Reset with no worn outfits, and then the
+        // score is 0.
+        for (int i = 0; fashionDress != null && i < fashionDress.Length; i++)
         {
             if (fashionDress[i].fashoinProperty != null && fashionDress[i].fashoinProperty.Count > 0)
             {
