@@ -270,8 +270,9 @@ public class FashionStrengthenGUI : IGUI
 	}   
 	
 	/// <summary>
-	/// selectIndex is set from whichever list holds the equipped id, left first. If the id is found
-	/// in neither list, selectIndex keeps its old value and CalcSlide is not called.
+	/// selectIndex is set from the list shown by the current tab (owned list on the owned tab,
+	/// otherwise the exchange list) when it holds the equipped id. If that list does not hold
+	/// the id, selectIndex goes back to 0 and CalcSlide is not called.
 	/// </summary>
 	private void SetCurrentIndex()
 	{
@@ -287,7 +288,7 @@ public class FashionStrengthenGUI : IGUI
 			return;
 		}
 		
-		if (leftfashions !=null &&leftfashions.Count>0)
+		if (leftfashions !=null &&leftfashions.Count>0 && iCurSelectGrid == 1)
 		{
 			for (int i = 0; i <leftfashions.Count ; i++)
 			{
@@ -300,7 +301,7 @@ public class FashionStrengthenGUI : IGUI
 			}
 		}
 		
-		if (rightfashions !=null && rightfashions.Count>0)
+		if (rightfashions !=null && rightfashions.Count>0 && iCurSelectGrid != 1)
 		{
 			for (int i = 0; i <rightfashions.Count ; i++)
 			{
@@ -313,8 +314,8 @@ public class FashionStrengthenGUI : IGUI
 			}
 		}
 		
-		
-		
+		// An index kept from another list or slot may be past the end of the shown list.
+		selectIndex = 0;
 	}
 
 	/// <summary>
