@@ -103,14 +103,14 @@ public class FirstChargeGUI : IGUI
         gdata.x = (Screen.width - gdata.width) / 2;
         gdata.y = (Screen.height - gdata.height) / 2;
 
-        // Activity key 1 is the one this panel shows. If it is missing, act and suit stay null,
-        // and later code that reads suit or act without a check will throw.
+        // Activity key 1 is the one this panel shows. If it is missing or has no
+        // packs, suit (and maybe act) stays null; the code below checks for that.
         if (Control.rechargeAwardsManager.acts.TryGetValue(1, out act))
         {
             image_1 = Resource.GetIcon(act.image_1_2);
             image_2 = Resource.GetIcon(act.image_2_2);
 
-            if (act.packs.Length > 0)
+            if (act.packs != null && act.packs.Length > 0)
             {
                 suit = act.packs[0].suits[0];
             }
@@ -123,7 +123,11 @@ public class FirstChargeGUI : IGUI
         // Rounds the combined reward count up to whole rows. Example: 5 items + 2 prizes with 4
         // per line gives (7+3)/4 = 2 rows, times the cell height. Integer division does the
         // ceiling.
-        if (suit.prizes != null)
+        if (suit == null)
+        {
+            sideHeight = 0;
+        }
+        else if (suit.prizes != null)
         {
             sideHeight = (suit.pas.Length + suit.prizes.Length + REWARD_COUNT_PER_LINE - 1) / REWARD_COUNT_PER_LINE * guiRes.rects[11].height;
         }
@@ -195,8 +199,11 @@ public class FirstChargeGUI : IGUI
 
         // Frees the icons by the keys Init loaded them with; act must still be set here, so this
         // runs before act is cleared.
-        Resource.FreeIcon(act.image_1_2);
-        Resource.FreeIcon(act.image_2_2);
+        if (act != null)
+        {
+            Resource.FreeIcon(act.image_1_2);
+            Resource.FreeIcon(act.image_2_2);
+        }
         image_1 = null;
         image_2 = null;
 
@@ -397,7 +404,7 @@ public class FirstChargeGUI : IGUI
                 return;
             }
         }
-        else if (act.packs[0].times > 0)
+        else if (suit != null && act.packs[0].times > 0)
         {
             if (GUI.Button(guiRes.rects[1], string.Empty, CommonStyle.buttonStyle41))
             {
@@ -406,7 +413,7 @@ public class FirstChargeGUI : IGUI
             }
             MyGUI.Label(guiRes.rects[1], "领取奖励", CommonText.str28middleStyles[0], 1);
         }
-        else if (act.packs[0].times == 0)
+        else if (suit == null || act.packs[0].times == 0)
         {
 			Graphics.DrawGrayTexture(guiRes.rects[1], tempImage);
             MyGUI.Label(guiRes.rects[1], "领取", CommonText.str28middleStyles[0], 1);
