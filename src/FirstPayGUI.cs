@@ -69,7 +69,7 @@ public class FirstPayGUI : IGUI
             image_1 = Resource.GetIcon(act.image_1);
             image_2 = Resource.GetIcon(act.image_2);
 
-            if (act.packs.Length > 0)
+            if (act.packs != null && act.packs.Length > 0)
             {
                  suit = act.packs[0].suits[0];
             }
@@ -86,7 +86,9 @@ public class FirstPayGUI : IGUI
         // pas[0] is drawn apart from the strip, so the strip holds pas.Length - 1 + prizes.Length
         // cells. The scroll range is that count minus one visible cell, times the cell width.
         // Example: 4 rewards and 2 prizes give 5 cells, so 4 cell widths of scroll.
-        if (suit.prizes != null)
+        if (suit == null)
+            sideWidth = 0;
+        else if (suit.prizes != null)
             sideWidth = (suit.pas.Length + suit.prizes.Length - 1) * guiRes.rects[18].width;
         else
             sideWidth = (suit.pas.Length - 1) * guiRes.rects[18].width;
@@ -160,7 +162,7 @@ public class FirstPayGUI : IGUI
     private void ShowArea()
     {
         Graphics.DrawTextureWithPixBorder(guiRes.rects[15], guiRes.images[15], 10);
-        if (act != null)
+        if (suit != null)
         {
             GUI.DrawTexture(guiRes.rects[6], image_1);
             GUI.DrawTexture(guiRes.rects[14], image_2);
@@ -177,6 +179,8 @@ public class FirstPayGUI : IGUI
 
         GUI.DrawTexture(guiRes.rects[5], guiRes.images[5]);
         GUI.Label(guiRes.rects[7], "首充", CommonText.str26middleStyles[4]);
+        if (suit == null)
+            return;
 
         GUI.BeginGroup(guiRes.rects[9]);
         GUI.BeginGroup(new Rect(sliderW, 0, sideWidth + guiRes.rects[9].width, guiRes.rects[9].height));
@@ -291,6 +295,11 @@ public class FirstPayGUI : IGUI
             {
                 suitId = newSuitId;
                 suit = act.packs[0].suits[newSuitId];
+                if (suit.prizes != null)
+                    sideWidth = (suit.pas.Length + suit.prizes.Length - 1) * guiRes.rects[18].width;
+                else
+                    sideWidth = (suit.pas.Length - 1) * guiRes.rects[18].width;
+                sliderW = 0;
             }
         }
         else if (eventType == (int)GUIEventCode.VIEW)
