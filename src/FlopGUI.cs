@@ -165,8 +165,9 @@ public class FlopGUI : IGUI
             int iAutoTime = iFreeFlopTime;
             for (int i = 0; i < awardData.Length; ++i)
             {
-                if (awardData[i].isOpenState == false)
+                if (awardData[i].isOpenState == false && awardData[i].waitForFlopResult == false && awardData[i].hadGetAward == false)
                 {
+                    awardData[i].waitForFlopResult = true;
                     FubenManager.HandleFlop(true, 0, (byte)i, null);
                     iAutoTime--;
                     if (iAutoTime <= 0)
