@@ -168,8 +168,8 @@ public class FubenInfoGUI : IGUI
 	
 	public void Action()
 	{
-		// A null guiData does not return here, so the outside-click check still runs after Close.
-		if(guiData!=null && !guiData.isFocus)
+		// A null guiData returns here, so the outside-click check does not run after Close.
+		if(guiData==null || !guiData.isFocus)
 			return;
 	
 	
