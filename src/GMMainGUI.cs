@@ -299,6 +299,8 @@ public class GMMainGUI : IGUI
                 {
                     this.groupID = pair.Value;
                     GUIEvent(4);
+                    GUI.EndGroup();
+                    GUI.EndGroup();
                     return;
                 }
                 i++;
@@ -309,6 +311,8 @@ public class GMMainGUI : IGUI
             if (GUI.Button(new Rect(0, 0, serialBtnWidth, itemBtnHeight), "返回到命令分类列表", returnBtnStyle))
             {
                 GUIEvent(5);
+                GUI.EndGroup();
+                GUI.EndGroup();
                 return;
             }
 
@@ -318,6 +322,8 @@ public class GMMainGUI : IGUI
                 {
                     this.commandID = pair.Value;
                     GUIEvent(4);
+                    GUI.EndGroup();
+                    GUI.EndGroup();
                     return;
                 }
                 i++;
@@ -451,13 +457,12 @@ public class GMMainGUI : IGUI
                 }
             }
 
-            // A search made while commands are already listed only refills the list. The scroll
-            // and height reset is done only when coming from the category list.
+            // Every search refills the list, so the scroll and height are always reset.
+            this.sliderY_1 = 0f;
+            isNeedCalcHeight_1 = true;
             if(UI_FLAG==1)
             {
-                this.sliderY_1 = 0f;
                 UI_FLAG = 2;
-                isNeedCalcHeight_1 = true;
             }
         }
         else if (eventType == 3)
