@@ -405,6 +405,7 @@ public class GameStoryGUI:IGUI
 					{
 						storyInfo.picAndWordsInfos[iCurPicIndex].isPicShow = true;		//将下一张图片的是否显示置为true
 					}
+					if(iCurPicIndex >= storyInfo.picAndWordsInfos.Length) return;
 				}
 			}
 			
