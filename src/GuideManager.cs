@@ -43,6 +43,10 @@ public class GuideManager
 		} else if (eventIndex == 2) {
 			currentGuideData = this.guideData3;
 		}
+		if (currentGuideData == null) {
+			Disable ();
+			return;
+		}
 		Enable (0);
 	}
 	public void StartGuide (string name, int eventIndex)
