@@ -1375,9 +1375,12 @@ public static class GuildManager
                         ChatSystemManager.HandleLoaclMessage(string.Format("{0}被您请出公会", ChatMessage.PlayerString(player_id, player_name)));
                         if (player_guild != null)
                         {
-                            // The operator's count is lowered here, and again below if the member
-                            // list is cached, so it can drop by 2 for one kick.
-                            player_guild.current_members_num -= 1;
+                            // The operator's count is lowered here only when the member list isn't
+                            // cached; otherwise the cache update below lowers it.
+                            if (!guilds_member_cache.ContainsKey(player_guild.id))
+                            {
+                                player_guild.current_members_num -= 1;
+                            }
                         }
                     }
                     else if (player_id == PlayerManager.player.id)
@@ -1815,6 +1818,7 @@ public static class GuildManager
                 guild_treasury_items.Add(item);
             }
             guild_treasury_logs.Clear();
+            is_dirty = true;
             num = msg.GetShort();
             for (int i = 0; i < num; i++)
             {
@@ -2875,9 +2879,10 @@ public static class GuildManager
             item.rare_flag = (byte)msg.GetByte();
             log.treasury_items.Add(item);
         }
-        // The new log is appended, but is_dirty isn't set, so GuildTreasuryLogHeight keeps
-        // returning the old total.
+        // The new log is appended and is_dirty is set, so GuildTreasuryLogHeight recounts the
+        // total.
         guild_treasury_logs.Add(log);
+        is_dirty = true;
 
         ChatSystemManager.HandleLoaclMessage(log.Content);
     }
