@@ -130,6 +130,8 @@ public class HelperScheduleGUI : IGUI {
                             Control.guiManager.CloseGUI(1101);
                             // The helper main window (1101) has just been closed and this panel
                             // freed, so drawing stops at once instead of touching freed resources.
+                            GUI.EndGroup();
+                            GUI.EndGroup();
                             return;
                         }
 
