@@ -1109,8 +1109,8 @@ public class HeroSoulGUI : IGUI
         }
     }
     /// <summary>
-    /// Same +1 offset as the editor. A click on an empty slot still sets iClickSkillIndex to an
-    /// index past the array, and SetSelectSkill would then index out of range.
+    /// Same +1 offset as the editor. A click on an empty slot is ignored, so iClickSkillIndex
+    /// always points at an entry of the array.
     /// </summary>
     void DrawSkillData(PlayerSkill[] items)
     {
@@ -1179,7 +1179,7 @@ public class HeroSoulGUI : IGUI
             {
                 GUI.DrawTexture(skillIconRect[i], playerSkillRes.images[29]);
             }
-            if (GUI.Button(skillIconRect[i], string.Empty, GUIStyle.none))
+            if (GUI.Button(skillIconRect[i], string.Empty, GUIStyle.none) && j < items.Length)
             {
                 iClickSkillIndex = j;
                 GUIEvent(100);
@@ -1349,7 +1349,7 @@ public class HeroSoulGUI : IGUI
         {
             for (int i = 0; i < skillIconRect.Length; i++)
             {
-                if (skillIconRect[i].Contains(position))
+                if (skillIconRect[i].Contains(position) && i + 1 < playerSkills.Count)
                 {
                     // Bar slot i shows playerSkills[i + 1], because index 0 is never shown (see
                     // DrawEditorSkill). The +1 keeps the drag index on the same entry as the icon.
