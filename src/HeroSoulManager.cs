@@ -454,7 +454,10 @@ public class HeroSoulManager
                     {
                         // old_id is another slot reported by the server, and -1 means none. That
                         // slot ends with skill_id -1 and empty text.
-                        skillEffectDesc[slotDic[old_id].skill_id] = string.Empty;
+                        if (slotDic[old_id].skill_id != new_skill_id)
+                        {
+                            skillEffectDesc[slotDic[old_id].skill_id] = string.Empty;
+                        }
 
                         slotDic[old_id].skill_id = -1;
                         slotDic[old_id].effect_desc = string.Empty;
