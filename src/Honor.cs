@@ -38,7 +38,7 @@ public class Honor
         get
         {
             // 若已佩戴且为临时称号,那么显示为本地计算的倒计时
-            return (!locked) ? (left_time - (Time.time - start_time)) : left_time;
+            return (!locked && left_time != -1 && start_time >= 0) ? (left_time - (Time.time - start_time)) : left_time;
         }
     }
 
