@@ -244,9 +244,16 @@ public class HonorShowGUI : IGUI
                             HonorSlot slot3 = null;
                             if (slot2 == null)
                             {
+                                slot3 = honor_slots.Find(
+                                    delegate(HonorSlot item)
+                                    {
+                                        return (item.honors[0] != null && item.honors[0].type != EHonorType.Exclusive) ||
+                                            (item.honors[1] != null && item.honors[1].type != EHonorType.Exclusive);
+                                    });
+
                                 //查找有可以存放可拼接的称号的slot
                                 //分别优先查找空槽和具有Exclusive类型的称号的slot
-                                for (int k_j = 0; k_j < honor_slots.Count; k_j++)
+                                for (int k_j = 0; slot3 == null && k_j < honor_slots.Count; k_j++)
                                 {
                                     if (honor_slots[k_j].honors[0] == null && honor_slots[k_j].honors[1] == null)
                                     {
