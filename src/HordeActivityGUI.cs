@@ -61,8 +61,8 @@ public class HordeActivityGUI : IGUI
 		TEMP_X = (int)hordeMainGUI.GetGUIData().x + (int)this.hordeMainGUI.SonGUIRect.x;
 		TEMP_Y = (int)hordeMainGUI.GetGUIData().y + (int)this.hordeMainGUI.SonGUIRect.y;
 		
-		// totalHeight is set only if activitys is already filled at this point. Each row is
-		// rects[48].height tall, so 5 activities at 80 each give 400.
+		// totalHeight is set here if activitys is already filled, and again by InitData when the
+		// reply arrives. Each row is rects[48].height tall, so 5 activities at 80 each give 400.
 		Control.hordeManager.HandleHordeActivityInit(true , null);
 		if(activitys != null){
 			this.totalHeight = activitys.Length*guiRes.rects[48].height;
@@ -136,7 +136,7 @@ public class HordeActivityGUI : IGUI
 			GUI.BeginGroup(this.guiRes.rects[47]);
 			
 			//滑动区域开始
-			GUI.BeginGroup(new Rect(0,this.y, this.guiRes.rects[47].width, guiRes.rects[47].height));
+			GUI.BeginGroup(new Rect(0,this.y, this.guiRes.rects[47].width, guiRes.rects[47].height + activitys.Length*guiRes.rects[48].height));
 			for(int i = 0; i < activitys.Length; i++){
 				// Row rects are stored in window coordinates but drawn inside a group placed at
 				// rects[47], so its origin is subtracted. With rects[47].y=60, row height 80 and
@@ -294,6 +294,7 @@ public class HordeActivityGUI : IGUI
 				activity.context = reMsg.GetString();
 				this.activitys[i] = activity;
 			}
+			this.totalHeight = activitys.Length*guiRes.rects[48].height;
 		}
 		// Runs even when the count is zero or less, which reloads icons for any array already
 		// held.
