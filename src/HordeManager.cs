@@ -263,7 +263,10 @@ public class HordeManager
 								buffer.icon = reMsg.GetString();
 								buffer.des = reMsg.GetString();
 								Debuger.Log("<color=green>b.des：</color>" + buffer.des);
-								horde.buffers[j] = buffer;
+								if (j < horde.buffers.Length)
+								{
+									horde.buffers[j] = buffer;
+								}
 							}
 						}
 
@@ -448,7 +451,7 @@ public class HordeManager
 					PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -diamondValue, 1);
 					HordeMainGUI m = (HordeMainGUI)Control.guiManager.FindGUI(1251);
 					// A transfer resets join days to 0 and loyalty level to 1 in the overview.
-					if (m.hordeOverViewGUI != null)
+					if (m != null && m.hordeOverViewGUI != null)
 					{
 						m.hordeOverViewGUI.transCost = transCost;
 						m.hordeOverViewGUI.rongyuValue = rongyuValue;
@@ -664,9 +667,9 @@ public class HordeManager
 			{
 				case 0:
 					HordeMainGUI h = (HordeMainGUI)Control.guiManager.FindGUI(1251);
-					// The faction main window is assumed open here. Its welfare page receives the
-					// rest of the reply.
-					if (h.hordeWelfareGUI != null)
+					// Only if the faction main window is still open does its welfare page receive
+					// the rest of the reply.
+					if (h != null && h.hordeWelfareGUI != null)
 					{
 						h.hordeWelfareGUI.InitData(reMsg);
 					}
@@ -866,10 +869,10 @@ public class HordeManager
 			switch (result)
 			{
 				case 0:
-					// The faction main window is assumed open here. Its activity page parses the
-					// rest of the reply.
+					// Only if the faction main window is still open does its activity page parse
+					// the rest of the reply.
 					HordeMainGUI h = (HordeMainGUI)Control.guiManager.FindGUI(1251);
-					if (h.hordeActivityGUI != null)
+					if (h != null && h.hordeActivityGUI != null)
 					{
 						h.hordeActivityGUI.InitData(reMsg);
 					}

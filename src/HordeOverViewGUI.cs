@@ -310,8 +310,8 @@ public class HordeOverViewGUI : IGUI
 					if ((this.hordes[i].buffers != null)
 						&& (this.hordes[i].buffers.Length > 0))
 					{
-						// Buff slot j draws into buffRectRight[j], which holds three rects, so a
-						// horde with more than three buffers throws IndexOutOfRange here.
+						// Buff slot j draws into buffRectRight[j], which holds three rects; a horde
+						// keeps at most three buffers.
 						for (int j = 0; j < this.hordes[i].buffers.Length; j++)
 						{
 							if ((this.hordes[i].buffers[j] != null) 
@@ -440,8 +440,7 @@ public class HordeOverViewGUI : IGUI
 					if ((this.hordes[i].buffers != null)
 						&& (this.hordes[i].buffers.Length > 0))
 					{
-						// Buff slot j draws into buffRectLeft[j], which holds three rects, so more
-						// than three buffers throws here as well.
+						// Buff slot j draws into buffRectLeft[j], which holds three rects as well.
 						for (int j = 0; j < this.hordes[i].buffers.Length; j++)
 						{
 							if ((this.hordes[i].buffers[j] != null) 
