@@ -56,9 +56,8 @@ public class HordeTreasureGUI:IGUI
 		// scroll bar.
 		logWidth = guiRes.rects[32].width-16;
 		
-		// The treasury request goes out before totalHeight is computed. So totalHeight stays 0
-		// unless hordeTreasure is already filled by this point, and InitData does not recompute
-		// it.
+		// The treasury request goes out before totalHeight is computed. InitData recomputes
+		// totalHeight when the reply arrives.
 		Control.hordeManager.HandleHordeTreasureInit(true,null);
 		if(hordeTreasure!=null && hordeTreasure.props != null)
 		{
@@ -196,7 +195,7 @@ public class HordeTreasureGUI:IGUI
 			GUI.Label(guiRes.rects[51], hordeTreasure.costRongyu + "/" + PlayerManager.player.iRongYu, CommonText.str20middleStyles[5]);
 			if(hordeTreasure.props!=null){
 				GUI.BeginGroup(guiRes.rects[27]);
-				GUI.BeginGroup(new Rect(0,y, guiRes.rects[27].width,guiRes.rects[27].height));
+				GUI.BeginGroup(new Rect(0,y, guiRes.rects[27].width,guiRes.rects[27].height + hordeTreasure.props.Count*guiRes.rects[26].height));
 				for(int i=0;i<hordeTreasure.props.Count;i++)
 				{
 					// Row rects are stored in window coordinates. Subtracting the list area origin
@@ -439,6 +438,7 @@ public class HordeTreasureGUI:IGUI
 			}
 			
 		}
+		totalHeight = hordeTreasure.props != null ? hordeTreasure.props.Count*guiRes.rects[26].height : 0;
 		// Icons for the new list are loaded here. Icons from the previous list are not freed by
 		// this method.
 		LoadIcon();
