@@ -170,7 +170,7 @@ public class HordeWelfareGUI : IGUI
             //滑动列表控件组
             GUI.BeginGroup(guiRes.rects[(int)Rects.R47]);
             //拖动的组
-            GUI.BeginGroup(new Rect(0, y, guiRes.rects[(int)Rects.R47].width, guiRes.rects[(int)Rects.R47].height));
+            GUI.BeginGroup(new Rect(0, y, guiRes.rects[(int)Rects.R47].width, guiRes.rects[(int)Rects.R47].height + hordeWelfare.Length * guiRes.rects[(int)Rects.R48].height));
             for (int i = 0; i < hordeWelfare.Length; i++)
             {
                 // Row controls use rects laid out in whole-window coordinates, so the list rect
@@ -281,6 +281,7 @@ public class HordeWelfareGUI : IGUI
                 temp.npcID = reMsg.GetInt();//npcID
                 hordeWelfare[i] = temp;
             }
+            totalHeight = hordeWelfare.Length * guiRes.rects[(int)Rects.R48].height;
         }
         LoadIcon();
     }
