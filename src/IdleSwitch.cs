@@ -59,7 +59,19 @@ public class IdleSwitch : MonoBehaviour
                 }
 
                 // 事件的形参一定要属int型哦
-                clip.clip.AddEvent(anime);
+                bool hasEvent = false;
+                foreach (AnimationEvent evt in clip.clip.events)
+                {
+                    if (evt.functionName == anime.functionName)
+                    {
+                        hasEvent = true;
+                        break;
+                    }
+                }
+                if (!hasEvent)
+                {
+                    clip.clip.AddEvent(anime);
+                }
             }
 
 

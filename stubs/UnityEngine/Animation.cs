@@ -10,11 +10,13 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+
+		public AnimationEvent[] events => eventList.ToArray();
 
 		public float length { get; internal set; }
 
-		public void AddEvent(AnimationEvent evt) => events.Add(evt);
+		public void AddEvent(AnimationEvent evt) => eventList.Add(evt);
 	}
 
 	public class AnimationEvent
