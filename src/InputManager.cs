@@ -355,7 +355,7 @@ public class InputManager : MonoBehaviour
 		}
 		else if(Input.touchCount == 1)
 		{
-			if (timeTouchCount < 0.3)
+			if (Input.GetTouch(0).phase == TouchPhase.Ended && timeTouchCount < 0.3)
 			{
 				return true;
 			}
