@@ -387,8 +387,9 @@ public class InstallManager : MonoBehaviour {
 		
 		if(sr != null)
 		{
-			// An empty build.dat makes ReadLine return null and this line throw.
-			string ver = sr.ReadLine().Trim();
+			// An empty build.dat makes ReadLine return null, which is read as an empty version.
+			string line = sr.ReadLine();
+			string ver = line == null ? "" : line.Trim();
 			
 			sr.Close();
 
