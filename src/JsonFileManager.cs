@@ -133,5 +133,9 @@ public static class JsonFileManager
     {
         load_req.OnAssetLoadFailed(e.Message);
     }
+    catch(Newtonsoft.Json.JsonException e)
+    {
+        load_req.OnAssetLoadFailed(e.Message);
+    }
   }
 }
