@@ -58,7 +58,7 @@ public class KillMonstersGUI : IGUI
             killMonster = Control.prerogativeActivityManager.killMonster;
             // The scroll height assumes one fixed-height row per array slot, null slots included,
             // so a skipped null task still leaves an empty gap in the list.
-            this.fTotalHeight = killMonster.killMonsterTasks.Length * guiRes.rects[25].height;
+            this.fTotalHeight = killMonster.killMonsterTasks != null ? killMonster.killMonsterTasks.Length * guiRes.rects[25].height : 0f;
             LoadIcon();
             drawFlag = true;
         }
