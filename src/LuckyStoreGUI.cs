@@ -450,7 +450,8 @@ public class LuckyStoreGUI : IGUI
 
             // The transparent button covers the whole slot and is placed after the drawing, so
             // clicking anywhere on the slot opens the item view.
-            if (GUI.Button(rectLuckyRewards[i], string.Empty, CommonStyle.rectEmptyButtonStyle))
+            if (GUI.Button(rectLuckyRewards[i], string.Empty, CommonStyle.rectEmptyButtonStyle) &&
+                BusinessManager.LuckyStoreProps != null && BusinessManager.LuckyStoreProps[i] != null)
             {
                 iSelectPropsID = BusinessManager.LuckyStoreProps[i].iPropsId;
                 GUIEvent((int)LuckyStoreGUIButtonEvent.VIEW);
