@@ -232,12 +232,12 @@ public class MapGUI : IGUI
         if (gdata != null && gdata.isShow && gdata.isFocus)
         {
             Vector2 mousePos = Control.inputManager.ScaledScreenMousePosition;
-            if (Control.inputManager.GetMouseButtonDown(0))
+            if (!isShowDes && Control.inputManager.GetMouseButtonDown(0))
             {
-                // Click position relative to the map area. The horizontal scroll offset ox is
-                // subtracted, but the vertical offset oy is not.
+                // Click position relative to the map area. The horizontal scroll offset ox and
+                // the vertical offset oy are both subtracted.
                 float mx = mousePos.x - gdata.x - guiRes.rects[3].x - ox;
-                float my = mousePos.y - gdata.y - guiRes.rects[3].y;
+                float my = mousePos.y - gdata.y - guiRes.rects[3].y - oy;
                 // Clicks outside the picture's width and height are ignored.
                 if (mx > 0 && my > 0 && mx < mapPicWidth && my < mapPicHeight)
                 {
@@ -762,12 +762,16 @@ public class MapGUI : IGUI
             }
         }
 
-        // The arrow uses the last computed player pixel position and rotates by the player's yaw.
+        // When there is a player transform, the arrow uses the last computed player pixel
+        // position and rotates by the player's yaw.
+        if (minimap.playerPos != null)
+        {
         float vx = px + ox;
         float vy = py + oy;
         Graphics.DrawRotateTexture(new Rect(vx - CommonTexture2.playerLogoWidth / 2,
             vy - CommonTexture2.playerLogoHeight / 2,
             CommonTexture2.playerLogoWidth, CommonTexture2.playerLogoHeight),
             minimap.playerPos.eulerAngles.y, CommonTexture2.playerLogo);
+        }
     }
 }
