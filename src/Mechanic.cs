@@ -37,11 +37,11 @@ public class Mechanic
     public static bool IsInterruptSteal(int curMechanic)
     {
         bool bNoSteal = false;
-        // Returns true as soon as any one of these three flags is clear; it is false only when all
-        // three are set.
-        bNoSteal = bNoSteal || (MECHANIC_DINGSHEN & curMechanic) == 0;
-        bNoSteal = bNoSteal || (MECHANIC_CHENMO & curMechanic) == 0;
-        bNoSteal = bNoSteal || (MECHANIC_HUNSHUI & curMechanic) == 0;
+        // Returns true as soon as any one of these three flags is set; it is false only when all
+        // three are clear.
+        bNoSteal = bNoSteal || (MECHANIC_DINGSHEN & curMechanic) != 0;
+        bNoSteal = bNoSteal || (MECHANIC_CHENMO & curMechanic) != 0;
+        bNoSteal = bNoSteal || (MECHANIC_HUNSHUI & curMechanic) != 0;
 
         return bNoSteal;
     }
