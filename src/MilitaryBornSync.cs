@@ -329,9 +329,9 @@ public class MilitaryBornSync : BornSync
                     target = DomeUnitBuilder.BuildMonsterUnit(iRealId, bigType, iCamp, character, 0);
                     target.AddComponent<CombatPartComponent>();
 
-					if (needFindMaster.ContainsKey(iBaseId)) {
-						DomeSceneCore.Instance.RemoveUnit(iRealId);
-						needFindMaster.Remove(iBaseId);
+					if (needFindMaster.ContainsKey(iMaster)) {
+						DomeSceneCore.Instance.RemoveUnit(needFindMaster[iMaster].iRealId);
+						needFindMaster.Remove(iMaster);
 					}	
 
                     MilitaryBornSync.SetUnitData(ref target, this);
@@ -353,7 +353,7 @@ public class MilitaryBornSync : BornSync
                     }
                     else
                     {
-						needFindMaster.Add(iBaseId, target);
+						needFindMaster.Add(iMaster, target);
                     }
 
                     Utils.ChangeSkinColor(character, skinColor);
