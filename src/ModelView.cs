@@ -27,6 +27,7 @@ public class ModelView
 	
 	// 当前屏中渲染的数量
 	private static int InstanceCount = 0;
+	private static int NextInstanceID = 0;
 
 	#region 可拖动代码
 	private Vector3 lastMousePos = Vector3.zero;
@@ -45,10 +46,10 @@ public class ModelView
 	/// </summary>
 	public ModelView(Rect screenRect, GameObject gameObject, float modelDistance = 5.5f, ViewMode viewMode = ViewMode.ViewPortMode, float modelHeight = 0.7f, int rt_width = 512, int rt_height = 512)
 	{
-		// Ids come from a running counter decremented in Free, so after frees a later view can
-		// reuse an id still held by a live one.
-		currInstaceID = InstanceCount++;		// 显示相同的模型等效为实例化一个新对象        
-
+		InstanceCount++;		// 显示相同的模型等效为实例化一个新对象        
+		// Ids come from a counter that only grows, so a later view never reuses an id still held
+		// by a live one.
+		currInstaceID = NextInstanceID++;
         this.viewMode = viewMode;
 		// Falls back to viewport rendering when the device lacks render textures or the default
 		// format.
