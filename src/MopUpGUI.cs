@@ -271,9 +271,9 @@ public class MopUpGUI : IGUI
                 iCanTime = Mathf.Clamp(iCanTime, 0, 5);
             }
 
-            // On a refresh (reset true) the player's current choice is kept. Otherwise the default
-            // is one run when at least one run is possible, and none when it is not.
-            if (!reset) iSelectType = (byte)(iCanTime >= 1 ? 1 : 0);
+            // On a refresh (reset true) the player's current choice is kept while it is still
+            // possible. Otherwise the default is one run when at least one run is possible, and none when it is not.
+            if (!reset || iSelectType > iCanTime) iSelectType = (byte)(iCanTime >= 1 ? 1 : 0);
         }
     }
 
