@@ -973,10 +973,9 @@ public class MountGUI : IGUI {
                     if (selectForeverE)
                     {
                         // A permanent evolution of form n is blocked while form n-1 is owned only
-                        // for a time. The check uses iClickMv, the last slot clicked, while the
-                        // request sends iSelectMv.
-                        if (iClickMv != 0){ 
-                            if(selectMount.visualize != null && selectMount.visualize.Length > iClickMv - 1 && selectMount.visualize[iClickMv - 1].fSurTime != -1)
+                        // for a time. The check uses iSelectMv, the same target the request sends.
+                        if (iSelectMv != 0){ 
+                            if(selectMount.visualize != null && selectMount.visualize.Length > iSelectMv - 1 && selectMount.visualize[iSelectMv - 1].fSurTime != -1)
                             {
                                 Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "请先永久拥有上一形态!", false));
                                 return;
