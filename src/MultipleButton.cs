@@ -174,9 +174,8 @@ public class MultipleButton
 				}
 			}
 			// Release happens when no touch is beginning or holding inside the rect. Choice
-			// buttons flip state here, and they flip once for every such frame while touches
-			// continue.
-			if (flag)
+			// buttons flip state here, once for each press.
+			if (flag && this.isClick)
 			{
 				this.isClick = false;
 				if (this.type == MultipleButton.TYPE_CHOICE)
