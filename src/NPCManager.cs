@@ -179,12 +179,20 @@ public class NPCManager
     }
 
     /// <summary>
-    /// Removes only from allNS, so the refid entry stays and ExistNPC keeps reporting the NPC.
+    /// Removes the NPC from allNS and drops the refid entry that points to it.
     /// </summary>
     public void DelNPC(long id)
     {
         if (allNS.ContainsKey(id))
             allNS.Remove(id);
+        foreach (KeyValuePair<int, long> kv in allNSRefid)
+        {
+            if (kv.Value == id)
+            {
+                allNSRefid.Remove(kv.Key);
+                break;
+            }
+        }
     }
 
     public void DelAllNPC()
