@@ -363,6 +363,7 @@ public class NoviceGuideManager
             }
             else                //没有被引导的物品===    
             {
+                gp = null;
                 if (!PlayerManager.isInScene)
                 {
                     continue;
@@ -393,9 +394,9 @@ public class NoviceGuideManager
         }
         if (p != null)
         {
-            // gp holds the last table row looked at. It is only cleared after the check whether
-            // this pick came from the table, because equipment that is not in the table can follow
-            // a table item that was skipped.
+            // gp holds the table row of this pick. It is cleared whenever an item that is not in
+            // the table is looked at, so equipment that is not in the table and follows a skipped
+            // table item is shown without a row.
             if ((gp != null) && (gp.iGuidTimes != 0))
             {
                 gp.iGuidLeftTimes--;
