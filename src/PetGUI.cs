@@ -301,6 +301,7 @@ public class PetGUI : IGUI
         skillLearnGuiRes.Free();
         usePropGuiRes.Free();
         composeGuiRes.Free();
+        equipmentGuiRes.Free();
         attrGuiRes = skillLearnGuiRes = null;
 
         // The skill book icon was loaded by SetSelectSkill, so it is released here by name.
