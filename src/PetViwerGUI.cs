@@ -56,7 +56,16 @@ public partial class PetViwerGUI : IGUI
                 sync.skinColor = pet.skinColor;
                 Control.assetManager.SetActorBornAsset(sync);
             }
-            selectedPet = pet;
+            if (selectedPet != pet && petViwerGUI != null && petViwerGUI.guiData != null)
+            {
+                petViwerGUI.LoadSkillIcon(true);
+                selectedPet = pet;
+                petViwerGUI.LoadSkillIcon(false);
+            }
+            else
+            {
+                selectedPet = pet;
+            }
         }
         else
         {
