@@ -111,6 +111,14 @@ public class PlayerAttributeGUI : IGUI {
             this.guiRes.Free();
             this.guiRes = null;
         }
+        if (this.guiRes_SW != null) {
+            this.guiRes_SW.Free();
+            this.guiRes_SW = null;
+        }
+        if (this.guiRes_CH != null) {
+            this.guiRes_CH.Free();
+            this.guiRes_CH = null;
+        }
         // With gdata null, Draw does nothing until Init runs again.
         this.gdata = null;
     }
