@@ -21,8 +21,8 @@ public class RechargeAwardsManager
     public Dictionary<int, Activity> acts_2 = new Dictionary<int, Activity>();
     public Dictionary<int, Pack> allPacks = new Dictionary<int, Pack>();
     /// <summary>
-    /// Suit keys are the pack id and suit id joined as text, for example pack 12 and suit 3 give
-    /// "123". Pack 1 with suit 23 gives the same key.
+    /// Suit keys are the pack id and suit id joined as text with '_', for example pack 12 and
+    /// suit 3 give "12_3".
     /// </summary>
     public Dictionary<string, Suit> allSuits = new Dictionary<string, Suit>();
 
@@ -247,7 +247,7 @@ public class RechargeAwardsManager
                     if (allPacks.TryGetValue(suit.pack_id, out pk))
                     {
                         pk.suits.Add(suit);
-                        allSuits.Add(suit.pack_id.ToString() + suit.id.ToString(), suit);
+                        allSuits.Add(suit.pack_id.ToString() + "_" + suit.id.ToString(), suit);
                     }
 
                 }
@@ -361,7 +361,7 @@ public class RechargeAwardsManager
 
                         Suit suit;
                         Pack pack;
-                        if (allSuits.TryGetValue(_pack_id.ToString() + _suit_id.ToString(), out suit) &&
+                        if (allSuits.TryGetValue(_pack_id.ToString() + "_" + _suit_id.ToString(), out suit) &&
                             allPacks.TryGetValue(suit.pack_id, out pack))
                         {
                             if (suit.prizes != null)
@@ -387,7 +387,7 @@ public class RechargeAwardsManager
                     {
                         Suit suit;
                         Pack pack;
-                        if (allSuits.TryGetValue(_pack_id.ToString() + _suit_id.ToString(), out suit) &&
+                        if (allSuits.TryGetValue(_pack_id.ToString() + "_" + _suit_id.ToString(), out suit) &&
                             allPacks.TryGetValue(suit.pack_id, out pack))
                         {
                             if (suit.prizes != null)
