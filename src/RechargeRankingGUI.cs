@@ -84,8 +84,7 @@ public class RechargeRankingGUI : IGUI
 		heightSpace = guiRes.rects[10].height;
 		widthSpace = guiRes.rects[34].width;
 
-		// act is used here and below without a check, so activity 10 must exist with at least one
-		// pack holding one suit.
+		// act is used here and below without a check, so activity 10 must exist.
 		Control.rechargeAwardsManager.actBtnDic.TryGetValue((int)act.type,out ab);
 
 		rect_0 = new Rect(guiRes.rects[9].x,guiRes.rects[9].y,guiRes.rects[9].width,guiRes.rects[9].height);
@@ -108,8 +107,11 @@ public class RechargeRankingGUI : IGUI
 
 		act_id = act.id;
 		// The claim always sends the first pack and first suit.
-		pack_id = act.packs[0].id;
-		set_id = act.packs[0].suits[0].id;
+		if(act.packs != null && act.packs.Length > 0 && act.packs[0].suits.Count > 0)
+		{
+			pack_id = act.packs[0].id;
+			set_id = act.packs[0].suits[0].id;
+		}
 
 		sliderControl.SlideToTop();
 	}
