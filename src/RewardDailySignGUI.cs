@@ -306,7 +306,7 @@ public class RewardDailySignGUI : IGUI
 
         // Today can be signed; past days can only be made up; future days always get a gray button
         // that does nothing.
-        if (iSelectSginDay == DailyLoginManager.iCurDay)
+        if (DailyLoginManager.aLoginDays != null && iSelectSginDay == DailyLoginManager.iCurDay)
         {
             // iSelectSginDay is a 1-based day of month, so index iSelectSginDay - 1 is its entry
             // in aLoginDays.
@@ -322,7 +322,7 @@ public class RewardDailySignGUI : IGUI
                 }
             }
         }
-        else if (iSelectSginDay < DailyLoginManager.iCurDay)
+        else if (DailyLoginManager.aLoginDays != null && iSelectSginDay < DailyLoginManager.iCurDay)
         {
             if (DailyLoginManager.aLoginDays[iSelectSginDay - 1].isSign)
             {
