@@ -94,6 +94,7 @@ public class RewardInviteGUI : IGUI
 					  DailyLoginManager.aInviteReward[i].aRewards[j].texIcon == null)
 						continue;
 					Resource.FreeIcon(DailyLoginManager.aInviteReward[i].aRewards[j].strIcon);
+					DailyLoginManager.aInviteReward[i].aRewards[j].texIcon = null;
 				}
 			}
 		}
