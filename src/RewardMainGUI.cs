@@ -289,6 +289,7 @@ public class RewardMainGUI : IGUI
         {
             iSelectIndex = dicSonGUIIndex[iType];
             iShowIndex = dicSonGUIIndex[iType];
+            iSelectSonType = iType;
         }
         else
         {
