@@ -210,8 +210,8 @@ public class RewardSevenDayGUI : IGUI
                 Graphics.DrawRewardInfo(vv, DailyLoginManager.aSevenDayRewards[i].aRewards[j], false);
 
                 // sliderControl.IsClick keeps the end of a drag from counting as a click.
-                // Returning at once skips the matching EndGroup calls for this frame, so the event
-                // fires before the rest of the list is drawn.
+                // Returning at once closes both groups first, so the event fires before the rest
+                // of the list is drawn.
                 if (GUI.Button(vv, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl.IsClick)
                 {
                     // The selection frame stays on the last clicked item across frames; it is
@@ -219,6 +219,8 @@ public class RewardSevenDayGUI : IGUI
                     rectSelect = vv;
                     this.selectReward = DailyLoginManager.aSevenDayRewards[i].aRewards[j];
                     this.GUIEvent(1);
+                    GUI.EndGroup();
+                    GUI.EndGroup();
                     return;
                 }
             }
@@ -238,6 +240,8 @@ public class RewardSevenDayGUI : IGUI
                     // The server is sent the day number held by the entry, not the row index.
                     this.iSelectDay = DailyLoginManager.aSevenDayRewards[i].iCreatRoleDays;
                     this.GUIEvent(2);
+                    GUI.EndGroup();
+                    GUI.EndGroup();
                     return;
                 }
             }
