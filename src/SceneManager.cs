@@ -329,7 +329,7 @@ public class SceneManager : MonoBehaviour
         if (refid == sceneCore.LocalPlayerId)
         {
             NoviceGuideManager.isPlayerDeath = true;
-            if (curSceneReliveInfo.iMaxTimes > 0)
+            if (curSceneReliveInfo != null && curSceneReliveInfo.iMaxTimes > 0)
             {
                 ReliveGUI reliveGUI = new ReliveGUI();
                 byte type = (byte)reliveGUI.GetReliveType(true);
