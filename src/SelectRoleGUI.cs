@@ -138,9 +138,9 @@ public class SelectRoleGUI : IGUI
             PlayerManager.maxCreate = 3;
         }
 
-        if (PlayerManager.AlreadyCreateRoleList != null && PlayerManager.AlreadyCreateRoleList.Count > PlayerManager.maxCreate)
+        if (PlayerManager.AlreadyCreateRoleList != null && PlayerManager.AlreadyCreateRoleList.Count > iRectLen)
         {
-            // At least three rows are always shown; more only if existing roles exceed maxCreate.
+            // At least three rows are always shown; more only if existing roles exceed three.
             // Empty rows become "create" buttons.
             iRectLen = PlayerManager.AlreadyCreateRoleList.Count;
         }
