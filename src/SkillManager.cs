@@ -197,9 +197,9 @@ public class SkillManager : MonoBehaviour
     public void LoadSkillInfosFromDat()
     {
         string finish = string.Empty;
-        // The error text placed in finish is discarded here, and the buff-conflict table is never
-        // loaded by this path.
+        // The error text placed in finish is discarded here.
         LoadPlayerSkillFromData(ref finish);
+        LoadBufConflictFromDat(ref finish);
     }
 
     private void LoadPlayerSkillFromData(ref string finish)
