@@ -255,9 +255,8 @@ public class SocialMiniGUI : IGUI
         {
             if (!social_tag_filters[select_social_tag_index].show_offline && !list[i].online)
             {
-                // Stops at the first offline row instead of skipping it, which hides every row
-                // after it.
-                break;
+                // Skips the offline row and goes on with the rows after it.
+                continue;
             }
             if (social_tag_filters[select_social_tag_index].show_robot)
             {
