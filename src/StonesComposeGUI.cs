@@ -190,7 +190,7 @@ public class StonesComposeGUI : IGUI
 
         // Merging is only allowed with all three slots filled; otherwise a gray button is drawn
         // that does nothing.
-        if (stone_one != null && stone_two != null && stone_three != null)
+        if (stone_one != null && stone_two != null && stone_three != null && is3StoneBeClear)
         {
             if (MyGUI.Button(guiRes.rects[3], "合成", CommonStyle.buttonStyle))
             {//开始合成
@@ -443,7 +443,7 @@ public class StonesComposeGUI : IGUI
         }
         else
         {
-            int iStStackHere = stone.iCurStack;
+            int iStStackHere = stone.iCurStack - iHasHere;
             if (stone_one == null && iStStackHere > 0)
             {
                 stone_one = stone;
@@ -460,7 +460,7 @@ public class StonesComposeGUI : IGUI
                 iStStackHere--;
             }
             // Something was placed only if at least one unit of the stack was used.
-            if (iStStackHere != stone.iCurStack)
+            if (iStStackHere != stone.iCurStack - iHasHere)
             {
                 psh = true;
             }
