@@ -518,7 +518,11 @@ public class TaskGUI : IGUI
         }
         // The scroll height is never smaller than the visible list area, so short lists do not
         // scroll.
-        if (allSumHeight < guiRes_1.rects[10].height)
+        if (toolbarIndex == 1)
+        {
+            sideHeight5 = allSumHeight < guiRes_3.rects[10].height ? guiRes_3.rects[10].height : allSumHeight;
+        }
+        else if (allSumHeight < guiRes_1.rects[10].height)
         {
             sideHeight1 = guiRes_1.rects[10].height;
         }
@@ -572,6 +576,7 @@ public class TaskGUI : IGUI
         {
             if (Control.taskManager.tasks.TryGetValue(this.tempTaskIndicator, out this.showTask))
             {
+                taskIndicator = this.tempTaskIndicator;
                 CalcContentHeight();
             }
             tempTaskIndicator = -1;
@@ -1265,11 +1270,11 @@ public class TaskGUI : IGUI
                 flagCalc = false;
                 if (sumHeight < guiRes_3.rects[16].height)
                 {
-                    sideHeight5 = guiRes_3.rects[16].height;
+                    sideHeight6 = guiRes_3.rects[16].height;
                 }
                 else
                 {
-                    sideHeight5 = sumHeight;
+                    sideHeight6 = sumHeight;
                 }
             }
 
