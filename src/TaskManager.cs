@@ -275,7 +275,7 @@ public class TaskManager
     }
 
     /// <summary>
-    /// Any timer for the task is cancelled, but its timeEvents entry stays; the panel is rebuilt
+    /// Any timer for the task is cancelled and its timeEvents entry removed; the panel is rebuilt
     /// only if the task was present.
     /// </summary>
     public void DelTask(int taskid)
@@ -283,6 +283,7 @@ public class TaskManager
         if (timeEvents.ContainsKey(taskid))
         {
             Control.eventTimerManager.Del(timeEvents[taskid]);
+            timeEvents.Remove(taskid);
         }
         if (tasks.ContainsKey(taskid))
         {
@@ -452,6 +453,7 @@ public class TaskManager
                 }
 
                 short daily_task_count = msg.GetShort();
+                taskDaily.Clear();
                 for (int i = 0; i < daily_task_count; ++i)
                 {
                     TaskDaily temp = new TaskDaily();
