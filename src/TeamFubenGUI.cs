@@ -410,6 +410,9 @@ public class TeamFubenGUI : IGUI
                         currShowFubens = difficultyFubens;
                     }
 
+                    iSelectCrossing = -1;
+                    currCrossing = null;
+
                     // The scroll length must follow the list that is now shown, or rows past the
                     // old length could not be reached.
                     teamSlide.MaxLength = currShowFubens.Count * guiRes.rects[35].height;
