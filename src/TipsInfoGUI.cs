@@ -45,6 +45,7 @@ public class TipsInfoGUI : IGUI
 	{
        isShowLeftTime = false;
 		this.content = content;
+		this.descColor= CommonText.textColors[10];
 
         // -1 marks "no timeout": Action skips the expiry check entirely for this value.
         time=-1;
