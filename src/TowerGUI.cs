@@ -198,13 +198,14 @@ public class TowerGUI : IGUI
                 GUI.Label(OffsetRect(guiRes.rects[48], pos), allTowers[i].strBestFinishTime, CommonText.str22leftStyles[5]);
                 GUI.Label(OffsetRect(guiRes.rects[49], pos), allTowers[i].strOtherBestRole, CommonText.str22middleStyles[4]);
 
-                // Every card that is not selected gets a dark overlay. des is taken from those
-                // cards, so the description under the list comes from the last unselected card.
+                // Every card that is not selected gets a dark overlay. des is taken from the
+                // selected card, so the description under the list describes the selected stage.
                 if (iSelectTower != i)
                 {
                     GUI.DrawTexture(OffsetRect(guiRes.rects[35], pos), guiRes.images[38]);
-                    des = allTowers[i].strDes;
                 }
+                else
+                    des = allTowers[i].strDes;
 
                 // The best-clear names act as an invisible button opening the fastest-clear
                 // details.
