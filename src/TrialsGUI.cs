@@ -39,7 +39,7 @@ public class TrialsGUI : IGUI
     /// that reader too.
     /// </summary>
     private static List<TaskData> allTask;
-    private int iSelectedTask;
+    private int iSelectedTask = -1;
     private int iClickTask;
     private Reward clickAward;
 
@@ -577,6 +577,8 @@ public class TrialsGUI : IGUI
 
         // The scroll range is the row count times the row height, e.g. 5 rows of 120 gives 600.
         taskSlide.MaxLength = guiRes.rects[70].height * allTask.Count;
+        if (iSelectedTask < 0 || iSelectedTask >= allTask.Count)
+            iSelectedTask = allTask.Count > 0 ? 0 : -1;
     }
 
     public static List<TaskData> GetAward()
