@@ -78,6 +78,7 @@ public class UpdateManager : MonoBehaviour
 
     private string zipName;
     private Thread processThread;
+    private Thread extractThread;
 
     private byte[] fileBuffer = new byte[UpdateUtil.MAX_BYTE];
 
@@ -88,11 +89,17 @@ public class UpdateManager : MonoBehaviour
 
     private void ExtractZipFile(string name)
     {
+        if (extractThread != null)
+        {
+            extractThread.Join();
+            extractThread = null;
+        }
         zipName = Resource.S_DIR + name;
         zipDelList.Add(zipName);
         if (name.Contains(".zip") || name.Contains(".ZIP"))
         {
-            new Thread(ExtractZipFile).Start();
+            extractThread = new Thread(ExtractZipFile);
+            extractThread.Start();
         }
     }
 
@@ -762,6 +769,11 @@ public class UpdateManager : MonoBehaviour
         int start = 0;
         int end = 0;
         currentSendFileName = serverFileInfoList[currectFileIndex].name;
+        if (!IsInsideDir(Resource.S_DIR, Resource.S_DIR + (isUpdateClient ? "client/" + clientFileName : currentSendFileName)))
+        {
+            ErrorSendFile(currentSendFileName);
+            return;
+        }
         if (lastSendSeek > 0)
         {
             start = lastSendSeek;
@@ -800,6 +812,10 @@ public class UpdateManager : MonoBehaviour
         }
         bool isEnd = (len > 0) ? false : true;
         UpdateFile(fileBuffer, len, isEnd);
+        if (status == UpdateUtil.STATUS_COMPLETE)
+        {
+            return;
+        }
         if (!isEnd)
         {
             status = UpdateUtil.STATUS_WAIT_DATA;
@@ -827,6 +843,11 @@ public class UpdateManager : MonoBehaviour
         if (currectFileIndex >= serverFileInfoList.Count)
         {
             status = UpdateUtil.STATUS_COMPLETE;
+            if (extractThread != null)
+            {
+                extractThread.Join();
+                extractThread = null;
+            }
             SaveFileInfoList();
             Finish();
         }
