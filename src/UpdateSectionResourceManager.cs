@@ -48,10 +48,10 @@ public class UpdateSectionResourceManager : MonoBehaviour
 
     public void Reset()
     {
-        sections.Clear();
-        sections_str.Clear();
+        sections = new List<int>();
+        sections_str = new List<string>();
         current_file_index = 0;
-        fileList.Clear();
+        fileList = new List<MyFileInfo>();
         fileCount = 0;
         fileSize = 0;
         fileCurrentSize = 0;
@@ -381,7 +381,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
         else
         {
             Debuger.Log(www.error);
-
+            download_status = STATUS_DOWNLOADING;
         }
     }
     private static bool IsInsideDir(string baseDir, string path)
