@@ -222,7 +222,8 @@ public class UserLoginGUI : IGUI {
                        if(username == strNameInList){
                            if(PlayerManager.userNameAndPwdList.Count > 0){
                               username = PlayerManager.userNameAndPwdList[0].Split('\u001E')[0];
-                              password = PlayerManager.userNameAndPwdList[0].Split('\u001E')[1];
+                              string [] firstEntry = PlayerManager.userNameAndPwdList[0].Split('\u001E');
+                              password = firstEntry.Length > 1 ? firstEntry[1] : string.Empty;
                               if(password.Contains('\u001D'.ToString())){
                                    password = password.Replace('\u001D'.ToString(),string.Empty);
                                }
