@@ -350,13 +350,17 @@ public class VisualManager
                             effect.entity.transform.localScale = new Vector3(effect.source.scale, effect.source.scale, effect.source.scale) * effect.extra_scale;
                             effect.entity.transform.localRotation = Quaternion.identity;
                         }
-                        // GetComponentsInChildren includes the root object, so a particle system
-                        // on the root is scaled here and again just below.
+                        // GetComponentsInChildren includes the root object; a particle system
+                        // on the root is skipped here and scaled just below.
                         ParticleSystem[] particleSystems = effect.entity.GetComponentsInChildren<ParticleSystem>();
                         if (particleSystems != null)
                         {
                             for (int i = 0; i < particleSystems.Length; ++i)
                             {
+                                if (particleSystems[i].gameObject == effect.entity)
+                                {
+                                    continue;
+                                }
                                 particleSystems[i].startSize *= effect.entity.transform.lossyScale.x;
                                 particleSystems[i].startSpeed *= effect.entity.transform.lossyScale.x;
                                 particleSystems[i].gravityModifier *= effect.entity.transform.lossyScale.x;
