@@ -310,9 +310,9 @@ public class WareHouseGUI : IGUI {
 		// The padded count is capped at the warehouse maximum.
 		iTotalFrameCount = existFrameCount < PackageManager.WarehouseMaxSize ? existFrameCount : PackageManager.WarehouseMaxSize;
 		int iRow = 0;
-		// This is integer division, so Ceil has no effect. 12 / 4 gives 3 rows, but a count capped
-		// to 13 would give 3, not 4.
-		iRow = (int)Mathf.Ceil(iTotalFrameCount / iPerRow);
+		// The division is done in floating point so Ceil rounds up. 12 / 4 gives 3 rows, and a
+		// count capped to 13 gives 4.
+		iRow = (int)Mathf.Ceil((float)iTotalFrameCount / iPerRow);
 		// The list height adds the first cell's top offset within the clip area, so the last row
 		// can scroll fully into view.
 		fTotalHeight = rectFrameSpace.height * iRow + rectFirstFrame.y - guiRes.rects[33].y;
