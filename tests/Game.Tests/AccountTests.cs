@@ -432,6 +432,12 @@ public class AccountTests : IDisposable
 		Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO || Control.gameStatus == Control.STATUS_INSTALL));
 		Assert.Equal(Control.STATUS_LOGO, Control.gameStatus);
 		Assert.False(File.Exists(Resource.S_DIR + "d/ti_a.dat"));
+
+		// An empty build.dat names no build, so the start installs again and goes on to the logo.
+		File.WriteAllText(Resource.S_DIR + "client/build.dat", "");
+		StartOn(dir);
+		Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO));
+		Assert.Equal("AAAA", File.ReadAllText(Resource.S_DIR + "d/ti_a.dat"));
 	}
 
 	[Fact]
