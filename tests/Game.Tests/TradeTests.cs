@@ -70,6 +70,33 @@ public class TradeTests
 	}
 
 	[Fact]
+	public void J35_AFinishedTaskTappedOnTheHudIsTheOneHandedIn()
+	{
+		// 1003 采集药草 (the branch task, after the main tasks in its list) pushed already finished.
+		string replies = GameRun.Replies("world.txt") + GameRun.Replies("trade.txt");
+		string[][] finished = {
+			new[] { "int:1003 string:\"采集药草\" byte:2 byte:1 byte:0 byte:0", "int:1003 string:\"采集药草\" byte:2 byte:1 byte:0 byte:2" },
+			new[] { "byte:0 string:\"~\" string:\"交给药师两株止血草\"", "byte:2 string:\"~\" string:\"交给药师两株止血草\"" },
+		};
+		foreach (string[] r in finished)
+		{
+			Assert.Contains(r[0], replies);
+			replies = replies.Replace(r[0], r[1]);
+		}
+		using (GameRun game = new GameRun(replies))
+		{
+			game.EnterWorld();
+			// A task whose steps are all done opens the task screen on it.
+			if (!Control.fightGUI.isMenuStatus_2) Host.Click(35, 279);
+			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "【支】采集药草" && d.Rect.x >= 0)), GameRun.Drawn());
+			game.Click("【支】采集药草");
+			Assert.True(game.Sees("交给药师两株止血草"), GameRun.Drawn());
+			game.Click("提交");
+			Assert.True(game.Received("1424 TASK_FINISH int:1003 byte:0"), game.Log);
+		}
+	}
+
+	[Fact]
 	public void J35_TheNewPlayerGuideOfTheNextMainTaskPointsAtItUntilTapped()
 	{
 		using (GameRun game = World())
