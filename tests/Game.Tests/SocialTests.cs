@@ -61,7 +61,9 @@ public class SocialTests
 	[Fact]
 	public void FriendsListFromTheServerThenAddByNameAndChatPrivately()
 	{
-		using (GameRun game = new GameRun(Replies()))
+		// 张三's answer to the private line (13004: channel 0 private, receiver 1001, sender 2003).
+		string answer = "3003 -> 13004 short:0 long:1001 long:2003 string:\"张三\" byte:1 int:0 string:\"我在\"\n";
+		using (GameRun game = new GameRun(Replies() + answer))
 		{
 			game.EnterWorld();
 			GameRun.Menu(BtnFunc.haoyou);
@@ -80,6 +82,8 @@ public class SocialTests
 			game.Type(1, "在吗");
 			game.Click("发送");
 			Assert.True(game.Received("3003 POST_CHATMESSAGE short:0 long:2003 string:\"张三\" string:\"在吗\""), game.Log);
+			// The answer's text shows in the open room, beside its bubble and time.
+			Assert.True(game.Sees("我在"), GameRun.Drawn());
 		}
 	}
 
