@@ -219,7 +219,11 @@ public class CharacterTests
 			game.Click("一键选择");
 			game.Click("合成");
 			Assert.True(game.Received("1105 STONES_COMPOSE long:1003 long:1003 long:1003"), game.Log);
+			// Pressed again right after the reply, while the used gems still fill the slots.
+			Assert.True(game.Until(() => game.Log.Contains("-> 11105") && Control.inputManager.GetState()), game.Log);
+			game.Click("合成");
 			Assert.True(game.Sees("获得：二级红宝石"), GameRun.Drawn());
+			Assert.True(1 == game.Log.Split("1105 STONES_COMPOSE").Length - 1, game.Log);
 		}
 	}
 
