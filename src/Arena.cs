@@ -155,7 +155,7 @@ public class ArenaManager
                     {
                         // Read order must match the server layout: byte allowAi, then byte
                         // timeOut.
-                        allowAi = (int)reMsg.GetByte();
+                        allowAi = reMsg.GetByte();
                         this.timeOut = reMsg.GetByte();
 
                         Debuger.LogError("allowAi: " + allowAi);
@@ -305,7 +305,7 @@ public class ArenaManager
                             for (int i = 0; i < count; i++)
                             {
                                 Awards ar = new Awards();
-                                ar.type = (int)reMsg.GetByte();
+                                ar.type = reMsg.GetByte();
                                 ar.count = reMsg.GetInt();
                                 winAwards[i] = ar;
                             }
@@ -333,7 +333,7 @@ public class ArenaManager
                             {
                                 ArenaCalcGUI.isWiner = true;
                                 Control.guiManager.OpenGUI(new ArenaCalcGUI());
-                                ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                             }
                             else if (log.loseRoleID == PlayerManager.player.id)
                             {
@@ -341,11 +341,11 @@ public class ArenaManager
                                 Control.guiManager.OpenGUI(new ArenaCalcGUI());
                                 if (replaceType == 1)
                                 {
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                                 else
                                 {
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                             }    
                         }
@@ -357,18 +357,18 @@ public class ArenaManager
                                 if (result == 0)
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中取得一场胜利！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                                 else
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "由于对手未敢应战，您获得一场胜利！", false));
-                                    ChatSystemManager.HandleLoaclMessage("因对手未敢应战，您获得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("因对手未敢应战，您获得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                             }
                             else if (flag == 2)
                             {
                                 Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中为你取得一场胜利！", false));
-                                ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中为你取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中为你取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                             }
                         }
                         else if (log.loseRoleID == PlayerManager.player.id)
@@ -378,12 +378,12 @@ public class ArenaManager
                                 if (replaceType == 1)
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中落败！你已被淘汰！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                                 else
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你在擂台比赛中落败！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                             }
                             else if (flag == 2)
@@ -391,12 +391,12 @@ public class ArenaManager
                                 if (replaceType == 1)
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中落败！你已被淘汰！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！你已被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                                 else
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中落败！", false));
-                                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)0);
+                                    ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                             }
                         }

@@ -231,7 +231,7 @@ public class AthleticsCalcGUI:IGUI
 							
 							// The award type is cast straight to an index into EconomicIcon, so
 							// every type value must be a valid icon index.
-							GUI.DrawTexture(new Rect(guiRes.rects[29].x + x2, guiRes.rects[29].y + y2, guiRes.rects[29].width, guiRes.rects[29].height),CommonTexture2.EconomicIcon[(int)Control.athleticsTeamManager.athleticsAwards[k].type]);
+							GUI.DrawTexture(new Rect(guiRes.rects[29].x + x2, guiRes.rects[29].y + y2, guiRes.rects[29].width, guiRes.rects[29].height),CommonTexture2.EconomicIcon[Control.athleticsTeamManager.athleticsAwards[k].type]);
 							GUI.Label(new Rect(guiRes.rects[30].x + x2, guiRes.rects[30].y + y2, guiRes.rects[30].width, guiRes.rects[30].height),Control.athleticsTeamManager.athleticsAwards[k].count.ToString(),CommonText.str22leftStyles[10]);	
 						}
 						GUI.EndGroup();

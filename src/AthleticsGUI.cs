@@ -432,7 +432,7 @@ public class AthleticsGUI : IGUI
                 GUI.Label(guiRes.rects[40], staticInfo.duanweiInfos[PlayerManager.player.iJingJiDuanWei].duanwei_name, CommonText.str28middleStyles[3]);
 
                 // 段位背景
-                GUI.BeginGroup(new Rect(guiRes.rects[14].x, guiRes.rects[14].y, guiRes.rects[14].width * ((float)PlayerManager.player.iCurJingJiExp / (float)staticInfo.duanweiInfos[PlayerManager.player.iJingJiDuanWei].jingyan), guiRes.rects[14].height));
+                GUI.BeginGroup(new Rect(guiRes.rects[14].x, guiRes.rects[14].y, guiRes.rects[14].width * (PlayerManager.player.iCurJingJiExp / (float)staticInfo.duanweiInfos[PlayerManager.player.iJingJiDuanWei].jingyan), guiRes.rects[14].height));
                 GUI.DrawTexture(new Rect(0f, 0f, guiRes.rects[14].width, guiRes.rects[14].height), guiRes.images[14]);
                 GUI.EndGroup();
 

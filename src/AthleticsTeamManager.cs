@@ -69,7 +69,7 @@ public class AthleticsTeamManager
 		{
 			return;
 		}
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		Debuger.Log("获取竞技信息 result = " + num);
 		if (num == 0)
 		{
@@ -104,7 +104,7 @@ public class AthleticsTeamManager
 		// Each failure code picks a tip text. Success handles its own UI, and codes not listed
 		// show nothing.
 		string text = null;
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		switch (num)
 		{
 		case -7:
@@ -173,7 +173,7 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		switch (num)
 		{
 		case -4:
@@ -211,7 +211,7 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		switch (num)
 		{
 		case -6:
@@ -265,7 +265,7 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		switch (num)
 		{
 		case -6:
@@ -314,7 +314,7 @@ public class AthleticsTeamManager
 			return;
 		}
 		// Only -1 is reported. Success shows up through HandleSyncArenaInfo instead.
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		if (num == -1)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "踢出竞技队伍失败(错误码：-1)", CommonText.textColors[7], false));
@@ -332,7 +332,7 @@ public class AthleticsTeamManager
 			Debuger.Log("发送转移竞技队长请求");
 			return;
 		}
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		if (num == -1)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "转移竞技队长失败(错误码：-1)", CommonText.textColors[7], false));
@@ -345,13 +345,13 @@ public class AthleticsTeamManager
 	/// </summary>
 	public void HandleSyncArenaInfo(Message reMsg)
 	{
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		Debuger.Log("竞技队伍信息同步");
 		if (num != 0)
 		{
 			return;
 		}
-		int num2 = (int)reMsg.GetByte();
+		int num2 = reMsg.GetByte();
 		int num3 = reMsg.GetInt();
 		string text = reMsg.GetString();
 		int zhiYe = reMsg.GetInt();
@@ -448,7 +448,7 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		switch (num)
 		{
 		case -6:
@@ -497,7 +497,7 @@ public class AthleticsTeamManager
 
 	public void HandleNotifyJoinArenaFight(Message reMsg)
 	{
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		Debuger.Log("通知加入竞技战斗");
 		// -1 is a promotion-round bye: no opponent, and the team goes straight on to the next
 		// round.
@@ -523,7 +523,7 @@ public class AthleticsTeamManager
 			}
 			// The question's timeout uses the server's countdown in seconds. isWaitForCalc stays
 			// true until a result arrives.
-			QuestionGUI guiQs = new QuestionGUI(text, new JoinAthleticsQuestion(), "参战", "放弃", false, (float)second, false);
+			QuestionGUI guiQs = new QuestionGUI(text, new JoinAthleticsQuestion(), "参战", "放弃", false, second, false);
 			Control.guiManager.OpenGUI(guiQs);
 			this.isWaitForCalc = true;
 		}
@@ -541,7 +541,7 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		switch (num)
 		{
 		case -4:
@@ -560,12 +560,12 @@ public class AthleticsTeamManager
 		{
 			int num2 = reMsg.GetInt();
 			string name = reMsg.GetString();
-			int num3 = (int)reMsg.GetByte();
+			int num3 = reMsg.GetByte();
 			// Only the local player's own join starts the countdown tip, which lasts num3 seconds
 			// and marks the team as in a fight: matchFlag 2, teamState 2.
 			if (num2 == PlayerManager.player.id)
 			{
-				Control.guiManager.OpenGUI(new TipsInfoGUI((float)num3, "战斗即将开始！", true));
+				Control.guiManager.OpenGUI(new TipsInfoGUI(num3, "战斗即将开始！", true));
 				if (AthleticsGUI.athleticsTeam != null)
 				{
 					AthleticsGUI.athleticsTeam.matchFlag = 2;
@@ -596,7 +596,7 @@ public class AthleticsTeamManager
 		// AthleticsCalcGUI.
 		this.athleticsTeams = null;
 		this.athleticsAwards = null;
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		switch (num)
 		{
 		case -2:
@@ -632,7 +632,7 @@ public class AthleticsTeamManager
 					AthleticsGUI.athleticsTeam.team_loseCount++;
 				}
 			}
-			int num2 = (int)reMsg.GetShort();
+			int num2 = reMsg.GetShort();
 			if (num2 > 0)
 			{
 				this.athleticsTeams = new AthleticsTeam[num2];
@@ -642,7 +642,7 @@ public class AthleticsTeamManager
 					athleticsTeam.teamID = reMsg.GetLong();
 					athleticsTeam.teamName = reMsg.GetString();
 					athleticsTeam.teamExp = reMsg.GetInt();
-					int num3 = (int)reMsg.GetShort();
+					int num3 = reMsg.GetShort();
 					if (num3 > 0)
 					{
 						athleticsTeam.teamMembers = new Member[num3];
@@ -652,7 +652,7 @@ public class AthleticsTeamManager
 							member.id = reMsg.GetInt();
 							member.name = reMsg.GetString();
 							member.dengji = reMsg.GetShort();
-							member.zhiye = (int)reMsg.GetByte();
+							member.zhiye = reMsg.GetByte();
 							// Rank comes over the wire as a short and is narrowed to a byte, so
 							// values above 255 wrap around.
 							member.duanwei = (byte)reMsg.GetShort();
@@ -663,7 +663,7 @@ public class AthleticsTeamManager
 					this.athleticsTeams[i] = athleticsTeam;
 				}
 			}
-			int num4 = (int)reMsg.GetShort();
+			int num4 = reMsg.GetShort();
 			Debuger.LogError("竞技结算awardsCount： " + num4);
 			if (num4 > 0)
 			{
@@ -687,13 +687,13 @@ public class AthleticsTeamManager
 					// Each award is credited to the player as it is read, and its text is appended
 					// to the summary, e.g. "<name>x50.".
 					PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)athleticsAwards.type, athleticsAwards.count, 1);
-					if (athleticsAwards.type == (int)EnumManager.iEnumEconomicValue[12])
+					if (athleticsAwards.type == EnumManager.iEnumEconomicValue[12])
 					{
-						Statistics.OnReward((double)athleticsAwards.count, "竞技奖励:金币");
+						Statistics.OnReward(athleticsAwards.count, "竞技奖励:金币");
 					}
-					else if (athleticsAwards.type == (int)EnumManager.iEnumEconomicValue[2])
+					else if (athleticsAwards.type == EnumManager.iEnumEconomicValue[2])
 					{
-						Statistics.OnReward((double)athleticsAwards.count, "竞技奖励:声望");
+						Statistics.OnReward(athleticsAwards.count, "竞技奖励:声望");
 					}
 				}
 				// The award matching economic type index 3 is swapped into slot 0 so it shows
@@ -701,7 +701,7 @@ public class AthleticsTeamManager
 				AthleticsAwards athleticsAwards2 = null;
 				for (int l = 0; l < this.athleticsAwards.Length; l++)
 				{
-					if (this.athleticsAwards[l].type == (int)EnumManager.iEnumEconomicValue[3])
+					if (this.athleticsAwards[l].type == EnumManager.iEnumEconomicValue[3])
 					{
 						if (l == 0)
 						{
@@ -735,17 +735,17 @@ public class AthleticsTeamManager
 			{
 				if (this.isWin == 0)
 				{
-					ChatSystemManager.HandleLoaclMessage("很遗憾，您的战队在竞技晋级赛中被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)1);
+					ChatSystemManager.HandleLoaclMessage("很遗憾，您的战队在竞技晋级赛中被淘汰！", ChatMessageChannel.EMSGTYPE_SYSTEM, 1);
 				}
 				else if (this.isWin == 1)
 				{
 					if (num == 0)
 					{
-						ChatSystemManager.HandleLoaclMessage("恭喜，您的战队在竞技晋级赛中晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)1);
+						ChatSystemManager.HandleLoaclMessage("恭喜，您的战队在竞技晋级赛中晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, 1);
 					}
 					else
 					{
-						ChatSystemManager.HandleLoaclMessage("由于对手放弃战斗，您所在战队顺利晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)1);
+						ChatSystemManager.HandleLoaclMessage("由于对手放弃战斗，您所在战队顺利晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, 1);
 					}
 				}
 			}
@@ -770,11 +770,11 @@ public class AthleticsTeamManager
 			Debuger.Log("通知战队晋级晋级赛");
 			return;
 		}
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		if (num == 0)
 		{
 			string text = reMsg.GetString();
-			ChatSystemManager.HandleLoaclMessage(string.Format("恭喜，您的战队获得竞技晋级赛资格！晋级赛将于{0}开始！", text), ChatMessageChannel.EMSGTYPE_SYSTEM, (byte)1);
+			ChatSystemManager.HandleLoaclMessage(string.Format("恭喜，您的战队获得竞技晋级赛资格！晋级赛将于{0}开始！", text), ChatMessageChannel.EMSGTYPE_SYSTEM, 1);
 		}
 	}
 
@@ -816,7 +816,7 @@ public class AthleticsTeamManager
 		else if (coolDown.status == 2)
 		{
 			Debuger.LogError(">>>>收到的副本计时长: " + coolDown.period);
-			Control.fightGUI.fLimitTime = (float)num;
+			Control.fightGUI.fLimitTime = num;
 			Debuger.LogError(">>>>计算后实际副本计时长: " + Control.fightGUI.fLimitTime);
 			// Outside the wild scene, a negative remaining time switches the timer to mode 1.
 			// Otherwise it uses mode 0.
@@ -832,12 +832,12 @@ public class AthleticsTeamManager
 		// A ready countdown raises the shield overlay. A fight countdown closes it.
 		if (this.readyTime > 0)
 		{
-			Control.fightGUI.fReadyTime = (float)this.readyTime;
+			Control.fightGUI.fReadyTime = readyTime;
 			Control.guiManager.OpenGUI(new AthleticsShieldGUI());
 		}
 		if (this.fightTime > 0)
 		{
-			Control.fightGUI.fFightLimitTime = (float)this.fightTime;
+			Control.fightGUI.fFightLimitTime = fightTime;
 			AthleticsShieldGUI athleticsShieldGUI = (AthleticsShieldGUI)Control.guiManager.FindGUI(454);
 			if (athleticsShieldGUI != null)
 			{
@@ -867,7 +867,7 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = (int)reMsg.GetShort();
+		int num = reMsg.GetShort();
 		switch (num)
 		{
 		case -5:

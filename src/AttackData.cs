@@ -31,9 +31,9 @@ public class AttackData
         {
             return;
         }
-        firvalue = ComputeEffectValue((int)ef.firFormula, ef.fFirCardinal, ef.fFirVariable, military);
+        firvalue = ComputeEffectValue(ef.firFormula, ef.fFirCardinal, ef.fFirVariable, military);
         // The second value also uses fFirVariable as its per-unit change.
-        secvalue = ComputeEffectValue((int)ef.secFormula, ef.fSecCardinal, ef.fFirVariable, military);
+        secvalue = ComputeEffectValue(ef.secFormula, ef.fSecCardinal, ef.fFirVariable, military);
     }
 
     //计算伤害公式

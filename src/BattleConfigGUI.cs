@@ -120,7 +120,7 @@ public class BattleConfigGUI : IGUI
             }
             else
             {
-                Control.guiManager.CloseGUI((IGUI)this);
+                Control.guiManager.CloseGUI(this);
             }
         }
         if (battle_event == null) { return; }
@@ -178,7 +178,7 @@ public class BattleConfigGUI : IGUI
             // member get an icon, a level, a name and a click.
             if (i >= battle_event.self_team.Count) { continue; }
 
-            GUI.DrawTexture(OffsetRect(guiRes.rects[28], x, y), CommonIcon.ProfessorIcon[(int)battle_event.self_team[i].profession]);
+            GUI.DrawTexture(OffsetRect(guiRes.rects[28], x, y), CommonIcon.ProfessorIcon[battle_event.self_team[i].profession]);
             GUI.DrawTexture(OffsetRect(guiRes.rects[9], x, y), guiRes.images[9]);
             GUI.Label(OffsetRect(guiRes.rects[20], x, y), string.Format("Lv.{0}", battle_event.self_team[i].level), CommonText.str14middleStyles[0]);
             GUI.Label(OffsetRect(guiRes.rects[21], x, y), battle_event.self_team[i].name, CommonText.str14middleStyles[14]);
@@ -214,7 +214,7 @@ public class BattleConfigGUI : IGUI
                 GUI.DrawTexture(OffsetRect(guiRes.rects[25], x, y), guiRes.images[25]);
                 if (i >= battle_event.enemy_team.Count) { continue; }
 
-                GUI.DrawTexture(OffsetRect(guiRes.rects[28], x, y), CommonIcon.ProfessorIcon[(int)battle_event.enemy_team[i].profession]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[28], x, y), CommonIcon.ProfessorIcon[battle_event.enemy_team[i].profession]);
                 GUI.DrawTexture(OffsetRect(guiRes.rects[9], x, y), guiRes.images[9]);
                 GUI.Label(OffsetRect(guiRes.rects[20], x, y), string.Format("Lv.{0}", battle_event.enemy_team[i].level), CommonText.str14middleStyles[0]);
                 GUI.Label(OffsetRect(guiRes.rects[21], x, y), battle_event.enemy_team[i].name, CommonText.str14middleStyles[14]);

@@ -63,8 +63,8 @@ public class BattleResultGUI : IGUI
 
         // Slide rects are stored relative to the window, but Slide tests input in screen space, so
         // they are shifted by the window origin.
-        self_slide = new Slide(OffsetRect(guiRes.rects[(int)BATTLE_RESULT_SUBTYPE.RECT_SELF_SLIDE], (float)guiData.x, (float)guiData.y), Control.inputManager, -1f, SlideType.UpDown, 1000);
-        enemy_slide = new Slide(OffsetRect(guiRes.rects[(int)BATTLE_RESULT_SUBTYPE.RECT_ENEMY_SLIDE], (float)guiData.x, (float)guiData.y), Control.inputManager, -1f, SlideType.UpDown, 1000);
+        self_slide = new Slide(OffsetRect(guiRes.rects[(int)BATTLE_RESULT_SUBTYPE.RECT_SELF_SLIDE], guiData.x, guiData.y), Control.inputManager, -1f, SlideType.UpDown, 1000);
+        enemy_slide = new Slide(OffsetRect(guiRes.rects[(int)BATTLE_RESULT_SUBTYPE.RECT_ENEMY_SLIDE], guiData.x, guiData.y), Control.inputManager, -1f, SlideType.UpDown, 1000);
 	}
 	
 	public void Open()
@@ -103,7 +103,7 @@ public class BattleResultGUI : IGUI
 				{
 					// The background rect is window-relative, so it is moved to screen space
 					// before being compared with the scaled mouse position.
-					if( !OffsetRect( guiRes.rects[(int)BATTLE_RESULT_SUBTYPE.RECT_BACKGROUND], (float)guiData.x, (float)guiData.y ).Contains( Control.inputManager.ScaledScreenMousePosition ) )
+					if( !OffsetRect( guiRes.rects[(int)BATTLE_RESULT_SUBTYPE.RECT_BACKGROUND], guiData.x, guiData.y).Contains( Control.inputManager.ScaledScreenMousePosition ) )
 					{
 						SceneManager.isTouchGUIButton = true;
 			        	Control.guiManager.CloseGUI( this );

@@ -753,9 +753,9 @@ public class BusinessManager
 			{
 				AuctionSellList = new Dictionary<int, Props>();
 			}
-			int num2 = (int)reMsg.GetByte();
-			int num3 = (int)reMsg.GetByte();
-			int num4 = (int)reMsg.GetByte();
+			int num2 = reMsg.GetByte();
+			int num3 = reMsg.GetByte();
+			int num4 = reMsg.GetByte();
 			int num5 = reMsg.GetShort();
 			int num6 = reMsg.GetShort();
 			string text2 = reMsg.GetString();
@@ -1457,7 +1457,7 @@ public class BusinessManager
 		case 0:
 		{
 			luckyStoreBaseData.iCurYuanNeng = reMsg.GetInt();
-			int num2 = (int)reMsg.GetByte();
+			int num2 = reMsg.GetByte();
 			if (num2 == 1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "因背包已满，奖品已通过邮件发送，请注意查收！O(∩_∩)O~", false));

@@ -227,11 +227,11 @@ public class BusinessRewardGUI : IGUI {
     }
     void Window(int windowID) {
         if (GUI.Button(guiRes.rects[38], string.Empty, CommonStyle.returnButtonStyle)) { GUIEvent((int)GUIEventType.BUTTON1); return; }
-        GUI.DrawTexture(guiRes.rects[49], (Texture)guiRes.images[49]);
+        GUI.DrawTexture(guiRes.rects[49], guiRes.images[49]);
         GUI.Label(guiRes.rects[65], "商盟赏金任务", CommonText.str24middleStyles[0]);
 
-        GUI.DrawTexture(guiRes.rects[14], (Texture)guiRes.images[14]);
-        GUI.DrawTexture(guiRes.rects[2], (Texture)guiRes.images[14]);
+        GUI.DrawTexture(guiRes.rects[14], guiRes.images[14]);
+        GUI.DrawTexture(guiRes.rects[2], guiRes.images[14]);
 
         GUI.BeginGroup(guiRes.rects[10]);
         // The inner group is shifted by sliderY1 to scroll the list. Its height includes
@@ -261,7 +261,7 @@ public class BusinessRewardGUI : IGUI {
             // is not run every repaint.
             if (flagCalc) height_1 = segmentTitleStyle.CalcHeight(new GUIContent(titleStr), contWidth);
             GUI.Label(new Rect(0.0f, Ytemp, contWidth, height_1), titleStr, segmentTitleStyle);
-            GUI.DrawTexture(new Rect(0.0f, Ytemp + height_1 - rect_2.height, contWidth, rect_2.height), (Texture)guiRes.images[18]);
+            GUI.DrawTexture(new Rect(0.0f, Ytemp + height_1 - rect_2.height, contWidth, rect_2.height), guiRes.images[18]);
             Ytemp += height_1;
             for (int i = 0; i < showTask.task_event.Length; i++) {
                 if (flagCalc) height_2[i] = textInfoStyle.CalcHeight(new GUIContent(showTask.task_event[i].show_desc), contWidth);
@@ -273,7 +273,7 @@ public class BusinessRewardGUI : IGUI {
             string titleStr1 = "任务奖励";
             if (flagCalc) height_3 = segmentTitleStyle.CalcHeight(new GUIContent(titleStr1), contWidth);
             GUI.Label(new Rect(0.0f, Ytemp, contWidth, height_3), titleStr1, segmentTitleStyle);
-            GUI.DrawTexture(new Rect(0.0f, Ytemp + height_3 - rect_2.height, contWidth, rect_2.height), (Texture)guiRes.images[18]);
+            GUI.DrawTexture(new Rect(0.0f, Ytemp + height_3 - rect_2.height, contWidth, rect_2.height), guiRes.images[18]);
             Ytemp += height_3;
             // Adding REWARD_COUNT_PER_LINE before the integer divide always gives at least one
             // line, even with no rewards. For example, 0 rewards gives 5/5 = 1, 5 rewards gives
@@ -288,8 +288,8 @@ public class BusinessRewardGUI : IGUI {
                 // and each new line gets an extra Y_12 gap through ytemp. The cell position is
                 // carried over between the four reward loops, so all rewards share one grid.
                 Rect tempRect = new Rect(xtemp + c * X_92, Ytemp + ytemp + l * X_92, X_92, X_92);
-                GUI.DrawTexture(tempRect, (Texture)CommonTexture2.PropsBGSquare);
-                GUI.DrawTexture(tempRect, (Texture)CommonTexture2.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
+                GUI.DrawTexture(tempRect, CommonTexture2.PropsBGSquare);
+                GUI.DrawTexture(tempRect, CommonTexture2.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
                 GUI.Label(tempRect, showTask.jiangli_shuzhi[i].iNum.ToString(), CommonText.str20lowerrightStyles[0]);
                 xtemp += X_10;
                 c++;
@@ -378,8 +378,8 @@ public class BusinessRewardGUI : IGUI {
         reward_lines = 0;
     }
     void DrawTaskGroupLabel(string showStr, int loopCount) {
-        GUI.DrawTexture(new Rect(rect_1.x, rect_1.y + loopCount * item_height, rect_1.width, rect_1.height), (Texture)guiRes.images[17]);
-        GUI.DrawTexture(new Rect(rect_2.x, rect_2.y + loopCount * item_height, rect_2.width, rect_2.height), (Texture)guiRes.images[18]);
+        GUI.DrawTexture(new Rect(rect_1.x, rect_1.y + loopCount * item_height, rect_1.width, rect_1.height), guiRes.images[17]);
+        GUI.DrawTexture(new Rect(rect_2.x, rect_2.y + loopCount * item_height, rect_2.width, rect_2.height), guiRes.images[18]);
         GUI.Label(new Rect(rect_3.x, rect_3.y + loopCount * item_height, rect_3.width, rect_3.height), showStr, CommonText.str24middleStyles[4]);
     }
 
@@ -416,11 +416,11 @@ public class BusinessRewardGUI : IGUI {
 
     void DrawStateIcon(Rect rect, byte state) {
         if (state == Task.STATE_NONE) {
-            GUI.DrawTexture(rect, (Texture)stateNoneTex);
+            GUI.DrawTexture(rect, stateNoneTex);
         } else if (state == Task.STATE_ACCEPTED) {
-            GUI.DrawTexture(rect, (Texture)stateAcceptedTex);
+            GUI.DrawTexture(rect, stateAcceptedTex);
         } else if (state == Task.STATE_FINISHED) {
-            GUI.DrawTexture(rect, (Texture)stateFinishedTex);
+            GUI.DrawTexture(rect, stateFinishedTex);
         }
     }
 

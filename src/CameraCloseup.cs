@@ -112,8 +112,8 @@ public class CameraCloseup : CameraAnimationBase
 
         for (int i = 0; i < CIRCLE; ++i)
         {
-            float percent = (float)i / (float)CIRCLE;
-            float percent1 = (float)(i+1) / (float)CIRCLE;
+            float percent = i / (float)CIRCLE;
+            float percent1 = (i + 1) / (float)CIRCLE;
 
             Vector3 pos = (Vector3.forward * (cameraDisS + (cameraDisE - cameraDisS) * percent));
             Vector3 p0 = Quaternion.Euler(cameraAngleS + (cameraAngleE - cameraAngleS) * percent) * pos + this.transform.position;

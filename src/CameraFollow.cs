@@ -398,7 +398,7 @@ public class CameraFollow : MonoBehaviour
 		shakeCycle = cycle;
 		isShake = true;
 
-		stime = (float)Time.realtimeSinceStartup;
+		stime = Time.realtimeSinceStartup;
 		shakeTime = keeptime;
 	}
 

@@ -152,7 +152,7 @@ public class ChatMainGUI : IGUI
 					{
 						// Managers of the local player's own camp get one title colour and those
 						// of other camps get another; the first horde that lists the sender wins.
-						if ((int)Control.hordeManager.hordes[i].id == ComponentEngine.DomeSceneCore.Instance.LocalPlayerUnit.bProfessionCamp)
+						if (Control.hordeManager.hordes[i].id == ComponentEngine.DomeSceneCore.Instance.LocalPlayerUnit.bProfessionCamp)
 						{
 							extension_string = string.Format("<color={0}>[{1}]</color>", CommonText.strTextColors[2], manager.zhiweiName);
 						}

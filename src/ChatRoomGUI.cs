@@ -597,7 +597,7 @@ public class ChatRoomGUI : IGUI
         }
         // A profession of 0 is requested from SocialManager; OnGetRoleProfession fills it in when
         // the reply arrives.
-        if (member.profession == (byte)0)
+        if (member.profession == 0)
         {
             SocialManager.GetRoleProfession(true, member.id);
         }

@@ -229,7 +229,7 @@ public static class ChatSystemManager
                         // times. Reading out of order would misparse everything after.
                         ChatMessageChannel key = Protocol2Channel(msg.GetShort());
 
-                        float value = (float)msg.GetShort();
+                        float value = msg.GetShort();
                         if (SendMsgCD.ContainsKey(key)) SendMsgCD[key] = value; else SendMsgCD.Add(key, value);
                     }
                     is_enable_voice_chat = msg.GetByte() == 1;
@@ -322,7 +322,7 @@ public static class ChatSystemManager
         if (isReq)
         {
             reMsg = new Message(MessageID.CHAT_EDIT_PHRASE_REQ);
-            reMsg.PutShort((short)index);
+            reMsg.PutShort(index);
             reMsg.PutString(phrase);
             reMsg.Send();
             // Marks the edit as pending until the CHAT_EDIT_PHRASE_RSP reply arrives.

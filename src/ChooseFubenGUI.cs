@@ -266,7 +266,7 @@ public class ChooseFubenGUI:IGUI
 
 			GUI.Label(fuben.nameRect, fuben.strName, CommonText.str20middleStyles[0]);
 
-			GUI.DrawTexture(fuben.typeRect, texDiffcult[(int)fuben.bdifficulty]);
+			GUI.DrawTexture(fuben.typeRect, texDiffcult[fuben.bdifficulty]);
 			if (GUI.Button(fuben.iconRect, string.Empty, GUIStyle.none))
 			{
 				clickCheckpoint = fuben.iCheckpointId;

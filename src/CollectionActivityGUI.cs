@@ -310,7 +310,7 @@ public class CollectionActivityGUI : IGUI
                                 float factorOffsetX = -this.guiRes.rects[39].x + j * this.guiRes.rects[40].width;
                                 float factorOffsetY = -this.guiRes.rects[39].y;
                                 GUI.DrawTexture(new Rect(this.guiRes.rects[12].x + factorOffsetX, this.guiRes.rects[12].y + factorOffsetY, this.guiRes.rects[12].width, this.guiRes.rects[12].height),
-                                    CommonTexture2.PropsColorBGSquare[(int)collectionActivity.collections[i].collectNeeds[j].iQuality]);
+                                    CommonTexture2.PropsColorBGSquare[collectionActivity.collections[i].collectNeeds[j].iQuality]);
                                 GUI.DrawTexture(new Rect(this.guiRes.rects[12].x + factorOffsetX, this.guiRes.rects[12].y + factorOffsetY, this.guiRes.rects[12].width, this.guiRes.rects[12].height),
                                     collectionActivity.collections[i].collectNeeds[j].texIcon);
                                 GUI.DrawTexture(new Rect(this.guiRes.rects[37].x + factorOffsetX, this.guiRes.rects[37].y + factorOffsetY, this.guiRes.rects[37].width, this.guiRes.rects[37].height), this.guiRes.images[34]);

@@ -81,7 +81,7 @@ public class ConsumedRankingGUI : IGUI
         widthSpace = guiRes.rects[34].width;
         // ab is found by the activity type and drives the single claim button. If the key is
         // missing, ab keeps its default value, and ShowArea reads ab.times.
-        Control.rechargeAwardsManager.actBtnDic.TryGetValue((int)act.type, out ab);
+        Control.rechargeAwardsManager.actBtnDic.TryGetValue(act.type, out ab);
         
         rect_0 = new Rect(guiRes.rects[9].x, guiRes.rects[9].y, guiRes.rects[9].width, guiRes.rects[9].height);
         rect_1 = new Rect(guiRes.rects[32].x - guiRes.rects[10].x, guiRes.rects[32].y - guiRes.rects[10].y, guiRes.rects[32].width, guiRes.rects[32].height);

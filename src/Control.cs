@@ -125,7 +125,7 @@ public class Control: MonoBehaviour {
 	void Awake(){
 		DontDestroyOnLoad(this);
         Application.runInBackground = true;
-        UnityEngine.Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        UnityEngine.Screen.sleepTimeout = SleepTimeout.NeverSleep;
         QualitySettings.vSyncCount = 0;
         Application.targetFrameRate = Config.frameRate;
         Time.fixedDeltaTime = 0.04f;

@@ -185,7 +185,7 @@ public class DailyFirstPayGUI : IGUI
                 if (GUI.Button(guiRes.rects[20], string.Empty, CommonStyle.rectEmptyButtonStyle))
                 {
                     this.selectReward = suit.pas[0];
-                    GUIEvent((int)GuiEventType.View);
+                    GUIEvent(GuiEventType.View);
                 }
 
                 GUI.Label(guiRes.rects[16], suit.pas[0].strName, CommonText.str20middleStyles[4]);//物品名
@@ -218,7 +218,7 @@ public class DailyFirstPayGUI : IGUI
                         if (GUI.Button(rect, string.Empty, CommonStyle.rectEmptyButtonStyle))
                         {
                             this.selectReward = suit.pas[i];
-                            GUIEvent((int)GuiEventType.View);
+                            GUIEvent(GuiEventType.View);
                         }
                         temp++;
                     }
@@ -237,7 +237,7 @@ public class DailyFirstPayGUI : IGUI
                         if (GUI.Button(rect, string.Empty, CommonStyle.rectEmptyButtonStyle))
                         {
                             this.selectReward = suit.prizes[i];
-                            GUIEvent((int)GuiEventType.View);
+                            GUIEvent(GuiEventType.View);
                         }
                     }
                 }
@@ -278,7 +278,7 @@ public class DailyFirstPayGUI : IGUI
             // The claim sends whichever suit the package button has selected, not always the
             // first.
             this.set_id = act.packs[0].suits[suitId].id;
-            GUIEvent((int)GuiEventType.GetDaily);
+            GUIEvent(GuiEventType.GetDaily);
         }
 
         // With a single suit there is nothing to cycle, so the button stays grey.
@@ -288,7 +288,7 @@ public class DailyFirstPayGUI : IGUI
         }
         else if (MyGUI.Button(guiRes.rects[24], "套餐(" + (suitId + 1) + ")", CommonStyle.buttonStyle))
         {
-            GUIEvent((int)GuiEventType.Change);
+            GUIEvent(GuiEventType.Change);
         }
     }
 	
@@ -315,11 +315,11 @@ public class DailyFirstPayGUI : IGUI
         {
             return;
         }
-        if (eventType == (int)GuiEventType.GetDaily)//领取每日首充
+        if (eventType == GuiEventType.GetDaily)//领取每日首充
 		{
             Control.rechargeAwardsManager.GetAwards(true, this.act_id, this.pack_id, this.set_id, null);
 		}
-        else if (eventType == (int)GuiEventType.Change)//套餐
+        else if (eventType == GuiEventType.Change)//套餐
         {
             int index = this.suitId;
             // Moves to the next suit and wraps back to 0 after the last one; with 3 suits the
@@ -341,7 +341,7 @@ public class DailyFirstPayGUI : IGUI
                 sideWidth = (suit.pas.Length + (suit.prizes != null ? suit.prizes.Length : 0) - 1) * guiRes.rects[18].width;
             }
         }
-        else if (eventType == (int)GuiEventType.View)//查看物品
+        else if (eventType == GuiEventType.View)//查看物品
         {
             // iType 1 opens the reward viewer directly; iType 2 opens a props view by reward id.
             // Other types do nothing.

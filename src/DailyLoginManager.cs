@@ -17,7 +17,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":InitDailyLoginData:初始化每日登陆数据....");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.initDailyLoginInfoReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.initDailyLoginInfoReq);
         }
         else//收到初始化每日登陆数据消息回复
         {
@@ -516,7 +516,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":HandleSign:处理今日签到....");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.dailySignInReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.dailySignInReq);
         }
         else//收到处理每日签到消息回复
         {
@@ -626,7 +626,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":HandleRepairSign:处理补签...iDay = " + iDay);
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.repairSignInReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.repairSignInReq);
         }
         else//收到处理补签消息回复
         {
@@ -819,7 +819,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":GetMonthLoginReward:领取" + bDays + "日奖励...");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.dailyLoginRewardReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.dailyLoginRewardReq);
         }
         else//收到领取奖励消息回复
         {
@@ -907,7 +907,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":GetDailyLoginReward:领取" + bDays + "天奖励...");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.continuedLoginRewardReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.continuedLoginRewardReq);
         }
         else//收到领取奖励消息回复
         {
@@ -992,7 +992,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":GetSevenDayReward:领取" + bDays + "天奖励...");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.sequenceSigninRewardReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.sequenceSigninRewardReq);
         }
         else//收到领取奖励消息回复
         {
@@ -1254,7 +1254,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":GetOnLineAward:请求领取在线奖励,第【" + iRound + "】轮...");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.onlineTimeRewardReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.onlineTimeRewardReq);
         }
         else//收到领取奖励消息回复
         {
@@ -1387,7 +1387,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":GetOffLineReward:请求领取离线补偿，活动ID【" + iActivity + "】...");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.onlineTimeActivityRewardReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.onlineTimeActivityRewardReq);
         }
         else//收到领取奖励消息回复
         {
@@ -1499,7 +1499,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":SendCDKeyGetRewards:发送CDKEY...");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + MessageID.cdkeyGiftReq));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + MessageID.cdkeyGiftReq);
         }
         else//收到兑换消息回复
         {
@@ -1688,7 +1688,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":InitPostData:初始化更新公告数据...：");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + 605));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + 605);
         }
         else//收到更新公告数据消息回复
         {
@@ -1765,7 +1765,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":InitInviteReward:初始化邀请奖励数据...：");
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + 4300));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + 4300);
         }
         else//收到初始化邀请奖励数据消息回复
         {
@@ -1912,7 +1912,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":GetInviteReward:领取邀请奖励数据...：" + iBianHao);
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + 4301));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + 4301);
         }
         else//收到领取邀请奖励消息回复
         {
@@ -1988,7 +1988,7 @@ public class DailyLoginManager
             Debuger.Log(this + ":InputInviteCode:输入邀请码...：" + strCode);
 
             //设置为该消息已发送，等待回复
-            MessageHandler.EnableSendingStatus((short)(MessageKind.sendToClient + 4302));
+            MessageHandler.EnableSendingStatus(MessageKind.sendToClient + 4302);
         }
         else//收到输入邀请码消息回复
         {

@@ -65,7 +65,7 @@ public class DeleteRoleGUI : IGUI
                 Rect r = new Rect(gdata.x, gdata.y, gdata.width, gdata.height);
                 if (!r.Contains(inp))
                 {
-                    this.GUIEvent((int)GuiEventType.Close);
+                    this.GUIEvent(GuiEventType.Close);
                 }
             }
         }
@@ -90,12 +90,12 @@ public class DeleteRoleGUI : IGUI
 
         if (MyGUI.Button(guiRes.rects[8], "取消", CommonStyle.buttonStyle35))
         {
-            this.GUIEvent((int)GuiEventType.Close);
+            this.GUIEvent(GuiEventType.Close);
         }
 
         if (MyGUI.Button(guiRes.rects[6], "确定", CommonStyle.buttonStyle))
         {
-            this.GUIEvent((int)GuiEventType.DeleteSure);
+            this.GUIEvent(GuiEventType.DeleteSure);
         }
 
         //“删除角色”字样
@@ -134,12 +134,12 @@ public class DeleteRoleGUI : IGUI
         Control.audioManager.PlaySound("yx_ui_dianji", 0f, 0f);
 
 		//关闭删除角色界面
-        if (eventType == (int)GuiEventType.Close)
+        if (eventType == GuiEventType.Close)
         {
 			Debuger.Log ("关闭删除角色界面");
             Control.guiManager.CloseGUI(GUIDef.GUI_DeleteRoleGUI);
         }
-		else if(eventType == (int)GuiEventType.DeleteSure)
+		else if(eventType == GuiEventType.DeleteSure)
 		{
             // The match is exact and case-sensitive, so anything other than "YES", including "yes"
             // or extra spaces, shows an error tip and keeps the panel open.

@@ -15,7 +15,7 @@ public class DigTreasureManager
     {
         if (isReq)
         {
-            Message m = new Message((short)2700);
+            Message m = new Message(2700);
             m.PutByte(refresh ? (byte)1 : (byte)0);
             m.Send();
             m = null;
@@ -57,7 +57,7 @@ public class DigTreasureManager
     {
         if (isReq)
         {
-            Message m = new Message((short)2701);
+            Message m = new Message(2701);
             m.Send();
             m = null;
         }
@@ -67,7 +67,7 @@ public class DigTreasureManager
     {
         if (isReq)
         {
-            Message m = new Message((short)2702);
+            Message m = new Message(2702);
             m.PutInt(iCurrRound);//挖宝的轮次
             m.PutByte(type);//挖几次
             m.Send();
@@ -174,13 +174,13 @@ public class DigNotice
                         str += "、";
                 }
 
-                textView = new MyTextView(str, Color.white, fDigMsgWidth, -1, (int)CommonFont.Size16);
+                textView = new MyTextView(str, Color.white, fDigMsgWidth, -1, CommonFont.Size16);
             }
             catch (Exception)
             {
                 // Reached when an index is out of range. The view is built from the text appended
                 // before the failure.
-                textView = new MyTextView(str, Color.white, fDigMsgWidth - 1, (int)CommonFont.Size16, -1);
+                textView = new MyTextView(str, Color.white, fDigMsgWidth - 1, CommonFont.Size16, -1);
             }
         }
         else

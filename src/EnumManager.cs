@@ -363,11 +363,11 @@ public class EnumManager {
                 // 5000 is shown after a plus sign, so 5250 gives "+0.250".
                 if (isShowAddSpeed)
                 {
-                    strValue = "+"+((float)(value - 5000) / 1000f).ToString("F3");                    
+                    strValue = "+"+((value - 5000) / 1000f).ToString("F3");                    
                 }
                 else
                 {
-                    strValue = ((float)value / 1000f).ToString("F3");
+                    strValue = (value / 1000f).ToString("F3");
                 }				
 				break;
 			case EnumAttrType.fAttackInterval:
@@ -378,7 +378,7 @@ public class EnumManager {
 			case EnumAttrType.fSpeedAdd:
 			case EnumAttrType.fSpeedReduce:
 				// Stored in thousandths with three decimals: 1500 gives "1.500".
-				strValue = ((float)value / 1000f).ToString("F3");
+				strValue = (value / 1000f).ToString("F3");
 				break;
 			case EnumAttrType.fAttackRecHp:
 			case EnumAttrType.fCritHurtRate:
@@ -386,7 +386,7 @@ public class EnumManager {
 			case EnumAttrType.fHarmRedRate:
 			case EnumAttrType.fReduceSkillCold:
 				// Stored in tenths of a percent: 125 gives "12.5%".
-				strValue = ((float)value / 10f).ToString("F1") + "%";
+				strValue = (value / 10f).ToString("F1") + "%";
 				break;
 			case EnumAttrType.fZhanLiCanShu:
 				strValue = value.ToString() + (string.Empty);

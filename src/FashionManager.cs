@@ -150,7 +150,7 @@ public class FashionManager
     {
         if (isReq)
         {
-            Message m = new Message((short)1700);
+            Message m = new Message(1700);
             m.Send();
             m = null;
             Debuger.Log("获取所有时装初始化信息");
@@ -274,7 +274,7 @@ public class FashionManager
     {
         if (isReq)
         {
-            Message m = new Message((short)1701);
+            Message m = new Message(1701);
             m.PutInt(id);             //合成时装id
             m.Send();
             m = null;
@@ -368,7 +368,7 @@ public class FashionManager
     {
         if (isReq)
         {
-            Message m = new Message((short)1702);
+            Message m = new Message(1702);
             m.PutByte(buwei);     // 强化时装部位
             m.Send();
             m = null;
@@ -489,7 +489,7 @@ public class FashionManager
     {
         if (isReq)
         {
-            Message m = new Message((short)1703);
+            Message m = new Message(1703);
             m.PutByte(buwei);          //更换时装部位
             m.PutInt(id);              //更换时装的id    -1 为卸下
             m.Send();
@@ -672,7 +672,7 @@ public class FashionManager
     {
         if (isReq)
         {
-            Message m = new Message((short)1704);
+            Message m = new Message(1704);
             m.PutByte(buwei);           //删除时装部位
             m.PutInt(id);               //删除的时装id
             m.Send();
@@ -777,7 +777,7 @@ public class FashionManager
     {
         if (isReq)
         {
-            Message m = new Message((short)1705);
+            Message m = new Message(1705);
             m.PutLong(guid);        //使用时装的guid, 同个身上的时装可能会有会有多个时效性时装
             m.Send();
             m = null;
@@ -981,7 +981,7 @@ public class FashionManager
     {
         if (isReq)
         {
-            Message m = new Message((short)1706);
+            Message m = new Message(1706);
             m.PutLong(guid);       //分解的时装guid, 限时时装无法分解 
             m.Send();
             m = null;

@@ -1137,7 +1137,7 @@ public class FightGUI : MonoBehaviour
 				
 				// Fill widths are current/max of the rect width. A max of 0 gives NaN or infinity;
 				// only the team bars guard against that.
-				GUI.BeginGroup(new Rect(playerRectsScene[9].x, playerRectsScene[9].y , playerRectsScene[9].width * ((float)PlayerManager.player.iTiLi/(float)PlayerManager.player.iMaxTiLi), playerRectsScene[9].height));
+				GUI.BeginGroup(new Rect(playerRectsScene[9].x, playerRectsScene[9].y , playerRectsScene[9].width * (PlayerManager.player.iTiLi / (float)PlayerManager.player.iMaxTiLi), playerRectsScene[9].height));
 	            GUI.DrawTexture(new Rect(0,0,playerRectsScene[9].width,playerRectsScene[9].height),playerTexsScene[3]);
 	            GUI.EndGroup();
 				
@@ -1367,13 +1367,13 @@ public class FightGUI : MonoBehaviour
 				
 				// HP
 				GUI.DrawTexture(playerRectsFuben[8],playerTexsFuben[2]);
-	            GUI.BeginGroup(new Rect(playerRectsFuben[9].x, playerRectsFuben[9].y , playerRectsFuben[9].width * ((float)PlayerManager.playerFightAttr.iCurrHp/(float)PlayerManager.playerFightAttr.iMaxHp), playerRectsFuben[9].height));
+	            GUI.BeginGroup(new Rect(playerRectsFuben[9].x, playerRectsFuben[9].y , playerRectsFuben[9].width * (PlayerManager.playerFightAttr.iCurrHp / (float)PlayerManager.playerFightAttr.iMaxHp), playerRectsFuben[9].height));
 	            GUI.DrawTexture(new Rect(0,0,playerRectsFuben[9].width,playerRectsFuben[9].height),playerTexsFuben[3]);
 	            GUI.EndGroup();
 				GUI.Label(playerRectsFuben[9],PlayerManager.playerFightAttr.iCurrHp + "/" + PlayerManager.playerFightAttr.iMaxHp,CommonText.str18middleStyles[0]);
 				// MP
 				GUI.DrawTexture(playerRectsFuben[11],playerTexsFuben[4]);
-	            GUI.BeginGroup(new Rect(playerRectsFuben[12].x, playerRectsFuben[12].y , playerRectsFuben[12].width * ((float)PlayerManager.playerFightAttr.iCurrEnergy/(float)PlayerManager.playerFightAttr.iMaxEnergy), playerRectsFuben[12].height));
+	            GUI.BeginGroup(new Rect(playerRectsFuben[12].x, playerRectsFuben[12].y , playerRectsFuben[12].width * (PlayerManager.playerFightAttr.iCurrEnergy / (float)PlayerManager.playerFightAttr.iMaxEnergy), playerRectsFuben[12].height));
 	            GUI.DrawTexture(new Rect(0,0,playerRectsFuben[12].width,playerRectsFuben[12].height),playerTexsFuben[5]);
 	            GUI.EndGroup();
 				GUI.Label(playerRectsFuben[12],PlayerManager.playerFightAttr.iCurrEnergy + "/" + PlayerManager.playerFightAttr.iMaxEnergy,CommonText.str18middleStyles[0]);
@@ -1443,7 +1443,7 @@ public class FightGUI : MonoBehaviour
 			// zero.
 			if(PlayerManager.player.iUpdateExp > 0)
 			{
-	            GUI.BeginGroup(new Rect(otherRects[7].x, otherRects[7].y , otherRects[7].width * ((float)PlayerManager.player.iCurExp / (float)PlayerManager.player.iUpdateExp), otherRects[7].height));
+	            GUI.BeginGroup(new Rect(otherRects[7].x, otherRects[7].y , otherRects[7].width * (PlayerManager.player.iCurExp / (float)PlayerManager.player.iUpdateExp), otherRects[7].height));
 	            GUI.DrawTexture(new Rect(0,0,otherRects[7].width,otherRects[7].height),otherTexs[7]);
 	            GUI.EndGroup();
 			}
@@ -1596,7 +1596,7 @@ public class FightGUI : MonoBehaviour
 			// Bottom third of the boss bar: fill = 1 - (max - cur - 2*slice)/slice, which
 			// simplifies to cur/slice. Example: max 300, cur 50 gives slice 100 and fill 0.5.
 			// Reached only when cur is at most slice and above zero.
-			float value = 1f - ((float)boss.CombatPart.iMaxHp - (float)boss.CombatPart.iCurrHp - sliceHP2) / sliceHP;
+			float value = 1f - (boss.CombatPart.iMaxHp - (float)boss.CombatPart.iCurrHp - sliceHP2) / sliceHP;
 	        GUI.BeginGroup(new Rect(otherRectsFuben[15].x, otherRectsFuben[15].y , otherRectsFuben[15].width * value, otherRectsFuben[15].height));
 	            GUI.DrawTexture(new Rect(0,0,otherRectsFuben[15].width,otherRectsFuben[15].height),otherTexsFuben[13]);
 	        GUI.EndGroup();
@@ -1610,7 +1610,7 @@ public class FightGUI : MonoBehaviour
 		{
 			// Middle slice: fill = 1 - (max - cur - slice)/slice = (cur - slice)/slice. Example:
 			// max 300, cur 150 gives 0.5. It is drawn over the full bottom slice.
-			float value = 1f - ((float)boss.CombatPart.iMaxHp - (float)boss.CombatPart.iCurrHp - sliceHP) / sliceHP;
+			float value = 1f - (boss.CombatPart.iMaxHp - (float)boss.CombatPart.iCurrHp - sliceHP) / sliceHP;
 	        GUI.BeginGroup(new Rect(otherRectsFuben[15].x, otherRectsFuben[15].y , otherRectsFuben[15].width * value, otherRectsFuben[15].height));
 	        GUI.DrawTexture(new Rect(0,0,otherRectsFuben[15].width,otherRectsFuben[15].height),otherTexsFuben[12]);
 	        GUI.EndGroup();
@@ -1626,7 +1626,7 @@ public class FightGUI : MonoBehaviour
 		{
 			// Top slice: fill = 1 - (max - cur)/slice. Example: max 300, cur 250 gives 0.5. At
 			// full HP the whole top texture is drawn instead.
-			float value =  1f - ((float)boss.CombatPart.iMaxHp - (float)boss.CombatPart.iCurrHp) / sliceHP;
+			float value =  1f - (boss.CombatPart.iMaxHp - (float)boss.CombatPart.iCurrHp) / sliceHP;
 	        GUI.BeginGroup(new Rect(otherRectsFuben[15].x, otherRectsFuben[15].y , otherRectsFuben[15].width * value, otherRectsFuben[15].height));
 	        GUI.DrawTexture(new Rect(0,0,otherRectsFuben[15].width,otherRectsFuben[15].height),otherTexsFuben[11]);
 	        GUI.EndGroup();
@@ -1851,11 +1851,11 @@ public class FightGUI : MonoBehaviour
 		else
 		{
 			GUI.DrawTexture(playerRectsScene[18],playerTexs[8]);
-			GUI.BeginGroup(new Rect(playerRectsScene[16].x, playerRectsScene[16].y , (float)PetManager.currPetState.CombatPart.iCurrHp / (float)PetManager.currPetState.CombatPart.iMaxHp * playerRectsScene[16].width, playerRectsScene[16].height));
+			GUI.BeginGroup(new Rect(playerRectsScene[16].x, playerRectsScene[16].y , PetManager.currPetState.CombatPart.iCurrHp / (float)PetManager.currPetState.CombatPart.iMaxHp * playerRectsScene[16].width, playerRectsScene[16].height));
    			GUI.DrawTexture(new Rect(0,0,playerRectsScene[16].width,playerRectsScene[16].height),playerTexs[6]);
 			GUI.EndGroup();
 			
-			GUI.BeginGroup(new Rect(playerRectsScene[17].x, playerRectsScene[17].y , (float)PetManager.currPetState.CombatPart.iCurrEnergy/(float)PetManager.currPetState.CombatPart.iMaxEnergy * playerRectsScene[17].width, playerRectsScene[17].height));
+			GUI.BeginGroup(new Rect(playerRectsScene[17].x, playerRectsScene[17].y , PetManager.currPetState.CombatPart.iCurrEnergy / (float)PetManager.currPetState.CombatPart.iMaxEnergy * playerRectsScene[17].width, playerRectsScene[17].height));
             GUI.DrawTexture(new Rect(0,0,playerRectsScene[17].width,playerRectsScene[17].height),playerTexs[7]);
             GUI.EndGroup();
 			
@@ -1898,11 +1898,11 @@ public class FightGUI : MonoBehaviour
 		else
 		{
 			GUI.DrawTexture(playerRectsFuben[27],playerTexs[8]);
-			GUI.BeginGroup(new Rect(playerRectsFuben[25].x, playerRectsFuben[25].y , (float)PetManager.currPetState.CombatPart.iCurrHp / (float)PetManager.currPetState.CombatPart.iMaxHp * playerRectsFuben[25].width, playerRectsFuben[25].height));
+			GUI.BeginGroup(new Rect(playerRectsFuben[25].x, playerRectsFuben[25].y , PetManager.currPetState.CombatPart.iCurrHp / (float)PetManager.currPetState.CombatPart.iMaxHp * playerRectsFuben[25].width, playerRectsFuben[25].height));
    			GUI.DrawTexture(new Rect(0,0,playerRectsFuben[25].width,playerRectsFuben[25].height),playerTexs[6]);
 			GUI.EndGroup();
 			
-			GUI.BeginGroup(new Rect(playerRectsFuben[26].x, playerRectsFuben[26].y , (float)PetManager.currPetState.CombatPart.iCurrEnergy/(float)PetManager.currPetState.CombatPart.iMaxEnergy * playerRectsFuben[26].width, playerRectsFuben[26].height));
+			GUI.BeginGroup(new Rect(playerRectsFuben[26].x, playerRectsFuben[26].y , PetManager.currPetState.CombatPart.iCurrEnergy / (float)PetManager.currPetState.CombatPart.iMaxEnergy * playerRectsFuben[26].width, playerRectsFuben[26].height));
             GUI.DrawTexture(new Rect(0,0,playerRectsFuben[26].width,playerRectsFuben[26].height),playerTexs[7]);
             GUI.EndGroup();
 			

@@ -449,7 +449,7 @@ public class FubenInfoGUI : IGUI
                         {
                             string strQues;
                             strQues = string.Format("是否需要花费<color=yellow>{0}{1}</color>购买1次进入次数?\n剩余购买次数<color=yellow>{2}</color>",checkpoint.iValueForBuy,
-                                                        EnumManager.strEnumEconomicValue[(int)checkpoint.bTyprForBuy],checkpoint.iSurpBuyTime);
+                                                        EnumManager.strEnumEconomicValue[checkpoint.bTyprForBuy],checkpoint.iSurpBuyTime);
                            
                             BuyEnterTimeQuestion buyEnterTimeQues = new BuyEnterTimeQuestion(ComponentEngine.ESceneType.ECheckpoint,checkpoint.iCheckPointId);
                             QuestionGUI questionGUI = new QuestionGUI(strQues,buyEnterTimeQues);
@@ -490,7 +490,7 @@ public class FubenInfoGUI : IGUI
                         {
                             string strQues;
                             strQues = string.Format("是否需要花费<color=yellow>{0}{1}</color>购买1次进入次数?\n剩余购买次数<color=yellow>{2}</color>",checkpoint.iValueForBuy,
-                                                        EnumManager.strEnumEconomicValue[(int)checkpoint.bTyprForBuy],checkpoint.iSurpBuyTime);
+                                                        EnumManager.strEnumEconomicValue[checkpoint.bTyprForBuy],checkpoint.iSurpBuyTime);
                            
                             BuyEnterTimeQuestion buyEnterTimeQues = new BuyEnterTimeQuestion(ComponentEngine.ESceneType.ECheckpoint,checkpoint.iCheckPointId);
                             QuestionGUI questionGUI = new QuestionGUI(strQues,buyEnterTimeQues);

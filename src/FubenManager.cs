@@ -94,16 +94,16 @@ public class FubenManager
     {
         // A rating is only ever raised, never lowered. The chapter's star total and award
         // eligibility are recomputed only when the rating improves.
-        if (allCheckpoint != null && allCheckpoint.ContainsKey(crossingID) && allCheckpoint[crossingID].iAppraisal < (int)app)
+        if (allCheckpoint != null && allCheckpoint.ContainsKey(crossingID) && allCheckpoint[crossingID].iAppraisal < app)
         {
-            allCheckpoint[crossingID].iAppraisal = (int)app;
+            allCheckpoint[crossingID].iAppraisal = app;
             ModifyChapterAppAward(allCheckpoint[crossingID].iChapterIndex);
             TeamFubenGUI.ModifyCrossingState(crossingID, (byte)allCheckpoint[crossingID].iAppraisal);
         }
         // The detailed stage data keeps its own copy of the rating, so it is raised separately.
-        if (allCheckpointData != null && allCheckpointData.ContainsKey(crossingID) && allCheckpointData[crossingID].iAppraisal < (int)app)
+        if (allCheckpointData != null && allCheckpointData.ContainsKey(crossingID) && allCheckpointData[crossingID].iAppraisal < app)
         {
-            allCheckpointData[crossingID].iAppraisal = (int)app;
+            allCheckpointData[crossingID].iAppraisal = app;
         }
     }
 
@@ -343,7 +343,7 @@ public class FubenManager
         td.CanSweep = true;
         if (allCheckpoint.ContainsKey(td.banding_guangqia))
         {
-            td.CanSweep = (allCheckpoint[td.banding_guangqia].iAppraisal >= (int)td.guangqia_score);
+            td.CanSweep = (allCheckpoint[td.banding_guangqia].iAppraisal >= td.guangqia_score);
             if (!td.CanSweep)
             {
                 td.strSweepTips = string.Format("通关主线副本{0}未达到{1}星,无法扫荡", allCheckpoint[td.banding_guangqia].strName, td.guangqia_score);
@@ -574,14 +574,14 @@ public class FubenManager
                 case 0:
                     chapter = reMsg.GetInt();
                     star = reMsg.GetShort();
-                    int count = (int)reMsg.GetShort();
+                    int count = reMsg.GetShort();
                     for (int i = 0; i < count; i++)
                     {
                         byte valueType = reMsg.GetByte();
                         int value = reMsg.GetInt();
                         // Economic value types beyond the known range are skipped rather than
                         // cast.
-                        if ((int)valueType < EnumManager.strEnumEconomicValue.Count)
+                        if (valueType < EnumManager.strEnumEconomicValue.Count)
                         {
                             PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)valueType, value, 3);
                         }
@@ -599,7 +599,7 @@ public class FubenManager
                                         // The claimed award is matched by its star threshold. The
                                         // display then moves to the next award, or stays on the
                                         // last one.
-                                        if (chapter2.appAwards[j].iNeedApp == (int)star)
+                                        if (chapter2.appAwards[j].iNeedApp == star)
                                         {
                                             chapter2.appAwards[j].hadGet = true;
                                             if (j + 1 < chapter2.appAwards.Length)
@@ -615,19 +615,19 @@ public class FubenManager
                         }
                     }
                     break;
-                case (short)-1:
+                case -1:
                     text = "获取篇章奖励失败（错误代码:-1）";
                     break;
-                case (short)-2:
+                case -2:
                    text = "获取篇章奖励服务器错误（错误代码:-2）";
                     break;
-                case (short)-3:
+                case -3:
                     text = "已领取过该奖励";
                     break;
-                case (short)-4:
+                case -4:
                     text = "该奖励暂不可领取";
                     break;
-                case (short)-5:
+                case -5:
                     text = "背包已满";
                     break;
             }
@@ -640,7 +640,7 @@ public class FubenManager
 
     private static void LoadRegionalCheckpoint(Message reMsg)
     {
-        int count = (int)reMsg.GetShort();
+        int count = reMsg.GetShort();
         for (int i = 0; i < count; i++)
         {
             Checkpoint checkpoint = new Checkpoint();
@@ -657,7 +657,7 @@ public class FubenManager
             checkpoint.bdifficulty = reMsg.GetByte();
             // The difficulty is clamped so it can index strDiffcult safely later in
             // HandleGetCheckpointData.
-            checkpoint.bdifficulty = (byte)Mathf.Clamp((int)checkpoint.bdifficulty, 0, FubenManager.strDiffcult.Length - 1);
+            checkpoint.bdifficulty = (byte)Mathf.Clamp(checkpoint.bdifficulty, 0, FubenManager.strDiffcult.Length - 1);
             checkpoint.InitDrawPos(reMsg.GetString().Split(new char[]
             {
                 '|'
@@ -681,7 +681,7 @@ public class FubenManager
 
     private static void LoadMainCheckpoint(Message reMsg)
     {
-        int count = (int)reMsg.GetShort();
+        int count = reMsg.GetShort();
         for (int i = 0; i < count; i++)
         {
             Checkpoint checkpoint = new Checkpoint();
@@ -695,7 +695,7 @@ public class FubenManager
                 checkpoint.strIcon = "_icon";
             }
             checkpoint.bdifficulty = reMsg.GetByte();
-            checkpoint.bdifficulty = (byte)Mathf.Clamp((int)checkpoint.bdifficulty, 0, FubenManager.strDiffcult.Length - 1);
+            checkpoint.bdifficulty = (byte)Mathf.Clamp(checkpoint.bdifficulty, 0, FubenManager.strDiffcult.Length - 1);
             checkpoint.InitDrawPos(reMsg.GetString().Split(new char[]
             {
                 '|'
@@ -741,7 +741,7 @@ public class FubenManager
     private static void LoadAllChapters(Message reMsg)
     {
         bool foundCurrent = false;
-        int count = (int)reMsg.GetShort();
+        int count = reMsg.GetShort();
         for (int i = 0; i < count; i++)
         {
             Chapter chapter = new Chapter();
@@ -824,7 +824,7 @@ public class FubenManager
                 }
                 // The award block is read only when the split array is non-null. The message
                 // layout expects it after every chapter's checkpoint list.
-                int num2 = (int)reMsg.GetShort();
+                int num2 = reMsg.GetShort();
                 chapter.appAwards = new Chapter.AppAward[num2];
                 int num3 = 0;
                 for (int k = 0; k < num2; k++)
@@ -835,18 +835,18 @@ public class FubenManager
                     {
                         chapter.appAwards[k].canGet = true;
                     }
-                    int num4 = (int)reMsg.GetShort();
+                    int num4 = reMsg.GetShort();
                     chapter.appAwards[k].allAwards = new Reward[num4];
                     for (int l = 0; l < num4; l++)
                     {
                         chapter.appAwards[k].allAwards[l] = new Reward();
-                        chapter.appAwards[k].allAwards[l].iType = (int)reMsg.GetByte();
+                        chapter.appAwards[k].allAwards[l].iType = reMsg.GetByte();
                         chapter.appAwards[k].allAwards[l].id = reMsg.GetInt();
                         chapter.appAwards[k].allAwards[l].iNum = reMsg.GetInt();
                         chapter.appAwards[k].allAwards[l].strName = reMsg.GetString();
                         chapter.appAwards[k].allAwards[l].strIcon = reMsg.GetString();
-                        chapter.appAwards[k].allAwards[l].iQuality = (int)reMsg.GetByte();
-                        chapter.appAwards[k].allAwards[l].iPlayerLevel = (int)reMsg.GetShort();
+                        chapter.appAwards[k].allAwards[l].iQuality = reMsg.GetByte();
+                        chapter.appAwards[k].allAwards[l].iPlayerLevel = reMsg.GetShort();
                         chapter.appAwards[k].allAwards[l].strDes = reMsg.GetString();
                         // A type-1 reward sent with a count of 0 is shown as 1.
                         if (chapter.appAwards[k].allAwards[l].iType == 1 && chapter.appAwards[k].allAwards[l].iNum == 0)
@@ -905,46 +905,46 @@ public class FubenManager
                 CheckpointData checkpointData = new CheckpointData();
                 checkpointData.iCheckPointId = checkpointId;
                 checkpointData.iFighting = reMsg.GetInt();
-                checkpointData.iSpentTili = (int)reMsg.GetShort();
-                checkpointData.LimitTime = (int)reMsg.GetShort();
+                checkpointData.iSpentTili = reMsg.GetShort();
+                checkpointData.LimitTime = reMsg.GetShort();
                 // A byte of 0 means the stage can be played in a team.
                 checkpointData.isCanTeam = (reMsg.GetByte() == 0);
-                checkpointData.iMopUpApp = (int)reMsg.GetByte();
+                checkpointData.iMopUpApp = reMsg.GetByte();
                 checkpointData.strFinish = reMsg.GetString();
                 checkpointData.strDes = reMsg.GetString();
                 checkpointData.bTyprForBuy = reMsg.GetByte();
                 checkpointData.iValueForBuy = reMsg.GetInt();
-                int firstAwardCount = (int)reMsg.GetShort();
+                int firstAwardCount = reMsg.GetShort();
                 checkpointData.firstFinishAward = new Reward[firstAwardCount];
                 for (int i = 0; i < firstAwardCount; i++)
                 {
                     checkpointData.firstFinishAward[i] = new Reward();
-                    checkpointData.firstFinishAward[i].iType = (int)reMsg.GetByte();
+                    checkpointData.firstFinishAward[i].iType = reMsg.GetByte();
                     checkpointData.firstFinishAward[i].id = reMsg.GetInt();
                     checkpointData.firstFinishAward[i].iNum = reMsg.GetInt();
                     checkpointData.firstFinishAward[i].strName = reMsg.GetString();
                     checkpointData.firstFinishAward[i].strIcon = reMsg.GetString();
-                    checkpointData.firstFinishAward[i].iQuality = (int)reMsg.GetByte();
-                    checkpointData.firstFinishAward[i].iPlayerLevel = (int)reMsg.GetShort();
+                    checkpointData.firstFinishAward[i].iQuality = reMsg.GetByte();
+                    checkpointData.firstFinishAward[i].iPlayerLevel = reMsg.GetShort();
                     checkpointData.firstFinishAward[i].strDes = reMsg.GetString();
                 }
-                int awardCount = (int)reMsg.GetShort();
+                int awardCount = reMsg.GetShort();
                 checkpointData.finishAward = new Reward[awardCount];
                 for (int j = 0; j < awardCount; j++)
                 {
                     checkpointData.finishAward[j] = new Reward();
-                    checkpointData.finishAward[j].iType = (int)reMsg.GetByte();
+                    checkpointData.finishAward[j].iType = reMsg.GetByte();
                     checkpointData.finishAward[j].id = reMsg.GetInt();
                     checkpointData.finishAward[j].iNum = reMsg.GetInt();
                     checkpointData.finishAward[j].strName = reMsg.GetString();
                     checkpointData.finishAward[j].strIcon = reMsg.GetString();
-                    checkpointData.finishAward[j].iQuality = (int)reMsg.GetByte();
-                    checkpointData.finishAward[j].iPlayerLevel = (int)reMsg.GetShort();
+                    checkpointData.finishAward[j].iQuality = reMsg.GetByte();
+                    checkpointData.finishAward[j].iPlayerLevel = reMsg.GetShort();
                     checkpointData.finishAward[j].strDes = reMsg.GetString();
                 }
-                checkpointData.iTotalEnterTime = (int)reMsg.GetShort();
-                checkpointData.iHadEnterTime = (int)reMsg.GetShort();
-                checkpointData.iHadBuyTime = (int)reMsg.GetByte();
+                checkpointData.iTotalEnterTime = reMsg.GetShort();
+                checkpointData.iHadEnterTime = reMsg.GetShort();
+                checkpointData.iHadBuyTime = reMsg.GetByte();
                 checkpointData.fFinishTime = reMsg.GetInt();
                 checkpointData.listCompleteNeed = new List<CompleteFubenNeed>();
                 CompleteFubenNeed completeFubenNeed = new CompleteFubenNeed();
@@ -953,12 +953,12 @@ public class FubenManager
                 // their share.
                 completeFubenNeed.iStar = 3;
                 checkpointData.listCompleteNeed.Add(completeFubenNeed);
-                int needCount = (int)reMsg.GetShort();
+                int needCount = reMsg.GetShort();
                 for (int k = 0; k < needCount; k++)
                 {
                     CompleteFubenNeed completeFubenNeed2 = new CompleteFubenNeed();
                     completeFubenNeed2.type = reMsg.GetByte();
-                    completeFubenNeed2.value = (int)reMsg.GetInt();
+                    completeFubenNeed2.value = reMsg.GetInt();
                     completeFubenNeed2.iStar = 1;
                     completeFubenNeed2.strComplete = string.Format("通关耗时少于{0}秒", completeFubenNeed2.value);
                     // Type 2 reads the value as a health percentage. Every other type keeps the
@@ -980,7 +980,7 @@ public class FubenManager
                     Checkpoint checkpoint = FubenManager.allCheckpoint[checkpointData.iCheckPointId];
                     checkpointData.strName = checkpoint.strName;
                     checkpointData.iAppraisal = checkpoint.iAppraisal;
-                    checkpointData.strDifficult = FubenManager.strDiffcult[(int)checkpoint.bdifficulty];
+                    checkpointData.strDifficult = FubenManager.strDiffcult[checkpoint.bdifficulty];
                     checkpointData.strFubenIcon = checkpoint.strIcon;
                 }
                 if (!FubenManager.allCheckpointData.ContainsKey(checkpointData.iCheckPointId))
@@ -1005,7 +1005,7 @@ public class FubenManager
 
     public static void HandleClearCheckpoint(Message reMsg)
     {
-        int result = (int)reMsg.GetShort();
+        int result = reMsg.GetShort();
         Debuger.LogError("副本通关result= " + result);
         if (result == 0)
         {
@@ -1042,19 +1042,19 @@ public class FubenManager
                     }
                     break;
                 }
-            case (short)-1:
+            case -1:
                 text = "通关翻牌,操作失败(错误代码:-1)";
                 break;
-            case (short)-2:
+            case -2:
                 text = "通关翻牌,服务器错误(错误代码:-2)";
                 break;
-            case (short)-3:
+            case -3:
                 text = "翻牌次数已用完！";
                 break;
-            case (short)-4:
+            case -4:
                 text = "翻牌需要的代币不足！";
                 break;
-            case (short)-5:
+            case -5:
                 text = "背包空间不足！";
                 break;
         }
@@ -1088,7 +1088,7 @@ public class FubenManager
         {
             return;
         }
-        int result = (int)reMsg.GetShort();
+        int result = reMsg.GetShort();
         Debuger.Log("登录副本错误回复 result = " + result);
         string text = string.Empty;
         switch (result)
@@ -1155,7 +1155,7 @@ public class FubenManager
             Debuger.Log("复活请求 ");
             return;
         }
-        int result = (int)reMsg.GetShort();
+        int result = reMsg.GetShort();
         Debuger.Log("复活请求result = " + result);
         string text = string.Empty;
         switch (result)
@@ -1182,23 +1182,23 @@ public class FubenManager
                     Control.playerManager.ExitAvatarStatus();
                     break;
                 }
-            case (short)-1:
+            case -1:
                 text = "复活失败,错误代码（错误码：-1）";
                 break;
-            case (short)-2:
+            case -2:
                 text = "复活失败,错误代码（错误码：-2）";
                 break;
-            case (short)-100:
+            case -100:
                 text = "道具不足，无法复活！";
                 break;
-            case (short)-101:
+            case -101:
                 // Not enough diamonds is handled by a separate flow, so no tip text is set.
                 Control.playerManager.HandleDiamondNotEnough();
                 break;
-            case (short)-102:
+            case -102:
                 text = "复活次数已用完，无法复活！";
                 break;
-            case (short)103:
+            case 103:
                 if (PlayerManager.playerState.IsDead)
                 {
                     PlayerManager.playerState.Relive();
@@ -1240,26 +1240,26 @@ public class FubenManager
                     }
                     break;
                 }
-            case (short)-1:
+            case -1:
                 text = "扫荡失败！（错误代码:-1）";
                 break;
-            case (short)-2:
+            case -2:
                 text = "副本扫荡，服务器错误！（错误代码:-2）";
                 break;
-            case (short)-3:
+            case -3:
                 text = "关卡评分不足，无法进行扫荡";
                 break;
-            case (short)-4:
+            case -4:
                 text = "扫荡失败,没有此任务";
                 break;
-            case (short)-5:
+            case -5:
                 text = "体力不足，无法进行扫荡！\n<color=green>Tips:公会温泉也可以恢复体力哦~</color>";
                 Control.playerManager.HandleAddTiLi();
                 break;
-            case (short)-6:
+            case -6:
                 text = "进入次数不足，无法进行扫荡";
                 break;
-            case (short)-7:
+            case -7:
                 text = "背包空间不足，无法进行扫荡";
                 break;
         }
@@ -1292,8 +1292,8 @@ public class FubenManager
                     // request.
                     type = (ESceneType)reMsg.GetByte();
                     scene = reMsg.GetInt();
-                    int surTime = (int)reMsg.GetByte();
-                    int surBuyTime = (int)reMsg.GetByte();
+                    int surTime = reMsg.GetByte();
+                    int surBuyTime = reMsg.GetByte();
                     byte costType = reMsg.GetByte();
                     int cost = reMsg.GetInt();
                     switch (type)
@@ -1316,16 +1316,16 @@ public class FubenManager
                     PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)costType, -cost, 3);
                     break;
                 }
-            case (short)-1:
+            case -1:
                 text = "购买次数,操作失败(错误代码:-1)";
                 break;
-            case (short)-2:
+            case -2:
                 text = "购买次数,服务器错误(错误代码:-2)";
                 break;
-            case (short)-3:
+            case -3:
                 text = "需要的代币不足";
                 break;
-            case (short)-4:
+            case -4:
                 text = "可购买次数为0";
                 break;
         }

@@ -59,7 +59,7 @@ public class GMSystemManager {
 						Control.guiManager.OpenGUI(new GMMainGUI(gm,this));
 						res = true;
 					}else if(IsValidGMCommand(command.Trim(),sep)){
-						Message msg = new Message((short)4001);
+						Message msg = new Message(4001);
 						// tempId was set by IsValidGMCommand just above to the id of the matched
 						// item.
 						msg.PutInt(tempId);
@@ -215,7 +215,7 @@ public class GMSystemManager {
 	{
 		//请求
 		if(isreq){
-			Message reqMsg = new Message((short)4000);
+			Message reqMsg = new Message(4000);
 			reqMsg.Send();
 			reqMsg = null;
 		}else{

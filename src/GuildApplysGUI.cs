@@ -125,10 +125,10 @@ public class GuildApplysGUI : IGUI
                 GUI.DrawTexture(OffsetRect(guiRes.rects[17], x, y), guiRes.images[17]);
                 // profession and vip_lv index the icon arrays directly, so they must stay inside
                 // those arrays' bounds.
-                GUI.DrawTexture(OffsetRect(guiRes.rects[29], x, y), CommonIcon.ProfessorIcon[(int)GuildManager.GuildApplys[i].profession]);  //  职业标志
+                GUI.DrawTexture(OffsetRect(guiRes.rects[29], x, y), CommonIcon.ProfessorIcon[GuildManager.GuildApplys[i].profession]);  //  职业标志
 
                 // vip
-                GUI.DrawTexture(OffsetRect(guiRes.rects[2], x, y), CommonTexture2.VipIcon[(int)GuildManager.GuildApplys[i].vip_lv]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[2], x, y), CommonTexture2.VipIcon[GuildManager.GuildApplys[i].vip_lv]);
                 // Online applicants use style 10 and offline ones style 9, for every text cell in
                 // the row.
                 int style = 9;

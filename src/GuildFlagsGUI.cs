@@ -121,8 +121,8 @@ public class GuildFlagsGUI : IGUI
     void WindowFunc(int id)
     {
         Graphics.DrawTextureWithPixBorder(guiRes.rects[(int)GUIStatusCode.CAPTION_BG_RECT], guiRes.images[(int)GUIStatusCode.CAPTION_BG_TEX], 40);
-        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.CLOSE_RECT], (Texture)guiRes.images[(int)GUIStatusCode.CLOSE_TEX]);
-        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.CONTENTS_BG_RECT], (Texture)guiRes.images[(int)GUIStatusCode.CONTENTS_BG_TEX]);
+        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.CLOSE_RECT], guiRes.images[(int)GUIStatusCode.CLOSE_TEX]);
+        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.CONTENTS_BG_RECT], guiRes.images[(int)GUIStatusCode.CONTENTS_BG_TEX]);
 
         MyGUI.Label(guiRes.rects[(int)GUIStatusCode.TITLE_RECT], "公会战旗", CommonText.str28middleStyles[0], 1);
         GUI.Label(guiRes.rects[(int)GUIStatusCode.COMMENTS_RECT], "说明：对其它公会家园掠夺成功，可增加掠夺次数，满足掠夺次数方可夺旗！", CommonText.str16middleStyles[16]);
@@ -217,7 +217,7 @@ public class GuildFlagsGUI : IGUI
                 GUI.Label(OffsetRect(guiRes.rects[(int)GUIStatusCode.NONE_BUFF_DESC_RECT], offX, currOffY), "无BUFF效果", CommonText.str18middleStyles[9]);
 
             // lines
-            GUI.DrawTexture(OffsetRect(guiRes.rects[(int)GUIStatusCode.SPLIT_LINE_RECT], offX, currOffY), (Texture)guiRes.images[(int)GUIStatusCode.SPLIT_LINE_TEX]);
+            GUI.DrawTexture(OffsetRect(guiRes.rects[(int)GUIStatusCode.SPLIT_LINE_RECT], offX, currOffY), guiRes.images[(int)GUIStatusCode.SPLIT_LINE_TEX]);
             currOffY += guiRes.rects[(int)GUIStatusCode.FLAG_DESC_RECT].height;
         }
         // The scroll length is recomputed every frame from the row height. An empty list gives 0.

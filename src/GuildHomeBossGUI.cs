@@ -79,14 +79,14 @@ public class GuildHomeBossGUI : IGUI
     {
         Graphics.DrawTextureWithPixBorder(guiRes.rects[(int)GUIStatusCode.CAPTION_BG_RECT], guiRes.images[(int)GUIStatusCode.CAPTION_BG_TEX], 20);
         Graphics.DrawTextureWithPixBorder(guiRes.rects[(int)GUIStatusCode.CONTENTS_BG_RECT], guiRes.images[(int)GUIStatusCode.CONTENTS_BG_TEX], 10);
-        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.CLOSE_RECT], (Texture)guiRes.images[(int)GUIStatusCode.CLOSE_TEX]);
+        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.CLOSE_RECT], guiRes.images[(int)GUIStatusCode.CLOSE_TEX]);
 
-        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.HOME_SPA_RECT], (Texture)guiRes.images[(int)GUIStatusCode.HOME_SPA_TEX]);
+        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.HOME_SPA_RECT], guiRes.images[(int)GUIStatusCode.HOME_SPA_TEX]);
         Rect r = new Rect(guiRes.rects[(int)GUIStatusCode.HOME_SPA_LIGHT_RECT]);
         // The fill is the current count over the maximum. For example, 3 uses against a maximum of
         // 6 fills half the bar, and counts above the maximum overfill it.
-        r.width *= (float)GuildManager.CurrentSpaCount / (float)max_spa_level;
-        GUI.DrawTexture(r, (Texture)guiRes.images[(int)GUIStatusCode.HOME_SPA_MASK_TEX]);
+        r.width *= GuildManager.CurrentSpaCount / (float)max_spa_level;
+        GUI.DrawTexture(r, guiRes.images[(int)GUIStatusCode.HOME_SPA_MASK_TEX]);
 
         bool active_spa = false;
         float offx = 0;
@@ -97,7 +97,7 @@ public class GuildHomeBossGUI : IGUI
             if (GuildManager.GuildHomeBosses[i].Icon)
                 GUI.DrawTexture(OffsetRect(guiRes.rects[(int)GUIStatusCode.BOSS_ICON_RECT], offx, 0), GuildManager.GuildHomeBosses[i].Icon);
 
-            GUI.DrawTexture(OffsetRect(guiRes.rects[(int)GUIStatusCode.BOSS_LEVEL_BG_RECT], offx, 0), (Texture)guiRes.images[(int)GUIStatusCode.BOSS_LEVEL_BG_TEX]);
+            GUI.DrawTexture(OffsetRect(guiRes.rects[(int)GUIStatusCode.BOSS_LEVEL_BG_RECT], offx, 0), guiRes.images[(int)GUIStatusCode.BOSS_LEVEL_BG_TEX]);
             GUI.Label(OffsetRect(guiRes.rects[(int)GUIStatusCode.BOSS_LEVEL_RECT], offx, 0), string.Format("{0}级", GuildManager.GuildHomeBosses[i].level), CommonText.str16middleStyles[0]);
 
             // The first and second bosses get their own name colours; every later boss shares a
@@ -119,7 +119,7 @@ public class GuildHomeBossGUI : IGUI
             {
                 active_spa = true;
                 GUI.Label(OffsetRect(guiRes.rects[(int)GUIStatusCode.BOSS_STATUS_RECT], offx, 0), "(已激活)", CommonText.str18middleStyles[1]);
-                GUI.DrawTexture(receive_reborn_icon, (Texture)guiRes.images[(int)GUIStatusCode.RECEIVE_REBORN_ICON_TEX]);
+                GUI.DrawTexture(receive_reborn_icon, guiRes.images[(int)GUIStatusCode.RECEIVE_REBORN_ICON_TEX]);
                 GUI.Label(receive_reborn_icon, GuildManager.GuildHomeBosses[i].spa_count_req.ToString(), CommonText.str20middleStyles[0]);
             }
             else
@@ -131,7 +131,7 @@ public class GuildHomeBossGUI : IGUI
             // The maximum is updated after this boss's marker is placed. Until a later frame sees
             // every boss, earlier markers and the fill use a smaller maximum and can sit past the
             // bar end.
-            max_spa_level = Mathf.Max((int)GuildManager.GuildHomeBosses[i].spa_count_req, max_spa_level);
+            max_spa_level = Mathf.Max(GuildManager.GuildHomeBosses[i].spa_count_req, max_spa_level);
             offx += guiRes.rects[(int)GUIStatusCode.BOSS_DESC_RECT].width;
         }
         MyGUI.Label(guiRes.rects[(int)GUIStatusCode.TITLE_RECT], "家园BOSS", CommonText.str28middleStyles[0], 1);

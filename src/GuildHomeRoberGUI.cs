@@ -78,8 +78,8 @@ public class GuildHomeRoberGUI : IGUI
     {
         Graphics.DrawTextureWithPixBorder(guiRes.rects[(int)GUIStatusCode.CAPTION_BG_RECT], guiRes.images[(int)GUIStatusCode.CAPTION_BG_TEX], 20);
         Graphics.DrawTextureWithPixBorder(guiRes.rects[(int)GUIStatusCode.CONTENTS_BG_RECT], guiRes.images[(int)GUIStatusCode.CONTENTS_BG_TEX], 10);
-        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.CLOSE_RECT], (Texture)guiRes.images[(int)GUIStatusCode.CLOSE_TEX]);
-        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.TITLE_ICON_RECT], (Texture)guiRes.images[(int)GUIStatusCode.TITLE_ICON_TEX]);
+        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.CLOSE_RECT], guiRes.images[(int)GUIStatusCode.CLOSE_TEX]);
+        GUI.DrawTexture(guiRes.rects[(int)GUIStatusCode.TITLE_ICON_RECT], guiRes.images[(int)GUIStatusCode.TITLE_ICON_TEX]);
 
         MyGUI.Label(guiRes.rects[(int)GUIStatusCode.TITLE_RECT], "家园强盗", CommonText.str28middleStyles[0], 1);
         GUI.Label(guiRes.rects[(int)GUIStatusCode.WAVE_NUM_RECT], string.Format("强盗总波数：{0}", GuildManager.RoberWaveCount), CommonText.str22middleStyles[7]);

@@ -702,7 +702,7 @@ public class GuildMainGUI : IGUI
                 Graphics.DrawTextureWithPixBorder(OffsetRect(gui.rects[35], x, y), gui.images[35], 10);
                 GUI.DrawTexture(OffsetRect(gui.rects[36], x, y), gui.images[36]);
 
-                GUI.DrawTexture(OffsetRect(gui.rects[37], x, y), CommonIcon.ProfessorIcon[(int)member_list[i].profession]);
+                GUI.DrawTexture(OffsetRect(gui.rects[37], x, y), CommonIcon.ProfessorIcon[member_list[i].profession]);
 
                 if (member_list[i].vip_lv > 0)
                 {

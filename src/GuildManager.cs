@@ -622,7 +622,7 @@ public static class GuildManager
             for (int i = 0; i < num; i++)
             {
                 GuildInfo guild = new GuildInfo();
-                guild.camp = (byte)1;
+                guild.camp = 1;
                 guild.id = msg.GetLong();
                 guild.name = msg.GetString();
                 guild.level = msg.GetShort();
@@ -632,14 +632,14 @@ public static class GuildManager
                 guild.is_appled = msg.GetByte() == 1;
                 blue_ranks.Add(guild);
             }
-            guilds_ranks.Add((byte)1, blue_ranks);
+            guilds_ranks.Add(1, blue_ranks);
 
             List<GuildInfo> red_ranks = new List<GuildInfo>();
             num = msg.GetShort();
             for (int i = 0; i < num; i++)
             {
                 GuildInfo guild = new GuildInfo();
-                guild.camp = (byte)2;
+                guild.camp = 2;
                 guild.id = msg.GetLong();
                 guild.name = msg.GetString();
                 guild.level = msg.GetShort();
@@ -649,7 +649,7 @@ public static class GuildManager
                 guild.is_appled = msg.GetByte() == 1;
                 red_ranks.Add(guild);
             }
-            guilds_ranks.Add((byte)2, red_ranks);
+            guilds_ranks.Add(2, red_ranks);
         }
     }
 
@@ -826,7 +826,7 @@ public static class GuildManager
                 }
             }
             // The responder count is read as a byte here, but as a short in GetGuildCreateEvents.
-            responsed_guild.current_responders_num = (byte)msg.GetByte();
+            responsed_guild.current_responders_num = msg.GetByte();
 
             int responder_id = msg.GetInt();
             string responder_name = msg.GetString();
@@ -1890,7 +1890,7 @@ public static class GuildManager
             // The amount of contribution this draw cost. The next int is the cost of the next
             // draw.
             int cost_contribute = msg.GetInt();
-            draw_lottery_cost_contribution_value = (int)msg.GetInt();
+            draw_lottery_cost_contribution_value = msg.GetInt();
             // The local draw count is lowered rather than read back from the server.
             treasury_draw_lottery_times--;
             GuildTreasuryItem item = new GuildTreasuryItem();
@@ -1916,7 +1916,7 @@ public static class GuildManager
                 GuildBenefit benefit = guild_benefits.Find(item_temp => { return item_temp.type == GuildBenefitType.Treasury; });
                 if (benefit)
                 {
-                    benefit.get_flag = (byte)2;
+                    benefit.get_flag = 2;
                 }
             }
 
@@ -1963,7 +1963,7 @@ public static class GuildManager
             GuildBenefit benefit = guild_benefits.Find(item => { return item.type == GuildBenefitType.SPA; });
             if (benefit)
             {
-                benefit.get_flag = (byte)2;
+                benefit.get_flag = 2;
             }
 
             RefreshRedDotOnFightGUI();
@@ -2013,7 +2013,7 @@ public static class GuildManager
 
             if (benefit != null)
             {
-                benefit.get_flag = (byte)2;
+                benefit.get_flag = 2;
             }
 
             // A list of currency rewards, each a type byte plus an amount.
@@ -2021,7 +2021,7 @@ public static class GuildManager
             for (int i = 0; i < num; i++)
             {
                 byte money_type = msg.GetByte();
-                int money_num = (int)msg.GetInt();
+                int money_num = msg.GetInt();
                 PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)money_type, money_num, 3);
 
             }
@@ -2062,12 +2062,12 @@ public static class GuildManager
                 facility.desc = msg.GetString();
                 // The current-level effects arrive as typed attributes. Only max HP, attack and
                 // defense are kept; other types are read and dropped.
-                short effect_num = (short)msg.GetShort();
+                short effect_num = msg.GetShort();
                 for (int j = 0; j < effect_num; j++)
                 {
                     Attri temp = new Attri();
                     temp.type = msg.GetByte();
-                    temp.value = (int)msg.GetInt();
+                    temp.value = msg.GetInt();
                     switch ((ComponentEngine.EnumAttrType)temp.type)
                     {
                         case ComponentEngine.EnumAttrType.iMaxHp:
@@ -2082,15 +2082,15 @@ public static class GuildManager
                     }
                 }
                 facility.upgrade_guild_lv_req = msg.GetShort();
-                facility.upgrade_cost_type = (byte)msg.GetByte();
-                facility.upgrade_cost_count = (int)msg.GetInt();
+                facility.upgrade_cost_type = msg.GetByte();
+                facility.upgrade_cost_count = msg.GetInt();
                 // The same layout again, for the next level's effects.
                 effect_num = msg.GetShort();
                 for (int j = 0; j < effect_num; j++)
                 {
                     Attri temp = new Attri();
                     temp.type = msg.GetByte();
-                    temp.value = (int)msg.GetInt();
+                    temp.value = msg.GetInt();
                     switch ((ComponentEngine.EnumAttrType)temp.type)
                     {
                         case ComponentEngine.EnumAttrType.iMaxHp:
@@ -2145,17 +2145,17 @@ public static class GuildManager
             }
             facility_type = (GuildFacilityType)msg.GetInt();
             string name = msg.GetString();
-            short level = (short)msg.GetShort();
-            short next_level = (short)msg.GetShort();
-            byte cost_type = (byte)msg.GetByte();
-            int cost_num = (int)msg.GetInt();
+            short level = msg.GetShort();
+            short next_level = msg.GetShort();
+            byte cost_type = msg.GetByte();
+            int cost_num = msg.GetInt();
             List<Attri> effects = new List<Attri>();
             short effect_num = msg.GetShort();
             for (int j = 0; j < effect_num; j++)
             {
                 Attri temp = new Attri();
                 temp.type = msg.GetByte();
-                temp.value = (int)msg.GetInt();
+                temp.value = msg.GetInt();
                 effects.Add(temp);
             }
             int operator_id = msg.GetInt();
@@ -2189,8 +2189,8 @@ public static class GuildManager
             // This stores next_level in upgrade_guild_lv_req, the field that GetGuildFacilityData
             // fills with the upgrade level requirement.
             facility.upgrade_guild_lv_req = next_level;
-            facility.upgrade_cost_type = (byte)cost_type;
-            facility.upgrade_cost_count = (int)cost_num;
+            facility.upgrade_cost_type = cost_type;
+            facility.upgrade_cost_count = cost_num;
             // Each effect's old "next" value becomes current and the new value becomes the next
             // preview. For example, next_max_hp 500 becomes max_hp, and next_max_hp takes the
             // value from the reply.
@@ -2273,12 +2273,12 @@ public static class GuildManager
                 for (int j = 0; j < reward_num; j++)
                 {
                     Reward reward = new Reward();
-                    reward.iType = (byte)msg.GetByte();
+                    reward.iType = msg.GetByte();
                     reward.id = msg.GetInt();
-                    reward.iNum = (int)msg.GetInt();
+                    reward.iNum = msg.GetInt();
                     reward.strName = msg.GetString();
                     reward.strIcon = msg.GetString();
-                    reward.iQuality = (byte)msg.GetByte();
+                    reward.iQuality = msg.GetByte();
                     reward.iPlayerLevel = msg.GetShort();
                     reward.strDes = msg.GetString();
                     activity.rewards.Add(reward);
@@ -2671,8 +2671,8 @@ public static class GuildManager
                 return;
             }
             byte type = msg.GetByte();
-            int num_prop = (int)msg.GetInt();
-            int cost_contribute = (int)msg.GetInt();
+            int num_prop = msg.GetInt();
+            int cost_contribute = msg.GetInt();
             switch (type)
             {
                 case MessageCode.ADDPROPERTIES_EXPER:
@@ -2721,7 +2721,7 @@ public static class GuildManager
         for (int i = 0; i < reward_num; i++)
         {
             byte money_type = msg.GetByte();
-            int money_num = (int)msg.GetInt();
+            int money_num = msg.GetInt();
             PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)money_type, money_num, 3);
         }
         GuildActivity activity = guild_activities.Find(item => { return item.type == GuildActivityType.HomeBoss; });
@@ -2872,11 +2872,11 @@ public static class GuildManager
         for (int i = 0; i < num; i++)
         {
             GuildTreasuryItem item = new GuildTreasuryItem();
-            item.id = (int)msg.GetInt();
+            item.id = msg.GetInt();
             item.name = msg.GetString();
-            item.quality = (byte)msg.GetByte();
-            item.num = (int)msg.GetInt();
-            item.rare_flag = (byte)msg.GetByte();
+            item.quality = msg.GetByte();
+            item.num = msg.GetInt();
+            item.rare_flag = msg.GetByte();
             log.treasury_items.Add(item);
         }
         // The new log is appended and is_dirty is set, so GuildTreasuryLogHeight recounts the
@@ -3051,8 +3051,8 @@ public static class GuildManager
                     return;
             }
 
-            guild_id = (long)msg.GetLong();
-            bet_gold = (int)msg.GetInt();
+            guild_id = msg.GetLong();
+            bet_gold = msg.GetInt();
             // Looks the bet target up in the current tree. This throws if match info was never
             // loaded.
             dragon_tiger_match.bet_object = dragon_tiger_match.FindObjectInTree(item => item.id == guild_id);
@@ -3076,7 +3076,7 @@ public static class GuildManager
             switch (result)
             {
                 case MessageCode.stSuccess:
-                    int num = (int)msg.GetInt();
+                    int num = msg.GetInt();
                     if (dragon_tiger_match != null)
                     {
                         dragon_tiger_match.is_got_reward = true;
@@ -3111,9 +3111,9 @@ public static class GuildManager
         short result = msg.GetShort();
         GuildActivityType activity_type = (GuildActivityType)msg.GetByte();
         byte activity_flag = msg.GetByte();
-        long guild_id1 = (long)msg.GetLong();
+        long guild_id1 = msg.GetLong();
         string guild_name1 = msg.GetString();
-        long guild_id2 = (long)msg.GetLong();
+        long guild_id2 = msg.GetLong();
         string guild_name2 = msg.GetString();
         int limit_time = msg.GetInt();
 
@@ -3203,9 +3203,9 @@ public static class GuildManager
                 return;
             }
             activity.battle_state = (BattleState)msg.GetByte();
-            activity.battle_ready_time = (int)msg.GetInt();
+            activity.battle_ready_time = msg.GetInt();
             activity.get_ready_time = Time.time;
-            activity.team_max_player = (short)msg.GetShort();
+            activity.team_max_player = msg.GetShort();
             short team_num = msg.GetShort();
             for (int i = 0; i < team_num; i++)
             {
@@ -3242,10 +3242,10 @@ public static class GuildManager
                 for (int j = 0; j < num; j++)
                 {
                     BattlePlayer p = new BattlePlayer();
-                    p.id = (int)msg.GetInt();
+                    p.id = msg.GetInt();
                     p.name = msg.GetString();
                     p.profession = msg.GetByte();
-                    p.level = (short)msg.GetShort();
+                    p.level = msg.GetShort();
                     if (p.id == PlayerManager.player.id)
                     {
                         activity.is_self_joined = true;
@@ -3630,10 +3630,10 @@ public static class GuildManager
                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, string.Format("弹劾失败,您的{0}不足", EnumManager.strEnumEconomicValue[(int)guild_base_data.impeach_value_type_req]), Color.red));
                     return;
             }
-            int old_leader_id = (int)msg.GetInt();
+            int old_leader_id = msg.GetInt();
             string old_leader_name = msg.GetString();
             GuildDutyType new_duty_type = (GuildDutyType)msg.GetByte();
-            int new_leader_id = (int)msg.GetInt();
+            int new_leader_id = msg.GetInt();
             string new_leader_name = msg.GetString();
             // The old leader's new duty comes from the reply. The impeachment cost is charged only
             // to the new leader, from base data.

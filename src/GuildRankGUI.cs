@@ -52,10 +52,10 @@ public class GuildRankGUI : IGUI
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
 		this.guiData.id = 1301;
-		this.guiData.x = (float)this.guiRes.ox;
-		this.guiData.y = (float)this.guiRes.oy;
-		this.guiData.width = (float)this.guiRes.width;
-		this.guiData.height = (float)this.guiRes.height;
+		this.guiData.x = guiRes.ox;
+		this.guiData.y = guiRes.oy;
+		this.guiData.width = guiRes.width;
+		this.guiData.height = guiRes.height;
 		// Slide gets viewport rects moved into screen space by the window origin, because it reads
 		// raw input positions. Drawing uses the unshifted rects inside the window group.
 		this.slide1 = new Slide(this.OffsetRect(this.guiRes.rects[101], this.guiData.x, this.guiData.y), Control.inputManager, -1f, SlideType.UpDown, 1000f);
@@ -137,7 +137,7 @@ public class GuildRankGUI : IGUI
 			{
 				// The cost type indexes strEnumEconomicValue, so create_guild_value_type_req must
 				// be a valid index into that table.
-				string text = EnumManager.strEnumEconomicValue[(int)GuildManager.GuildBaseData.create_guild_value_type_req];
+				string text = EnumManager.strEnumEconomicValue[GuildManager.GuildBaseData.create_guild_value_type_req];
 				string text2 = Utils.ValueFormatToMillion(GuildManager.GuildBaseData.create_guild_value_count_req);
 				string text3 = string.Format("需求:角色等级达到{0}级,消耗{1}{2}.\n", GuildManager.GuildBaseData.create_guild_lv_req, text2, text);
 				text3 = ViewBlock.ColorText(text3, CommonText.textColors[2]);
@@ -251,7 +251,7 @@ public class GuildRankGUI : IGUI
 				}
 				// The scroll range is rows times row height, e.g. 8 rows at 60 gives 480. Slide
 				// uses it on the next Action, one frame late.
-				this.slide1.MaxLength = this.guiRes.rects[100].height * (float)list.Count;
+				this.slide1.MaxLength = this.guiRes.rects[100].height * list.Count;
 				GUI.EndGroup();
 			}
 			else
@@ -326,7 +326,7 @@ public class GuildRankGUI : IGUI
 					}
 					num3 += this.guiRes.rects[100].height;
 				}
-				this.slide2.MaxLength = this.guiRes.rects[100].height * (float)list2.Count;
+				this.slide2.MaxLength = this.guiRes.rects[100].height * list2.Count;
 				GUI.EndGroup();
 			}
 			else

@@ -53,10 +53,10 @@ public class GuildResponseGUI : IGUI
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
 		this.guiData.id = 1303;
-		this.guiData.x = (float)this.guiRes.ox;
-		this.guiData.y = (float)this.guiRes.oy;
-		this.guiData.width = (float)this.guiRes.width;
-		this.guiData.height = (float)this.guiRes.height;
+		this.guiData.x = guiRes.ox;
+		this.guiData.y = guiRes.oy;
+		this.guiData.width = guiRes.width;
+		this.guiData.height = guiRes.height;
 		// The Slide rect is moved by the window origin into screen space, the same as in
 		// GuildRankGUI.
 		this.slide = new Slide(this.OffsetRect(this.guiRes.rects[10], this.guiData.x, this.guiData.y), Control.inputManager, -1f, SlideType.UpDown, 1000f);
@@ -154,7 +154,7 @@ public class GuildResponseGUI : IGUI
 			GUI.EndGroup();
 			// The range is set after EndGroup and uses rects[9].height, which must match the row
 			// step used above.
-			this.slide.MaxLength = (float)GuildManager.GuildCreateEvents.Count * this.guiRes.rects[9].height;
+			this.slide.MaxLength = GuildManager.GuildCreateEvents.Count * this.guiRes.rects[9].height;
 		}
 		else
 		{

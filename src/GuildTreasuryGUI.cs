@@ -153,8 +153,8 @@ public class GuildTreasuryGUI : IGUI
                 GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[13], num, num2), this.guiRes.images[13]);
                 // Item quality is used directly as an index into the style and background arrays,
                 // so it must stay within their length.
-                MyGUI.Label(this.OffsetRect(this.guiRes.rects[23], num, num2), GuildManager.GuildTreasuryItems[i].name, CommonText.str20middleStyles[(int)((int)GuildManager.GuildTreasuryItems[i].quality)], 1f);
-                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[22], num, num2), CommonTexture2.PropsColorBGSquare[(int)((int)GuildManager.GuildTreasuryItems[i].quality)]);
+                MyGUI.Label(this.OffsetRect(this.guiRes.rects[23], num, num2), GuildManager.GuildTreasuryItems[i].name, CommonText.str20middleStyles[(int)GuildManager.GuildTreasuryItems[i].quality], 1f);
+                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[22], num, num2), CommonTexture2.PropsColorBGSquare[(int)GuildManager.GuildTreasuryItems[i].quality]);
                 if (GuildManager.GuildTreasuryItems[i].Icon)
                 {
                     GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[22], num, num2), GuildManager.GuildTreasuryItems[i].Icon);
@@ -179,7 +179,7 @@ public class GuildTreasuryGUI : IGUI
                 num2 += this.guiRes.rects[26].height;
             }
             // Scroll length is recomputed every frame from the current item count.
-            this.slide.MaxLength = this.guiRes.rects[26].height * (float)GuildManager.GuildTreasuryItems.Count;
+            this.slide.MaxLength = this.guiRes.rects[26].height * GuildManager.GuildTreasuryItems.Count;
             this.slide.DrawSlideBar(this.guiRes.rects[27], 10f, null);
             GUI.EndGroup();
         }

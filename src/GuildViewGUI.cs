@@ -108,10 +108,10 @@ public class GuildViewGUI : IGUI
             GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[17], num, num2), this.guiRes.images[17]);
             // Profession and VIP level are used directly as array indexes. The VIP icon is skipped
             // at level 0.
-            GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[29], num, num2), CommonIcon.ProfessorIcon[(int)((int)list[i].profession)]);
+            GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[29], num, num2), CommonIcon.ProfessorIcon[(int)list[i].profession]);
             if (list[i].vip_lv > 0)
             {
-                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[2], num, num2), CommonTexture2.VipIcon[(int)((int)list[i].vip_lv)]);
+                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[2], num, num2), CommonTexture2.VipIcon[(int)list[i].vip_lv]);
             }
             int num3 = 0;
             // Style 5 highlights the guild leader; every other member uses style 0.
@@ -139,7 +139,7 @@ public class GuildViewGUI : IGUI
             }
             num2 += this.guiRes.rects[9].height;
         }
-        this.slide.MaxLength = (float)list.Count * this.guiRes.rects[9].height;
+        this.slide.MaxLength = list.Count * this.guiRes.rects[9].height;
         this.slide.DrawSlideBar(this.guiRes.rects[10], 10f, null);
         GUI.EndGroup();
     }

@@ -37,12 +37,12 @@ public class HangUpGUI : IGUI
         this.gdata.isShow = false;
         this.gdata.id = 36;
         this.guiRes = new GUIResource("HangUpGUI", true, -1, -1);
-        this.gdata.width = (float)this.guiRes.width;
-        this.gdata.height = (float)this.guiRes.height;
+        this.gdata.width = guiRes.width;
+        this.gdata.height = guiRes.height;
         // Centred on screen once, in Init. rectCloseWindow keeps that position for the
         // outside-click check.
-        this.gdata.x = ((float)Screen.width - this.gdata.width) / 2f;
-        this.gdata.y = ((float)Screen.height - this.gdata.height) / 2f;
+        this.gdata.x = (Screen.width - this.gdata.width) / 2f;
+        this.gdata.y = (Screen.height - this.gdata.height) / 2f;
         this.rectCloseWindow = new Rect(this.gdata.x, this.gdata.y, this.gdata.width, this.gdata.height);
         // The counter of revives already used restarts each time the window is initialised.
         HangUpGUI.iAlreadyReliveTime = 0;

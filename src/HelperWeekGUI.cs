@@ -50,10 +50,10 @@ public class HelperWeekGUI : IGUI
 		this.TEMP_Y = (int)this.helperMainGUI.GetGUIData().y + (int)this.helperMainGUI.SonGUIRect.y;
 		this.scheduleps = Control.scheduleHelperManager.schedulePs;
 		this.InitTimeList();
-		this.sliderControl1 = new SliderControl(new Rect(this.guiRes.rects[5].x + (float)this.TEMP_X, this.guiRes.rects[5].y + (float)this.TEMP_Y, this.guiRes.rects[5].width, this.guiRes.rects[5].height), Control.inputManager, null);
+		this.sliderControl1 = new SliderControl(new Rect(this.guiRes.rects[5].x + TEMP_X, this.guiRes.rects[5].y + TEMP_Y, this.guiRes.rects[5].width, this.guiRes.rects[5].height), Control.inputManager, null);
 		// The scroll content height is one row height per distinct start time, e.g. 6 times × 40 =
 		// 240.
-		this.sideHeight1 = (float)this.startTimeList.Count * this.guiRes.rects[3].height;
+		this.sideHeight1 = startTimeList.Count * this.guiRes.rects[3].height;
 		this.LoadAwardIcon();
 		Debuger.Log("startTimeList.Count：" + this.startTimeList.Count);
 		Debuger.Log("guiRes.rects[3].height：" + this.guiRes.rects[3].height);
@@ -160,7 +160,7 @@ public class HelperWeekGUI : IGUI
 	{
 		if (this.gdata != null && this.gdata.isShow)
 		{
-			GUI.BeginGroup(new Rect((float)this.gdata.x, (float)this.gdata.y, (float)this.gdata.width, (float)this.gdata.height));
+			GUI.BeginGroup(new Rect(gdata.x, gdata.y, gdata.width, gdata.height));
 			this.Window(this.gdata.id);
 			GUI.EndGroup();
 		}
@@ -195,38 +195,38 @@ public class HelperWeekGUI : IGUI
 				// For example, row 3 uses the same offset as row 2.
 				if (i % 2 == 0)
 				{
-					float num2 = -this.guiRes.rects[5].y + (float)i * this.guiRes.rects[3].height;
+					float num2 = -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height;
 					GUI.DrawTexture(new Rect(this.guiRes.rects[54].x + num, this.guiRes.rects[54].y + num2, this.guiRes.rects[54].width, this.guiRes.rects[54].height), this.guiRes.images[10]);
 					for (int j = 1; j < 8; j++)
 					{
 						if (j == this.GetWeekTime(System.DateTime.Today))
 						{
-							GUI.DrawTexture(new Rect(this.guiRes.rects[10].x + num + (float)(j - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y + num2, this.guiRes.rects[10].width, this.guiRes.rects[10].height), this.guiRes.images[60]);
+							GUI.DrawTexture(new Rect(this.guiRes.rects[10].x + num + (j - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y + num2, this.guiRes.rects[10].width, this.guiRes.rects[10].height), this.guiRes.images[60]);
 						}
 						else
 						{
-							GUI.DrawTexture(new Rect(this.guiRes.rects[10].x + num + (float)(j - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y + num2, this.guiRes.rects[10].width, this.guiRes.rects[10].height), this.guiRes.images[10]);
+							GUI.DrawTexture(new Rect(this.guiRes.rects[10].x + num + (j - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y + num2, this.guiRes.rects[10].width, this.guiRes.rects[10].height), this.guiRes.images[10]);
 						}
 					}
 				}
 				else if (i % 2 != 0)
 				{
-					float num3 = -this.guiRes.rects[5].y + (float)(i - 1) * this.guiRes.rects[3].height;
+					float num3 = -this.guiRes.rects[5].y + (i - 1) * this.guiRes.rects[3].height;
 					GUI.DrawTexture(new Rect(this.guiRes.rects[57].x + num, this.guiRes.rects[57].y + num3, this.guiRes.rects[57].width, this.guiRes.rects[57].height), this.guiRes.images[22]);
 					for (int k = 1; k < 8; k++)
 					{
 						if (k == this.GetWeekTime(System.DateTime.Today))
 						{
-							GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + num + (float)(k - 1) * this.guiRes.rects[22].width, this.guiRes.rects[22].y + num3, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[60]);
+							GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + num + (k - 1) * this.guiRes.rects[22].width, this.guiRes.rects[22].y + num3, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[60]);
 						}
 						else
 						{
-							GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + num + (float)(k - 1) * this.guiRes.rects[22].width, this.guiRes.rects[22].y + num3, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[22]);
+							GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + num + (k - 1) * this.guiRes.rects[22].width, this.guiRes.rects[22].y + num3, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[22]);
 						}
 					}
 				}
-				GUI.Label(new Rect(this.guiRes.rects[39].x + num, this.guiRes.rects[39].y + -this.guiRes.rects[5].y + (float)i * this.guiRes.rects[3].height, this.guiRes.rects[39].width, this.guiRes.rects[39].height), this.startTimeList[i], CommonText.str24middleStyles[10]);
-				GUI.DrawTexture(new Rect(this.guiRes.rects[43].x + num, this.guiRes.rects[43].y + -this.guiRes.rects[5].y + (float)i * this.guiRes.rects[3].height, this.guiRes.rects[43].width, this.guiRes.rects[43].height), this.guiRes.images[43]);
+				GUI.Label(new Rect(this.guiRes.rects[39].x + num, this.guiRes.rects[39].y + -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[39].width, this.guiRes.rects[39].height), this.startTimeList[i], CommonText.str24middleStyles[10]);
+				GUI.DrawTexture(new Rect(this.guiRes.rects[43].x + num, this.guiRes.rects[43].y + -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[43].width, this.guiRes.rects[43].height), this.guiRes.images[43]);
 				for (int l = 0; l < this.scheduleps.Count; l++)
 				{
 					// startTime must hold a space followed by a zero-padded "HH:mm..." part, so "x
@@ -249,15 +249,15 @@ public class HelperWeekGUI : IGUI
 							// outside that range draw outside the grid.
 							if (System.Convert.ToInt32(array[m]) == this.GetWeekTime(System.DateTime.Today))
 							{
-								GUI.Label(new Rect(this.guiRes.rects[68].x + num + (float)(System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[68].y - this.guiRes.rects[5].y + (float)i * this.guiRes.rects[3].height, this.guiRes.rects[68].width, this.guiRes.rects[68].height), this.scheduleps[l].name, CommonText.str20middleStyles[4]);
+								GUI.Label(new Rect(this.guiRes.rects[68].x + num + (System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[68].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[68].width, this.guiRes.rects[68].height), this.scheduleps[l].name, CommonText.str20middleStyles[4]);
 							}
 							else
 							{
-								GUI.Label(new Rect(this.guiRes.rects[68].x + num + (float)(System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[68].y - this.guiRes.rects[5].y + (float)i * this.guiRes.rects[3].height, this.guiRes.rects[68].width, this.guiRes.rects[68].height), this.scheduleps[l].name, CommonText.str20middleStyles[10]);
+								GUI.Label(new Rect(this.guiRes.rects[68].x + num + (System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[68].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[68].width, this.guiRes.rects[68].height), this.scheduleps[l].name, CommonText.str20middleStyles[10]);
 							}
 							// IsClick is also required, so a press that was part of dragging the
 							// slider does not open the detail view.
-							if (GUI.Button(new Rect(this.guiRes.rects[10].x + num + (float)(System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y - this.guiRes.rects[5].y + (float)i * this.guiRes.rects[3].height, this.guiRes.rects[10].width, this.guiRes.rects[10].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl1.IsClick)
+							if (GUI.Button(new Rect(this.guiRes.rects[10].x + num + (System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[10].width, this.guiRes.rects[10].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl1.IsClick)
 							{
 								this.selectScheduleP = this.scheduleps[l];
 								this.GUIEvent(2);

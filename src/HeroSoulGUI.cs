@@ -598,7 +598,7 @@ public class HeroSoulGUI : IGUI
                 GUI.DrawTexture(guiRes1.rects[33], guiRes1.images[33]);
                 // The progress bar is clipped with a group whose width is level/max_level; for
                 // example 3/10 shows 30%. A max_level of 0 makes the width invalid.
-                GUI.BeginGroup(new Rect(guiRes1.rects[32].x, guiRes1.rects[32].y, guiRes1.rects[32].width * ((float)Control.heroSoulManager.slotDic[selectedSlotId].level / (float)Control.heroSoulManager.slotDic[selectedSlotId].max_level), guiRes1.rects[32].height));
+                GUI.BeginGroup(new Rect(guiRes1.rects[32].x, guiRes1.rects[32].y, guiRes1.rects[32].width * (Control.heroSoulManager.slotDic[selectedSlotId].level / (float)Control.heroSoulManager.slotDic[selectedSlotId].max_level), guiRes1.rects[32].height));
                 GUI.DrawTexture(new Rect(0, 0, guiRes1.rects[32].width, guiRes1.rects[32].height), guiRes1.images[32]);
                 GUI.EndGroup();
                 GUI.Label(guiRes1.rects[43], string.Format("{0}/{1}", Control.heroSoulManager.slotDic[selectedSlotId].level, Control.heroSoulManager.slotDic[selectedSlotId].max_level), CommonText.str16middleStyles[0]);
@@ -629,7 +629,7 @@ public class HeroSoulGUI : IGUI
                 GUI.Label(guiRes1.rects[111], "该武魂槽还未放入技能", CommonText.str26middleStyles[10]);
                 GUI.Label(guiRes1.rects[34], Control.heroSoulManager.slotDic[selectedSlotId].effect_desc, CommonText.str20middleStyles[0]);
                 GUI.DrawTexture(guiRes1.rects[33], guiRes1.images[33]);
-                GUI.BeginGroup(new Rect(guiRes1.rects[32].x, guiRes1.rects[32].y, guiRes1.rects[32].width * ((float)Control.heroSoulManager.slotDic[selectedSlotId].level / (float)Control.heroSoulManager.slotDic[selectedSlotId].max_level), guiRes1.rects[32].height));
+                GUI.BeginGroup(new Rect(guiRes1.rects[32].x, guiRes1.rects[32].y, guiRes1.rects[32].width * (Control.heroSoulManager.slotDic[selectedSlotId].level / (float)Control.heroSoulManager.slotDic[selectedSlotId].max_level), guiRes1.rects[32].height));
                 GUI.DrawTexture(new Rect(0, 0, guiRes1.rects[32].width, guiRes1.rects[28].height), guiRes1.images[32]);
                 GUI.EndGroup();
                 GUI.Label(guiRes1.rects[43], string.Format("{0}/{1}", Control.heroSoulManager.slotDic[selectedSlotId].level, Control.heroSoulManager.slotDic[selectedSlotId].max_level), CommonText.str16middleStyles[0]);

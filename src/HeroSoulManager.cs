@@ -128,7 +128,7 @@ public class HeroSoulManager
             // The reply below reads the skill list; outside a dungeon nothing has asked for it yet.
             Control.playerManager.CheckSkillData();
             //点击武魂按钮，发送请求消息，让服务器计算武魂数据
-            Message msg = new Message((short)1600);
+            Message msg = new Message(1600);
             // Request 1600 has no body. The server's answer comes back through this same method
             // with isReq false.
             msg.Send();
@@ -337,7 +337,7 @@ public class HeroSoulManager
         if (isReq)
         {
             // The slot id is written before the type; the server reads them in that order.
-            Message msg = new Message((short)1601);
+            Message msg = new Message(1601);
             msg.PutByte(slot_id);
             msg.PutByte(type);
             msg.Send();
@@ -407,7 +407,7 @@ public class HeroSoulManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1602);
+            Message msg = new Message(1602);
             msg.PutInt(skill_id);
             msg.PutByte(slot_id);
             msg.Send();
@@ -508,7 +508,7 @@ public class HeroSoulManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1603);
+            Message msg = new Message(1603);
             msg.PutInt(suit_id);
             msg.PutByte(equip_index);
             msg.Send();
@@ -596,7 +596,7 @@ public class HeroSoulManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1604);
+            Message msg = new Message(1604);
             msg.PutInt(suit_id);
             msg.Send();
             msg = null;

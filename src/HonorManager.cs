@@ -31,7 +31,7 @@ public class HonorManager
         if (isReq)
         {
             // Request 2800 has no body, and no sending status is set for it.
-            msg = new Message((short)2800);
+            msg = new Message(2800);
             msg.Send();
         }
         else
@@ -172,7 +172,7 @@ public class HonorManager
     {
         if (isReq)
         {
-            msg = new Message((short)2801);
+            msg = new Message(2801);
             msg.PutInt(honor_id);
             msg.PutByte(op);
             msg.Send();
@@ -226,7 +226,7 @@ public class HonorManager
     {
         if (isReq)
         {
-            msg = new Message((short)2802);
+            msg = new Message(2802);
             // Wire layout: a short count, then for each slot a byte id and two int title ids, with
             // -1 for an empty position.
             msg.PutShort((short)slots.Length);
@@ -353,7 +353,7 @@ public class HonorManager
     {
         if (isReq)
         {
-            msg = new Message((short)2803);
+            msg = new Message(2803);
             msg.PutLong(prop_guid);
             msg.Send();
         }

@@ -130,7 +130,7 @@ public class HordeActivityGUI : IGUI
 	//窗体界面
 	void Window(int id)
 	{
-		GUI.DrawTexture(guiRes.rects[3], (Texture)guiRes.images[3]);
+		GUI.DrawTexture(guiRes.rects[3], guiRes.images[3]);
 		if(activitys != null && activitys.Length > 0)
 		{
 			GUI.BeginGroup(this.guiRes.rects[47]);

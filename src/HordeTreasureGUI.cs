@@ -163,20 +163,20 @@ public class HordeTreasureGUI:IGUI
 	
 	private void Window(int id)
 	{
-		GUI.DrawTexture(guiRes.rects[44], guiRes.images[44] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[45], guiRes.images[45] as Texture2D);
+		GUI.DrawTexture(guiRes.rects[44], guiRes.images[44]);
+		GUI.DrawTexture(guiRes.rects[45], guiRes.images[45]);
 		MyGUI.Label(guiRes.rects[103], "阵营宝库",CommonText.str30middleStyles[0]);
-		GUI.DrawTexture(guiRes.rects[46], guiRes.images[46] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[11], guiRes.images[11] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[54], guiRes.images[46] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[7], guiRes.images[11] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[6], guiRes.images[46] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[8], guiRes.images[11] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[10], guiRes.images[10] as Texture2D);
+		GUI.DrawTexture(guiRes.rects[46], guiRes.images[46]);
+		GUI.DrawTexture(guiRes.rects[11], guiRes.images[11]);
+		GUI.DrawTexture(guiRes.rects[54], guiRes.images[46]);
+		GUI.DrawTexture(guiRes.rects[7], guiRes.images[11]);
+		GUI.DrawTexture(guiRes.rects[6], guiRes.images[46]);
+		GUI.DrawTexture(guiRes.rects[8], guiRes.images[11]);
+		GUI.DrawTexture(guiRes.rects[10], guiRes.images[10]);
 		GUI.Label(guiRes.rects[3], "阵营银币库存：",CommonText.str22rightStyles[10]);
 		GUI.Label(guiRes.rects[4], "阵营金币库存：",CommonText.str22rightStyles[10]);
-		GUI.DrawTexture(guiRes.rects[15], guiRes.images[15] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[2],guiRes.images[2] as Texture2D);
+		GUI.DrawTexture(guiRes.rects[15], guiRes.images[15]);
+		GUI.DrawTexture(guiRes.rects[2],guiRes.images[2]);
 		
 		GUI.Label(guiRes.rects[30], "宝库24小时日志", CommonText.str22middleStyles[10]);
 		
@@ -184,7 +184,7 @@ public class HordeTreasureGUI:IGUI
 		GUI.Label(guiRes.rects[18], "剩余次数：",CommonText.str18leftStyles[10]);
 		
 		
-		GUI.DrawTexture(guiRes.rects[49], guiRes.images[49] as Texture2D);
+		GUI.DrawTexture(guiRes.rects[49], guiRes.images[49]);
 		if(hordeTreasure!=null){
 			GUI.Label(guiRes.rects[17], hordeTreasure.jinbi.ToString(), CommonText.str20middleStyles[5]);
 			GUI.Label(guiRes.rects[5], hordeTreasure.yinbi.ToString(), CommonText.str20middleStyles[5]);
@@ -203,8 +203,8 @@ public class HordeTreasureGUI:IGUI
 					// index times the row height.
 					float x = -guiRes.rects[27].x;
 					float tmpy = -guiRes.rects[27].y+i*guiRes.rects[26].height;
-					GUI.DrawTexture(new Rect(guiRes.rects[9].x+x, guiRes.rects[9].y+tmpy, guiRes.rects[9].width,guiRes.rects[9].height), guiRes.images[9] as Texture2D);
-					GUI.DrawTexture(new Rect(guiRes.rects[22].x+x, guiRes.rects[22].y+tmpy, guiRes.rects[22].width,guiRes.rects[22].height), guiRes.images[22] as Texture2D);
+					GUI.DrawTexture(new Rect(guiRes.rects[9].x+x, guiRes.rects[9].y+tmpy, guiRes.rects[9].width,guiRes.rects[9].height), guiRes.images[9]);
+					GUI.DrawTexture(new Rect(guiRes.rects[22].x+x, guiRes.rects[22].y+tmpy, guiRes.rects[22].width,guiRes.rects[22].height), guiRes.images[22]);
 					// pinzhi indexes the quality colour frame and the name style arrays. A value
 					// outside those arrays throws.
 					GUI.DrawTexture(new Rect(guiRes.rects[22].x+x, guiRes.rects[22].y+tmpy, guiRes.rects[22].width,guiRes.rects[22].height), CommonTexture2.PropsColorBGSquare[hordeTreasure.props[i].pinzhi]);

@@ -108,10 +108,10 @@ public class HordeVoteGUI:IGUI
 	private void Window(int id)
 	{
 		
-		GUI.DrawTexture(guiRes.rects[44], guiRes.images[44] as Texture2D);
-		GUI.DrawTexture(guiRes.rects[45], guiRes.images[45] as Texture2D);
+		GUI.DrawTexture(guiRes.rects[44], guiRes.images[44]);
+		GUI.DrawTexture(guiRes.rects[45], guiRes.images[45]);
 		MyGUI.Label(guiRes.rects[103],"盟主选拔",CommonText.str28middleStyles[0]);
-		GUI.DrawTexture(guiRes.rects[46], guiRes.images[46] as Texture2D);
+		GUI.DrawTexture(guiRes.rects[46], guiRes.images[46]);
 
 		GUI.Label(guiRes.rects[2], "候选人",CommonText.str24middleStyles[10]);
 		GUI.Label(guiRes.rects[19], "等级",CommonText.str24middleStyles[10]);
@@ -141,8 +141,8 @@ public class HordeVoteGUI:IGUI
 				if(vote.candidates[i]==null){
 					continue;
 				}
-				GUI.DrawTexture(new Rect(guiRes.rects[8].x+x, guiRes.rects[8].y+y, guiRes.rects[8].width,guiRes.rects[8].height), guiRes.images[8] as Texture2D);
-				GUI.DrawTexture(new Rect(guiRes.rects[17].x+x, guiRes.rects[17].y+y, guiRes.rects[17].width,guiRes.rects[17].height), guiRes.images[17] as Texture2D);
+				GUI.DrawTexture(new Rect(guiRes.rects[8].x+x, guiRes.rects[8].y+y, guiRes.rects[8].width,guiRes.rects[8].height), guiRes.images[8]);
+				GUI.DrawTexture(new Rect(guiRes.rects[17].x+x, guiRes.rects[17].y+y, guiRes.rects[17].width,guiRes.rects[17].height), guiRes.images[17]);
 				GUI.DrawTexture(new Rect(guiRes.rects[29].x+x, guiRes.rects[29].y+y, guiRes.rects[29].width,guiRes.rects[29].height),
 				                CommonIcon.ProfessorIcon[vote.candidates[i].zhiye]);
 				if (vote.candidates[i].vip > 0) 
@@ -154,10 +154,10 @@ public class HordeVoteGUI:IGUI
 				GUI.Label(new Rect(guiRes.rects[4].x+x, guiRes.rects[4].y+y, guiRes.rects[4].width,guiRes.rects[4].height), vote.candidates[i].zhanli.ToString(), CommonText.str22middleStyles[10]);
 				GUI.Label(new Rect(guiRes.rects[5].x+x, guiRes.rects[5].y+y, guiRes.rects[5].width,guiRes.rects[5].height), vote.candidates[i].zhanliRank.ToString(), CommonText.str24leftStyles[5]);
 				if(Control.hordeManager.isInVoteTime){
-					GUI.DrawTexture(new Rect(guiRes.rects[26].x+x, guiRes.rects[26].y+y, guiRes.rects[26].width,guiRes.rects[26].height), guiRes.images[26] as Texture2D);
+					GUI.DrawTexture(new Rect(guiRes.rects[26].x+x, guiRes.rects[26].y+y, guiRes.rects[26].width,guiRes.rects[26].height), guiRes.images[26]);
 					// The support bar width scales by supportRate, a fraction from 0 to 1. For
 					// example, 0.35 fills 35% and the label reads "35.00%".
-					GUI.DrawTexture(new Rect(guiRes.rects[27].x+x, guiRes.rects[27].y+y, guiRes.rects[27].width*vote.candidates[i].supportRate,guiRes.rects[27].height), guiRes.images[27] as Texture2D);
+					GUI.DrawTexture(new Rect(guiRes.rects[27].x+x, guiRes.rects[27].y+y, guiRes.rects[27].width*vote.candidates[i].supportRate,guiRes.rects[27].height), guiRes.images[27]);
 					GUI.Label(new Rect(guiRes.rects[23].x+x, guiRes.rects[23].y+y, guiRes.rects[23].width,guiRes.rects[23].height), string.Format("{0:F2}",vote.candidates[i].supportRate*100f)+"%", CommonText.str16middleStyles[10]);
 					// When flag is 0 the vote button is live, but only if the player's level is at
 					// least levelAver; otherwise it is grey. When flag is 1 it is always grey.
@@ -175,8 +175,8 @@ public class HordeVoteGUI:IGUI
 						MyGUI.Button(new Rect(guiRes.rects[56].x+x, guiRes.rects[56].y+y, guiRes.rects[56].width,guiRes.rects[56].height), "投票",CommonStyle.buttonGrayStyle);
 					}
 				}else{
-					GUI.DrawTexture(new Rect(guiRes.rects[12].x+x, guiRes.rects[12].y+y, guiRes.rects[12].width ,guiRes.rects[12].height), guiRes.images[26] as Texture2D);
-					GUI.DrawTexture(new Rect(guiRes.rects[13].x+x, guiRes.rects[13].y+y, guiRes.rects[13].width * vote.candidates[i].supportRate ,guiRes.rects[13].height), guiRes.images[27] as Texture2D);
+					GUI.DrawTexture(new Rect(guiRes.rects[12].x+x, guiRes.rects[12].y+y, guiRes.rects[12].width ,guiRes.rects[12].height), guiRes.images[26]);
+					GUI.DrawTexture(new Rect(guiRes.rects[13].x+x, guiRes.rects[13].y+y, guiRes.rects[13].width * vote.candidates[i].supportRate ,guiRes.rects[13].height), guiRes.images[27]);
 					GUI.Label(new Rect(guiRes.rects[16].x+x, guiRes.rects[16].y+y, guiRes.rects[16].width,guiRes.rects[16].height), string.Format("{0:F2}",vote.candidates[i].supportRate*100f)+"%", CommonText.str16middleStyles[10]);
 				}
 				// The player menu opens only for other players, and not while the list is being

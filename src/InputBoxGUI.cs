@@ -88,7 +88,7 @@ public class InputBoxGUI : IGUI
     public void Action()
     {
         // 检查是否点到非对话框外部，关闭对话框(相当于取消输入)
-        if (Control.inputManager.GetMouseButton((int)MouseButton.Left) && guiData.isFocus)
+        if (Control.inputManager.GetMouseButton(MouseButton.Left) && guiData.isFocus)
         {
             Rect boxRect = new Rect( guiData.x, guiData.y, guiData.width, guiData.height);
             // Any left click outside the box while focused closes it with no callback, acting as

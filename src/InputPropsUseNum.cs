@@ -25,6 +25,6 @@ public class InputPropsUseNum : INumPadEvent
     }
     public  int CalculationMin()
     {
-        return (int)1;
+        return 1;
     }
 }

@@ -289,7 +289,7 @@ public class InstallManager : MonoBehaviour {
 	
 	public double GetCurrentInstallSize()
 	{
-		return (double)currentInstallSize;
+		return currentInstallSize;
 	}
 	
 	public string GetMaxInstallSizeString()
@@ -299,7 +299,7 @@ public class InstallManager : MonoBehaviour {
 	
 	public double GetMaxInstallSize()
 	{
-		return (double)maxInstallSize;
+		return maxInstallSize;
 	}
 	
 	bool IsInstalled()

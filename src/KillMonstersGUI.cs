@@ -192,8 +192,8 @@ public class KillMonstersGUI : IGUI
     private void Window()
     {
         Graphics.DrawTextureWithPixBorder(guiRes.rects[18], guiRes.images[18], 10);
-        GUI.DrawTexture(guiRes.rects[17], (Texture)guiRes.images[17]);
-        GUI.DrawTexture(guiRes.rects[1], (Texture)guiRes.images[1]);
+        GUI.DrawTexture(guiRes.rects[17], guiRes.images[17]);
+        GUI.DrawTexture(guiRes.rects[1], guiRes.images[1]);
         MyGUI.Label(guiRes.rects[9], "活动时间:", CommonText.str20leftStyles[4]);
         MyGUI.Label(guiRes.rects[6], "活动说明:", CommonText.str20leftStyles[4]);
         if (killMonster != null)
@@ -224,11 +224,11 @@ public class KillMonstersGUI : IGUI
                     GUI.Label(new Rect(guiRes.rects[10].x + tempx, guiRes.rects[10].y + tempy, guiRes.rects[10].width, guiRes.rects[10].height), killMonster.killMonsterTasks[i].title, CommonText.str20middleStyles[10]);
 
                     GUI.DrawTexture(new Rect(guiRes.rects[4].x + tempx, guiRes.rects[4].y + tempy, guiRes.rects[4].width, guiRes.rects[4].height),
-                      (Texture)guiRes.images[4]);
+                      guiRes.images[4]);
                     // The task icon is drawn over the frame image. An invisible button on the same
                     // rect opens the reward view.
                     GUI.DrawTexture(new Rect(guiRes.rects[4].x + tempx, guiRes.rects[4].y + tempy, guiRes.rects[4].width, guiRes.rects[4].height),
-                                                                     (Texture)killMonster.killMonsterTasks[i].iconTex);
+                                                                     killMonster.killMonsterTasks[i].iconTex);
                     if (GUI.Button(new Rect(guiRes.rects[4].x + tempx, guiRes.rects[4].y + tempy, guiRes.rects[4].width, guiRes.rects[4].height),
                         string.Empty, CommonStyle.rectEmptyButtonStyle))
                     {
@@ -246,15 +246,15 @@ public class KillMonstersGUI : IGUI
                     // marker.
                     if (killMonster.killMonsterTasks[i].type == 1)
                     {
-                        GUI.DrawTexture(new Rect(guiRes.rects[30].x + tempx, guiRes.rects[30].y + tempy, guiRes.rects[30].width, guiRes.rects[30].height), (Texture)guiRes.images[30]);
+                        GUI.DrawTexture(new Rect(guiRes.rects[30].x + tempx, guiRes.rects[30].y + tempy, guiRes.rects[30].width, guiRes.rects[30].height), guiRes.images[30]);
                     }
                     else if (killMonster.killMonsterTasks[i].type == 2)
                     {
 
-                        GUI.DrawTexture(new Rect(guiRes.rects[53].x + tempx, guiRes.rects[53].y + tempy, guiRes.rects[53].width, guiRes.rects[53].height), (Texture)guiRes.images[53]);
+                        GUI.DrawTexture(new Rect(guiRes.rects[53].x + tempx, guiRes.rects[53].y + tempy, guiRes.rects[53].width, guiRes.rects[53].height), guiRes.images[53]);
                     }
                     GUI.DrawTexture(new Rect(guiRes.rects[28].x + tempx, guiRes.rects[28].y + tempy, guiRes.rects[28].width, guiRes.rects[28].height),
-                        (Texture)guiRes.images[28]);
+                        guiRes.images[28]);
                     GUI.Label(new Rect(guiRes.rects[29].x + tempx, guiRes.rects[29].y + tempy, guiRes.rects[29].width, guiRes.rects[29].height),
                         "x1", CommonText.str16middleStyles[10]);
                     // A positive server-wide count marks a task limited across the whole server.

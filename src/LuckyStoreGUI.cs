@@ -488,7 +488,7 @@ public class LuckyStoreGUI : IGUI
             // The group is clipped to fPer of the bar width while the full-width texture is drawn
             // inside it, so the fill is cut rather than squashed. For example, 30/120 shows the
             // left quarter.
-            float fPer = (float)BusinessManager.luckyStoreBaseData.iCurYuanNeng / (float)BusinessManager.luckyStoreBaseData.iMaxYuanNeng;
+            float fPer = BusinessManager.luckyStoreBaseData.iCurYuanNeng / (float)BusinessManager.luckyStoreBaseData.iMaxYuanNeng;
             GUI.BeginGroup(new Rect(guiRes.rects[(int)LuckyStoreGUIRectPos.YUANENG_TR].x, guiRes.rects[(int)LuckyStoreGUIRectPos.YUANENG_TR].y,
                 guiRes.rects[(int)LuckyStoreGUIRectPos.YUANENG_TR].width * fPer, guiRes.rects[(int)LuckyStoreGUIRectPos.YUANENG_TR].height));
             GUI.DrawTexture(new Rect(0, 0, guiRes.rects[(int)LuckyStoreGUIRectPos.YUANENG_TR].width,

@@ -106,7 +106,7 @@ public class MagicWeaponAttisGUI : IGUI
             // subtracting rects[1].x maps the layout rects into the clipped group's local space.
             offX = -guiRes.rects[1].x + guiRes.rects[5].width * (i % 2);
             GUI.DrawTexture(OffsetRect(guiRes.rects[4], offX, offY), guiRes.images[4]);
-            GUI.Label(OffsetRect(guiRes.rects[60], offX, offY), EnumManager.strEnumAttrName[(int)attis[i].type], CommonText.str24middleStyles[10]);
+            GUI.Label(OffsetRect(guiRes.rects[60], offX, offY), EnumManager.strEnumAttrName[attis[i].type], CommonText.str24middleStyles[10]);
             GUI.Label(OffsetRect(guiRes.rects[69], offX, offY), EnumManager.GetAttrString((EnumManager.EnumAttrType)attis[i].type, attis[i].value, true), CommonText.str24middleStyles[10]);
             // Only the right-hand entry (odd index) advances the row, so entries 0 and 1 share a
             // row, 2 and 3 the next.

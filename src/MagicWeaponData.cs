@@ -25,7 +25,7 @@ public class MagicWeaponPiece
         {
             // Progress fraction: 3 fed out of 10 needed gives 0.3. max_need 0 yields Infinity or
             // NaN, not an exception.
-            return (float)fed_count / (float)max_need;
+            return fed_count / (float)max_need;
         }
     }
 

@@ -483,7 +483,7 @@ public class MagicWeaponManager : MonoBehaviour {
 				// Level is the minimum piece level, so one unfed piece (level 0) keeps the weapon
 				// at 0. Example: piece levels 3, 2, 4 give level 2. Starts at 99, so a reply with
 				// no pieces leaves the level at 99.
-				weaponLvl = (short)Mathf.Min((int)piece.level, weaponLvl);
+				weaponLvl = (short)Mathf.Min(piece.level, weaponLvl);
 			}
 			// With zero pieces the count is 0 == 0, so the weapon is marked activated. The flag is
 			// only ever set here, never cleared.

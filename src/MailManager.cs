@@ -44,7 +44,7 @@ public static class MailManager
         // server reply and mail is unused.
         if (isReq)
         {
-            msg = new Message((short)3100);
+            msg = new Message(3100);
             msg.PutInt(mail.receiver_id);
             msg.PutString(mail.receiver_name);
             msg.PutString(mail.subject);
@@ -121,7 +121,7 @@ public static class MailManager
 
             // This is sent only when the chosen list is dirty. The reply comes back here with
             // isReq false.
-            msg = new Message((short)3104);
+            msg = new Message(3104);
             msg.PutByte(mailbox_type);
             msg.Send();
         }
@@ -209,7 +209,7 @@ public static class MailManager
                 return;
 
             // The reply updates the matching cached mail in place.
-            msg = new Message((short)3105);
+            msg = new Message(3105);
             msg.PutLong(mail_id);
             msg.Send();
             MessageHandler.EnableSendingStatus(13105);
@@ -327,7 +327,7 @@ public static class MailManager
     {
         if (isReq)
         {
-            msg = new Message((short)3107);
+            msg = new Message(3107);
             msg.PutLong(mail_id);
             msg.Send();
         }
@@ -436,7 +436,7 @@ public static class MailManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)4002);
+            Message msg = new Message(4002);
             msg.PutShort(feedback_type);
             msg.PutString(content);
             msg.Send();

@@ -213,7 +213,7 @@ public class MilitaryBornSync : BornSync
 						Control.assetManager.FinishLoadLocalPlayer ();
 						Control.sceneManager.SetCameraTarget (character.transform);
 						PlayerManager.playerGameObject = character;
-						PlayerManager.playerPos = target.GetComponent<PositionComponent> () as PositionComponent;
+						PlayerManager.playerPos = target.GetComponent<PositionComponent> ();
 						PlayerManager.playerState = target;
 						PlayerManager.playerFightAttr = target.CombatPart;
 						// Uses the VIP level known locally for the local player, not the value

@@ -432,7 +432,7 @@ public class MiniMap : MonoBehaviour
                 var p = players[i];
                 // A plain reference check on the unit, skipping Unity's overloaded null
                 // comparison.
-                if ((object)p == null)
+                if (p == null)
                     continue;
 
                 GameObject go = p.GameObject;

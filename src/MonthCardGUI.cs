@@ -62,7 +62,7 @@ public class MonthCardGUI : IGUI
 		// plus the child rect's position.
 		TEMP_X = (int)pam.GetGUIData().x + (int)pam.SonGUIRect.x;
 		TEMP_Y = (int)pam.GetGUIData().y + (int)pam.SonGUIRect.y;
-		monthCardSlider = new SliderControl(new Rect(guiRes.rects[38].x + (float)TEMP_X, guiRes.rects[38].y + (float)TEMP_Y, guiRes.rects[38].width, guiRes.rects[38].height), Control.inputManager, pam.GetGUIData());
+		monthCardSlider = new SliderControl(new Rect(guiRes.rects[38].x + TEMP_X, guiRes.rects[38].y + TEMP_Y, guiRes.rects[38].width, guiRes.rects[38].height), Control.inputManager, pam.GetGUIData());
 		// Requests card data; drawFlag stays false until UpdateData finds monthCardActivity set.
 		Control.monthCardManager.HandleInitMonthCard(true);
 	}
@@ -220,7 +220,7 @@ public class MonthCardGUI : IGUI
 				// Row art is laid out in window coordinates, so subtracting the rects[38] origin
 				// maps it into the scroll group; row i then moves down i row heights.
 				float num = (0f - guiRes.rects[38].x);
-				float num2 = (float)(-guiRes.rects[38].y) + (float)i * guiRes.rects[40].height;
+				float num2 = (float)(-guiRes.rects[38].y) + i * guiRes.rects[40].height;
 				Graphics.DrawTextureWithPixBorder(new Rect(guiRes.rects[40].x + num, guiRes.rects[40].y + num2, guiRes.rects[40].width, guiRes.rects[40].height), guiRes.images[5], 10);
 				GUI.DrawTexture(new Rect(guiRes.rects[6].x + num, guiRes.rects[6].y + num2, guiRes.rects[6].width, guiRes.rects[6].height), monthCardActivity.monthCards[i].texture);
 				GUI.Label(new Rect(guiRes.rects[7].x + num, guiRes.rects[7].y + num2, guiRes.rects[7].width, guiRes.rects[7].height), string.Format("充值{0}钻石购买，连续{1}天， 每天可领取：", monthCardActivity.monthCards[i].zuanshi, monthCardActivity.monthCards[i].totalDays), CommonText.str20leftStyles[10]);
@@ -264,8 +264,8 @@ public class MonthCardGUI : IGUI
 				{
 					// Reward slots sit side by side, spaced one rects[19] width apart inside the
 					// rects[4] group.
-					float num3 = (float)(-guiRes.rects[19].x) + (float)j * guiRes.rects[19].width;
-					float num4 = (0f - (float)guiRes.rects[19].y);
+					float num3 = (float)(-guiRes.rects[19].x) + j * guiRes.rects[19].width;
+					float num4 = (0f - guiRes.rects[19].y);
 					Rect rewardRect = new Rect(guiRes.rects[27].x + num3, guiRes.rects[27].y + num4, guiRes.rects[27].width, guiRes.rects[27].height);
 					Graphics.DrawRewardInfo(rewardRect, monthCardActivity.monthCards[i].rewards[j]);
 					// IsClick keeps a drag on the slider from opening a reward's details.

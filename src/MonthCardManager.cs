@@ -370,7 +370,7 @@ public class MonthCardManager
                         else
                         {
                             Statistics.UseCoins("投资计划回报", 1, "钻石", investShuzhi[j].shuzhiCount);
-                            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "获得[" + EnumManager.strEnumEconomicValue[(int)investShuzhi[j].shuzhiType] + "]x" + investShuzhi[j].shuzhiCount, false));
+                            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "获得[" + EnumManager.strEnumEconomicValue[investShuzhi[j].shuzhiType] + "]x" + investShuzhi[j].shuzhiCount, false));
                         }
                     }
                 }

@@ -838,7 +838,7 @@ public class MountManager
                         // The remaining time arrives as an int but is stored in a float; -1 marks
                         // a mount that never expires and 0 marks one that has run out. The
                         // countdown methods skip both values.
-                        mount.fSurTime = (int)reMsg.GetInt();
+                        mount.fSurTime = reMsg.GetInt();
                         // This stamps the moment the remaining time was received, so
                         // ComputeMountSurTime can subtract the time that passes before the next
                         // recalculation.
@@ -932,10 +932,10 @@ public class MountManager
                     }
 
                     //坐骑强化等级
-                    iLevel = (int)reMsg.GetInt();
-                    iMaxLevel = (int)reMsg.GetInt();
-                    iCurExpe = (int)reMsg.GetInt();
-                    iUpdateExpe = (int)reMsg.GetInt();
+                    iLevel = reMsg.GetInt();
+                    iMaxLevel = reMsg.GetInt();
+                    iCurExpe = reMsg.GetInt();
+                    iUpdateExpe = reMsg.GetInt();
 
                     //每个坐骑所有属性都一样
                     int len = reMsg.GetShort();
@@ -955,13 +955,13 @@ public class MountManager
 
                     //强化坐骑所需的物品 数量以及 强化后的属性
                     strengthenNeed = new MountProp();
-                    strengthenNeed.iProp = (int)reMsg.GetInt();
+                    strengthenNeed.iProp = reMsg.GetInt();
                     strengthenNeed.strName = reMsg.GetString();
                     strengthenNeed.strIcon = reMsg.GetString();
                     strengthenNeed.iQuality = reMsg.GetByte();
-                    strengthenNeed.iNeedCount = (int)reMsg.GetInt();
-                    iStrengthenMoney = (int)reMsg.GetInt();
-                    iStrengthenMoneyExp = (int)reMsg.GetInt();                   
+                    strengthenNeed.iNeedCount = reMsg.GetInt();
+                    iStrengthenMoney = reMsg.GetInt();
+                    iStrengthenMoneyExp = reMsg.GetInt();                   
                    
                     // This must be set before ModifyAllPropCount runs, because that method reports
                     // zero until the info has been loaded.
@@ -1020,14 +1020,14 @@ public class MountManager
             switch (result)
             {
                 case 0:
-                    int consumeMoney = (int)reMsg.GetInt();
+                    int consumeMoney = reMsg.GetInt();
                     // The spent gold is taken off locally, using the amount the server reports.
                     PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.JinBi, -consumeMoney, 1);
 
                     //每个坐骑强化后的属性值一样，
-                    iLevel = (int)reMsg.GetInt();
-                    iCurExpe = (int)reMsg.GetInt();
-                    iUpdateExpe = (int)reMsg.GetInt();
+                    iLevel = reMsg.GetInt();
+                    iCurExpe = reMsg.GetInt();
+                    iUpdateExpe = reMsg.GetInt();
                     int len = reMsg.GetShort();
                     for (int i = 0; i < len; i++)
                     {
@@ -1093,7 +1093,7 @@ public class MountManager
                 case 0:
                     // The server echoes back the guid and level it actually evolved, and these
                     // replace the request parameters.
-                    guid = (int)reMsg.GetInt();
+                    guid = reMsg.GetInt();
                     level = reMsg.GetByte();
                     float time = reMsg.GetFloat();
 
@@ -1269,7 +1269,7 @@ public class MountManager
                     mount.fSpeed = reMsg.GetFloat();
                     reMsg.GetString();
                     mount.isBattle = reMsg.GetByte() == 1 ? true : false;
-                    mount.fSurTime = (int)reMsg.GetInt();
+                    mount.fSurTime = reMsg.GetInt();
                     mount.recordTime = Utils.GetMatchTime();
 
                     mount.iCurrVisualize = reMsg.GetByte();

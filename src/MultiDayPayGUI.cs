@@ -63,8 +63,8 @@ public class MultiDayPayGUI : IGUI
 		this.gdata.isShow = false;
 		this.gdata.id = 955;
 		this.guiRes = new GUIResource("MultiDayPayGUI", true, 0, 0);
-		this.gdata.x = (float)((int)this.guiRes.ox);
-		this.gdata.y = (float)((int)this.guiRes.oy);
+		this.gdata.x = (int)this.guiRes.ox;
+		this.gdata.y = (int)this.guiRes.oy;
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
 		// If key 6 is missing, act stays null and ShowArea will dereference it, so this page
@@ -88,7 +88,7 @@ public class MultiDayPayGUI : IGUI
 				// The scroll extent is one row per suit across all packs. Pack 0 counts too,
 				// although it is drawn in the fixed header. Example: packs holding 1, 2 and 1
 				// suits with a row height of 80 give 320.
-				this.sideHeight = (float)num * this.guiRes.rects[14].height;
+				this.sideHeight = num * this.guiRes.rects[14].height;
 			}
 			else
 			{
@@ -108,7 +108,7 @@ public class MultiDayPayGUI : IGUI
 		// screen space and not in group space.
 		this.TEMP_X = (int)this.pam.GetGUIData().x + (int)this.pam.SonGUIRect.x;
 		this.TEMP_Y = (int)this.pam.GetGUIData().y + (int)this.pam.SonGUIRect.y;
-		this.sliderControl = new SliderControl(new Rect(this.guiRes.rects[16].x + (float)this.TEMP_X, this.guiRes.rects[16].y + (float)this.TEMP_Y, this.guiRes.rects[16].width, this.guiRes.rects[16].height), Control.inputManager, this.pam.GetGUIData());
+		this.sliderControl = new SliderControl(new Rect(this.guiRes.rects[16].x + TEMP_X, this.guiRes.rects[16].y + TEMP_Y, this.guiRes.rects[16].width, this.guiRes.rects[16].height), Control.inputManager, this.pam.GetGUIData());
 		// The view starts at the top, so sliderY is 0 until the first Action call.
 		this.sliderControl.SlideToTop();
 	}
@@ -191,18 +191,18 @@ public class MultiDayPayGUI : IGUI
 					float num2 = 0f;
 					if (this.act.packs[i].suits[j].pas != null)
 					{
-						num2 += (float)this.act.packs[i].suits[j].pas.Length * this.widthSpace;
+						num2 += act.packs[i].suits[j].pas.Length * this.widthSpace;
 					}
 					if (this.act.packs[i].suits[j].prizes != null)
 					{
-						num2 += (float)this.act.packs[i].suits[j].prizes.Length * this.widthSpace;
+						num2 += act.packs[i].suits[j].prizes.Length * this.widthSpace;
 					}
 					int num3 = 0;
 					if (this.act.packs[i].suits[j].pas != null)
 					{
 						for (int k = 0; k < this.act.packs[i].suits[j].pas.Length; k++)
 						{
-							Rect rect = new Rect(this.rect_1.x + (float)k * this.widthSpace, this.rect_1.y + num, this.rect_1.width, this.rect_1.height);
+							Rect rect = new Rect(this.rect_1.x + k * this.widthSpace, this.rect_1.y + num, this.rect_1.width, this.rect_1.height);
 							Graphics.DrawRewardInfo(rect, this.act.packs[i].suits[j].pas[k], false);
 							// IsClick filters out releases that ended a drag, so scrolling the
 							// list does not open an item.
@@ -220,7 +220,7 @@ public class MultiDayPayGUI : IGUI
 						{
 							// Prizes continue on the same row after the pas items, so prize l sits
 							// at slot pas.Length + l.
-							Rect rect2 = new Rect(this.rect_1.x + (float)(num3 + l) * this.widthSpace, this.rect_1.y + num, this.rect_1.width, this.rect_1.height);
+							Rect rect2 = new Rect(this.rect_1.x + (num3 + l) * this.widthSpace, this.rect_1.y + num, this.rect_1.width, this.rect_1.height);
 							Graphics.DrawRewardInfo(rect2, this.act.packs[i].suits[j].prizes[l], false);
 							if (GUI.Button(rect2, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl.IsClick)
 							{
@@ -264,18 +264,18 @@ public class MultiDayPayGUI : IGUI
 			// This assumes pack 0 has at least one suit. An empty suits list would throw here.
 			if (this.act.packs[0].suits[0].pas != null)
 			{
-				num4 += (float)this.act.packs[0].suits[0].pas.Length * this.widthSpace;
+				num4 += act.packs[0].suits[0].pas.Length * this.widthSpace;
 			}
 			if (this.act.packs[0].suits[0].prizes != null)
 			{
-				num4 += (float)this.act.packs[0].suits[0].prizes.Length * this.widthSpace;
+				num4 += act.packs[0].suits[0].prizes.Length * this.widthSpace;
 			}
 			int num5 = 0;
 			if (this.act.packs[0].suits[0].pas != null)
 			{
 				for (int m = 0; m < this.act.packs[0].suits[0].pas.Length; m++)
 				{
-					Rect rect3 = new Rect(this.guiRes.rects[36].x + (float)m * this.widthSpace, this.guiRes.rects[36].y, this.guiRes.rects[36].width, this.guiRes.rects[36].height);
+					Rect rect3 = new Rect(this.guiRes.rects[36].x + m * this.widthSpace, this.guiRes.rects[36].y, this.guiRes.rects[36].width, this.guiRes.rects[36].height);
 					Graphics.DrawRewardInfo(rect3, this.act.packs[0].suits[0].pas[m], false);
 					// The header sits outside the scroll area, so no IsClick check is applied.
 					if (GUI.Button(rect3, string.Empty, CommonStyle.rectEmptyButtonStyle))
@@ -290,7 +290,7 @@ public class MultiDayPayGUI : IGUI
 			{
 				for (int n = 0; n < this.act.packs[0].suits[0].prizes.Length; n++)
 				{
-					Rect rect4 = new Rect(this.guiRes.rects[36].x + (float)(num5 + n) * this.widthSpace, this.guiRes.rects[36].y, this.guiRes.rects[22].width, this.guiRes.rects[22].height);
+					Rect rect4 = new Rect(this.guiRes.rects[36].x + (num5 + n) * this.widthSpace, this.guiRes.rects[36].y, this.guiRes.rects[22].width, this.guiRes.rects[22].height);
 					Graphics.DrawRewardInfo(rect4, this.act.packs[0].suits[0].prizes[n], false);
 				}
 			}

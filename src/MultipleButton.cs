@@ -210,8 +210,8 @@ public class MultipleButton
 					// This is a rough centring that treats every character as fontSize wide. style
 					// and fontSize are never set in this class, so the label is skipped while
 					// style is null.
-					float x = rect.x + (rect.width - (float)strContent.Length * (float)this.fontSize) / 2f;
-					float y = rect.y + (rect.height - (float)this.fontSize) / 2f;
+					float x = rect.x + (rect.width - strContent.Length * (float)this.fontSize) / 2f;
+					float y = rect.y + (rect.height - fontSize) / 2f;
 					GUI.Label(new Rect(x, y, rect.width, rect.height), strContent, this.style);
 				}
 			}
@@ -232,8 +232,8 @@ public class MultipleButton
 			GUI.DrawTexture(rect, this.upImage);
 			if (strContent != null && this.style != null)
 			{
-				float x2 = rect.x + (rect.width - (float)strContent.Length * (float)this.fontSize) / 2f;
-				float y2 = rect.y + (rect.height - (float)this.fontSize) / 2f;
+				float x2 = rect.x + (rect.width - strContent.Length * (float)this.fontSize) / 2f;
+				float y2 = rect.y + (rect.height - fontSize) / 2f;
 				GUI.Label(new Rect(x2, y2, rect.width, rect.height), strContent, this.style);
 			}
 		}

@@ -31,8 +31,8 @@ public class MultipleRewardsGUI : IGUI
 		this.gdata.height = this.guiRes.height;
 		// The popup is centred once, using the screen size at Init. A resize afterwards does not
 		// move it.
-		this.gdata.x = ((float)Screen.width - this.gdata.width) / 2f;
-		this.gdata.y = ((float)Screen.height - this.gdata.height) / 2f;
+		this.gdata.x = (Screen.width - this.gdata.width) / 2f;
+		this.gdata.y = (Screen.height - this.gdata.height) / 2f;
 		// 172800 s is a 48-hour countdown. It starts at Init and is registered with the timer
 		// manager so it can tick.
 		this.multipleRewardsLimitTimeEvent = new MultipleRewardsLimitTimeEvent(172800, true);

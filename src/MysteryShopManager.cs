@@ -56,7 +56,7 @@ public class MysteryShopManager
     {
         if (isReq)
         {
-            Message pkgReq = new Message((Int16)6400);
+            Message pkgReq = new Message(6400);
             pkgReq.Send();
             pkgReq = null;
             // The status id is the request id plus 10000; the reply is expected under that id.
@@ -104,7 +104,7 @@ public class MysteryShopManager
     {
         if (isReq)
         {
-            Message pkgReq = new Message((Int16)6401);
+            Message pkgReq = new Message(6401);
             pkgReq.PutInt(refreshType);
             pkgReq.Send();
             pkgReq = null;
@@ -206,7 +206,7 @@ public class MysteryShopManager
     {
         if (isReq)
         {
-            Message pkgReq = new Message((Int16)6402);
+            Message pkgReq = new Message(6402);
             pkgReq.PutInt(buyItemId);
             pkgReq.Send();
             pkgReq = null;

@@ -140,7 +140,7 @@ public class NPCBusinessGUI : IGUI
         rectIconFlyT = guiRes.rects[78];
         texLimitBuy = (Texture2D)Resources.Load("UI/ui_shangcheng_xian", typeof(Texture2D));
         // The slider works in screen space, so the list area rect is offset by the window origin.
-        Rect sliderRect = new Rect((float)gdata.x + guiRes.rects[3].x, (float)gdata.y + guiRes.rects[3].y, guiRes.rects[3].width, guiRes.rects[3].height);
+        Rect sliderRect = new Rect(gdata.x + guiRes.rects[3].x, gdata.y + guiRes.rects[3].y, guiRes.rects[3].width, guiRes.rects[3].height);
         sliderControl = new SliderControl(sliderRect, Control.inputManager, gdata, guiRes.rects[27].width);
         storeGridInt = 0;
         selectGridInt = 0;
@@ -285,8 +285,8 @@ public class NPCBusinessGUI : IGUI
             // Cell origin in a grid of iPerRowCount columns. The rects[3] position is subtracted
             // because the layout rects are in window coordinates while drawing happens inside the
             // rects[3] group. With 3 per row, item 7 is column 1, row 2.
-            float num = (float)(i % iPerRowCount) * guiRes.rects[26].width - guiRes.rects[3].x;
-            float num2 = (float)((i - i % iPerRowCount) / iPerRowCount) * guiRes.rects[26].height - guiRes.rects[3].y;
+            float num = i % iPerRowCount * guiRes.rects[26].width - guiRes.rects[3].x;
+            float num2 = (i - i % iPerRowCount) / iPerRowCount * guiRes.rects[26].height - guiRes.rects[3].y;
             // The row and column are computed before the skip, so a null entry leaves an empty
             // cell rather than shifting later items.
             if (showList[i] == null || showList[i].businessAttr == null)
@@ -942,7 +942,7 @@ public class NPCBusinessGUI : IGUI
             }
             // The content height is the row count rounded up plus the top margin. For example, 7
             // items with 3 per row give 3 rows.
-            fTotalHeight = (int)Mathf.Ceil((float)BusinessManager.NPCSellList.Count / (float)iPerRowCount) * guiRes.rects[26].height + (guiRes.rects[26].y - guiRes.rects[3].y);
+            fTotalHeight = (int)Mathf.Ceil(BusinessManager.NPCSellList.Count / (float)iPerRowCount) * guiRes.rects[26].height + (guiRes.rects[26].y - guiRes.rects[3].y);
             curSelectProps = BusinessManager.NPCSellList[0];
             iCurSelectIndex = 0;
         }
@@ -952,7 +952,7 @@ public class NPCBusinessGUI : IGUI
             {
                 return;
             }
-            fTotalHeight = (int)Mathf.Ceil((float)playerSellList.Count / (float)iPerRowCount) * guiRes.rects[26].height + (guiRes.rects[26].y - guiRes.rects[3].y);
+            fTotalHeight = (int)Mathf.Ceil(playerSellList.Count / (float)iPerRowCount) * guiRes.rects[26].height + (guiRes.rects[26].y - guiRes.rects[3].y);
             curSelectProps = playerSellList[0];
             iCurSelectIndex = 0;
         }
@@ -971,7 +971,7 @@ public class NPCBusinessGUI : IGUI
                 {
                     return;
                 }
-                fTotalHeight = (int)Mathf.Ceil((float)BusinessManager.NPCGetBackList.Count / (float)iPerRowCount) * guiRes.rects[26].height + (guiRes.rects[26].y - guiRes.rects[3].y);
+                fTotalHeight = (int)Mathf.Ceil(BusinessManager.NPCGetBackList.Count / (float)iPerRowCount) * guiRes.rects[26].height + (guiRes.rects[26].y - guiRes.rects[3].y);
                 curSelectProps = BusinessManager.NPCGetBackList[0];
                 iCurSelectIndex = 0;
             }

@@ -54,5 +54,5 @@ public enum EnumFashionPosition
 /// </summary>
 public enum EnumFontRes
 {
-    Yellow = (int)CommonText.NormalColor.YELLOW,
+    Yellow = CommonText.NormalColor.YELLOW,
 }

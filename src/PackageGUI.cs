@@ -173,7 +173,7 @@ public class PackageGUI : IGUI
         {
             
             float width = (i % iPerRow) * rectFrameSpace.width;
-            float height = ((int)(i / iPerRow)) * rectFrameSpace.height;
+            float height = i / iPerRow * rectFrameSpace.height;
             // Frame rects come from whole-window coordinates and are shifted by the scroll group's
             // origin, because drawing happens inside that group.
             Rect rectFrame = new Rect(rectFirstFrame.x - guiRes.rects[37].x + width, rectFirstFrame.y - guiRes.rects[37].y + height, rectFirstFrame.width, rectFirstFrame.height);      //加浅绿色框
@@ -462,7 +462,7 @@ public class PackageGUI : IGUI
         }
 
         int iRow = 0;
-        iRow = (int)Mathf.Ceil((float)iTotalFrameCount / (float)iPerRow);
+        iRow = (int)Mathf.Ceil(iTotalFrameCount / (float)iPerRow);
         // The content height adds the first frame's offset inside the scroll area to the rows'
         // height; the slider in Action uses it as its range.
         fTotalHeight = rectFrameSpace.height * iRow + rectFirstFrame.y - guiRes.rects[37].y;

@@ -65,7 +65,7 @@ public class PackageManager
     {
         if (isReq)
         {
-            Message ms = new Message((short)1300);
+            Message ms = new Message(1300);
             ms.PutByte((byte)iPackage);
             ms.Send();
             global::Debuger.Log("请求初始化背包：" + iPackage);
@@ -460,7 +460,7 @@ public class PackageManager
     {        
         if (isReq)
         {
-            Message ms = new Message((short)1301);
+            Message ms = new Message(1301);
             ms.PutByte((byte)iPackage);
             ms.PutInt(iWeiZhi);
             ms.Send();
@@ -590,7 +590,7 @@ public class PackageManager
 
         if (isReq)
         {
-            Message ms = new Message((short)1302);
+            Message ms = new Message(1302);
             ms.PutByte((byte)iPackage);
             ms.PutShort((short)iWeiZhi);
             ms.PutShort((short)iNum);
@@ -691,7 +691,7 @@ public class PackageManager
     {
         if (isReq)
         {
-            Message ms = new Message((short)1303);
+            Message ms = new Message(1303);
             ms.PutByte((byte)iStackType);
             ms.PutShort((short)iSWeiZhi);
             ms.Send();
@@ -748,7 +748,7 @@ public class PackageManager
     {
         if (isReq)
         {
-            Message ms = new Message((short)1304);
+            Message ms = new Message(1304);
             ms.PutByte((byte)iArrangeType);
             ms.Send();
             MessageHandler.EnableSendingStatus(11304);
@@ -1156,7 +1156,7 @@ public class PackageManager
             this.InitPorpsType = initType;
             this.InitPropsMenuBtns = enumBtns;
 
-            Message ms = new Message((short)1200);
+            Message ms = new Message(1200);
             ms.PutLong(guid);
             ms.PutInt(id);
             ms.PutInt(juese);
@@ -1392,7 +1392,7 @@ public class PackageManager
                 {
                     // Gem holes arrive with a 1-based hole number and are stored at hole minus 1.
                     // A hole number above the announced count, or a hole of 0, throws.
-                    int iTHole = (int)reMsg.GetByte();
+                    int iTHole = reMsg.GetByte();
                     SelectEquipDevelop.aStones[iTHole - 1] = new Props.StonesAttr();
                     SelectEquipDevelop.aStones[iTHole - 1].iHole = iTHole;
                     SelectEquipDevelop.aStones[iTHole - 1].iPropsId = reMsg.GetInt();
@@ -1491,7 +1491,7 @@ public class PackageManager
     {
         if (isReq)
         {
-            Message ms = new Message((short)1201);
+            Message ms = new Message(1201);
             ms.PutByte((byte)iPackage);
             ms.PutInt(iWeiZhi);
             ms.Send();
@@ -1560,7 +1560,7 @@ public class PackageManager
         {
             if (guid > 0)
             {
-                Message ms = new Message((short)1306);
+                Message ms = new Message(1306);
                 // The leading short is the item count, so a single request sends 1 followed by one
                 // guid.
                 ms.PutShort(1);//请求指定提炼物品
@@ -1587,7 +1587,7 @@ public class PackageManager
                     // If every candidate was removed, no request is sent and no reply will arrive.
                     if (listSend.Count > 0)
                     {
-                        Message ms = new Message((short)1306);
+                        Message ms = new Message(1306);
                         ms.PutShort((short)listSend.Count);
                         for (int i = 0; i < listSend.Count; i++)
                         {
@@ -1649,7 +1649,7 @@ public class PackageManager
     {
         if (isReq)
         {
-            Message ms = new Message((short)1205);
+            Message ms = new Message(1205);
             ms.PutLong(guid);
             ms.PutShort((short)num);
             ms.Send();
@@ -1794,7 +1794,7 @@ public class PackageManager
 
             if (lGuid != -1)
             {
-                Message info = new Message((short)2203);
+                Message info = new Message(2203);
                 info.PutByte((byte)level);
                 info.PutLong(lGuid);
                 info.Send();
@@ -2006,7 +2006,7 @@ public class PackageManager
     {
         if (isReq)
         {
-            Message ms = new Message((short)1207);
+            Message ms = new Message(1207);
             ms.PutLong(guid);
             ms.Send();
             Debuger.Log(this + ":PropsTimeOut:发送过期物品guid:【" + guid + "】");

@@ -115,7 +115,7 @@ public class PetGUI : IGUI
         this.guiData.width    = this.attrGuiRes.width;
         this.guiData.height   = this.attrGuiRes.height;
         guiData.isSingleUI = true;
-        this.skillBgTex = this.usePropGuiRes.images[23] as Texture2D;
+        this.skillBgTex = this.usePropGuiRes.images[23];
 
         // The model view and the slides take screen coordinates. Drawing happens inside the window
         // group, which uses local coordinates, so the window origin is added.

@@ -675,7 +675,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2900);
+            Message msg = new Message(2900);
             msg.Send();
             msg = null;
             Debuger.Log("获取所有宠物信息");
@@ -1018,7 +1018,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2908);
+            Message msg = new Message(2908);
             msg.PutInt(guid);
             msg.PutString(newName);
             msg.Send();
@@ -1174,7 +1174,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2901);
+            Message msg = new Message(2901);
             msg.PutInt(guid);
             msg.Send();
             msg = null;
@@ -1287,7 +1287,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2905);
+            Message msg = new Message(2905);
             msg.PutInt(guid);
             msg.PutByte(battle);
             msg.Send();
@@ -1373,7 +1373,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2909);
+            Message msg = new Message(2909);
             msg.PutInt(guid);
             msg.Send();
             msg = null;
@@ -1460,7 +1460,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2910);
+            Message msg = new Message(2910);
             msg.PutLong(propId);
 
             msg.Send();
@@ -1515,7 +1515,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2903);
+            Message msg = new Message(2903);
             msg.PutInt(guid);
             msg.PutInt(propid);
             msg.PutShort(number);
@@ -1740,7 +1740,7 @@ public class PetManager
                 }
                 else
                 {
-                    pet.fLifeRatio = (float)pet.iLife / (float)pet.iMaxLife;
+                    pet.fLifeRatio = pet.iLife / (float)pet.iMaxLife;
                 }
 
                 if (allPets!=null)
@@ -1773,7 +1773,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2913);
+            Message msg = new Message(2913);
             msg.PutInt(role);
             msg.PutInt(guid);
             msg.Send();
@@ -1850,7 +1850,7 @@ public class PetManager
                 }
                 else
                 {
-                    pet.fLifeRatio = (float)pet.iLife / (float)pet.iMaxLife;
+                    pet.fLifeRatio = pet.iLife / (float)pet.iMaxLife;
                 }
 
                 Control.guiManager.OpenGUI(PetViwerGUI.Instance(pet));
@@ -1882,7 +1882,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2911);
+            Message msg = new Message(2911);
             msg.PutInt(guid);
             msg.PutInt(skill);
             msg.Send();
@@ -1926,13 +1926,13 @@ public class PetManager
                             if (pet.skills.Count > petSkillIndex)
                             {
 
-                                if (pet.skills[(int)petSkillIndex] != null && pet.skills[(int)petSkillIndex].icon != null)
+                                if (pet.skills[petSkillIndex] != null && pet.skills[petSkillIndex].icon != null)
                                 {
-                                    Resource.FreeIcon(pet.skills[(int)petSkillIndex].strIcon);
+                                    Resource.FreeIcon(pet.skills[petSkillIndex].strIcon);
                                 }
 
-                                pet.skills[(int)petSkillIndex] = new PetSkill(skillId, strSkillIcon, skillName, skillDesc, isPassSkill);
-                                pet.skills[(int)petSkillIndex].icon = Resource.GetIcon(pet.skills[(int)petSkillIndex].strIcon,60,60);
+                                pet.skills[petSkillIndex] = new PetSkill(skillId, strSkillIcon, skillName, skillDesc, isPassSkill);
+                                pet.skills[petSkillIndex].icon = Resource.GetIcon(pet.skills[petSkillIndex].strIcon,60,60);
 
                             }
                             else
@@ -1988,7 +1988,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2904);
+            Message msg = new Message(2904);
             msg.PutInt(guid);
             msg.PutInt(otherGuid);
             msg.Send();
@@ -2083,7 +2083,7 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2902);
+            Message msg = new Message(2902);
             msg.PutByte(type);
             msg.Send();
             msg = null;
@@ -2260,13 +2260,13 @@ public class PetManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2302);
+            Message msg = new Message(2302);
             msg.PutByte(type);
             msg.PutByte(0);
             msg.Send();
             msg = null;
 
-            MessageHandler.EnableSendingStatus((short)12302);
+            MessageHandler.EnableSendingStatus(12302);
             Debuger.Log("召唤");
         }
         else

@@ -49,5 +49,5 @@ public enum GuiEventEnum
 /// </summary>
 public enum ColorsEnum
 {
-    yellow = (int)CommonText.NormalColor.YELLOW,
+    yellow = CommonText.NormalColor.YELLOW,
 }

@@ -356,7 +356,7 @@ public class PlayEntranceGUI : IGUI
                 // A negative required level marks a mode that is not open yet; it draws greyed. A
                 // locked but opened mode still draws in colour and only gets the level label
                 // below.
-                if ((int)listPlayEntrance[i].iNeedLevel >= 0)
+                if (listPlayEntrance[i].iNeedLevel >= 0)
                     GUI.DrawTexture(listBtnRect, listPlayEntrance[i].texIcon);
                 else
                     Graphics.DrawGrayTexture(listBtnRect, listPlayEntrance[i].texIcon);
@@ -379,7 +379,7 @@ public class PlayEntranceGUI : IGUI
                 GUI.Label(new Rect(guiRes.rects[(int)GuiGrids.ListBtnLevelRect].x + offx,
                 guiRes.rects[(int)GuiGrids.ListBtnLevelRect].y + offy,
                 guiRes.rects[(int)GuiGrids.ListBtnLevelRect].width, guiRes.rects[(int)GuiGrids.ListBtnLevelRect].height),
-                string.Format("角色<color={0}>{1}级</color>开启",CommonText.strTextColors[(int)CommonTextColor.failColor], (int)listPlayEntrance[i].iNeedLevel),
+                string.Format("角色<color={0}>{1}级</color>开启",CommonText.strTextColors[(int)CommonTextColor.failColor], listPlayEntrance[i].iNeedLevel),
                 CommonText.str18middleStyles[(int)CommonTextColor.bronzeYColor]);
             }
 

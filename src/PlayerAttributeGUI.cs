@@ -201,7 +201,7 @@ public class PlayerAttributeGUI : IGUI {
         // A threshold of zero or less means there is no bar to fill. It also keeps the division
         // from dividing by zero.
         if (PlayerManager.player.iUpdateExp > 0) {
-            float expRate = ((float)PlayerManager.player.iCurExp / (float)PlayerManager.player.iUpdateExp);
+            float expRate = (PlayerManager.player.iCurExp / (float)PlayerManager.player.iUpdateExp);
             // Experience above the threshold is capped so the bar never grows past its frame.
             if (expRate >= 1) {
                 expRate = 1;
@@ -355,7 +355,7 @@ public class PlayerAttributeGUI : IGUI {
         if (PlayerManager.player.iUpdateShengWang > 0) {
             // The bar width is the raw fraction of rects[8].width, stretching the texture. For
             // example, 50/200 fills a quarter.
-            GUI.DrawTexture(new Rect(this.guiRes_SW.rects[8].x, this.guiRes_SW.rects[8].y, ((float)PlayerManager.player.iCurShengWang / (float)PlayerManager.player.iUpdateShengWang) * this.guiRes_SW.rects[8].width, this.guiRes_SW.rects[8].height), this.guiRes_SW.images[8]);
+            GUI.DrawTexture(new Rect(this.guiRes_SW.rects[8].x, this.guiRes_SW.rects[8].y, (PlayerManager.player.iCurShengWang / (float)PlayerManager.player.iUpdateShengWang) * this.guiRes_SW.rects[8].width, this.guiRes_SW.rects[8].height), this.guiRes_SW.images[8]);
             MyGUI.Label(this.guiRes_SW.rects[19], PlayerManager.player.iCurShengWang + "/" + PlayerManager.player.iUpdateShengWang, CommonText.str16middleStyles[0]);
         }
         else {

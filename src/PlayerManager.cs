@@ -80,7 +80,7 @@ public class PlayerManager
             if (playerGameObject != null)
             {
                 avatarGameObject = UnityEngine.Object.Instantiate(playerGameObject) as GameObject;
-                AvatarState avatarState = (AvatarState)avatarGameObject.AddComponent<AvatarState>();
+                AvatarState avatarState = avatarGameObject.AddComponent<AvatarState>();
                 // The move speed is scaled by 0.001, so a value of 5000 gives the avatar a speed
                 // of 5.
                 avatarState.InitData(playerState.CombatPart.fMoveSpeed * 0.001f);
@@ -134,7 +134,7 @@ public class PlayerManager
     {
 		if(isReq)
 		{
-            Message msg = new Message((short)600);
+            Message msg = new Message(600);
             msg.Send();
             MessageHandler.EnableSendingStatus(10600);
 			Debuger.Log(this + "：InitRoleList：【请求初始化创建和待创建角色列表】...");
@@ -448,7 +448,7 @@ public class PlayerManager
     {
 		if(isReq)
 		{
-            Message msg = new Message((short)601);
+            Message msg = new Message(601);
             msg.PutString(roleName);
             msg.PutInt(iProfession);
             msg.Send();
@@ -549,7 +549,7 @@ public class PlayerManager
     {
 		if(isReq)
 		{
-            Message msg = new Message((short)602);
+            Message msg = new Message(602);
             msg.PutInt(roleID);
             msg.Send();
             MessageHandler.EnableSendingStatus(10602);
@@ -634,7 +634,7 @@ public class PlayerManager
     {
 		if(isReq)
 		{
-            Message msg = new Message((short)603);
+            Message msg = new Message(603);
             msg.PutByte(bSex);
             msg.Send();
             MessageHandler.EnableSendingStatus(10603);
@@ -686,7 +686,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)604);
+            Message msg = new Message(604);
             msg.PutInt((int)player.id);
             msg.Send(); msg = null;
             MessageHandler.EnableSendingStatus(10604);
@@ -998,7 +998,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1000);
+            Message msg = new Message(1000);
             msg.Send();
         }
         else
@@ -1031,7 +1031,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1001);
+            Message msg = new Message(1001);
             msg.PutByte((byte)type);
             msg.Send(); msg = null;
         }
@@ -1172,7 +1172,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1005);
+            Message msg = new Message(1005);
             msg.Send();
             Debuger.Log("请求修改【各种】名称花费。。。。");
         }
@@ -1221,7 +1221,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1006);
+            Message msg = new Message(1006);
             msg.PutString(strName);
             msg.Send(); msg = null;
             MessageHandler.EnableSendingStatus(11006);
@@ -1284,7 +1284,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2512);
+            Message msg = new Message(2512);
             msg.Send();             //发送消息：请求角色退出游戏
             MessageHandler.EnableSendingStatus(12512);
             Debuger.Log(this + ":RoleExitGame:请求回到角色列表界面，切换角色...");
@@ -1338,7 +1338,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            msg = new Message((short)1013);
+            msg = new Message(1013);
             msg.PutString(name);
             msg.Send();
         }
@@ -1405,7 +1405,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1014);
+            Message msg = new Message(1014);
             msg.PutInt(playerID);
             msg.Send();
 			Debuger.Log(this + ":RequestOtherPlayerData:请求他人数据...." + playerID);
@@ -1513,17 +1513,17 @@ public class PlayerManager
                             if (selfValue > value)
                             {
                                 targetPlayerData.listSelfAttr.Add(EnumManager.GetAttrString((EnumManager.EnumAttrType)iType, selfValue, true, false, CommonText.strTextColors[14], CommonText.strTextColors[4], true));
-                                targetPlayerData.listCompareResult.Add((short)1);
+                                targetPlayerData.listCompareResult.Add(1);
                             }
                             else if (selfValue < value)
                             {
                                 targetPlayerData.listSelfAttr.Add(EnumManager.GetAttrString((EnumManager.EnumAttrType)iType, selfValue, true, false, CommonText.strTextColors[14], CommonText.strTextColors[7], true));
-                                targetPlayerData.listCompareResult.Add((short)-1);
+                                targetPlayerData.listCompareResult.Add(-1);
                             }
                             else
                             {
                                 targetPlayerData.listSelfAttr.Add(EnumManager.GetAttrString((EnumManager.EnumAttrType)iType, selfValue, true, false, CommonText.strTextColors[14], null, true));
-                                targetPlayerData.listCompareResult.Add((short)0);
+                                targetPlayerData.listCompareResult.Add(0);
                             }
                         }
 
@@ -1603,7 +1603,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1007);
+            Message msg = new Message(1007);
             msg.Send(); msg = null;
             Debuger.Log("请求刷新角色体力");
         }
@@ -1644,7 +1644,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1022);
+            Message msg = new Message(1022);
             msg.Send(); msg = null;
             Debuger.Log("获取购买数值信息");
             MessageHandler.EnableSendingStatus(11022);
@@ -1696,7 +1696,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1008);
+            Message msg = new Message(1008);
             msg.PutByte(shuzhiTypeReq);
             msg.Send(); msg = null;
             MessageHandler.EnableSendingStatus(11008);
@@ -1907,7 +1907,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1015);
+            Message msg = new Message(1015);
             msg.Send();
             Debuger.LogError("获取技能列表--");
             msg = null;
@@ -1998,7 +1998,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1016);
+            Message msg = new Message(1016);
             msg.PutInt(guid);
             msg.Send();
             Debuger.LogError("学习技能--");
@@ -2071,7 +2071,7 @@ public class PlayerManager
             {
                 return;
             }
-            Message msg = new Message((short)1017);
+            Message msg = new Message(1017);
             // Always announces four entries. Slots 1 to 4 are sent, and index 0 of the list is
             // skipped, matching the reply handler that writes from index 1.
             msg.PutShort(4);
@@ -2152,7 +2152,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1018);
+            Message msg = new Message(1018);
             msg.PutInt(guid);
             msg.Send();
             Debuger.LogError("升级技能--");
@@ -2271,7 +2271,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1019);
+            Message msg = new Message(1019);
             msg.Send();
             Debuger.LogError("更新技能加成--");
             msg = null;
@@ -2332,7 +2332,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)1012);
+            Message msg = new Message(1012);
             msg.PutByte(0);
             msg.Send(); msg = null;
             MessageHandler.EnableSendingStatus(11012);
@@ -2439,7 +2439,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)510);
+            Message msg = new Message(510);
             msg.PutString(strEmail);
             msg.PutString(strVcode);
             msg.Send(); msg = null;
@@ -2514,7 +2514,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)511);
+            Message msg = new Message(511);
             msg.PutString(strVcode);
             msg.Send(); msg = null;
             MessageHandler.EnableSendingStatus(10511);
@@ -2715,7 +2715,7 @@ public class PlayerManager
     {
         if (isReq)
         {
-            Message msg = new Message((short)2301);
+            Message msg = new Message(2301);
             msg.PutLong(SceneManager.sceneCore.uRefid);
             msg.Send(); msg = null;
         }
@@ -2732,7 +2732,7 @@ public class PlayerManager
 	{
 		if(isReq)
 		{
-			Message msg = new Message((short)507);
+			Message msg = new Message(507);
 			msg.Send(); msg = null;
 			lSendTime = Utils.GetMatchTime();
 		}else

@@ -40,13 +40,13 @@ public class PrerogativeActivityManager
 		}
 		// The result short must be read first; every later field is read in wire order, so
 		// reordering or skipping a Get call misaligns every field after it.
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取特权副本初始化信息回复 result = " + result);
 		if (result == 0)
 		{
 			this.prerogativeFuBen = new PrerogativeFuBen();
 			this.prerogativeFuBen.activityTime = reMsg.GetString();
-			this.prerogativeFuBen.leftTime = (float)reMsg.GetInt();
+			this.prerogativeFuBen.leftTime = reMsg.GetInt();
 			this.prerogativeFuBen.activityDes = reMsg.GetString();
 			short fubenCount = reMsg.GetShort();
 			Debuger.Log("副本数组: " + fubenCount);
@@ -54,8 +54,8 @@ public class PrerogativeActivityManager
 			// null.
 			if (fubenCount > 0)
 			{
-				this.prerogativeFuBen.vipFuBens = new PrerogativeFuBen.VIPFuBen[(int)fubenCount];
-				for (int i = 0; i < (int)fubenCount; i++)
+				this.prerogativeFuBen.vipFuBens = new PrerogativeFuBen.VIPFuBen[fubenCount];
+				for (int i = 0; i < fubenCount; i++)
 				{
 					PrerogativeFuBen.VIPFuBen vIPFuBen = new PrerogativeFuBen.VIPFuBen();
 					vIPFuBen.id = reMsg.GetInt();
@@ -115,7 +115,7 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取进入特权副本回复 result = " + result);
 		if (result != 0)
 		{
@@ -155,30 +155,30 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		if (result == 0)
 		{
 			this.wulinParyt = new WuLinParty();
 			this.wulinParyt.minVIPLevel = reMsg.GetByte();
 			Debuger.LogError("需求vip最小等级: " + this.wulinParyt.minVIPLevel);
 			this.wulinParyt.activityTime = reMsg.GetString();
-			this.wulinParyt.activityLeftTime = (float)reMsg.GetInt();
+			this.wulinParyt.activityLeftTime = reMsg.GetInt();
 			this.wulinParyt.activityDes = reMsg.GetString();
-			this.wulinParyt.partyLeftTime = (float)reMsg.GetInt();
+			this.wulinParyt.partyLeftTime = reMsg.GetInt();
 			// leftCount, seatCount and daojuCount arrive as single bytes, so each lies between 0
 			// and 255.
-			this.wulinParyt.leftCount = (int)reMsg.GetByte();
-			this.wulinParyt.seatCount = (int)reMsg.GetByte();
+			this.wulinParyt.leftCount = reMsg.GetByte();
+			this.wulinParyt.seatCount = reMsg.GetByte();
 			this.wulinParyt.daojuID = reMsg.GetInt();
 			this.wulinParyt.daojuName = reMsg.GetString();
-			this.wulinParyt.daojuCount = (int)reMsg.GetByte();
+			this.wulinParyt.daojuCount = reMsg.GetByte();
 			// The seat array length is sent separately as a short and is not checked against
 			// seatCount.
 			short seatCount = reMsg.GetShort();
 			if (seatCount > 0)
 			{
-				this.wulinParyt.partySeats = new WuLinParty.PartySeat[(int)seatCount];
-				for (int i = 0; i < (int)seatCount; i++)
+				this.wulinParyt.partySeats = new WuLinParty.PartySeat[seatCount];
+				for (int i = 0; i < seatCount; i++)
 				{
 					WuLinParty.PartySeat partySeat = new WuLinParty.PartySeat();
 					partySeat.seatPosition = reMsg.GetByte();
@@ -236,11 +236,11 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取更新祝酒语回复 result = " + result);
 		if (result == 0)
 		{
-			int textCount = (int)reMsg.GetShort();
+			int textCount = reMsg.GetShort();
 			if (textCount > 0)
 			{
 				WulinPartyStatusGUI.toastTexts = new string[textCount];
@@ -282,7 +282,7 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取酒会充值回复 result = " + result);
 		if (result == 0)
 		{
@@ -292,21 +292,21 @@ public class PrerogativeActivityManager
 			Debuger.Log("助兴礼包长度: " + awardCount);
 			if (awardCount > 0)
 			{
-				this.wulinPartyRecharge.awards = new WuLinPartyRecharge.Awards[(int)awardCount];
-				for (int i = 0; i < (int)awardCount; i++)
+				this.wulinPartyRecharge.awards = new WuLinPartyRecharge.Awards[awardCount];
+				for (int i = 0; i < awardCount; i++)
 				{
 					WuLinPartyRecharge.Awards awards = new WuLinPartyRecharge.Awards();
 					awards.id = reMsg.GetInt();
 					awards.title = reMsg.GetString();
 					// getFlag is set to 1 once the award has been claimed (see HandleGetAwards).
-					awards.getFlag = (int)reMsg.GetShort();
+					awards.getFlag = reMsg.GetShort();
 					Debuger.Log("酒会助兴礼包flag： " + awards.getFlag);
 					short selfCount = reMsg.GetShort();
 					Debuger.Log("助兴showCount: " + selfCount);
 					if (selfCount > 0)
 					{
-						awards.selfRewards = new Reward[(int)selfCount];
-						for (int j = 0; j < (int)selfCount; j++)
+						awards.selfRewards = new Reward[selfCount];
+						for (int j = 0; j < selfCount; j++)
 						{
 							Reward reward = new Reward();
 							reward.iType = reMsg.GetByte();
@@ -317,7 +317,7 @@ public class PrerogativeActivityManager
 							reward.strIcon = reMsg.GetString();
 							Debuger.LogError("r.strIcon: " + reward.strIcon);
 							reward.iQuality = reMsg.GetByte();
-							reward.iPlayerLevel = (int)reMsg.GetShort();
+							reward.iPlayerLevel = reMsg.GetShort();
 							reward.strDes = reMsg.GetString();
 							Debuger.LogError("r.strDes: " + reward.strDes);
 							awards.selfRewards[j] = reward;
@@ -329,8 +329,8 @@ public class PrerogativeActivityManager
 					Debuger.Log("助兴showCountJuntuan: " + juntuanCount);
 					if (juntuanCount > 0)
 					{
-						awards.juntuanRewards = new Reward[(int)juntuanCount];
-						for (int k = 0; k < (int)juntuanCount; k++)
+						awards.juntuanRewards = new Reward[juntuanCount];
+						for (int k = 0; k < juntuanCount; k++)
 						{
 							Reward reward2 = new Reward();
 							reward2.iType = reMsg.GetByte();
@@ -339,7 +339,7 @@ public class PrerogativeActivityManager
 							reward2.strName = reMsg.GetString();
 							reward2.strIcon = reMsg.GetString();
 							reward2.iQuality = reMsg.GetByte();
-							reward2.iPlayerLevel = (int)reMsg.GetShort();
+							reward2.iPlayerLevel = reMsg.GetShort();
 							reward2.strDes = reMsg.GetString();
 							awards.juntuanRewards[k] = reward2;
 						}
@@ -385,7 +385,7 @@ public class PrerogativeActivityManager
 			return;
 		}
 		string text = null;
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取领取月卡奖励回复 result = " + result);
 		switch (result)
 		{
@@ -423,15 +423,15 @@ public class PrerogativeActivityManager
 		{
 			// Under result 0 the rest of the reply is read inside the case; error replies carry no
 			// further fields.
-			int typeReturn = (int)reMsg.GetByte();
+			int typeReturn = reMsg.GetByte();
 			Debuger.Log("typeReturn: " + typeReturn);
 			int idReturn = reMsg.GetInt();
 			Debuger.Log("idReturn: " + idReturn);
 			short shuzhiCount = reMsg.GetShort();
 			if (shuzhiCount > 0)
 			{
-				WuLinPartyRecharge.ShuZhiAward[] array = new WuLinPartyRecharge.ShuZhiAward[(int)shuzhiCount];
-				for (int i = 0; i < (int)shuzhiCount; i++)
+				WuLinPartyRecharge.ShuZhiAward[] array = new WuLinPartyRecharge.ShuZhiAward[shuzhiCount];
+				for (int i = 0; i < shuzhiCount; i++)
 				{
 					array[i] = new WuLinPartyRecharge.ShuZhiAward();
 					array[i].shuzhiType = reMsg.GetByte();
@@ -556,7 +556,7 @@ public class PrerogativeActivityManager
 			return;
 		}
 		string text = null;
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取开始酒会回复 result = " + result);
 		switch (result)
 		{
@@ -592,7 +592,7 @@ public class PrerogativeActivityManager
 				{
 					// Updates the data held by the party screen, not this.wulinParyt, so the two
 					// copies can diverge.
-					wulinPartyGUI.wulinParty.partyLeftTime = (float)partyLeftTime;
+					wulinPartyGUI.wulinParty.partyLeftTime = partyLeftTime;
 					wulinPartyGUI.wulinParty.wulinPartyTimeEvent = new WulinPartyLeftTimeEvent((int)wulinPartyGUI.wulinParty.partyLeftTime, true);
 					Control.eventTimerManager.Add(wulinPartyGUI.wulinParty.wulinPartyTimeEvent);
 					// The count is decremented only while positive, so it never goes below 0.
@@ -634,7 +634,7 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取邀请好友回复 result = " + result);
 		switch (result)
 		{
@@ -703,7 +703,7 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取杀怪初始化回复 result = " + result);
 		switch (result)
 		{
@@ -720,26 +720,26 @@ public class PrerogativeActivityManager
 		{
 			this.killMonster = new KillMonster();
 			this.killMonster.activityTime = reMsg.GetString();
-			this.killMonster.leftTime = (float)reMsg.GetInt();
+			this.killMonster.leftTime = reMsg.GetInt();
 			this.killMonster.activityDesc = reMsg.GetString();
 			short taskCount = reMsg.GetShort();
 			if (taskCount > 0)
 			{
-				this.killMonster.killMonsterTasks = new KillMonster.KillMonsterTask[(int)taskCount];
-				for (int i = 0; i < (int)taskCount; i++)
+				this.killMonster.killMonsterTasks = new KillMonster.KillMonsterTask[taskCount];
+				for (int i = 0; i < taskCount; i++)
 				{
 					KillMonster.KillMonsterTask killMonsterTask = new KillMonster.KillMonsterTask();
 					// Task ids are sent as shorts here, but the claim reply echoes them as an int
 					// before comparing.
-					killMonsterTask.id = (int)reMsg.GetShort();
+					killMonsterTask.id = reMsg.GetShort();
 					killMonsterTask.type = reMsg.GetByte();
 					killMonsterTask.title = reMsg.GetString();
 					killMonsterTask.iconName = reMsg.GetString();
 					short awardCount = reMsg.GetShort();
 					if (awardCount > 0)
 					{
-						killMonsterTask.award = new Reward[(int)awardCount];
-						for (int j = 0; j < (int)awardCount; j++)
+						killMonsterTask.award = new Reward[awardCount];
+						for (int j = 0; j < awardCount; j++)
 						{
 							Reward reward = new Reward();
 							reward.iType = reMsg.GetByte();
@@ -748,7 +748,7 @@ public class PrerogativeActivityManager
 							reward.strName = reMsg.GetString();
 							reward.strIcon = reMsg.GetString();
 							reward.iQuality = reMsg.GetByte();
-							reward.iPlayerLevel = (int)reMsg.GetShort();
+							reward.iPlayerLevel = reMsg.GetShort();
 							reward.strDes = reMsg.GetString();
 							// Names of 3 or more characters are cut to 2 plus "...", e.g. "ABCDE"
 							// becomes "AB...".
@@ -760,19 +760,19 @@ public class PrerogativeActivityManager
 							killMonsterTask.award[j] = reward;
 						}
 					}
-					killMonsterTask.totalCount = (int)reMsg.GetShort();
+					killMonsterTask.totalCount = reMsg.GetShort();
 					Debuger.LogError("每天总量： " + killMonsterTask.totalCount);
 					// The player's own count is one byte (0 to 255); serverLeftCount is a full int
 					// where -1 means no server-wide limit.
-					killMonsterTask.leftCount = (int)reMsg.GetByte();
+					killMonsterTask.leftCount = reMsg.GetByte();
 					Debuger.LogError("自己剩余次数： " + killMonsterTask.totalCount);
 					killMonsterTask.serverLeftCount = reMsg.GetInt();
 					Debuger.LogError("服务器总量： " + killMonsterTask.totalCount);
 					short monsterCount = reMsg.GetShort();
 					if (monsterCount > 0)
 					{
-						killMonsterTask.monsters = new KillMonster.Monster[(int)monsterCount];
-						for (int k = 0; k < (int)monsterCount; k++)
+						killMonsterTask.monsters = new KillMonster.Monster[monsterCount];
+						for (int k = 0; k < monsterCount; k++)
 						{
 							KillMonster.Monster monster = new KillMonster.Monster();
 							monster.fubenID = reMsg.GetInt();
@@ -816,7 +816,7 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		int result = (int)reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("获取收集初始化回复 result = " + result);
 		switch (result)
 		{
@@ -833,13 +833,13 @@ public class PrerogativeActivityManager
 		{
 			this.collectionActivi = new CollectionActivity();
 			this.collectionActivi.activityTime = reMsg.GetString();
-			this.collectionActivi.leftTime = (float)reMsg.GetInt();
+			this.collectionActivi.leftTime = reMsg.GetInt();
 			this.collectionActivi.activityDesc = reMsg.GetString();
 			short collectionCount = reMsg.GetShort();
 			if (collectionCount > 0)
 			{
-				this.collectionActivi.collections = new CollectionActivity.Collection[(int)collectionCount];
-				for (int i = 0; i < (int)collectionCount; i++)
+				this.collectionActivi.collections = new CollectionActivity.Collection[collectionCount];
+				for (int i = 0; i < collectionCount; i++)
 				{
 					CollectionActivity.Collection collection = new CollectionActivity.Collection();
 					collection.id = reMsg.GetInt();
@@ -849,8 +849,8 @@ public class PrerogativeActivityManager
 					short awardCount = reMsg.GetShort();
 					if (awardCount > 0)
 					{
-						collection.award = new Reward[(int)awardCount];
-						for (int j = 0; j < (int)awardCount; j++)
+						collection.award = new Reward[awardCount];
+						for (int j = 0; j < awardCount; j++)
 						{
 							Reward reward = new Reward();
 							reward.iType = reMsg.GetByte();
@@ -859,7 +859,7 @@ public class PrerogativeActivityManager
 							reward.strName = reMsg.GetString();
 							reward.strIcon = reMsg.GetString();
 							reward.iQuality = reMsg.GetByte();
-							reward.iPlayerLevel = (int)reMsg.GetShort();
+							reward.iPlayerLevel = reMsg.GetShort();
 							reward.strDes = reMsg.GetString();
 							if (reward.strName.Length >= 3)
 							{
@@ -869,11 +869,11 @@ public class PrerogativeActivityManager
 							collection.award[j] = reward;
 						}
 					}
-					collection.totalCount = (int)reMsg.GetShort();
+					collection.totalCount = reMsg.GetShort();
 					Debuger.Log("<color=blue>totalCount: </color>" + collection.totalCount);
 					// leftCount is a single byte, while serverLeftCount is an int that uses -1
 					// when no server-wide limit applies.
-					collection.leftCount = (int)reMsg.GetByte();
+					collection.leftCount = reMsg.GetByte();
 					collection.serverLeftCount = reMsg.GetInt();
 					Debuger.Log("<color=blue>serverLeftCount: </color>" + collection.serverLeftCount);
 					// The required items use the reward layout and are shortened to two characters
@@ -881,8 +881,8 @@ public class PrerogativeActivityManager
 					short needCount = reMsg.GetShort();
 					if (needCount > 0)
 					{
-						collection.collectNeeds = new Reward[(int)needCount];
-						for (int k = 0; k < (int)needCount; k++)
+						collection.collectNeeds = new Reward[needCount];
+						for (int k = 0; k < needCount; k++)
 						{
 							Reward reward2 = new Reward();
 							reward2.iType = reMsg.GetByte();
@@ -891,7 +891,7 @@ public class PrerogativeActivityManager
 							reward2.strName = reMsg.GetString();
 							reward2.strIcon = reMsg.GetString();
 							reward2.iQuality = reMsg.GetByte();
-							reward2.iPlayerLevel = (int)reMsg.GetShort();
+							reward2.iPlayerLevel = reMsg.GetShort();
 							reward2.strDes = reMsg.GetString();
 							if (reward2.strName.Length >= 3)
 							{

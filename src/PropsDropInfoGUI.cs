@@ -51,8 +51,8 @@ public class PropsDropInfoGUI : IGUI
 		gdata.width = guiRes.width;
 		gdata.height = guiRes.height;
 		// Centres the window, e.g. a 600-wide window on a 1280-wide screen gets x = 340.
-		gdata.x =(Screen.width - gdata.width) / (float)2;
-		gdata.y = (Screen.height - gdata.height) / (float)2;
+		gdata.x =(Screen.width - gdata.width) / 2;
+		gdata.y = (Screen.height - gdata.height) / 2;
 
 		rectCloseWindow = new Rect (gdata.x, gdata.y, gdata.width, gdata.height);
 

@@ -1342,7 +1342,7 @@ public class PropsInfoGUI : IGUI
             // The description height is estimated at 14 characters per row, with the result
             // rounded up. A 30-character text takes 3 rows. Null, empty or "~" gives a zero-height
             // rect, and then the description is not drawn.
-            int iCount = (int)Mathf.Ceil((float)p.strDes.Length / (float)iWordCountPerRow);
+            int iCount = (int)Mathf.Ceil(p.strDes.Length / (float)iWordCountPerRow);
             rectDes = new Rect(rectPerLine.x, rectPerLine.y, rectPerLine.width, iCount * rectPerLine.height);
         }
 

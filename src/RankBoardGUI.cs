@@ -301,7 +301,7 @@ public class RankBoardGUI : IGUI
                 GUI.Label(OffsetRect(guiRes.rects[20], x, y), item.role_name, CommonText.str20middleStyles[color_idx]);
                 // role_profession is cast and used as an array index, so it must be within
                 // strEnumProfessor.
-                GUI.Label(OffsetRect(guiRes.rects[66], x, y), EnumManager.strEnumProfessor[(int)item.role_profession], CommonText.str20middleStyles[color_idx]);
+                GUI.Label(OffsetRect(guiRes.rects[66], x, y), EnumManager.strEnumProfessor[item.role_profession], CommonText.str20middleStyles[color_idx]);
 
                 if (clicked)
                 {

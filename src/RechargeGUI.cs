@@ -184,7 +184,7 @@ public class RechargeGUI : IGUI
 			GUI.DrawTexture(guiRes.rects[10],guiRes.images[10]);
 			// The clip group's width is the filled fraction of the bar: 300 of 1000 ingots over a
 			// 200-wide bar gives 60.
-			GUI.BeginGroup(new Rect(guiRes.rects[11].x,guiRes.rects[11].y,(float)VIPManager.iRechargedIngot / (float)VIPManager.iUpdateIngot * guiRes.rects[11].width,guiRes.rects[11].height));
+			GUI.BeginGroup(new Rect(guiRes.rects[11].x,guiRes.rects[11].y, VIPManager.iRechargedIngot / (float)VIPManager.iUpdateIngot * guiRes.rects[11].width,guiRes.rects[11].height));
 			GUI.DrawTexture(new Rect(0,0,guiRes.rects[11].width,guiRes.rects[11].height),guiRes.images[11]);
 			GUI.EndGroup();
 			GUI.Label(guiRes.rects[5],string.Format("{0}/{1}",VIPManager.iRechargedIngot,VIPManager.iUpdateIngot),CommonText.str14middleStyles[10]);

@@ -85,7 +85,7 @@ public class RechargeRankingGUI : IGUI
 		widthSpace = guiRes.rects[34].width;
 
 		// act is used here and below without a check, so activity 10 must exist.
-		Control.rechargeAwardsManager.actBtnDic.TryGetValue((int)act.type,out ab);
+		Control.rechargeAwardsManager.actBtnDic.TryGetValue(act.type, out ab);
 
 		rect_0 = new Rect(guiRes.rects[9].x,guiRes.rects[9].y,guiRes.rects[9].width,guiRes.rects[9].height);
 

@@ -214,7 +214,7 @@ public class RewardDailySignGUI : IGUI
                 // it catches clicks on the whole cell.
                 if (GUI.Button(this.rectAllDays[indexWeek], "", CommonStyle.rectEmptyButtonStyle))
                 {
-                    iSelectSginDay = (int)DailyLoginManager.aLoginDays[i].iDay;
+                    iSelectSginDay = DailyLoginManager.aLoginDays[i].iDay;
                     aSelectRewards = DailyLoginManager.aLoginDays[i].aRewards;
                     strSelectRewardDes = DailyLoginManager.aLoginDays[i].strSpecialDay;
 
@@ -385,7 +385,7 @@ public class RewardDailySignGUI : IGUI
                 }
 
                 GUI.DrawTexture(this.rectDayBG[i], guiRes.images[8]);//白色背景
-                int iDay = (int)DailyLoginManager.aDailyLoginRewards[i].iLoginDays;
+                int iDay = DailyLoginManager.aDailyLoginRewards[i].iLoginDays;
                 bool isCanDrawIcon = false;
                 // Quality defaults to 1 and is used only when an icon was found, to pick the
                 // colored square behind it.
@@ -400,7 +400,7 @@ public class RewardDailySignGUI : IGUI
                         {
                             icon = Resource.GetIcon(DailyLoginManager.aDailyLoginRewards[i].aRewards[iIndexReward].strIcon);
                             isCanDrawIcon = true;
-                            iQuality = (int)DailyLoginManager.aDailyLoginRewards[i].aRewards[iIndexReward].iQuality;
+                            iQuality = DailyLoginManager.aDailyLoginRewards[i].aRewards[iIndexReward].iQuality;
                         }
                     }
                 }
@@ -497,7 +497,7 @@ public class RewardDailySignGUI : IGUI
                 }
 
                 GUI.DrawTexture(this.rectMonthBG[i], guiRes.images[8]);//白色背景
-                int iDay = (int)DailyLoginManager.aMonthLoginRewards[i].iLoginDays;
+                int iDay = DailyLoginManager.aMonthLoginRewards[i].iLoginDays;
                 bool isCanDrawIcon = false;
                 int iQuality = 1;
                 Texture2D icon = null;
@@ -510,7 +510,7 @@ public class RewardDailySignGUI : IGUI
                         {
                             icon = Resource.GetIcon(DailyLoginManager.aMonthLoginRewards[i].aRewards[iIndexReward].strIcon);
                             isCanDrawIcon = true;
-                            iQuality = (int)DailyLoginManager.aMonthLoginRewards[i].aRewards[iIndexReward].iQuality;
+                            iQuality = DailyLoginManager.aMonthLoginRewards[i].aRewards[iIndexReward].iQuality;
                         }
                     }
                 }
@@ -648,7 +648,7 @@ public class RewardDailySignGUI : IGUI
                     byte bCanGetDay = 0;
                     for (int i = 0; i < DailyLoginManager.aDailyLoginRewards.Length; i++)
                     {
-                        if ((int)DailyLoginManager.aDailyLoginRewards[i].iFlag == 1)
+                        if (DailyLoginManager.aDailyLoginRewards[i].iFlag == 1)
                         {
                             bCanGetDay = (byte)(DailyLoginManager.aDailyLoginRewards[i].iLoginDays);
                             break;
@@ -673,7 +673,7 @@ public class RewardDailySignGUI : IGUI
                     byte bCanGetDay = 0;
                     for (int i = 0; i < DailyLoginManager.aMonthLoginRewards.Length; i++)
                     {
-                        if ((int)DailyLoginManager.aMonthLoginRewards[i].iFlag == 1)
+                        if (DailyLoginManager.aMonthLoginRewards[i].iFlag == 1)
                         {
                             bCanGetDay = (byte)(DailyLoginManager.aMonthLoginRewards[i].iLoginDays);
                             break;
@@ -706,7 +706,7 @@ public class RewardDailySignGUI : IGUI
         {
             for (int i = 0; i < DailyLoginManager.aMonthLoginRewards.Length; i++)
             {
-                if ((int)DailyLoginManager.aMonthLoginRewards[i].iFlag == 1)
+                if (DailyLoginManager.aMonthLoginRewards[i].iFlag == 1)
                 {
                     CloseRewardGUIQuestion ySender = new CloseRewardGUIQuestion();
                     QuestionGUI gui = new QuestionGUI("您还有月签到奖励尚未领取，稍后再来领取吗？", ySender, false, -1, true);
@@ -719,7 +719,7 @@ public class RewardDailySignGUI : IGUI
         {
             for (int i = 0; i < DailyLoginManager.aDailyLoginRewards.Length; i++)
             {
-                if ((int)DailyLoginManager.aDailyLoginRewards[i].iFlag == 1)
+                if (DailyLoginManager.aDailyLoginRewards[i].iFlag == 1)
                 {
                     CloseRewardGUIQuestion ySender = new CloseRewardGUIQuestion();
                     QuestionGUI gui = new QuestionGUI("您还有连续登录奖励尚未领取，稍后再来领取吗？", ySender, false, -1, true);

@@ -231,7 +231,7 @@ public class RewardInviteGUI : IGUI
 				if (DailyLoginManager.aInviteReward [i] == null)
 					continue;
 				Graphics.DrawTextureWithPixBorder (new Rect (guiRes.rects [52].x + fOffsetX, guiRes.rects [52].y + fOffsetY, guiRes.rects [52].width, guiRes.rects [52].height), guiRes.images [6], 40);
-				GUI.DrawTexture (new Rect (guiRes.rects [55].x + fOffsetX, guiRes.rects [55].y + fOffsetY, guiRes.rects [55].width, guiRes.rects [55].height), guiRes.images [55] as Texture2D);
+				GUI.DrawTexture (new Rect (guiRes.rects [55].x + fOffsetX, guiRes.rects [55].y + fOffsetY, guiRes.rects [55].width, guiRes.rects [55].height), guiRes.images [55]);
 				MyGUI.Label (new Rect (guiRes.rects [25].x + fOffsetX, guiRes.rects [25].y + fOffsetY, guiRes.rects [25].width, guiRes.rects [25].height), DailyLoginManager.aInviteReward [i].strTitle, CommonText.str24leftStyles [10], 1f);
 				string str = string.Empty;
 				// Once the goal is met, the count shown is capped at the goal. Example: 7 of 5 is
@@ -287,7 +287,7 @@ public class RewardInviteGUI : IGUI
 		GUI.EndGroup ();
 		GUI.EndGroup ();
 
-		GUI.DrawTexture (guiRes.rects [7], guiRes.images [7] as Texture2D);
+		GUI.DrawTexture (guiRes.rects [7], guiRes.images [7]);
 		if (sliderControl_Reward.IsNeedDrawBar) 
 		{
 			GUI.Label(sliderControl_Reward.SliderBarRect(), string.Empty, CommonStyle.sliderBarStyle);
@@ -357,7 +357,7 @@ public class RewardInviteGUI : IGUI
 				GUI.DrawTexture (new Rect (guiRes.rects [43].x + fOffsetX, guiRes.rects [43].y + fOffsetY, guiRes.rects [43].width, guiRes.rects [43].height), guiRes.images [43]);
 				// The profession value is used directly as an index into the icon array.
 				int iProfession = DailyLoginManager.listInviteFriends [i].iPropfession;
-				GUI.DrawTexture (new Rect (guiRes.rects [14].x + fOffsetX, guiRes.rects [14].y + fOffsetY, guiRes.rects [14].width, guiRes.rects [14].height), CommonIcon.ProfessorIcon [iProfession] as Texture2D);
+				GUI.DrawTexture (new Rect (guiRes.rects [14].x + fOffsetX, guiRes.rects [14].y + fOffsetY, guiRes.rects [14].width, guiRes.rects [14].height), CommonIcon.ProfessorIcon [iProfession]);
 				GUI.Label (new Rect (guiRes.rects [33].x + fOffsetX, guiRes.rects [33].y + fOffsetY, guiRes.rects [33].width, guiRes.rects [33].height), DailyLoginManager.listInviteFriends [i].strName, CommonText.str20middleStyles [10]);
 				GUI.Label (new Rect (guiRes.rects [34].x + fOffsetX, guiRes.rects [34].y + fOffsetY, guiRes.rects [34].width, guiRes.rects [34].height), "Lv." + DailyLoginManager.listInviteFriends [i].iLevel, CommonText.str16middleStyles [10]);
 

@@ -594,7 +594,7 @@ public class RewardMainGUI : IGUI
     {
         // The event type is recorded before the focus and input checks, so it is set even when the
         // event is ignored.
-        Control.guiManager.currentGUIEventType = (int)eventType;
+        Control.guiManager.currentGUIEventType = eventType;
 
         if (gdata.isFocus == false)
         {
@@ -1055,7 +1055,7 @@ public class RewardOnLineGUI : IGUI
 
     public void GUIEvent(int eventType)
     {
-        Control.guiManager.currentGUIEventType = (int)eventType;
+        Control.guiManager.currentGUIEventType = eventType;
 
         if (gdata.isFocus == false)
         {

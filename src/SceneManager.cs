@@ -53,7 +53,7 @@ public class SceneManager : MonoBehaviour
     // 场景核心对象
     public static DomeSceneCore sceneCore = null;
     // 固定帧刷新时间间隔, 100毫秒
-    private const long TIME_INTERVAL = (long)100;
+    private const long TIME_INTERVAL = 100;
     // 距离上一次刷新已经等待的时间
     private long duratin = 0;
     // 上一帧的时间
@@ -1029,7 +1029,7 @@ public class SceneManager : MonoBehaviour
 		FileIO io = new FileIO("ti_guanqia_guaiwu.dat", true);
 		if (io.CheckFile())
 		{
-			int len = (int)io.GetShort();
+			int len = io.GetShort();
 			for (int i = 0; i < len; i++)
 			{
 				SceneMonster sceneMonster = new SceneMonster();
@@ -1078,7 +1078,7 @@ public class SceneManager : MonoBehaviour
         FileIO io = new FileIO("ti_guaiwu.dat", true);
         if (io.CheckFile())
         {
-            int len = (int)io.GetShort();
+            int len = io.GetShort();
             for (int i = 0; i < len; i++)
             {
 
@@ -1142,7 +1142,7 @@ public class SceneManager : MonoBehaviour
                 mon.iNormalDeathVisual = io.GetInt();
                 mon.iCritDeathVisual = io.GetInt();
                 // Colour channels are stored as shorts in the range 0–255.
-                mon.skinColor = new Color((float)io.GetShort() / (float)255, (float)io.GetShort() / (float)255, (float)io.GetShort() / (float)255, (float)io.GetShort() / (float)255);
+                mon.skinColor = new Color(io.GetShort() / (float)255, io.GetShort() / (float)255, io.GetShort() / (float)255, io.GetShort() / (float)255);
                 monsters.Add(mon.lActorId, mon);
             }
         }
@@ -1166,7 +1166,7 @@ public class SceneManager : MonoBehaviour
 		FileIO io = new FileIO ("ti_guanqia_kongqiqiang.dat", true);
 		if (io.CheckFile ()) 
 		{
-			int loaded = (int)io.GetShort();
+			int loaded = io.GetShort();
 
 			for (int i = 0; i < loaded; ++i)
 			{
@@ -1204,7 +1204,7 @@ public class SceneManager : MonoBehaviour
         FileIO io = new FileIO("ti_wupin_moxing.dat", true);
         if (io.CheckFile())
         {
-            int loaded = (int)io.GetShort();
+            int loaded = io.GetShort();
             for (int i = 0; i < loaded; ++i)
             {
                 DropModel dm = new DropModel();
@@ -1439,7 +1439,7 @@ public class SceneManager : MonoBehaviour
             SkillHelper emiself = sceneCore.localPlayerAttack.skill_helper;
             if (emiself != null && emiself.master != null)
             {
-                msg.PutShort((short)1);
+                msg.PutShort(1);
                 msg.PutInt(emiself.attack_id);
                 msg.PutInt(emiself.skill_id);
 
@@ -1512,7 +1512,7 @@ public class SceneManager : MonoBehaviour
 
                     if (hcs.triger_shift)
                     {
-                        msg.PutShort((short)1);
+                        msg.PutShort(1);
                         msg.PutInt((int)(hcs.shift_start.x * 1000));
                         msg.PutInt((int)(hcs.shift_start.z * 1000));
                         msg.PutInt((int)(hcs.shift_end.x * 1000));
@@ -1520,7 +1520,7 @@ public class SceneManager : MonoBehaviour
                     }
                     else
                     {
-                        msg.PutShort((short)0);
+                        msg.PutShort(0);
                     }
                 }
             }
@@ -1586,7 +1586,7 @@ public class SceneManager : MonoBehaviour
                                 role_info.unitList.Add(refid);
                             }
                         }
-                        frameSyncs.Add((FrameSync)role_info);
+                        frameSyncs.Add(role_info);
                        
                     }
                     break;
@@ -1620,7 +1620,7 @@ public class SceneManager : MonoBehaviour
                         move.iType = (EMoveType)sock.Type;
                         move.goalPos = goalpos;
                         move.dir = dir;
-                        frameSyncs.Add((FrameSync)move);
+                        frameSyncs.Add(move);
                     }
                     break;
                 case flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResDeath:
@@ -1634,7 +1634,7 @@ public class SceneManager : MonoBehaviour
                         FrameDeathSync death = new FrameDeathSync(sock.UnitRefid, (uint)fno);
                         death.iBigType = sock.DeathType1;
                         death.iSmallType = sock.DeathType2;
-                        frameSyncs.Add((FrameSync)death);
+                        frameSyncs.Add(death);
                         Debuger.Log("收到死亡消息death.iRole:" + death.iRole);
                     }
                     break;
@@ -1649,7 +1649,7 @@ public class SceneManager : MonoBehaviour
                         FrameReviveSync revive = new FrameReviveSync(sock.UnitRefid, (uint)fno);
                         revive.type = (byte)sock.ReviveType;
                         revive.iCurrHp = sock.ShengMing;
-						frameSyncs.Add ((FrameSync)revive);
+						frameSyncs.Add (revive);
                     }
                     break;
                 case flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResAttack:
@@ -1662,7 +1662,7 @@ public class SceneManager : MonoBehaviour
                         }
                         FrameAttackSync attack = new FrameAttackSync(sock.UnitRefid, (uint)fno,
                             sock.CastId, sock.SkillId,
-                            new Vector2(sock.PosX, sock.PosZ),(int)sock.ActionBaseid);
+                            new Vector2(sock.PosX, sock.PosZ), sock.ActionBaseid);
 
                         attack.hadTargetPos = true;
 
@@ -1677,7 +1677,7 @@ public class SceneManager : MonoBehaviour
                         {
                             unit.AddAttackCache(attack);
                         }
-                        frameSyncs.Add((FrameSync)attack);
+                        frameSyncs.Add(attack);
                     }
                     break;
                 case flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResTravel:
@@ -1701,7 +1701,7 @@ public class SceneManager : MonoBehaviour
                         travel.fAnimationSpeed = sock.Scale;
                         travel.actionFlag = (byte)sock.ActionFlag;
                         travel.iEndFameno = (uint)sock.StopFrameno;
-                        frameSyncs.Add((FrameSync)travel);
+                        frameSyncs.Add(travel);
                     }
                     break;
                 case flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResHit:
@@ -1821,7 +1821,7 @@ public class SceneManager : MonoBehaviour
                             }
                             hit.skill_hit = blt.hit;
                         }
-                        frameSyncs.Add((FrameSync)hit);
+                        frameSyncs.Add(hit);
                     }
                     break;
                 case flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResClose:
@@ -1846,7 +1846,7 @@ public class SceneManager : MonoBehaviour
                         FrameAISync chat = new FrameAISync(sock.Refid, (uint)fno,FrameAISync.AiType.EChat);
                         chat.strMsg = sock.Msg;
                         chat.fDuration = sock.Time;
-                        frameSyncs.Add((FrameSync)chat);
+                        frameSyncs.Add(chat);
                     }
                     break;
 				case flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResCombatStandby:
@@ -1859,7 +1859,7 @@ public class SceneManager : MonoBehaviour
 						}
 						FrameAISync standy = new FrameAISync(sock.Refid, (uint)fno, FrameAISync.AiType.EStandy);
 						standy.fDuration = sock.Time;
-						frameSyncs.Add((FrameSync)standy);
+						frameSyncs.Add(standy);
 					}
 					break;
                 case flatmsg.battlemsg.FrameUpdateResAny.FrameUpdateResTowerStatus:
@@ -1888,7 +1888,7 @@ public class SceneManager : MonoBehaviour
 						emit.pos = new Vector3(sock.PosX * 0.001f, 0, sock.PosZ * 0.001f);
 						Utils.GetTerrainPos(ref emit.pos);
 						emit.dir = new Vector3(sock.DirX * 0.001f, 0, sock.DirZ * 0.001f);
-						frameSyncs.Add((FrameSync)emit);
+						frameSyncs.Add(emit);
 					}
 					break;
 				default:
@@ -1934,7 +1934,7 @@ public class SceneManager : MonoBehaviour
             TimeManager.TimeSlotSum[WeatherState.TimeSlot.Dusk] = res.Gametime.Nightfall;
             TimeManager.TimeSlotSum[WeatherState.TimeSlot.Evening] = res.Gametime.Night;
             TimeManager.Start(res.Gametime);
-            WeatherState weather = FindObjectOfType<WeatherState>() as WeatherState;
+            WeatherState weather = FindObjectOfType<WeatherState>();
             if (weather != null)
             {
                 weather.SetTimePoint(TimeManager.CurrentTimeSlot, TimeManager.NextTimeSlot, TimeManager.LeftTime);
@@ -1981,7 +1981,7 @@ public class SceneManager : MonoBehaviour
                         travel.fAnimationSpeed = sock.Scale;
                         travel.actionFlag = (byte)sock.ActionFlag;
                         travel.iEndFameno = (uint)sock.StopFrameno;
-                        frameSyncs.Add((FrameSync)travel);
+                        frameSyncs.Add(travel);
                     }
                     break;
                 case flatmsg.scenemsg.FrameUpdateResAny.FrameUpdateResAttrsSync:
@@ -2018,7 +2018,7 @@ public class SceneManager : MonoBehaviour
                                 role_info.unitList.Add(refid);
                             }
                         }
-                        frameSyncs.Add((FrameSync)role_info);
+                        frameSyncs.Add(role_info);
 
                     }
                     break;
@@ -2029,7 +2029,7 @@ public class SceneManager : MonoBehaviour
                         FrameDeathSync death = new FrameDeathSync(sock.UnitRefid, (uint)serverFrameNumber);
                         death.iBigType = sock.DeathType1;
                         death.iSmallType = sock.DeathType2;
-                        frameSyncs.Add((FrameSync)death);
+                        frameSyncs.Add(death);
                     }
                     break;
                 case flatmsg.scenemsg.FrameUpdateResAny.FrameUpdateResMove:
@@ -2053,7 +2053,7 @@ public class SceneManager : MonoBehaviour
                         }
                         move.goalPos = goalpos;
                         move.dir = new Vector3(sock.DirX * 0.001f, 0, sock.DirZ * 0.001f);
-                        frameSyncs.Add((FrameSync)move);
+                        frameSyncs.Add(move);
                     }
                     break;
                 default:
@@ -2070,7 +2070,7 @@ public class SceneManager : MonoBehaviour
             TimeManager.TimeSlotSum[WeatherState.TimeSlot.Dusk] = res.Gametime.Nightfall;
             TimeManager.TimeSlotSum[WeatherState.TimeSlot.Evening] = res.Gametime.Night;
             TimeManager.Start(res.Gametime);
-            WeatherState weather = FindObjectOfType<WeatherState>() as WeatherState;
+            WeatherState weather = FindObjectOfType<WeatherState>();
             if (weather != null)
             {
                 weather.SetTimePoint(TimeManager.CurrentTimeSlot, TimeManager.NextTimeSlot, TimeManager.LeftTime);
@@ -2265,7 +2265,7 @@ public class SceneManager : MonoBehaviour
             // selection gets only a fade component, so mainCameraScript is not set there.
             if (false == Control.isLoadSelectRoleScene)
             {
-                mainCamera.fieldOfView = (float)Config.GetFieldOfView2();
+                mainCamera.fieldOfView = Config.GetFieldOfView2();
                 mainCamera.farClipPlane = 500;
                 mainCameraScript = cameraGameObject.AddComponent<CameraFollow>();
                 fadeInOut = cameraGameObject.AddComponent<FadeInOut>();

@@ -196,7 +196,7 @@ public class ScheduleHelperManager
         {
             // A request only sends message 4401. The lists are filled when the reply comes back
             // through this method with isReq false.
-            Message pk = new Message((short)4401);
+            Message pk = new Message(4401);
             pk.Send();
             pk = null;
         }

@@ -225,7 +225,7 @@ public class ServerFirstChoiceGUI : IGUI
                 // The tip is kept in a field so the check above can tell whether it is still open.
                 tips_info_gui = new TipsInfoGUI(20.0f, "正在连接服务器...", true);
                 Control.guiManager.OpenGUI(tips_info_gui);
-                Control.netManager.ConnectServer(selectServer.ip, (int)selectServer.port);
+                Control.netManager.ConnectServer(selectServer.ip, selectServer.port);
             }
         }
         else if (eventType == 2)

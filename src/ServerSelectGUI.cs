@@ -407,7 +407,7 @@ public class ServerSelectGUI : IGUI
             {
                 tips_info_gui = new TipsInfoGUI(20.0f, "正在连接服务器...", true);
                 Control.guiManager.OpenGUI(tips_info_gui);
-                Control.netManager.ConnectServer(selectServer.ip, (int)selectServer.port);
+                Control.netManager.ConnectServer(selectServer.ip, selectServer.port);
             }
         }
         else if (eventType == 3)
@@ -429,7 +429,7 @@ public class ServerSelectGUI : IGUI
                     {
                         tips_info_gui = new TipsInfoGUI(20.0f, "正在连接服务器...", true);
                         Control.guiManager.OpenGUI(tips_info_gui);
-                        Control.netManager.ConnectServer(selectServer.ip, (int)selectServer.port);
+                        Control.netManager.ConnectServer(selectServer.ip, selectServer.port);
                     }
                 }
             }
@@ -446,7 +446,7 @@ public class ServerSelectGUI : IGUI
                     {
                         tips_info_gui = new TipsInfoGUI(20.0f, "正在连接服务器...", true);
                         Control.guiManager.OpenGUI(tips_info_gui);
-                        Control.netManager.ConnectServer(selectServer.ip, (int)selectServer.port);
+                        Control.netManager.ConnectServer(selectServer.ip, selectServer.port);
                     }
                 }
             }

@@ -805,7 +805,7 @@ public static class SocialManager
 		SocialManager.online_socialbody_count[SocialType.Apply] = msg.GetByte();
 		// Badge number is pending applications, plus 1 if the chest can be picked, plus unread
 		// mail.
-		Control.fightGUI.SetNotifyNum(BtnFunc.haoyou, 0, (int)SocialManager.CurrentSocialBodyCount[SocialType.Apply] + (SocialManager.PreciousCanPick ? 1 : 0) + MailManager.NewMailCount);
+		Control.fightGUI.SetNotifyNum(BtnFunc.haoyou, 0, SocialManager.CurrentSocialBodyCount[SocialType.Apply] + (SocialManager.PreciousCanPick ? 1 : 0) + MailManager.NewMailCount);
 		SocialManager.current_getting_type = 0;
 	}
 	/// <summary>
@@ -898,7 +898,7 @@ public static class SocialManager
 			if (SocialManager.PreciousCanPick)
 			{
 				ChatSystemManager.HandleLoaclMessage("您的好友祝福已满,快去开宝箱吧!", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
-				Control.fightGUI.SetNotifyNum(BtnFunc.haoyou, 0, (int)SocialManager.CurrentSocialBodyCount[SocialType.Apply] + (SocialManager.PreciousCanPick ? 1 : 0) + MailManager.NewMailCount);
+				Control.fightGUI.SetNotifyNum(BtnFunc.haoyou, 0, SocialManager.CurrentSocialBodyCount[SocialType.Apply] + (SocialManager.PreciousCanPick ? 1 : 0) + MailManager.NewMailCount);
 			}
 		}
 	}

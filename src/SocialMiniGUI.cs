@@ -26,7 +26,7 @@ public class SocialMiniGUI : IGUI
     /// </summary>
     Dictionary<List<SocialBody>, byte> list_page_index = new Dictionary<List<SocialBody>, byte>()
     {
-        { SocialManager.Friends, 0 } , { SocialManager.Blacks,(byte)0 } , { SocialManager.Enemies , (byte)0}, { SocialManager.Contacts, (byte)0}, { SocialManager.Teammates, (byte)0}, { SocialManager.Applies, (byte)0}
+        { SocialManager.Friends, 0 } , { SocialManager.Blacks,0 } , { SocialManager.Enemies , 0}, { SocialManager.Contacts, 0}, { SocialManager.Teammates, 0}, { SocialManager.Applies, 0}
     };
 
     OnSelectSocialBodyCallBack onSelect;
@@ -269,7 +269,7 @@ public class SocialMiniGUI : IGUI
             // Guards the icon lookup against professions outside the icon table.
             if (list[i].profession < CommonIcon.ProfessorIcon.Length)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[3], x, y), CommonIcon.ProfessorIcon[(int)list[i].profession]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[3], x, y), CommonIcon.ProfessorIcon[list[i].profession]);
             }
 			
             MyGUI.Label(OffsetRect(guiRes.rects[32], x, y), list[i].name, CommonText.str18leftStyles[12], 1);
@@ -290,7 +290,7 @@ public class SocialMiniGUI : IGUI
             // Level 0 means no VIP icon; levels past the table are skipped as well.
             if (list[i].vip_level > 0 && list[i].vip_level < CommonTexture2.VipIcon.Length)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[10], x, y), CommonTexture2.VipIcon[(int)list[i].vip_level]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[10], x, y), CommonTexture2.VipIcon[list[i].vip_level]);
             }
 
             // The click only counts when the window has focus and the slide reports a click rather

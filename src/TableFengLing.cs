@@ -37,7 +37,7 @@ public class TableFengLing {
                     int iNeedLingQi = file_read.GetInt();
                     int iRefreshNeedLevel = file_read.GetInt();
 
-                    dicQualityLingQi.Add((int)quality, iNeedLingQi);
+                    dicQualityLingQi.Add(quality, iNeedLingQi);
                 }
             }
 

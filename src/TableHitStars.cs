@@ -84,7 +84,7 @@ public class TableHitStars {
                     byte quality = file_read.GetByte();
                     float fRate = file_read.GetFloat();
 
-                    dicQualityRate.Add((int)quality, fRate);
+                    dicQualityRate.Add(quality, fRate);
                 }
             }
 

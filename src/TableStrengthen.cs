@@ -98,7 +98,7 @@ public class TableStrengthen {
                     float fRate = file_read.GetFloat();
 
                     // Add throws if the same quality byte appears twice.
-                    dicQualityRate.Add((int)quality, fRate);
+                    dicQualityRate.Add(quality, fRate);
                 }
             }
 
@@ -173,7 +173,7 @@ public class TableStrengthen {
         {
             // Base times level times rate, rounded up: base 10, level 3, rate 1.5 gives ceil(45) =
             // 45; base 7, level 2, rate 1.1 gives ceil(15.4) = 16.
-            int k = (int)Mathf.Ceil((float)pAttr.Value * (float)iStrengLevel * fQualityRate);
+            int k = (int)Mathf.Ceil(pAttr.Value * (float)iStrengLevel * fQualityRate);
             dicAttrNew.Add(pAttr.Key, k);
         }
 

@@ -37,7 +37,7 @@ public class TaskSubmitGoodsGUI : IGUI
 		this.gdata.height = this.guiRes.height;
 		// Reads the step once here, so Window assumes index is within task_event.
 		this.te = this.task.task_event[this.index];
-		this.rectClose = new Rect((float)this.gdata.x, (float)this.gdata.y, (float)this.gdata.width, (float)this.gdata.height);
+		this.rectClose = new Rect(gdata.x, gdata.y, gdata.width, gdata.height);
 	}
 
 	public void Open()
@@ -81,7 +81,7 @@ public class TaskSubmitGoodsGUI : IGUI
 		{
 			if (this.gdata.isShow)
 			{
-				GUI.BeginGroup(new Rect((float)this.gdata.x, (float)this.gdata.y, (float)this.gdata.width, (float)this.gdata.height));
+				GUI.BeginGroup(new Rect(gdata.x, gdata.y, gdata.width, gdata.height));
 				this.Window(this.gdata.id);
 				GUI.EndGroup();
 			}
@@ -90,35 +90,35 @@ public class TaskSubmitGoodsGUI : IGUI
 
 	private void Window(int windowID)
 	{
-		GUI.DrawTexture(this.guiRes.rects[3], this.guiRes.images[3] as Texture);
+		GUI.DrawTexture(this.guiRes.rects[3], this.guiRes.images[3]);
 		GUI.Label(this.guiRes.rects[6], "是否提交以下物品", CommonText.str24middleStyles[10]);
 		if (this.te.xuqiu_wupin != null && this.te.xuqiu_wupin.Length > 0)
 		{
 			if (this.te.xuqiu_wupin.Length == 1)
 			{
-				GUI.DrawTexture(this.guiRes.rects[21], this.guiRes.images[21] as Texture);
-				GUI.DrawTexture(this.guiRes.rects[21], this.te.xuqiu_wupin[0].texIcon as Texture);
+				GUI.DrawTexture(this.guiRes.rects[21], this.guiRes.images[21]);
+				GUI.DrawTexture(this.guiRes.rects[21], te.xuqiu_wupin[0].texIcon);
 				GUI.Label(this.guiRes.rects[21], this.te.xuqiu_wupin[0].iNum.ToString(), CommonText.str16lowerrightStyles[2]);
 			}
 			else if (this.te.xuqiu_wupin.Length == 2)
 			{
-				GUI.DrawTexture(this.guiRes.rects[9], this.guiRes.images[21] as Texture);
-				GUI.DrawTexture(this.guiRes.rects[9], this.te.xuqiu_wupin[0].texIcon as Texture);
+				GUI.DrawTexture(this.guiRes.rects[9], this.guiRes.images[21]);
+				GUI.DrawTexture(this.guiRes.rects[9], te.xuqiu_wupin[0].texIcon);
 				GUI.Label(this.guiRes.rects[9], this.te.xuqiu_wupin[0].iNum.ToString(), CommonText.str16lowerrightStyles[2]);
-				GUI.DrawTexture(this.guiRes.rects[7], this.guiRes.images[21] as Texture);
-				GUI.DrawTexture(this.guiRes.rects[7], this.te.xuqiu_wupin[1].texIcon as Texture);
+				GUI.DrawTexture(this.guiRes.rects[7], this.guiRes.images[21]);
+				GUI.DrawTexture(this.guiRes.rects[7], te.xuqiu_wupin[1].texIcon);
 				GUI.Label(this.guiRes.rects[7], this.te.xuqiu_wupin[1].iNum.ToString(), CommonText.str16lowerrightStyles[2]);
 			}
 			else
 			{
-				GUI.DrawTexture(this.guiRes.rects[4], this.guiRes.images[21] as Texture);
-				GUI.DrawTexture(this.guiRes.rects[4], this.te.xuqiu_wupin[0].texIcon as Texture);
+				GUI.DrawTexture(this.guiRes.rects[4], this.guiRes.images[21]);
+				GUI.DrawTexture(this.guiRes.rects[4], te.xuqiu_wupin[0].texIcon);
 				GUI.Label(this.guiRes.rects[4], this.te.xuqiu_wupin[0].iNum.ToString(), CommonText.str16lowerrightStyles[2]);
-				GUI.DrawTexture(this.guiRes.rects[21], this.guiRes.images[21] as Texture);
-				GUI.DrawTexture(this.guiRes.rects[21], this.te.xuqiu_wupin[1].texIcon as Texture);
+				GUI.DrawTexture(this.guiRes.rects[21], this.guiRes.images[21]);
+				GUI.DrawTexture(this.guiRes.rects[21], te.xuqiu_wupin[1].texIcon);
 				GUI.Label(this.guiRes.rects[21], this.te.xuqiu_wupin[1].iNum.ToString(), CommonText.str16lowerrightStyles[2]);
-				GUI.DrawTexture(this.guiRes.rects[5], this.guiRes.images[21] as Texture);
-				GUI.DrawTexture(this.guiRes.rects[5], this.te.xuqiu_wupin[2].texIcon as Texture);
+				GUI.DrawTexture(this.guiRes.rects[5], this.guiRes.images[21]);
+				GUI.DrawTexture(this.guiRes.rects[5], te.xuqiu_wupin[2].texIcon);
 				GUI.Label(this.guiRes.rects[5], this.te.xuqiu_wupin[2].iNum.ToString(), CommonText.str16lowerrightStyles[2]);
 			}
 		}

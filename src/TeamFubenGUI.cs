@@ -531,7 +531,7 @@ public class TeamFubenGUI : IGUI
         hadGetData = true;
         iHadEnterTime = msg.GetByte();//进入次数;
         iHadBuyTime = msg.GetByte();//元宝购买次数;
-        bTypeForBuyTime =(int) msg.GetByte();//购买一次需要的物品类型;
+        bTypeForBuyTime = msg.GetByte();//购买一次需要的物品类型;
         iValueForBuyTime = msg.GetInt();//购买一次需要的值;
 
         // The counters are kept non-negative before they are used in the entry arithmetic.

@@ -400,7 +400,7 @@ public class TeamManager
                  // refuse, and no invitation window is shown.
                  if(!Config.IsEnableTeam)
                  {
-                     HandleReplyTeamInvite(true, (byte)1, role, sceneId, null);	//拒绝邀请
+                     HandleReplyTeamInvite(true, 1, role, sceneId, null);	//拒绝邀请
                      return;
                  }
                  HandleInvite(role, roleName, target, sceneId, EInvitationType.Team);

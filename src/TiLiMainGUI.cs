@@ -181,11 +181,11 @@ public class TiLiMainGUI : IGUI {
                 }
             }
 
-            GUI.DrawTexture(guiRes.rects[16], CommonTexture2.EconomicIcon[(int)PlayerManager.dicBuyShuZhiInfo[iBuyEconomicType].iCostType]);
+            GUI.DrawTexture(guiRes.rects[16], CommonTexture2.EconomicIcon[PlayerManager.dicBuyShuZhiInfo[iBuyEconomicType].iCostType]);
             GUI.Label(guiRes.rects[17], PlayerManager.dicBuyShuZhiInfo[iBuyEconomicType].iCostNum.ToString(), CommonText.str20leftStyles[0]);
 
             GUI.DrawTexture(guiRes.rects[5], guiRes.images[5]);
-            GUI.DrawTexture(guiRes.rects[18], CommonTexture2.EconomicIcon[(int)PlayerManager.dicBuyShuZhiInfo[iBuyEconomicType].iBuyType]);
+            GUI.DrawTexture(guiRes.rects[18], CommonTexture2.EconomicIcon[PlayerManager.dicBuyShuZhiInfo[iBuyEconomicType].iBuyType]);
             GUI.Label(guiRes.rects[19], PlayerManager.dicBuyShuZhiInfo[iBuyEconomicType].iGetNum.ToString(), CommonText.str20leftStyles[0]);
         }
 

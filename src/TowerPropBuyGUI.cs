@@ -192,7 +192,7 @@ public class TowerPropBuyGUI : IGUI
 
             GUI.Label(OffsetRect(guiRes.rects[81], startPos), allProps[i].strName, CommonText.str26middleStyles[4]);
             GUI.Label(OffsetRect(guiRes.rects[33], startPos), allProps[i].strDes, CommonText.str20leftStyles[10]);
-            GUI.DrawTexture(OffsetRect(guiRes.rects[49], startPos), CommonTexture2.EconomicIcon[(byte)allProps[i].bBuyType]);
+            GUI.DrawTexture(OffsetRect(guiRes.rects[49], startPos), CommonTexture2.EconomicIcon[allProps[i].bBuyType]);
             GUI.Label(OffsetRect(guiRes.rects[50], startPos), allProps[i].iBuyValue.ToString(), CommonText.str30middleStyles[4]);
 
             // Every card except the selected one gets the image 45 overlay, so the selected card

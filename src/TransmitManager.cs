@@ -362,7 +362,7 @@ public static class TransmitManager
                             // With a cost of 0 the prompt leaves out the price.
                             if (ttl.cost_count > 0)
                             {
-                                tips = "是否花费【" + EnumManager.strEnumEconomicValue[(int)ttl.cost_type] + " x " + ttl.cost_count + "】进行传送？";
+                                tips = "是否花费【" + EnumManager.strEnumEconomicValue[ttl.cost_type] + " x " + ttl.cost_count + "】进行传送？";
                             }
 
                             // Stores the chosen link so GateTransmit can deduct its cost when the

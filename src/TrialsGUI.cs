@@ -231,7 +231,7 @@ public class TrialsGUI : IGUI
         //花费金额信息
         GUI.Label(guiRes.rects[36], cost_value.ToString(), CommonText.str20leftStyles[10]);
         // cost_type was clamped on receipt, so this index stays within the array.
-        GUI.DrawTexture(guiRes.rects[37], CommonTexture2.EconomicIcon[(int)cost_type]);
+        GUI.DrawTexture(guiRes.rects[37], CommonTexture2.EconomicIcon[cost_type]);
 
         if (MyGUI.Button(guiRes.rects[27], "刷新", CommonStyle.buttonStyle11))
             GUIEvent(4);
@@ -381,7 +381,7 @@ public class TrialsGUI : IGUI
                     if (remain_buy > 0)
                     {
                         string strHint = string.Format("是否花费<color=red>{0}</color><color=yellow>{1}</color>购买1次进入次数?\n剩余购买次数<color=yellow>{2}</color>"
-                            , buy_cost_value, EnumManager.strEnumEconomicValue[(int)buy_cost_type], remain_buy);
+                            , buy_cost_value, EnumManager.strEnumEconomicValue[buy_cost_type], remain_buy);
                         BuyEnterTimeQuestion questioninfo = new BuyEnterTimeQuestion(ESceneType.ETrial, 1);
                         //确认购买次数提示框
                         QuestionGUI questionGui = new QuestionGUI(strHint, questioninfo, false, -1, true);
@@ -411,7 +411,7 @@ public class TrialsGUI : IGUI
                     if (remain_buy > 0)
                     {
                         string strHint = string.Format("是否花费<color=red>{0}</color><color=yellow>{1}</color>购买1次进入次数?\n剩余购买次数<color=yellow>{2}</color>"
-                            , buy_cost_value, EnumManager.strEnumEconomicValue[(int)buy_cost_type], remain_buy);
+                            , buy_cost_value, EnumManager.strEnumEconomicValue[buy_cost_type], remain_buy);
                         BuyEnterTimeQuestion questioninfo = new BuyEnterTimeQuestion(ESceneType.ETrial, 1);
                         //确认购买次数提示框
                         QuestionGUI questionGui = new QuestionGUI(strHint, questioninfo, false, -1, true);
@@ -430,14 +430,14 @@ public class TrialsGUI : IGUI
                 if (PlayerManager.player.GetEconomicValue((EnumManager.EnumEconomicValue)cost_type) >= cost_value)
                 {
                     string strHint = string.Format("刷新将会令你的所有试炼怪物均发生改变（包括<color=red>品质、内容</color>与<color=red>奖励</color>）,您确定花费<color=yellow>{0}</color><color=red>{1}</color>,进行刷新吗？"
-                            , cost_value, EnumManager.strEnumEconomicValue[(int)cost_type]);
+                            , cost_value, EnumManager.strEnumEconomicValue[cost_type]);
                     TrialsBuyInfo questioninfo = new TrialsBuyInfo();
                     QuestionGUI questionGui = new QuestionGUI(strHint, questioninfo, false, -1, true);
                     Control.guiManager.OpenGUI(questionGui);
                 }
                 else
                 {
-                    TipsInfoGUI tipsinfo = new TipsInfoGUI(2.0f, string.Format("你的{0}不够，请充值", EnumManager.strEnumEconomicValue[(int)cost_type]), false);
+                    TipsInfoGUI tipsinfo = new TipsInfoGUI(2.0f, string.Format("你的{0}不够，请充值", EnumManager.strEnumEconomicValue[cost_type]), false);
                     Control.guiManager.OpenGUI(tipsinfo);
                 }
                 break;

@@ -403,7 +403,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
     {
         if (isReq)
         {
-            Message message = new Message((short)4700);
+            Message message = new Message(4700);
             message.Send();
 
             MessageHandler.EnableSendingStatus(14700);
@@ -496,7 +496,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
     {
         if (isReq)
         {
-            Message message = new Message((short)4701);
+            Message message = new Message(4701);
             message.PutInt(reward_id);
             message.Send();
 

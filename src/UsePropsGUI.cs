@@ -113,13 +113,13 @@ public class UsePropsGUI : IGUI  {
              GUIEvent(0);
              return;
         }
-        GUI.DrawTexture( guiRes.rects[3], (Texture)guiRes.images[3] );
+        GUI.DrawTexture( guiRes.rects[3], guiRes.images[3]);
         
-        GUI.DrawTexture( guiRes.rects[3], (Texture)CommonTexture2.PropsColorBGSquare[curShowProps.iQuality] );
+        GUI.DrawTexture( guiRes.rects[3], CommonTexture2.PropsColorBGSquare[curShowProps.iQuality]);
         if ( curShowProps.texPicture != null ) {
             GUI.DrawTexture( guiRes.rects[3],curShowProps.texPicture );
         }
-        GUI.DrawTexture( guiRes.rects[8],(Texture)guiRes.images[8] );      
+        GUI.DrawTexture( guiRes.rects[8], guiRes.images[8]);      
         MyGUI.Label(guiRes.rects[5],curShowProps.strName,CommonText.str20middleStyles[curShowProps.iQuality],1.0f);
         
         if( MyGUI.Button(guiRes.rects[4],strBtnName,CommonStyle.buttonStyle35) ) {

@@ -117,8 +117,8 @@ public class UserLoginGUI : IGUI {
     void ShowMainWindow( int windowID ) {     
         GUI.enabled = !isShowList && GUI.enabled;
         
-        GUI.DrawTexture(guiRes.rects[5],(Texture)guiRes.images[5]);      
-        GUI.DrawTexture( guiRes.rects[9],(Texture)guiRes.images[9] );      
+        GUI.DrawTexture(guiRes.rects[5], guiRes.images[5]);      
+        GUI.DrawTexture( guiRes.rects[9], guiRes.images[9]);      
         GUI.Label( guiRes.rects[16],"账号:",CommonText.str26leftStyles[0]);             //"账号"
         if(gdata == null)
            return;
@@ -130,7 +130,7 @@ public class UserLoginGUI : IGUI {
             GUI.Label( guiRes.rects[19],"点击输入账号.",CommonText.str26leftStyles[10] );    //"点击输入账号."
         }
 
-        GUI.DrawTexture(guiRes.rects[7],(Texture)guiRes.images[9]);
+        GUI.DrawTexture(guiRes.rects[7], guiRes.images[9]);
         GUI.Label( guiRes.rects[17],"密码:",CommonText.str26leftStyles[0] );            //"密码"
         if(gdata == null)
            return;
@@ -145,11 +145,11 @@ public class UserLoginGUI : IGUI {
         if(showListLength >= 1 && GUI.Button( guiRes.rects[6],string.Empty,listBtnStyle)){
                 GUIEvent(5); 
         }
-        GUI.DrawTexture( guiRes.rects[24],(Texture)guiRes.images[24] );
-        GUI.DrawTexture( guiRes.rects[11],(Texture)guiRes.images[11] );
+        GUI.DrawTexture( guiRes.rects[24], guiRes.images[24]);
+        GUI.DrawTexture( guiRes.rects[11], guiRes.images[11]);
 
         if ( isRememberPWD ) {
-            GUI.DrawTexture( guiRes.rects[12],(Texture)guiRes.images[12] );
+            GUI.DrawTexture( guiRes.rects[12], guiRes.images[12]);
         }
 
         GUI.Label( guiRes.rects[18],"记住密码",CommonText.str26middleStyles[9] );       //"记住密码"
@@ -179,7 +179,7 @@ public class UserLoginGUI : IGUI {
         bool oldEnable = GUI.enabled;
         GUI.enabled = true;
         if(isShowList){
-             GUI.DrawTexture(guiRes.rects[25],(Texture)guiRes.images[25]);
+             GUI.DrawTexture(guiRes.rects[25], guiRes.images[25]);
              for(int i = 0; i < showListLength;i++){
                float by = guiRes.rects[28].height * i;
                string strNameInList = string.Empty;
@@ -199,7 +199,7 @@ public class UserLoginGUI : IGUI {
                   
                    
                    GUI.DrawTexture(new Rect(guiRes.rects[28].x,guiRes.rects[28].y + by,
-                     guiRes.rects[28].width,guiRes.rects[28].height ),(Texture)guiRes.images[28]);
+                     guiRes.rects[28].width,guiRes.rects[28].height ), guiRes.images[28]);
                    GUI.Label( new Rect(guiRes.rects[30].x,guiRes.rects[30].y + by,guiRes.rects[30].width,guiRes.rects[30].height),strNameInList,CommonText.str22leftStyles[0] );//所有账号都是这个显示
                    if(GUI.Button(new Rect(guiRes.rects[30].x,guiRes.rects[30].y + by,guiRes.rects[30].width,guiRes.rects[30].height),string.Empty,GUIStyle.none)){
                        Debuger.Log(string.Format("点击的第{0}个账号",i));
@@ -214,7 +214,7 @@ public class UserLoginGUI : IGUI {
                    
                    //删除账号
                    GUI.DrawTexture(new Rect(guiRes.rects[26].x,guiRes.rects[26].y + by,
-                     guiRes.rects[26].width,guiRes.rects[26].height ),(Texture)guiRes.images[26]);
+                     guiRes.rects[26].width,guiRes.rects[26].height ), guiRes.images[26]);
                    if(GUI.Button(new Rect(guiRes.rects[26].x,guiRes.rects[26].y + by,guiRes.rects[26].width,guiRes.rects[26].height),string.Empty,GUIStyle.none)){
                        Debuger.Log(string.Format("删除第{0}个账号",i));
                        PlayerManager.userNameAndPwdList.RemoveAt(i);
@@ -242,7 +242,7 @@ public class UserLoginGUI : IGUI {
             }
         }else if(showListLength >= 1){
              //显示第一个账号
-             GUI.DrawTexture(guiRes.rects[22],(Texture)guiRes.images[22]);
+             GUI.DrawTexture(guiRes.rects[22], guiRes.images[22]);
         }
         
         GUI.enabled = oldEnable;

@@ -79,25 +79,25 @@ public class UserRegisterGUI : IGUI {
     
     void ShowMainWindow( int windowID ) {
         Graphics.DrawTextureWithPixBorder(guiRes.rects[3],guiRes.images[3],10);
-        GUI.DrawTexture(guiRes.rects[17],(Texture)guiRes.images[17]);
+        GUI.DrawTexture(guiRes.rects[17], guiRes.images[17]);
         MyGUI.Label(guiRes.rects[103],"账号注册",CommonText.str30middleStyles[0],1.0f);
         
         GUI.Label( guiRes.rects[24],"账号",CommonText.str20leftStyles[10] );//"账号" 
 
-        GUI.DrawTexture(guiRes.rects[5],(Texture)guiRes.images[5]);
+        GUI.DrawTexture(guiRes.rects[5], guiRes.images[5]);
         if( gdata != null && gdata.isFocus ) {
             username = GUI.TextArea( guiRes.rects[18],username,12,CommonText.str18leftStyles[10] );
         }
         if( username.Length == 0 ) {
             GUI.Label( guiRes.rects[18],"6-12位英文或数字",CommonText.str18leftStyles[9] );
         } else if ( isUsernameTrue ) {
-            GUI.DrawTexture( guiRes.rects[13],(Texture)guiRes.images[13] );
+            GUI.DrawTexture( guiRes.rects[13], guiRes.images[13]);
         } else {
-            GUI.DrawTexture( guiRes.rects[13],(Texture)guiRes.images[21] );
+            GUI.DrawTexture( guiRes.rects[13], guiRes.images[21]);
         }
 
         GUI.Label( guiRes.rects[20],"密码",CommonText.str20leftStyles[10] );//"密码" 
-        GUI.DrawTexture(guiRes.rects[6],(Texture)guiRes.images[5]);
+        GUI.DrawTexture(guiRes.rects[6], guiRes.images[5]);
         if( gdata != null && gdata.isFocus ) {
             firstpassword = Utils.GUIPasswordField( guiRes.rects[10],firstpassword,'*',12 ,CommonText.str18leftStyles[10]);
 
@@ -105,22 +105,22 @@ public class UserRegisterGUI : IGUI {
         if( firstpassword.Length == 0 ) {
             GUI.Label( guiRes.rects[10],"6-12位英文或数字",CommonText.str18leftStyles[9] );
         } else if ( isFirstPWDTrue ) {
-            GUI.DrawTexture( guiRes.rects[2],(Texture)guiRes.images[13] );
+            GUI.DrawTexture( guiRes.rects[2], guiRes.images[13]);
         } else {
-            GUI.DrawTexture( guiRes.rects[2],(Texture)guiRes.images[21] );
+            GUI.DrawTexture( guiRes.rects[2], guiRes.images[21]);
         }
 
         GUI.Label( guiRes.rects[22],"确认密码",CommonText.str20leftStyles[10] );        //"确认密码" 
-        GUI.DrawTexture(guiRes.rects[7],(Texture)guiRes.images[5]);
+        GUI.DrawTexture(guiRes.rects[7], guiRes.images[5]);
         if( gdata != null && gdata.isFocus ) {
             secondpassword = Utils.GUIPasswordField( guiRes.rects[11],secondpassword,'*',12 ,CommonText.str18leftStyles[10]);
         }
         if( secondpassword.Length == 0 ) {
             GUI.Label( guiRes.rects[11],"请再次输入密码.",CommonText.str18leftStyles[9] );//"请再次输入密码."
         } else if ( isSecondPWDTrue ) {
-            GUI.DrawTexture( guiRes.rects[4],(Texture)guiRes.images[13] );
+            GUI.DrawTexture( guiRes.rects[4], guiRes.images[13]);
         } else {
-            GUI.DrawTexture( guiRes.rects[4],(Texture)guiRes.images[21] );
+            GUI.DrawTexture( guiRes.rects[4], guiRes.images[21]);
         }
         
         GUI.Label( guiRes.rects[14],"注册即同意",CommonText.str20middleStyles[9] );//"注册即同意" 

@@ -311,7 +311,7 @@ public class VIPDesGUI : IGUI
         GUI.DrawTexture(guiRes.rects[10], guiRes.images[10]);
         // The clipping group width sets the bar's fill: 320 of 500 gives 0.64 of rects[11].width.
         // If iUpdateIngot is 0, the float division gives infinity or NaN, not an exception.
-        GUI.BeginGroup(new Rect(guiRes.rects[11].x, guiRes.rects[11].y, ((float) VIPManager.iRechargedIngot / (float) VIPManager.iUpdateIngot) * guiRes.rects[11].width, guiRes.rects[11].height));
+        GUI.BeginGroup(new Rect(guiRes.rects[11].x, guiRes.rects[11].y, (VIPManager.iRechargedIngot / (float) VIPManager.iUpdateIngot) * guiRes.rects[11].width, guiRes.rects[11].height));
         GUI.DrawTexture(new Rect(0, 0, guiRes.rects[11].width, guiRes.rects[11].height), guiRes.images[11]);
         GUI.EndGroup();
 

@@ -38,7 +38,7 @@ public class DropAssetEvent : IAssetEvent
         {
             // Quality is clamped into the table and written back, so a quality of 9 becomes 5 and
             // uses the last glow.
-            data.bPinZhi = (byte)Mathf.Clamp((int)data.bPinZhi, 0, drop_effect.Length - 1);
+            data.bPinZhi = (byte)Mathf.Clamp(data.bPinZhi, 0, drop_effect.Length - 1);
             Control.assetManager.LoadAsset(new DropEffectAssetEvent(drop_effect[data.bPinZhi], obj), Resource.S_DIR + "ef/sk/");
         }
         return true;

@@ -148,7 +148,7 @@ namespace ComponentEngine
                 }
             }
             // Units in the same camp never go on the threat list, either here or in UnitAdded.
-            short assCamp = ((DomeUnitCore)this.Entity).bCamp;
+            short assCamp = Entity.bCamp;
 
             Dictionary<int, DomeComponentManager>.ValueCollection all = scene.GetAllUnits();
             if (strFixedTarget.Count > 0)
@@ -246,7 +246,7 @@ namespace ComponentEngine
         /// </summary>
         public void UnitAdded(DomeUnitCore unit,DomeSceneCore unitManager)
         {
-            if (unit.bCamp != ((DomeUnitCore)this.Entity).bCamp)
+            if (unit.bCamp != Entity.bCamp)
             {
                 foreach(Hatreder he in hatreds)
                 {
@@ -309,7 +309,7 @@ namespace ComponentEngine
                 case 2:
                     break;
                 case 3:
-                    currTargetUnit = (DomeUnitCore)this.Entity;
+                    currTargetUnit = Entity;
                     break;
                 default:
                     break;
@@ -455,7 +455,7 @@ namespace ComponentEngine
                 {
                     return false;
                 }
-                dis = currTargetUnit.AroundPos.GetPos((DomeUnitCore)this.Entity, fSkillRange);
+                dis = currTargetUnit.AroundPos.GetPos(Entity, fSkillRange);
                 if (localPlayer)
                 {
                     DomeSceneCore.Instance.ReceiveMoveInput(dis, EMoveType.EWaypoint);
@@ -538,7 +538,7 @@ namespace ComponentEngine
                 ft.fSpeed = speed;
                 ft.fAnimationSpeed = scale;
                 ft.actionFlag = (byte)action_flag;
-                ((DomeUnitCore)this.Entity).DoAction(ft, DomeSceneCore.Instance);
+                Entity.DoAction(ft, DomeSceneCore.Instance);
             }
             return true;
         }
@@ -628,7 +628,7 @@ namespace ComponentEngine
                 fa.iActionBaseId = -1;
                 fa.hadTargetPos = false;
                 fa.goalPos = Vector3.zero;
-                return ((DomeUnitCore)this.Entity).DoAction(fa, DomeSceneCore.Instance);
+                return Entity.DoAction(fa, DomeSceneCore.Instance);
             }
         }
         public bool Forhelp(int number = 10)
@@ -659,7 +659,7 @@ namespace ComponentEngine
         {
             FrameDeathSync angel = new FrameDeathSync(this.Entity.iRealId, (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber);
             angel.iBigType = 5;
-            ((DomeUnitCore)this.Entity).DoAction(angel, DomeSceneCore.Instance);
+            Entity.DoAction(angel, DomeSceneCore.Instance);
             return true;
         }
         /// <summary>
@@ -747,7 +747,7 @@ namespace ComponentEngine
             ft.fSpeed = speed;
             ft.fAnimationSpeed = scale;
             ft.actionFlag = action_flag;
-            ((DomeUnitCore)this.Entity).DoAction(ft, DomeSceneCore.Instance);
+            Entity.DoAction(ft, DomeSceneCore.Instance);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace ComponentEngine {
         public ActorStatus current_status = ActorStatus.Free;
 
         private DomeUnitCore unit {
-            get { return Entity as DomeUnitCore; }
+            get { return Entity; }
         }
         private Transform transform {
             get { return this.unit.Transform; }
@@ -136,7 +136,7 @@ namespace ComponentEngine {
         }
 
         public void PlayIdle(bool replay = false, float scale = 1f) {
-            MountComponent wing = Entity.GetComponent<MountComponent>() as MountComponent;
+            MountComponent wing = Entity.GetComponent<MountComponent>();
             if (wing && wing.wing_node) {
                 wing.PlayIdle();
             }
@@ -160,7 +160,7 @@ namespace ComponentEngine {
             }
 
             bool isScene = DomeSceneCore.Instance.eSceneType == ESceneType.EScene;
-            MountComponent wing = Entity.GetComponent<MountComponent>() as MountComponent;
+            MountComponent wing = Entity.GetComponent<MountComponent>();
             if (wing && wing.wing_node) {
                 wing.PlayMove(scale);
             }
@@ -230,7 +230,7 @@ namespace ComponentEngine {
             if (!this.animation) {
                 return;
             }
-            MountComponent wing = Entity.GetComponent<MountComponent>() as MountComponent;
+            MountComponent wing = Entity.GetComponent<MountComponent>();
             if (wing && wing.wing_node) {
                 wing.FreezeAnimation();
             }

@@ -22,7 +22,7 @@ namespace ComponentEngine
 			fStartTime = Time.time;
 			isCrit = crit;
 			// Stored as an absolute value, so negative input draws as positive.
-			iValue = (int)Mathf.Abs(value);
+			iValue = Mathf.Abs(value);
 			int color = 1;
 			// Colour codes: 1 other, 2 local player, 3 local player's camp, 4 heal, 5 dodge; a
 			// crit hit adds 10, so for example 2 becomes 12. These are cast straight to

@@ -454,7 +454,7 @@ namespace ComponentEngine
             targetUnit.GameObject.SetActive(false);
             if (targetUnit.Draw)
             {
-                ((DomeUnitCore)targetUnit).Draw.IsDeath = true;
+                targetUnit.Draw.IsDeath = true;
             }
 
             if (!unitToDel.ContainsKey(targetUnit))
@@ -1263,7 +1263,7 @@ namespace ComponentEngine
 
             // Below 20 percent the warning turns on. For example, 19 of 100 sets it and 20 of 100
             // clears it.
-            if (((float)currhp) / (float)maxhp < 0.2f)
+            if (currhp / (float)maxhp < 0.2f)
             {
                 isCloseToDeath = true;
             }

@@ -438,7 +438,7 @@ namespace ComponentEngine
 				case EFrameSyncType.EAttack:
 				{
 					FrameAttackSync attack = (FrameAttackSync)action;
-					attack.skillData = FightManager.Instance.GetSkill((int)attack.iSkillId);
+					attack.skillData = FightManager.Instance.GetSkill(attack.iSkillId);
 					if (attack.skillData != null)
 					{
 						// The energy check is applied only to the local player; other units'
@@ -479,7 +479,7 @@ namespace ComponentEngine
 					FrameDeathSync death = (FrameDeathSync)action;
 					if (uType == EUnitType.ESafeZone || death.iBigType == 5)
 					{
-						scene.RemoveUnit((int)iRealId);
+						scene.RemoveUnit(iRealId);
 					}
 					else
 					{
@@ -521,7 +521,7 @@ namespace ComponentEngine
 
 					if (AI != null)
 					{
-						AI.ModifyHatred(scene.GetUnit((int)damage.iCast), damage.iHurt);
+						AI.ModifyHatred(scene.GetUnit(damage.iCast), damage.iHurt);
 					}
 
 					//伤害提示
@@ -572,13 +572,13 @@ namespace ComponentEngine
 						{
 							JumpAction jump = new JumpAction(this, move);
 							// Jumps and walks are booked for exactly one frame past their start.
-							move.iExpectedFameno = move.iBeginFrameo + (uint)1;
+							move.iExpectedFameno = move.iBeginFrameo + 1;
 							return AttachAction(jump, move.iBeginFrameo, move.iExpectedFameno);
 						}
 						case EMoveType.EWalk:
 						{
 							MoveAction runwalk = new MoveAction(this, move);
-							move.iExpectedFameno = move.iBeginFrameo + (uint)1;
+							move.iExpectedFameno = move.iBeginFrameo + 1;
 							return AttachAction(runwalk, move.iBeginFrameo, move.iExpectedFameno);
 						}
 					}
@@ -722,7 +722,7 @@ namespace ComponentEngine
 			{
 				// The begin frame is also used as "now", which the timeline requires to be no
 				// later than the present.
-				UInt32 now = (UInt32)begin_frameno;
+				UInt32 now = begin_frameno;
 
 				new_affair.iRefid = affairRefidIncr++;
 				new_affair.actor = this;
@@ -738,7 +738,7 @@ namespace ComponentEngine
 				return false;
 			else
 			{
-				UInt32 now = (UInt32)begin_frameno;
+				UInt32 now = begin_frameno;
 
 				new_action.iRefid = actionRefidIncr++;
 				new_action.actor = this;

@@ -181,13 +181,13 @@ namespace ComponentEngine
         {
             if (!up)
             {
-                if (headCube != null && ((DomeUnitCore)Entity).Controller != null)
-                    headCube.transform.localPosition = new Vector3(0, ((DomeUnitCore)Entity).Controller.height + 0.2f, 0);
+                if (headCube != null && Entity.Controller != null)
+                    headCube.transform.localPosition = new Vector3(0, Entity.Controller.height + 0.2f, 0);
             }
             else
             {
-                if (headCube != null && ((DomeUnitCore)Entity).Controller != null)
-                    headCube.transform.localPosition = new Vector3(0, ((DomeUnitCore)Entity).Controller.height + 0.8f, 0);
+                if (headCube != null && Entity.Controller != null)
+                    headCube.transform.localPosition = new Vector3(0, Entity.Controller.height + 0.8f, 0);
             }
         }
 
@@ -207,7 +207,7 @@ namespace ComponentEngine
             if (unitType == EUnitType.EPet)
             {
                 strMyMaster = string.Format("{0}的宠物", name);
-                if (!((DomeUnitCore)Entity).isNormalPet)//是变异宠物
+                if (!Entity.isNormalPet)//是变异宠物
                 {
                     strMyMaster = string.Format("{0}的变异宠物", name);
                 }
@@ -371,7 +371,7 @@ namespace ComponentEngine
                 return;
             // This is the squared distance, compared against squared limits in
             // IsHeadVisibleToCamera.
-            fDistWithLocalPlayer = ((DomeUnitCore)Entity).SqrDisWithLocalPlayer;
+            fDistWithLocalPlayer = Entity.SqrDisWithLocalPlayer;
             IsHeadVisibleToCamera();
             if (!isHeadVisibleToCamera)
             {

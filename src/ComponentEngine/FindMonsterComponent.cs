@@ -24,7 +24,7 @@ namespace ComponentEngine
 
         public override void Activated()
         {
-            unitCore = (DomeUnitCore)Entity; 
+            unitCore = Entity; 
             bgTex = Resources.Load("UI/ui_chazhao_guaiwu", typeof(Texture2D)) as Texture2D;
             scene = DomeSceneCore.Instance;
             hatreds = new List<Hatreder>();

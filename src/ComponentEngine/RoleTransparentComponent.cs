@@ -432,7 +432,7 @@ namespace ComponentEngine
                     isParticleRenderer[i] = true;
                 }
 
-                Material[] mats = (allRenderers[i].materials as Material[]);
+                Material[] mats = allRenderers[i].materials;
                 if (mats == null)
                 {
                     continue;
