@@ -37,7 +37,7 @@ public class AccumulatedPayGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 956;
+        gdata.id = GUIDef.GUI_AccumulatedPayGUI;
         guiRes = new GUIResource("AccumulatedPayGUI");
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

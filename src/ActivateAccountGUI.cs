@@ -26,7 +26,7 @@ public class ActivateAccountGUI : IGUI
 
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 29;
+        gdata.id = GUIDef.GUI_ActivateAccountGUI;
         guiRes = new GUIResource("ActivateAccountGUI");
 
         gdata.width = guiRes.width;
@@ -129,7 +129,7 @@ public class ActivateAccountGUI : IGUI
        
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(29);
+            Control.guiManager.CloseGUI(GUIDef.GUI_ActivateAccountGUI);
         }
         else if (eventType == 1)
         {

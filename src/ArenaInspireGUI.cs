@@ -28,7 +28,7 @@ public class ArenaInspireGUI:IGUI
 		gdata.isShow = false;
 		// The id must match the value passed to CloseGUI in GUIEvent, or the close button will not
 		// close this panel.
-		gdata.id = 354;
+		gdata.id = GUIDef.GUI_ArenaInspire;
 		guiRes = new GUIResource("ArenaInspireGUI",true);
 		gdata.x = guiRes.ox;
 		gdata.y = guiRes.oy;
@@ -182,7 +182,7 @@ public class ArenaInspireGUI:IGUI
 		Control.audioManager.PlaySound("yx_ui_dianji", 0f, 0f);
 		if(eventType == 1)
 		{
-			Control.guiManager.CloseGUI(354);
+			Control.guiManager.CloseGUI(GUIDef.GUI_ArenaInspire);
 		}
         else if (eventType == 2)
         {

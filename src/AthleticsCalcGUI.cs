@@ -43,7 +43,7 @@ public class AthleticsCalcGUI:IGUI
 		gdata = new GuiData();
 
 		gdata.isShow = false;
-		gdata.id = 453;
+		gdata.id = GUIDef.GUI_AthleticsCalcGUI;
 		guiRes = new GUIResource("AthleticsCalcGUI",true);
 		
 		gdata.width = guiRes.width;
@@ -284,7 +284,7 @@ public class AthleticsCalcGUI:IGUI
 		Control.audioManager.PlaySound("yx_ui_dianji", 0f, 0f);
 		if(eventType == 1)
 		{
-			Control.guiManager.CloseGUI(453);
+			Control.guiManager.CloseGUI(GUIDef.GUI_AthleticsCalcGUI);
 		}
 		else if(eventType == 2)
 		{
@@ -298,7 +298,7 @@ public class AthleticsCalcGUI:IGUI
 			}
 			else
 			{
-				Control.guiManager.CloseGUI(453);	
+				Control.guiManager.CloseGUI(GUIDef.GUI_AthleticsCalcGUI);	
 			}
 			
 		}

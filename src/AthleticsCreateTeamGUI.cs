@@ -33,7 +33,7 @@ public class AthleticsCreateTeamGUI:IGUI
 		gdata = new GuiData();
 
 		gdata.isShow = false;
-		gdata.id = 452;
+		gdata.id = GUIDef.GUI_AthleticsCreateTeamGUI;
 		guiRes = new GUIResource("AthleticsCreateTeamGUI",true,0,0);
 		gdata.width = guiRes.width;
 		gdata.height =guiRes.height;
@@ -129,7 +129,7 @@ public class AthleticsCreateTeamGUI:IGUI
 		if(eventType == 1)//取消
 		{
 			Debuger.Log("取消");
-			Control.guiManager.CloseGUI(452);
+			Control.guiManager.CloseGUI(GUIDef.GUI_AthleticsCreateTeamGUI);
 		}
 		else if(eventType == 2)//确定
 		{

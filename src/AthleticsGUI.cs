@@ -55,7 +55,7 @@ public class AthleticsGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 451;
+        gdata.id = GUIDef.GUI_AthleticsGUI;
         guiRes = new GUIResource("AthleticsGUI", true, -1, -1);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;
@@ -727,7 +727,7 @@ public class AthleticsGUI : IGUI
         }
         else if (eventType == 5)//关闭
         {
-            Control.guiManager.CloseGUI(451);
+            Control.guiManager.CloseGUI(GUIDef.GUI_AthleticsGUI);
         }
         else if (eventType == 6)//创建战队
         {

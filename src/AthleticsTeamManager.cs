@@ -74,7 +74,7 @@ public class AthleticsTeamManager
 		if (num == 0)
 		{
 			AthleticsTeamManager.isHadGetInfo = true;
-			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(451);
+			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 			if (athleticsGUI != null)
 			{
 				athleticsGUI.InitData(reMsg);
@@ -135,11 +135,11 @@ public class AthleticsTeamManager
 			long num2 = reMsg.GetLong();
 			string text2 = reMsg.GetString();
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "队伍创建成功!", false));
-			Control.guiManager.CloseGUI(452);
+			Control.guiManager.CloseGUI(GUIDef.GUI_AthleticsCreateTeamGUI);
 			// The creation cost is deducted on the client to match the server's charge. The amount
 			// comes from the static config's requirement type and count.
 			PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)AthleticsGUI.staticInfo.xuQiuVType, -AthleticsGUI.staticInfo.xuQiuVCount, 1);
-			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(451);
+			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 			// A fresh info request is sent only when the arena window is open, and that refreshes
 			// it with the new team.
 			if (athleticsGUI != null)
@@ -190,7 +190,7 @@ public class AthleticsTeamManager
 			break;
 		case 0:
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "离开竞技队伍成功!", false));
-			Control.guiManager.CloseGUI(451);
+			Control.guiManager.CloseGUI(GUIDef.GUI_AthleticsGUI);
 			break;
 		}
 		if (text != null)
@@ -368,7 +368,7 @@ public class AthleticsTeamManager
 				// When the change concerns the local player, the name in chat and tips is swapped
 				// for "you".
 				text = "你";
-				AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(451);
+				AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 				if (athleticsGUI != null)
 				{
 					if (AthleticsTeamManager.isHadGetInfo)
@@ -401,7 +401,7 @@ public class AthleticsTeamManager
 			if (num3 == PlayerManager.player.id)
 			{
 				text = "你";
-				AthleticsGUI athleticsGUI2 = (AthleticsGUI)Control.guiManager.FindGUI(451);
+				AthleticsGUI athleticsGUI2 = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 				if (athleticsGUI2 != null)
 				{
 					Control.guiManager.CloseGUI(athleticsGUI2);
@@ -429,7 +429,7 @@ public class AthleticsTeamManager
 			ChatSystemManager.HandleLoaclMessage(text + string.Format("段位升级为{0}段", duanwei), ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 			break;
 		}
-		AthleticsGUI athleticsGUI3 = (AthleticsGUI)Control.guiManager.FindGUI(451);
+		AthleticsGUI athleticsGUI3 = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 		if (athleticsGUI3 != null)
 		{
 			athleticsGUI3.RefreshHeight();
@@ -615,7 +615,7 @@ public class AthleticsTeamManager
 			this.selfTeamID = reMsg.GetLong();
 			string text2 = string.Empty;
 			this.isPaiWei = (b == 1);
-			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(451);
+			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 			// The cached team counters are updated only while the arena window is open. isWin 1
 			// counts as a win; 0 counts as a loss, and both add to the current total.
 			if (athleticsGUI != null && AthleticsGUI.athleticsTeam != null)
@@ -838,7 +838,7 @@ public class AthleticsTeamManager
 		if (this.fightTime > 0)
 		{
 			Control.fightGUI.fFightLimitTime = fightTime;
-			AthleticsShieldGUI athleticsShieldGUI = (AthleticsShieldGUI)Control.guiManager.FindGUI(454);
+			AthleticsShieldGUI athleticsShieldGUI = (AthleticsShieldGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsShieldGUI);
 			if (athleticsShieldGUI != null)
 			{
 				Control.guiManager.CloseGUI(athleticsShieldGUI);

@@ -142,7 +142,7 @@ public class AuctionMainGUI : IGUI
 		gdata = new GuiData();
 		gdata.isShow = false;
 
-        gdata.id = 604;
+        gdata.id = GUIDef.GUI_AuctionMainGUI;
         guiRes = new GUIResource("AuctionMainGUI", true, -1, -1);       
        
         // GUI位置

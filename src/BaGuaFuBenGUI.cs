@@ -78,8 +78,8 @@ public class BaGuaFuBenGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        // Close calls CloseGUI(654) with this id, so the two values have to stay the same.
-        gdata.id = 654;
+        // Close calls CloseGUI(GUIDef.GUI_BaGuaFuBenGUI) with this id, so the two values have to stay the same.
+        gdata.id = GUIDef.GUI_BaGuaFuBenGUI;
 
         guiRes = new GUIResource("BaGuaFuBenGUI");
 
@@ -547,7 +547,7 @@ public class BaGuaFuBenGUI : IGUI
 
             if (eventType == (byte)GUIEventType.Close)
             {
-                Control.guiManager.CloseGUI(654);
+                Control.guiManager.CloseGUI(GUIDef.GUI_BaGuaFuBenGUI);
             }
 
             #region 请求刷新

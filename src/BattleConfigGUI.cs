@@ -41,7 +41,7 @@ public class BattleConfigGUI : IGUI
         guiRes = new GUIResource("BattleConfigGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 1310;
+        guiData.id = GUIDef.GUI_BattleConfigGUI;
 
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;

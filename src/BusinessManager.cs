@@ -264,7 +264,7 @@ public class BusinessManager
 				NPCGetBackList = new List<Props>();
 				Debuger.Log("【回购】回购列表为空......");
 			}
-			NPCBusinessGUI nPCBusinessGUI = (NPCBusinessGUI)Control.guiManager.FindGUI(601);
+			NPCBusinessGUI nPCBusinessGUI = (NPCBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_NPCBusinessGUI);
 			if (nPCBusinessGUI != null)
 			{
 				nPCBusinessGUI.StartToShow();
@@ -310,7 +310,7 @@ public class BusinessManager
 		long num4 = reMsg.GetLong();
 		int num5 = reMsg.GetByte();
 		int num6 = reMsg.GetInt();
-		NPCBusinessGUI nPCBusinessGUI = (NPCBusinessGUI)Control.guiManager.FindGUI(601);
+		NPCBusinessGUI nPCBusinessGUI = (NPCBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_NPCBusinessGUI);
 		switch (num)
 		{
 		case 0:
@@ -437,7 +437,7 @@ public class BusinessManager
 				PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.YinBi, num2, 1);
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f, $"出售成功，获得{num2}银币！", false));
 				isNeedUpdateNPCSell = true;
-				NPCBusinessGUI nPCBusinessGUI = (NPCBusinessGUI)Control.guiManager.FindGUI(601);
+				NPCBusinessGUI nPCBusinessGUI = (NPCBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_NPCBusinessGUI);
 				if (nPCBusinessGUI != null)
 				{
 					nPCBusinessGUI.RemoveAndFlyString(NPCBusinessGUI.RemoveOrFlyType.SoldToNPC, 1);
@@ -581,9 +581,9 @@ public class BusinessManager
 				Debuger.Log(" ,剩余购买次数：" + props.businessAttr.iLeftBuyCount + " ,限购刷新时间：" + props.businessAttr.iLeftRefreshTime);
 				StoreSellList[enumStoreType].Add(props);
 			}
-			if (Control.guiManager.FindGUI(602) != null)
+			if (Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI) != null)
 			{
-				((StoreBusinessGUI)Control.guiManager.FindGUI(602)).SetSellList(StoreSellList[enumStoreType]);
+				((StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI)).SetSellList(StoreSellList[enumStoreType]);
 			}
 			break;
 		}
@@ -616,7 +616,7 @@ public class BusinessManager
 		{
 			return;
 		}
-		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(602);
+		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
 		string text = null;
 		short num = reMsg.GetShort();
 		int num2 = reMsg.GetInt();
@@ -744,7 +744,7 @@ public class BusinessManager
 		string text = null;
 		short num = reMsg.GetShort();
 		Debuger.LogError("请求寄售列表:result=" + num);
-		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(604);
+		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
 		switch (num)
 		{
 		case 0:
@@ -906,7 +906,7 @@ public class BusinessManager
 			// The package item is removed by the guid the server echoed back, not by the guid in
 			// the request.
 			Control.packageManager.DeleteOnePropsByGuid(guid2, 0, 1);
-			AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(604);
+			AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
 			if (auctionMainGUI != null)
 			{
 				auctionMainGUI.ResetPutOnInfo();
@@ -959,7 +959,7 @@ public class BusinessManager
 		short num = reMsg.GetShort();
 		int num2 = reMsg.GetInt();
 		Debuger.Log(this + "：RemovedFromTheShelf:返回下架品结果：" + num + ", reqBianHao = " + num2);
-		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(604);
+		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
 		switch (num)
 		{
 		case 0:
@@ -1020,7 +1020,7 @@ public class BusinessManager
 		int num2 = reMsg.GetInt();
 		int num3 = reMsg.GetInt();
 		Debuger.Log(this + "：BuyWithOnePrice：请求购买寄售物品Result：" + num + "req_BianHao：" + num2 + ",花费：" + num3);
-		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(604);
+		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
 		switch (num)
 		{
 		case 0:
@@ -1083,7 +1083,7 @@ public class BusinessManager
 		string text = null;
 		short num = reMsg.GetShort();
 		Debuger.Log(this + "：RequestMyAuctionList：" + num);
-		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(604);
+		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
 		switch (num)
 		{
 		case 0:
@@ -1242,7 +1242,7 @@ public class BusinessManager
 		string text = null;
 		short num = reMsg.GetShort();
 		Debuger.Log(this + ":InitLuckyLotteryData---result:" + num);
-		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(602);
+		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
 		LuckyStoreGUI luckyStoreGUI = null;
 		if (storeBusinessGUI != null)
 		{
@@ -1352,7 +1352,7 @@ public class BusinessManager
 		{
 			return;
 		}
-		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(602);
+		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
 		LuckyStoreGUI luckyStoreGUI = null;
 		if (storeBusinessGUI != null)
 		{
@@ -1444,7 +1444,7 @@ public class BusinessManager
 		{
 			return;
 		}
-		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(602);
+		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
 		LuckyStoreGUI luckyStoreGUI = null;
 		if (storeBusinessGUI != null)
 		{
@@ -1500,7 +1500,7 @@ public class BusinessManager
 		}
 		string text = null;
 		short num = reMsg.GetShort();
-		LuckyLogGUI luckyLogGUI = (LuckyLogGUI)Control.guiManager.FindGUI(605);
+		LuckyLogGUI luckyLogGUI = (LuckyLogGUI)Control.guiManager.FindGUI(GUIDef.GUI_LuckyLogGUI);
 		switch (num)
 		{
 		case 0:

@@ -51,7 +51,7 @@ public class CampRewardOneGUI:IGUI
     public void Init()
     {
          gdata = new GuiData();
-         gdata.id = 803;
+         gdata.id = GUIDef.GUI_CampRewardOneGUI;
          guiRes = new GUIResource("RewardGUI", true, -1, -1);
          gdata.x = (int)guiRes.ox;
          gdata.y = (int)guiRes.oy;
@@ -506,7 +506,7 @@ public class CampRewardOneGUI:IGUI
         switch (eventType)
         {
             case 1:
-                Control.guiManager.CloseGUI(803);
+                Control.guiManager.CloseGUI(GUIDef.GUI_CampRewardOneGUI);
                 break;
             case 2:
                 // tempCount holds the id of the task whose row was clicked, set just before this

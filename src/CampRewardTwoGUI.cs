@@ -57,7 +57,7 @@ public class CampRewardTwoGUI : IGUI {
 
 	public void Init () {
 		gdata = new GuiData();
-		gdata.id = 804;
+		gdata.id = GUIDef.GUI_CampRewardTwoGUI;
 
 		guiRes = new GUIResource("RewardGUI");
 		gdata.x = (int)guiRes.ox;
@@ -468,7 +468,7 @@ public class CampRewardTwoGUI : IGUI {
 
 		switch (eventType) {
 		case 1:
-			Control.guiManager.CloseGUI(804);
+			Control.guiManager.CloseGUI(GUIDef.GUI_CampRewardTwoGUI);
 			break;
 		case 2:
 			taskIndicator = tempCount;

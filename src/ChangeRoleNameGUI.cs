@@ -24,7 +24,7 @@ public class ChangeRoleNameGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 68;
+		gdata.id = GUIDef.GUI_ChangeRoleNameGUI;
 
 		guiRes = new GUIResource("ChangeRoleNameGUI", true, -1, -1);
 
@@ -174,7 +174,7 @@ public class ChangeRoleNameGUI : IGUI
 		Control.audioManager.PlaySound("yx_ui_dianji", 0, 0);
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(68);
+			Control.guiManager.CloseGUI(GUIDef.GUI_ChangeRoleNameGUI);
 		}
 		else if (eventType == 1)
 		{

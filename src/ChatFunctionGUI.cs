@@ -72,7 +72,7 @@ public class ChatFunctionGUI : IGUI
         guiData = new GuiData();
 
         guiData.isShow = false;
-        guiData.id = 402;
+        guiData.id = GUIDef.GUI_ChatFunctionGUI;
         guiData.width = guiRes.width;
         guiData.height = guiRes.height;
 

@@ -94,7 +94,7 @@ public class ChatMainGUI : IGUI
 		
 		guiData = new GuiData();
 		guiData.isShow = false;
-		guiData.id = 401;
+		guiData.id = GUIDef.GUI_ChatMainGUI;
 		guiData.x = (int)guiRes.ox;
 		guiData.y = (int)guiRes.oy;
 		guiData.width = guiRes.width;

@@ -84,7 +84,7 @@ public class ChooseFubenGUI:IGUI
 		//总控
 		guiData = new GuiData ();
 		guiData.isShow = false;
-		guiData.id = 301;
+		guiData.id = GUIDef.GUI_ChooseFubenGUI;
 		guiData.isSingleUI = true;
 		//主界面资源
 		guiRes = new GUIResource ("ChooseFubenGUI", true);

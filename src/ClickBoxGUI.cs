@@ -49,7 +49,7 @@ public class ClickBoxGUI {
 	{
 		gdata = new GuiData ();
 		gdata.isShow = false;
-		gdata.id = 0;
+		gdata.id = GUIDef.GUI_MainMenuGUI;
 		
 		guiRes = new GUIResource ("ClickBoxGUI",true,0,0);
 		gdata.x = guiRes.ox;

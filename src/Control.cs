@@ -369,7 +369,7 @@ public class Control: MonoBehaviour {
 		   	&& gameStatus != Control.STATUS_UPDATEVER 
 			&& gameStatus != Control.STATUS_CHECKVER 
 			&& inputManager.GetState() 
-		   	&& guiManager.FindGUI(2) == null 
+		   	&& guiManager.FindGUI(GUIDef.GUI_QuestionGUI) == null 
 		   	&& !Config.enableAnySDK)
 		   {
 		 		if ( Config.enableExit )

@@ -48,7 +48,7 @@ using System;
      {
          gdata = new GuiData();
          gdata.isShow = false;
-         gdata.id = 957;
+         gdata.id = GUIDef.GUI_DailyAccumulatedPayGUI;
 
          guiRes = new GUIResource("DailyAccumulatedPayGUI", true, 0, 0);
 

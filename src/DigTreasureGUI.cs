@@ -65,7 +65,7 @@ public class DigTreasureGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 960;
+        gdata.id = GUIDef.GUI_DigTreasureGUI;
 
         guiRes = new GUIResource("DigTreasureGUI", true);
 
@@ -683,7 +683,7 @@ public class DigTreasureGUI : IGUI
         if (eventType == 0)
         {
             // 960 is the id given to gdata in Init, so this closes this screen.
-            Control.guiManager.CloseGUI(960);
+            Control.guiManager.CloseGUI(GUIDef.GUI_DigTreasureGUI);
         }
         else if (eventType < 10)
         {
@@ -1112,12 +1112,12 @@ public class DigTreasureGUI : IGUI
             // A count of zero closes the pad without sending. The count is cast to short.
             if (inputNum > 0)
                 SocialManager.SendFlower(true, social_body.id, (short)inputNum);
-            Control.guiManager.CloseGUI(12);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(12);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
     }
 

@@ -6,11 +6,11 @@ public class EnjoySpaAsk : IGUIEvent
     {
         GuildManager.EnjoyGuildSPA(true, 1, null);
         // Closes GUI 2 after sending the request, without waiting for the server reply.
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 }

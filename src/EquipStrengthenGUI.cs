@@ -121,7 +121,7 @@ public class EquipStrengthenGUI : IGUI
     {
         
         gdata.isShow = true;
-        fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+        fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
         GuiData fullData = new GuiData();
         Rect ractStonesChooseBG = StonesRes.rects[26];
         if (fullGUI != null && fullGUI.GetGUIData() != null)

@@ -297,7 +297,7 @@ public class FightGUI : MonoBehaviour
 		gdata.isShow=false;
 		gdata.x = 0;
 		gdata.y = 0;
-		gdata.id = 100;
+		gdata.id = GUIDef.GUI_FightGUI;
 		// The tip area spans the full screen width with a height of 185 scaled units.
 		tipsRect = tipsRect = new Rect(0*Utils.scaleX,0*Utils.scaleY,Screen.width,185 * Utils.scaleY);
 		tipsStyle = new GUIStyle();
@@ -2536,7 +2536,7 @@ public class FightGUI : MonoBehaviour
 				// not already open, so repeated taps do not stack dialogs.
 				if(PackageManager.HP_BUFF == null || PackageManager.HP_BUFF.iMaxStack <= 0)
 				{
-					if(Control.guiManager.FindGUI(2) == null)
+					if(Control.guiManager.FindGUI(GUIDef.GUI_QuestionGUI) == null)
 					{
 						JumpToStoreQuestion JTSQ=new JumpToStoreQuestion();
 						JTSQ.SetJumpType(BusinessManager.EnumStoreType.DaoJu);

@@ -56,7 +56,7 @@ public class FirstPayGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 952;
+        gdata.id = GUIDef.GUI_FirstPayGUI;
 
         guiRes = new GUIResource("FirstPayGUI", true);
         gdata.x = (int)guiRes.ox;

@@ -60,7 +60,7 @@ public class FlopGUI : IGUI
     {
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 306;
+        guiData.id = GUIDef.GUI_FlopGUI;
         guiData.isSingleUI = true;
         //初始值
         guiRes = new GUIResource("FlopGUI", true, -1, -1);

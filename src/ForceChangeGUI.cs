@@ -55,7 +55,7 @@ public class ForceChangeGUI
         //界面数据
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 28;
+        gdata.id = GUIDef.GUI_ForceChangeGUI;
         //读取xml文件中为data.guiResource赋值，
         guiRes = new GUIResource("ForceChangeGUI", true, 0, 0);
         //设置界面坐标，大小
@@ -208,7 +208,7 @@ public class ForceChangeGUI
         {
             this.isShowZhanLiChange = false;
             // 28 is the id set in Init.
-            Control.guiManager.CloseGUI(28);
+            Control.guiManager.CloseGUI(GUIDef.GUI_ForceChangeGUI);
         }
     }
 

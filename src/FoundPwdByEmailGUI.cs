@@ -32,7 +32,7 @@ public class FoundPwdByEmailGUI : IGUI
         //界面数据
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 69;
+        gdata.id = GUIDef.GUI_FoundPwdByEmailGUI;
 
         //读取xml文件中为data.guiResource赋值，
         guiRes = new GUIResource("FoundPwdByEmailGUI", true, 0, 0);
@@ -193,7 +193,7 @@ public class FoundPwdByEmailGUI : IGUI
         {
             case 1:
                 {
-                    Control.guiManager.CloseGUI(69);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_FoundPwdByEmailGUI);
                     break;
                 }
             case 2:

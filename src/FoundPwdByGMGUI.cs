@@ -25,7 +25,7 @@ public class FoundPwdByGMGUI : IGUI
         //界面数据
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 70;
+        gdata.id = GUIDef.GUI_FoundPwdByGMGUI;
         //读取xml文件中为data.guiResource赋值，
         guiRes = new GUIResource("FoundPwdByGMGUI", true, 0, 0);
         //设置界面坐标，大小
@@ -155,7 +155,7 @@ public class FoundPwdByGMGUI : IGUI
         {
             case 1:
                 {
-                    Control.guiManager.CloseGUI(70);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_FoundPwdByGMGUI);
                     break;
                 }
         }

@@ -20,7 +20,7 @@ public class FoundPwdGUI : IGUI
 	{
 		gdata=new GuiData();
 		gdata.isShow=false;
-		gdata.id=56;
+		gdata.id=GUIDef.GUI_FoundPwdGUI;
 		guiRes=new GUIResource ("FoundPwdGUI", true);
 		gdata.width=guiRes.width;
 		gdata.height=guiRes.height;

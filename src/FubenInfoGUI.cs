@@ -51,7 +51,7 @@ public class FubenInfoGUI : IGUI
 		//初始化数据
 		guiData=new GuiData();
 		guiData.isShow=false;
-		guiData.id=302;
+		guiData.id=GUIDef.GUI_FubenInfoGUI;
 		guiData.isSingleUI=true;
 		
 		//初始化图片资源

@@ -512,7 +512,7 @@ public class FubenManager
             if (result == 0)
             {
                 TeamFubenGUI.InitTeamZoneInfo(reMsg);
-                IGUI gui = Control.guiManager.FindGUI(308);
+                IGUI gui = Control.guiManager.FindGUI(GUIDef.GUI_TeamFubenGUI);
                 if (gui != null)
                 {
                     TeamFubenGUI teamFubenGUI = (TeamFubenGUI)gui;
@@ -543,7 +543,7 @@ public class FubenManager
                 FubenManager.LoadRegionalCheckpoint(reMsg);
                 FubenManager.LoadMainCheckpoint(reMsg);
                 FubenManager.LoadAllChapters(reMsg);
-                IGUI gui = Control.guiManager.FindGUI(301);
+                IGUI gui = Control.guiManager.FindGUI(GUIDef.GUI_ChooseFubenGUI);
                 if (gui != null)
                 {
                     ChooseFubenGUI chooseFubenGUI = (ChooseFubenGUI)gui;
@@ -991,7 +991,7 @@ public class FubenManager
                 {
                     FubenManager.allCheckpointData[checkpointData.iCheckPointId] = checkpointData;
                 }
-                FubenInfoGUI fubenInfoGUI = (FubenInfoGUI)Control.guiManager.FindGUI(302);
+                FubenInfoGUI fubenInfoGUI = (FubenInfoGUI)Control.guiManager.FindGUI(GUIDef.GUI_FubenInfoGUI);
                 if (fubenInfoGUI != null)
                 {
                     fubenInfoGUI.SetCheckpointData(checkpointData);
@@ -1035,7 +1035,7 @@ public class FubenManager
         {
             case 0:
                 {
-                    FlopGUI flopGUI = (FlopGUI)Control.guiManager.FindGUI(306);
+                    FlopGUI flopGUI = (FlopGUI)Control.guiManager.FindGUI(GUIDef.GUI_FlopGUI);
                     if (flopGUI != null)
                     {
                         flopGUI.Flop(reMsg);
@@ -1178,7 +1178,7 @@ public class FubenManager
                         PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -diamondCost, 1);
                     }
                     PlayerManager.playerState.Relive();
-                    Control.guiManager.CloseGUI(309);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_ReliveGUI);
                     Control.playerManager.ExitAvatarStatus();
                     break;
                 }
@@ -1203,7 +1203,7 @@ public class FubenManager
                 {
                     PlayerManager.playerState.Relive();
                 }
-                Control.guiManager.CloseGUI(309);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ReliveGUI);
                 break;
         }
         if (text != string.Empty)
@@ -1233,7 +1233,7 @@ public class FubenManager
         {
             case 0:
                 {
-                    MopUpGUI mopUpGUI = (MopUpGUI)Control.guiManager.FindGUI(305);
+                    MopUpGUI mopUpGUI = (MopUpGUI)Control.guiManager.FindGUI(GUIDef.GUI_OnHookGUI);
                     if (mopUpGUI != null)
                     {
                         mopUpGUI.ModifyData(reMsg);

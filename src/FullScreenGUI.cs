@@ -49,7 +49,7 @@ public class FullScreenGUI : IGUI
 	{
 		gdata=new GuiData();
 		gdata.isShow=false;
-		gdata.id=15;
+		gdata.id=GUIDef.GUI_FullScreenGUI;
 		
 		guiRes=new GUIResource("FullScreenGUI",true,-1,-1);
 		

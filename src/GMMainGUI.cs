@@ -94,7 +94,7 @@ public class GMMainGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = 14;
+        gdata.id = GUIDef.GUI_GMMainGUI;
         this.guiRes = new GUIResource("GMMainGUI", true, 0, 0);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

@@ -47,7 +47,7 @@ public class GameMenuGUI : IGUI
         guiRes = new GUIResource("GameMenuGUI", true, -1, -1);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 1;
+        guiData.id = GUIDef.GUI_GameMenuGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

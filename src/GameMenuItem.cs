@@ -297,7 +297,7 @@ public class GameMenuItem : IMenuItem
                 }
                 // Acts only when the full screen GUI with id 15 is open; otherwise the item does
                 // nothing.
-                FullScreenGUI GUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                FullScreenGUI GUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                 if (GUI != null)
                 {
                     // The existing equipment panel is reused if present, so its state is changed

@@ -34,7 +34,7 @@ public class GuildApplysGUI : IGUI
 
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 1305;
+        guiData.id = GUIDef.GUI_GuildApplysGUI;
 
         guiData.x = guiRes.ox;
         guiData.y = guiRes.oy;

@@ -33,7 +33,7 @@ public class GuildBetGUI : IGUI
 
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 1312;
+        guiData.id = GUIDef.GUI_GuildBetGUI;
 
 
         guiData.x = (int)guiRes.ox;

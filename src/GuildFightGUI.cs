@@ -34,7 +34,7 @@ public class GuildFightGUI
 
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 1313;
+        guiData.id = GUIDef.GUI_GuildFightGUI;
         // The window is built so the battle scene stays visible behind it.
         guiData.ForceShowScene = true;
 

@@ -85,7 +85,7 @@ public class GuildMainGUI : IGUI
         guiData = new GuiData();
         guiData.isShow = false;
         // Fixed window id that is passed to WindowFunc.
-        guiData.id = 1306;
+        guiData.id = GUIDef.GUI_GuildMainGUI;
         guiData.x = guildMainGUI.ox;
         guiData.y = guildMainGUI.oy;
         guiData.width = guildMainGUI.width;
@@ -1457,12 +1457,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.ManageGuild(true, GuildManageType.AdjustDuty, 1.ToString(), member_id, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -1478,12 +1478,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.ManageGuild(true, GuildManageType.FireMember, string.Empty, player_id, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -1499,12 +1499,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             Control.playerManager.ModifyGuildName(true, name, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -1517,12 +1517,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.ManageGuild(true, GuildManageType.ChangeCamp, string.Empty, -1, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -1535,12 +1535,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.QuitGuild(true, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -1553,12 +1553,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.ImpeachGuildLeader(true, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -1573,12 +1573,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.UpgradeGuildFacility(true, type, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -1593,12 +1593,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.OpenGuildHomeLoot(true, guild_id, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 

@@ -179,7 +179,7 @@ public static class GuildManager
         {
             // 1306 is the GUI id this code uses for GuildMainGUI. Reuse the open window instead of
             // opening a second one.
-            GuildMainGUI gui = (GuildMainGUI)Control.guiManager.FindGUI(1306);
+            GuildMainGUI gui = (GuildMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_GuildMainGUI);
             if (gui != null)
             {
                 if (gui.CurrentTag == GuildMainGUI.GuildGUITag.Benefit)
@@ -224,7 +224,7 @@ public static class GuildManager
         GuildBenefit benefit = guild_benefits.Find(item => { return item.type == GuildBenefitType.Treasury; });
         if (benefit == null)
         {
-            GuildMainGUI gui = (GuildMainGUI)Control.guiManager.FindGUI(1306);
+            GuildMainGUI gui = (GuildMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_GuildMainGUI);
             if (gui != null)
             {
                 if (gui.CurrentTag == GuildMainGUI.GuildGUITag.Benefit)
@@ -260,7 +260,7 @@ public static class GuildManager
             return;
         }
 
-        GuildMainGUI gui = (GuildMainGUI)Control.guiManager.FindGUI(1306);
+        GuildMainGUI gui = (GuildMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_GuildMainGUI);
         if (gui != null)
         {
             if (gui.CurrentTag == GuildMainGUI.GuildGUITag.Facility)
@@ -283,7 +283,7 @@ public static class GuildManager
             return;
         }
 
-        GuildMainGUI gui = (GuildMainGUI)Control.guiManager.FindGUI(1306);
+        GuildMainGUI gui = (GuildMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_GuildMainGUI);
         if (gui != null)
         {
             if (gui.CurrentTag == GuildMainGUI.GuildGUITag.Activity)

@@ -51,7 +51,7 @@ public class GuildRankGUI : IGUI
 		this.guiRes = new GUIResource("GuildRankGUI", true, -1, -1);
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
-		this.guiData.id = 1301;
+		this.guiData.id = GUIDef.GUI_GuildRankGUI;
 		this.guiData.x = guiRes.ox;
 		this.guiData.y = guiRes.oy;
 		this.guiData.width = guiRes.width;

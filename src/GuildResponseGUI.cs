@@ -52,7 +52,7 @@ public class GuildResponseGUI : IGUI
 		this.guiRes = new GUIResource("GuildResponseGUI", true, -1, -1);
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
-		this.guiData.id = 1303;
+		this.guiData.id = GUIDef.GUI_GuildResponseGUI;
 		this.guiData.x = guiRes.ox;
 		this.guiData.y = guiRes.oy;
 		this.guiData.width = guiRes.width;

@@ -21,12 +21,12 @@ public class GuildTreasuryGUI : IGUI
             // The draw request is sent only from OK, after the player has confirmed the
             // contribution cost.
             GuildManager.DrawLottery(true, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -52,7 +52,7 @@ public class GuildTreasuryGUI : IGUI
         this.guiRes = new GUIResource("GuildTreasuryGUI", true, -1, -1);
         this.guiData = new GuiData();
         this.guiData.isShow = false;
-        this.guiData.id = 1307;
+        this.guiData.id = GUIDef.GUI_GuildTreasuryGUI;
         this.guiData.x = this.guiRes.ox;
         this.guiData.y = this.guiRes.oy;
         this.guiData.width = this.guiRes.width;

@@ -33,7 +33,7 @@ public class GuildViewGUI : IGUI
         this.guiRes = new GUIResource("GuildViewGUI", true, -1, -1);
         this.guiData = new GuiData();
         this.guiData.isShow = false;
-        this.guiData.id = 1302;
+        this.guiData.id = GUIDef.GUI_GuildViewGUI;
         this.guiData.x = this.guiRes.ox;
         this.guiData.y = this.guiRes.oy;
         this.guiData.width = this.guiRes.width;

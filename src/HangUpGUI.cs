@@ -35,7 +35,7 @@ public class HangUpGUI : IGUI
     {
         this.gdata = new GuiData();
         this.gdata.isShow = false;
-        this.gdata.id = 36;
+        this.gdata.id = GUIDef.GUI_HangUpGUI;
         this.guiRes = new GUIResource("HangUpGUI", true, -1, -1);
         this.gdata.width = guiRes.width;
         this.gdata.height = guiRes.height;
@@ -152,12 +152,12 @@ public class HangUpGUI : IGUI
         }
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(36);
+            Control.guiManager.CloseGUI(GUIDef.GUI_HangUpGUI);
         }
         else if (eventType == 1)
         {
             Control.audioManager.PlaySound("yx_ui_dianji", 0f, 0f);
-            Control.guiManager.CloseGUI(36);
+            Control.guiManager.CloseGUI(GUIDef.GUI_HangUpGUI);
             // The window is closed before AI control starts. The 20f argument is passed to
             // StartAiControl as is.
             PlayerManager.playerState.StartAiControl(20f, null);

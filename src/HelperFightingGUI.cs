@@ -57,7 +57,7 @@ public class HelperFightingGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = 1106;
+        gdata.id = GUIDef.GUI_HelperFightingGUI;
 
         guiRes = new GUIResource("HelperFightingGUI", true, -1, -1);
         gdata.width = guiRes.width;
@@ -274,7 +274,7 @@ public class HelperFightingGUI : IGUI
         Control.audioManager.PlaySound("yx_ui_dianji", 0, 0);
         // The popup closes before the chosen action runs, so every branch below opens its own
         // window or tip on top.
-        Control.guiManager.CloseGUI(1106);
+        Control.guiManager.CloseGUI(GUIDef.GUI_HelperFightingGUI);
 
         if (eventType == BtnEvent.CloseGUI)
         {

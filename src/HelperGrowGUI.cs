@@ -54,7 +54,7 @@ public class HelperGrowGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1103;
+        gdata.id = GUIDef.GUI_HelperGrowGUI;
         guiRes = new GUIResource("HelperGrowGUI", true, 0, 0);
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;
@@ -279,7 +279,7 @@ public class HelperGrowGUI : IGUI
                         Control.fightGUI.SwitchModule(zhuShous[j].kaifangMol.id);
                         // Opening the target module closes the whole helper window (id 1101),
                         // which frees this panel, so the loop must stop here.
-                        Control.guiManager.CloseGUI(1101);
+                        Control.guiManager.CloseGUI(GUIDef.GUI_HelperMainGUI);
                         return;
                     }
 
@@ -327,7 +327,7 @@ public class HelperGrowGUI : IGUI
         }
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(1103);
+            Control.guiManager.CloseGUI(GUIDef.GUI_HelperGrowGUI);
             return;
         }
         else if (eventType == 1)

@@ -224,7 +224,7 @@ public class HelperMainGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1101;
+        gdata.id = GUIDef.GUI_HelperMainGUI;
         gdata.isShowBlack = true;
         guiRes = new GUIResource("HelperMainGUI", true, -1, -1);
         gdata.width = guiRes.width;
@@ -336,7 +336,7 @@ public class HelperMainGUI : IGUI
         }
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(1101);
+            Control.guiManager.CloseGUI(GUIDef.GUI_HelperMainGUI);
             return;
         }
         else if (eventType == 1)

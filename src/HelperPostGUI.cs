@@ -23,7 +23,7 @@ public class HelperPostGUI : IGUI {
     public void Init() {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1102;
+        gdata.id = GUIDef.GUI_HelperPostGUI;
         guiRes = new GUIResource("HelperPostGUI");
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

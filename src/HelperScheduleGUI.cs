@@ -28,7 +28,7 @@ public class HelperScheduleGUI : IGUI {
     public void Init() {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1104;
+        gdata.id = GUIDef.GUI_HelperScheduleGUI;
         guiRes = new GUIResource("HelperScheduleGUI");
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;
@@ -127,7 +127,7 @@ public class HelperScheduleGUI : IGUI {
                         if (MyGUI.Button(new Rect(guiRes.rects[40].x + TEMP_X, guiRes.rects[40].y + TEMP_Y
                             , guiRes.rects[40].width, guiRes.rects[40].height), "前往", CommonStyle.buttonStyle) && sliderControl1.IsClick) {
                             Control.fightGUI.SwitchModule(todayScheduleps[i].kaifangMol.id);
-                            Control.guiManager.CloseGUI(1101);
+                            Control.guiManager.CloseGUI(GUIDef.GUI_HelperMainGUI);
                             // The helper main window (1101) has just been closed and this panel
                             // freed, so drawing stops at once instead of touching freed resources.
                             GUI.EndGroup();

@@ -20,7 +20,7 @@ public class HelperWeekDetailGUI : IGUI {
     public void Init() {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1107;
+        gdata.id = GUIDef.GUI_HelperWeekDetailGUI;
         // The popup takes its size and position from its own resource. Clicks outside this rect
         // close it, in Action.
         guiRes = new GUIResource("HelperWeekDetailGUI", true, -1, -1);
@@ -107,7 +107,7 @@ public class HelperWeekDetailGUI : IGUI {
             Control.audioManager.PlaySound("yx_ui_dianji", 0f, 0f);
             if (eventType == 0) {
                 Debuger.Log("关闭界面");
-                Control.guiManager.CloseGUI(1107);
+                Control.guiManager.CloseGUI(GUIDef.GUI_HelperWeekDetailGUI);
             }
         }
     }

@@ -38,7 +38,7 @@ public class HelperWeekGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 1105;
+		this.gdata.id = GUIDef.GUI_HelperWeekGUI;
 		this.guiRes = new GUIResource("HelperWeekGUI", true, 0, 0);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;

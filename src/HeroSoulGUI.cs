@@ -136,7 +136,7 @@ public class HeroSoulGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = 501;
+        gdata.id = GUIDef.GUI_HeroSoulGUI;
 
         guiRes1 = new GUIResource("HeroSoulGUI_1");
 

@@ -114,11 +114,11 @@ public class HeroSoulManager
         if (isInit && isReq)
         {
             //已经收到过武魂数据了，可以直接打开界面
-            if (Control.guiManager.FindGUI(501) != null)
+            if (Control.guiManager.FindGUI(GUIDef.GUI_HeroSoulGUI) != null)
             {
                 // Window 501 is closed before opening a new HeroSoulGUI, so there is only one
                 // instance instead of two stacked ones.
-                Control.guiManager.CloseGUI(501);
+                Control.guiManager.CloseGUI(GUIDef.GUI_HeroSoulGUI);
             }
 
             Control.guiManager.OpenGUI(new HeroSoulGUI());
@@ -284,9 +284,9 @@ public class HeroSoulManager
                         }
                     }
 
-                    if (Control.guiManager.FindGUI(501) != null)
+                    if (Control.guiManager.FindGUI(GUIDef.GUI_HeroSoulGUI) != null)
                     {
-                        Control.guiManager.CloseGUI(501);
+                        Control.guiManager.CloseGUI(GUIDef.GUI_HeroSoulGUI);
                     }
 
                     //数据初始化完毕，可以打开武魂系统界面
@@ -464,7 +464,7 @@ public class HeroSoulManager
                     }
 
                     //刷新界面
-                    IGUI gui = Control.guiManager.FindGUI(501);
+                    IGUI gui = Control.guiManager.FindGUI(GUIDef.GUI_HeroSoulGUI);
 
                     // The refresh runs only when window 501 is open, and it casts that window to
                     // HeroSoulGUI.

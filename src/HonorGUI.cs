@@ -29,7 +29,7 @@ public class HonorGUI : IGUI
         guiRes = new GUIResource("HonorGUI", true);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 701;
+        guiData.id = GUIDef.GUI_HonorGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

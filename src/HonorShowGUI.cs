@@ -36,7 +36,7 @@ public class HonorShowGUI : IGUI
         guiRes = new GUIResource("HonorShowGUI", true);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 702;
+        guiData.id = GUIDef.GUI_HonorShowGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -24,7 +24,7 @@ public class HordeChooseGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 1255;
+		gdata.id = GUIDef.GUI_HordeChooseGUI;
 		
 		guiRes = new GUIResource("HordeChooseGUI", true , -1, -1);
 		
@@ -143,7 +143,7 @@ public class HordeChooseGUI : IGUI
 		{
 			// The id must match gdata.id set in Init, 1255, or the close request targets another
 			// window.
-			Control.guiManager.CloseGUI(1255);
+			Control.guiManager.CloseGUI(GUIDef.GUI_HordeChooseGUI);
 		}else if(eventType == 2){//暗组
 			// The faction id sent is 2 for event 2 and 1 for event 3.
 			Control.hordeManager.HandleJoinHorde(true , 2, null);

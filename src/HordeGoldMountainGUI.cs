@@ -24,7 +24,7 @@ public class HordeGoldMountainGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 1258;
+		gdata.id = GUIDef.GUI_HordeGoldMountainGUI;
 		
 		guiRes = new GUIResource("HordeGoldMountainGUI", true , -1 , -1);
 		
@@ -135,7 +135,7 @@ public class HordeGoldMountainGUI : IGUI
 		if(eventType == 0)//GUI关闭
 		{
 			// The id must match the 1258 set in Init.
-			Control.guiManager.CloseGUI(1258);
+			Control.guiManager.CloseGUI(GUIDef.GUI_HordeGoldMountainGUI);
 		}
 	}
 	

@@ -213,7 +213,7 @@ public class HordeMainGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 1251;
+		gdata.id = GUIDef.GUI_HordeMainGUI;
 		
 		guiRes = new GUIResource("HordeMainGUI", true , -1 , -1);
 		
@@ -321,7 +321,7 @@ public class HordeMainGUI : IGUI
 		
 		if(eventType == 0)//GUI关闭
 		{
-			Control.guiManager.CloseGUI(1251);
+			Control.guiManager.CloseGUI(GUIDef.GUI_HordeMainGUI);
 		}
 		else if(eventType == 1)//标签改变
 		{

@@ -293,7 +293,7 @@ public class HordeManager
 				}
 				// The overview is refreshed only if the main faction window and its overview page
 				// are open.
-				HordeMainGUI m = (HordeMainGUI)Control.guiManager.FindGUI(1251);
+				HordeMainGUI m = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
 				if (m != null && m.hordeOverViewGUI != null)
 				{
 					m.hordeOverViewGUI.RefreshData();
@@ -364,7 +364,7 @@ public class HordeManager
 				{
 					PlayerManager.playerState.Draw.ModifyProfessionCamp(PlayerManager.player.bCamp, string.Empty);
 				}
-				HordeChooseGUI choose = (HordeChooseGUI)Control.guiManager.FindGUI(1255);
+				HordeChooseGUI choose = (HordeChooseGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeChooseGUI);
 				if (choose != null)
 				{
 					Control.guiManager.CloseGUI(choose);
@@ -424,7 +424,7 @@ public class HordeManager
 					int leftDays = reMsg.GetInt();
 					Debuger.Log("提升忠诚等级剩余天数: " + leftDays);
 					Debuger.Log("转入的阵营: " + hordeID);
-					HordeOverViewGUI overView = (HordeOverViewGUI)Control.guiManager.FindGUI(1254);
+					HordeOverViewGUI overView = (HordeOverViewGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeOverViewGUI);
 					if (overView != null)
 					{
 						// The player's entry in the old faction's leader list is marked -1. This
@@ -449,7 +449,7 @@ public class HordeManager
 					PlayerManager.player.bCamp = (byte)hordeID;
 					// Diamonds are reduced locally by the amount the server reports.
 					PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -diamondValue, 1);
-					HordeMainGUI m = (HordeMainGUI)Control.guiManager.FindGUI(1251);
+					HordeMainGUI m = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
 					// A transfer resets join days to 0 and loyalty level to 1 in the overview.
 					if (m != null && m.hordeOverViewGUI != null)
 					{
@@ -599,7 +599,7 @@ public class HordeManager
 			{
 				case 0:
 					int playerId = reMsg.GetInt();
-					HordeVoteGUI v = (HordeVoteGUI)Control.guiManager.FindGUI(1256);
+					HordeVoteGUI v = (HordeVoteGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeVoteGUI);
 					if (v != null)
 					{
 						// Flag 1 marks the vote as cast in the open window. Without candidates,
@@ -666,7 +666,7 @@ public class HordeManager
 			switch (result)
 			{
 				case 0:
-					HordeMainGUI h = (HordeMainGUI)Control.guiManager.FindGUI(1251);
+					HordeMainGUI h = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
 					// Only if the faction main window is still open does its welfare page receive
 					// the rest of the reply.
 					if (h != null && h.hordeWelfareGUI != null)
@@ -711,7 +711,7 @@ public class HordeManager
 				case 0:
 					// The treasury data is parsed only if the treasury window is open. Otherwise
 					// the reply is ignored.
-					HordeTreasureGUI t = (HordeTreasureGUI)Control.guiManager.FindGUI(1257);
+					HordeTreasureGUI t = (HordeTreasureGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeTreasureGUI);
 					if (t != null)
 					{
 						t.InitData(reMsg);
@@ -769,7 +769,7 @@ public class HordeManager
 					// with confirm 50 ends at 0 rather than -20.
 					PlayerManager.player.iRongYu -= confirm;
 					PlayerManager.player.iRongYu = Mathf.Clamp(PlayerManager.player.iRongYu, 0, PlayerManager.player.iMaxRongYu);
-					HordeTreasureGUI h = (HordeTreasureGUI)Control.guiManager.FindGUI(1257);
+					HordeTreasureGUI h = (HordeTreasureGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeTreasureGUI);
 					if (h != null)
 					{
 						h.hordeTreasure.costRongyu = cost;
@@ -871,7 +871,7 @@ public class HordeManager
 				case 0:
 					// Only if the faction main window is still open does its activity page parse
 					// the rest of the reply.
-					HordeMainGUI h = (HordeMainGUI)Control.guiManager.FindGUI(1251);
+					HordeMainGUI h = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
 					if (h != null && h.hordeActivityGUI != null)
 					{
 						h.hordeActivityGUI.InitData(reMsg);

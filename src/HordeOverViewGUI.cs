@@ -73,7 +73,7 @@ public class HordeOverViewGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 1254;
+		gdata.id = GUIDef.GUI_HordeOverViewGUI;
 		guiRes = new GUIResource("HordeOverViewGUI", true, 0, 0);
 		gdata.width = guiRes.width;
 		gdata.height = guiRes.height;
@@ -717,7 +717,7 @@ public class HordeOverViewGUI : IGUI
 		Control.audioManager.PlaySound("yx_ui_dianji");
 		if (eventType == 0)	//关闭按钮
 		{
-			Control.guiManager.CloseGUI(1101);
+			Control.guiManager.CloseGUI(GUIDef.GUI_HelperMainGUI);
 		}
 		else if (eventType == 1)	//绘制问题和绘制问题图标
 		{

@@ -45,7 +45,7 @@ public class HordeTreasureGUI:IGUI
 	{
 		this.gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 1257;
+		gdata.id = GUIDef.GUI_HordeTreasureGUI;
 		guiRes = new GUIResource("HordeTreasureGUI", true, -1, -1);
 		
 		gdata.width = guiRes.width;
@@ -298,7 +298,7 @@ public class HordeTreasureGUI:IGUI
 			return;
 		Control.audioManager.PlaySound("yx_ui_dianji",0.0f, 0.0f);
 		if (eventType == 0){
-			Control.guiManager.CloseGUI(1257);
+			Control.guiManager.CloseGUI(GUIDef.GUI_HordeTreasureGUI);
 			return;
 		}
 		if (eventType == 1){

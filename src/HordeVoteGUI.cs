@@ -26,7 +26,7 @@ public class HordeVoteGUI:IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 1256;
+		this.gdata.id = GUIDef.GUI_HordeVoteGUI;
 
 		guiRes = new GUIResource("HordeVoteGUI",true, -1, -1);
 		this.gdata.width = guiRes.width;
@@ -228,7 +228,7 @@ public class HordeVoteGUI:IGUI
 		if (!gdata.isFocus || !Control.inputManager.GetState())
 			return;
 		if (eventType == 0){
-			Control.guiManager.CloseGUI(1256);
+			Control.guiManager.CloseGUI(GUIDef.GUI_HordeVoteGUI);
 			return;
 		}
 		if (eventType == 1){

@@ -37,7 +37,7 @@ public class KuaFuEntranceGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 33;
+		gdata.id = GUIDef.GUI_KuaFuEntranceGUI;
 		guiRes = new GUIResource("KuaFuEntranceGUI", true, -1, -1);
 
 		gdata.x = (int)guiRes.ox;
@@ -466,7 +466,7 @@ public class KuaFuEntranceGUI : IGUI
 		switch (eventType)
 		{
 			case 0:
-			Control.guiManager.CloseGUI(33);
+			Control.guiManager.CloseGUI(GUIDef.GUI_KuaFuEntranceGUI);
 			return;
 			case 4:
 			// The first click on an icon selects it. A second click on the same icon acts on

@@ -30,7 +30,7 @@ public class LuckyLogGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 605;
+		gdata.id = GUIDef.GUI_LuckyLogGUI;
 		guiRes = new GUIResource("LuckyLogGUI", true, -1, -1);
 		
 		gdata.x = (int)guiRes.ox;
@@ -189,7 +189,7 @@ public class LuckyLogGUI : IGUI
 		switch (eventType)
 		{
 		case 0:
-			Control.guiManager.CloseGUI(605);
+			Control.guiManager.CloseGUI(GUIDef.GUI_LuckyLogGUI);
 			break;
 		}
 	}

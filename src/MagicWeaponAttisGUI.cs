@@ -43,7 +43,7 @@ public class MagicWeaponAttisGUI : IGUI
         guiRes = new GUIResource("MagicWeaponAttisGUI", true, -1, -1);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 652;
+        guiData.id = GUIDef.GUI_MagicWeaponAttisGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -55,7 +55,7 @@ public class MagicWeaponGUI : IGUI
       
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 651;
+        guiData.id = GUIDef.GUI_MagicWeaponGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

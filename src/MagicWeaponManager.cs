@@ -619,7 +619,7 @@ public class MagicWeaponManager : MonoBehaviour {
 			
 			// The panel is told a result arrived before rs is checked, so it is released on
 			// failures too.
-			BaGuaFuBenGUI diu = (BaGuaFuBenGUI)Control.guiManager.FindGUI(654);
+			BaGuaFuBenGUI diu = (BaGuaFuBenGUI)Control.guiManager.FindGUI(GUIDef.GUI_BaGuaFuBenGUI);
 			if (diu != null)
 				diu.AlreadyGetResult();
 

@@ -25,7 +25,7 @@ public class MagicWeaponSwitchGUI : IGUI
         guiRes = new GUIResource("MagicWeaponSwitchGUI",true);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 653;
+        guiData.id = GUIDef.GUI_MagicWeaponSwitchGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -53,7 +53,7 @@ public class MapGUI : IGUI
     public void Init()
     {
 		gdata = new GuiData();
-        gdata.id = 1351;
+        gdata.id = GUIDef.GUI_MapGUI;
         gdata.isShow = false;
         gdata.isShowBlack = true;
         guiRes = new GUIResource("MapGUI", true);
@@ -422,7 +422,7 @@ public class MapGUI : IGUI
                 break;
 			case EGuiEvent.Event1:
 	                // Closes this window by its id (1351, set in Init) before PilotGUI opens.
-	                Control.guiManager.CloseGUI(1351);
+	                Control.guiManager.CloseGUI(GUIDef.GUI_MapGUI);
 	                Control.guiManager.OpenGUI(new PilotGUI(0, 0));
 				break;
             case EGuiEvent.Event2:

@@ -36,7 +36,7 @@ public class MatchTreeGUI :
 		guiRes = new GUIResource("MatchTreeGUI", true);
 		guiData = new GuiData();
 		guiData.isShow = false;
-		guiData.id = 1311;
+		guiData.id = GUIDef.GUI_MatchTreeGUI;
 		guiData.x = (int)guiRes.ox;
 		guiData.y = (int)guiRes.oy;
 		guiData.width = guiRes.width;

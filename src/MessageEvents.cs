@@ -32,7 +32,7 @@ public class MessageEvents : IMessageEvent
 			return;
 		}
 		// Closes the "正在连接服务器..." tip of the server windows so they take clicks again.
-		Control.guiManager.CloseGUI(11);
+		Control.guiManager.CloseGUI(GUIDef.GUI_TipsInfoGUI);
 		Control.isLoginReturn = false;
 		Tip("连接服务器失败，请稍后再试！");
 	}
@@ -59,7 +59,7 @@ public class MessageEvents : IMessageEvent
 		else
 		{
 			Control.netManager.CloseConnect();
-			Control.guiManager.CloseGUI(11);
+			Control.guiManager.CloseGUI(GUIDef.GUI_TipsInfoGUI);
 			Tip(state == MessageHandler.RET_ERROR ? "服务器已满或正在维护，请选择其他服务器！" : "进入服务器失败，服务器错误！（错误码：" + state + "）");
 		}
 	}
@@ -151,7 +151,7 @@ public class MessageEvents : IMessageEvent
 	{
 		if (state == MessageHandler.RET_SUCCESS)
 		{
-			Control.guiManager.CloseGUI(29);
+			Control.guiManager.CloseGUI(GUIDef.GUI_ActivateAccountGUI);
 			Tip("账号激活成功！");
 			return true;
 		}
@@ -162,7 +162,7 @@ public class MessageEvents : IMessageEvent
 	public void OnRegister(Message msg)
 	{
 		short state = msg.GetShort();
-		UserRegisterGUI registerGUI = Control.guiManager.FindGUI(52) as UserRegisterGUI;
+		UserRegisterGUI registerGUI = Control.guiManager.FindGUI(GUIDef.GUI_UserRegisterGUI) as UserRegisterGUI;
 		if (state == MessageHandler.RET_SUCCESS)
 		{
 			isRegisterSuccess = true;
@@ -193,7 +193,7 @@ public class MessageEvents : IMessageEvent
 		short state = msg.GetShort();
 		if (state == MessageHandler.RET_SUCCESS)
 		{
-			ModifyPasswordGUI gui = Control.guiManager.FindGUI(57) as ModifyPasswordGUI;
+			ModifyPasswordGUI gui = Control.guiManager.FindGUI(GUIDef.GUI_ModifyPasswordGUI) as ModifyPasswordGUI;
 			string[] userAndPwd = gui != null ? gui.GetUserAndPwd() : new string[] { UserLoginGUI.modifyUserName, string.Empty };
 			UserLoginGUI.isModifySuccess = true;
 			Control.guiManager.OpenGUI(new QuestionGUI("密码修改成功！", new SaveAccountAndPwd(SaveAccountAndPwd.EnumSaveAccountType.ModifySave, userAndPwd[0], userAndPwd[1])));
@@ -209,7 +209,7 @@ public class MessageEvents : IMessageEvent
 		short state = msg.GetShort();
 		if (state == MessageHandler.RET_SUCCESS)
 		{
-			Control.guiManager.CloseGUI(69);
+			Control.guiManager.CloseGUI(GUIDef.GUI_FoundPwdByEmailGUI);
 			Tip("密码已发送到您的绑定邮箱，请查收！");
 		}
 		else

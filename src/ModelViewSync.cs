@@ -38,7 +38,7 @@ public class ModelViewSync : BornSync
             case 157:
                 {
                     // This panel is looked up inside full-screen GUI 15 as child 157.
-                    FullScreenGUI gui = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                    FullScreenGUI gui = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                     OtherPlayerEquipGUI otherPlayerEquipGUI = null;
                     if (gui != null)
                     {
@@ -52,7 +52,7 @@ public class ModelViewSync : BornSync
                 break;
             case 756:
                 {
-                    PetViwerGUI gui = (PetViwerGUI)Control.guiManager.FindGUI(756);
+                    PetViwerGUI gui = (PetViwerGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetViwerGUI);
 
                     if (gui != null)
                     {
@@ -70,7 +70,7 @@ public class ModelViewSync : BornSync
             case 603:
                 {
                     // Case 603 reaches the lucky store through GUI 602.
-                    StoreBusinessGUI gui = (StoreBusinessGUI)Control.guiManager.FindGUI(602);
+                    StoreBusinessGUI gui = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
                     LuckyStoreGUI luckyStoreGUI = null;
                     if (gui != null)
                     {

@@ -55,7 +55,7 @@ public class ModifyPasswordGUI : IGUI
 		// without a null check except Action and Draw.
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 57;
+		gdata.id = GUIDef.GUI_ModifyPasswordGUI;
 		guiRes = new GUIResource("ModifyPasswordGUI", true, -1, -1);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

@@ -52,7 +52,7 @@ public class MonthCardGUI : IGUI
 		drawFlag = false;
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 963;
+		gdata.id = GUIDef.GUI_MonthCardGUI;
 		guiRes = new GUIResource("MonthCardGUI");
 		gdata.width = guiRes.width;
 		gdata.height = guiRes.height;
@@ -292,7 +292,7 @@ public class MonthCardGUI : IGUI
 	    {
 	        case 0:
 	            Debuger.Log("关闭月卡界面");
-	            Control.guiManager.CloseGUI(963);
+	            Control.guiManager.CloseGUI(GUIDef.GUI_MonthCardGUI);
 	            break;
 	        case 3:
 	            Control.playerManager.HandleRecharge();

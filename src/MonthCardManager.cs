@@ -106,7 +106,7 @@ public class MonthCardManager
                 }
 				// The screen is refreshed only if it is already open. Otherwise the parsed data
 				// waits in monthCardActivity.
-				PayActivityMainGUI mainGui =  Control.guiManager.FindGUI(951) as PayActivityMainGUI;
+				PayActivityMainGUI mainGui =  Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI) as PayActivityMainGUI;
 				if(mainGui != null){
 					mainGui.monthCardGUI.UpdateData();
 				}
@@ -168,7 +168,7 @@ public class MonthCardManager
                 // or not the screen is open.
                 Control.rechargeAwardsManager.Notify(true, null);
 
-				PayActivityMainGUI mainGui =  Control.guiManager.FindGUI(951) as PayActivityMainGUI;
+				PayActivityMainGUI mainGui =  Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI) as PayActivityMainGUI;
 				if(mainGui != null){
 					MonthCardGUI gui = mainGui.monthCardGUI;
 					if(gui != null){
@@ -308,7 +308,7 @@ public class MonthCardManager
                 }
 
 
-				PayActivityMainGUI mainGui =  Control.guiManager.FindGUI(951) as PayActivityMainGUI;
+				PayActivityMainGUI mainGui =  Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI) as PayActivityMainGUI;
 				if(mainGui != null){
 					mainGui.investAtivityGUI.UpdateData();
 				}
@@ -375,7 +375,7 @@ public class MonthCardManager
                     }
                 }
 
-				PayActivityMainGUI mainGui =  Control.guiManager.FindGUI(951) as PayActivityMainGUI;
+				PayActivityMainGUI mainGui =  Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI) as PayActivityMainGUI;
 				if(mainGui != null){
 					InvestAtivityGUI gui = mainGui.investAtivityGUI;
 					// Only the screen's copy of the plan is marked here. If the screen is closed,

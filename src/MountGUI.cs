@@ -81,7 +81,7 @@ public class MountGUI : IGUI {
       
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 1051;
+        guiData.id = GUIDef.GUI_MountGUI;
 		guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

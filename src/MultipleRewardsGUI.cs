@@ -25,7 +25,7 @@ public class MultipleRewardsGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 964;
+		this.gdata.id = GUIDef.GUI_MultipleRewardsGUI;
 		this.guiRes = new GUIResource("MultipleRewardsGUI", true, -1, -1);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
@@ -116,7 +116,7 @@ public class MultipleRewardsGUI : IGUI
 		if (eventType == 0)
 		{
 			Debuger.Log("关闭多倍奖励界面");
-			Control.guiManager.CloseGUI(964);
+			Control.guiManager.CloseGUI(GUIDef.GUI_MultipleRewardsGUI);
 		}
 	}
 

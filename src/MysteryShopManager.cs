@@ -173,7 +173,7 @@ public class MysteryShopManager
                 buyItemList = buyItems;
 
                 // Window 951 may be closed; its slider is updated only if it is open.
-                IGUI gui = Control.guiManager.FindGUI(951);//首充双返主界面                
+                IGUI gui = Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);//首充双返主界面                
                 if (gui != null)
                 {
                     ((PayActivityMainGUI)gui).mysteryShopGUI.UpdateSliderControl();

@@ -121,7 +121,7 @@ public class NPCBusinessGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 601;
+        gdata.id = GUIDef.GUI_NPCBusinessGUI;
         guiRes = new GUIResource("NPCBusinessGUI");
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;
@@ -687,7 +687,7 @@ public class NPCBusinessGUI : IGUI
         // window is touched after it closes.
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(601);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NPCBusinessGUI);
             return;
         }
         switch (eventType)

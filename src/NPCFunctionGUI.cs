@@ -39,7 +39,7 @@ public class NPCFunctionGUI : IGUI
 	public void Init()	
 	{
 		gdata=new GuiData();
-		gdata.id=806;
+		gdata.id=GUIDef.GUI_NPCFunctionGUI;
 		gdata.ForceShowScene=true;
 		guiRes = new GUIResource("NPCFunctionGUI",true,0,0);
 		gdata.x=(int)guiRes.ox;

@@ -590,7 +590,7 @@ public class NoviceGuideManager
             return;
         }
         // GUI ids 106 and 34 are checked directly, apart from the general open-GUI test above.
-        if (Control.guiManager.FindGUI(106) != null || Control.guiManager.FindGUI(34) != null)
+        if (Control.guiManager.FindGUI(GUIDef.GUI_UsePropsGUI) != null || Control.guiManager.FindGUI(GUIDef.GUI_OpenNewSystemGUI) != null)
         {
             return;
         }

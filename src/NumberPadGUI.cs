@@ -37,7 +37,7 @@ public class NumberPadGUI : IGUI
 	{
 		gdata=new GuiData();
 		gdata.isShow=false;
-		gdata.id=12;
+		gdata.id=GUIDef.GUI_NumberPadGUI;
 		guiRes = new GUIResource("NumberPadGUI",true,0,0);
 		gdata.width=guiRes.width;
 		gdata.height=guiRes.height;
@@ -211,7 +211,7 @@ public class NumberPadGUI : IGUI
 		if (eventType == -1)
 		{
 			// 12 is this pad's gdata.id.
-			Control.guiManager.CloseGUI(12);
+			Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
 		}
 		else if (eventType == 0)
 		{
@@ -287,7 +287,7 @@ public class NumberPadGUI : IGUI
 		else if (eventType == 14)//确定
 		{
 			numPadEvent.ProcessOK(iInput);
-			Control.guiManager.CloseGUI(12);
+			Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
 			
 		}
 	}

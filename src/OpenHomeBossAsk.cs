@@ -6,11 +6,11 @@ public class OpenHomeBossAsk : IGUIEvent
     {
         GuildManager.OpenGuildHomeBoss(true, null);
         // Closes GUI 2 after sending the request, without waiting for the server reply.
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 }

@@ -41,7 +41,7 @@ public class OpenNewSystemGUI : IGUI
 	{
 		gdata=new GuiData();
 		gdata.isShow=false;
-		gdata.id=34;
+		gdata.id=GUIDef.GUI_OpenNewSystemGUI;
 		guiRes = new GUIResource("OpenNewSystemGUI",true,0,0);
 		gdata.width=guiRes.width;
 		gdata.height=guiRes.height;

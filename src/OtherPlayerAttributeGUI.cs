@@ -45,7 +45,7 @@ public class OtherPlayerAttributeGUI : IGUI
 
         // GUI id 15 is cast to FullScreenGUI; fullGuiData stays null when it is absent and is
         // still passed to SliderControl.
-        fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+        fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
         sliderRect = guiRes.rects[20];
         if (fullGUI != null && fullGUI.GetGUIData() != null)
         {
@@ -74,7 +74,7 @@ public class OtherPlayerAttributeGUI : IGUI
 		gdata = new GuiData();
 			
 		gdata.isShow = false;	
-		gdata.id = 158;
+		gdata.id = GUIDef.GUI_OtherPlayerAttrGUI;
 		
 		guiRes = new GUIResource("OtherPlayerAttributeGUI", true,startpositionX,startpositionY);	
 		gdata.x = (int)guiRes.ox;

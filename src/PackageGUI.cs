@@ -67,7 +67,7 @@ public class PackageGUI : IGUI
     { 
         gdata = new GuiData();
 		gdata.isShow = false;
-        gdata.id = 101;
+        gdata.id = GUIDef.GUI_PackageGUI;
         guiRes = new GUIResource("PackageGUI", true, startpositionX, startpositionY);
         gdata.x = (Int32)guiRes.ox;
         gdata.y = (Int32)guiRes.oy;
@@ -91,7 +91,7 @@ public class PackageGUI : IGUI
     public void Open()
     {
 		gdata.isShow = true;
-        fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+        fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 
         GuiData fullScreenData = new GuiData();
         Rect fullRect = guiRes.rects[37] ;

@@ -63,8 +63,8 @@ public class PayActivityMainGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        // This id is what CloseGUI(951) refers to.
-        gdata.id = 951;
+        // This id is what CloseGUI(GUIDef.GUI_PayActivityMainGUI) refers to.
+        gdata.id = GUIDef.GUI_PayActivityMainGUI;
         guiRes = new GUIResource("PayActivityMainGUI", true, -1, -1);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;
@@ -942,11 +942,11 @@ public class PayActivityMainGUI : IGUI
         }
         // GUI 11 is closed for every event that passes the check, before the event itself is
         // handled.
-        Control.guiManager.CloseGUI(11);
+        Control.guiManager.CloseGUI(GUIDef.GUI_TipsInfoGUI);
         if (eventType == 0)	//退出
         {
             // 951 is this window's own id, set in the constructor.
-            Control.guiManager.CloseGUI(951);
+            Control.guiManager.CloseGUI(GUIDef.GUI_PayActivityMainGUI);
         }
         else if (eventType == 3)
         {

@@ -109,7 +109,7 @@ public class PetGUI : IGUI
         this.equipmentGuiRes = new GUIResource("PetEquipmentGUI", true, -1, -1);
         this.guiData = new GuiData();
         this.guiData.isShow = false;
-        this.guiData.id = 751;
+        this.guiData.id = GUIDef.GUI_PetGUI;
         this.guiData.x        = (int)this.attrGuiRes.ox;
         this.guiData.y        = (int)this.attrGuiRes.oy;
         this.guiData.width    = this.attrGuiRes.width;

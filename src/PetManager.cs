@@ -651,7 +651,7 @@ public class PetManager
                 {
                     // Looked up again from the GUI manager instead of using the petGUI field, so
                     // this works even when that field is not set.
-                    PetGUI petGUI = (PetGUI)Control.guiManager.FindGUI(751);
+                    PetGUI petGUI = (PetGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetGUI);
                     if (petGUI!=null)
                     {
                         petGUI.SetModel(modelIndex, pet.modelShow);
@@ -971,7 +971,7 @@ public class PetManager
 
                             // Looked up from the GUI manager so an open pet GUI reloads its
                             // resources even when the field is unset.
-                            PetGUI petGUI = (PetGUI)Control.guiManager.FindGUI(751);
+                            PetGUI petGUI = (PetGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetGUI);
                             if (petGUI != null)
                             {
                                 petGUI.LoadPetResource();
@@ -1411,7 +1411,7 @@ public class PetManager
                             allPets.Remove(pet);
                             iCurrPetCount--;
 
-                            PetGUI petGUI = (PetGUI)Control.guiManager.FindGUI(751);
+                            PetGUI petGUI = (PetGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetGUI);
                             if (petGUI != null)
                             {
                                 petGUI.ReleasePet(petGuid);
@@ -2044,7 +2044,7 @@ public class PetManager
                     }
 
                     // GUI 753 is closed whether or not the pets were found.
-                    Control.guiManager.CloseGUI(753);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_PetSynthesisPreviewGUI);
 
                     if (petGUI != null)
                     {

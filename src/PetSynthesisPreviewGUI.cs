@@ -68,7 +68,7 @@ public partial class PetSynthesisPreviewGUI : IGUI
         guiRes = new GUIResource("PetSynthesisPreviewGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 753;
+        guiData.id = GUIDef.GUI_PetSynthesisPreviewGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -84,7 +84,7 @@ public partial class PetViwerGUI : IGUI
         guiRes = new GUIResource("PetViwerGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 756;
+        guiData.id = GUIDef.GUI_PetViwerGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -42,7 +42,7 @@ public class PlayerAttributeGUI : IGUI {
         this.gdata.isShow = true;
         // The full-screen GUI is looked up once and then kept.
         if (this.fullGUI == null) {
-            this.fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+            this.fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
         }
     }
 
@@ -59,7 +59,7 @@ public class PlayerAttributeGUI : IGUI {
     public void Init() {
         this.gdata = new GuiData();
         this.gdata.isShow = false;
-        this.gdata.id = 201;
+        this.gdata.id = GUIDef.GUI_PlayerAttributeGUI;
 
         // The window's position and size come from the main resource. The reputation and title
         // resources are only drawn inside it.

@@ -62,7 +62,7 @@ public class PlayerEquipGUI : IGUI
             // The full-screen host is looked up lazily by id and cached; if it is missing, the
             // model preview is placed without the host's offset and the right-panel switches in
             // GUIEvent do nothing.
-            fullGUI = (FullScreenGUI)(Control.guiManager.FindGUI(15));
+            fullGUI = (FullScreenGUI)(Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI));
         }
         if (fullGUI != null)
         {
@@ -88,7 +88,7 @@ public class PlayerEquipGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 151;
+        gdata.id = GUIDef.GUI_PlayerEquipGUI;
 
         this.guiEquipRes = new GUIResource("PlayerEquipGUI", true, startX, startY);
         gdata.x = (int)this.guiEquipRes.ox; gdata.y = (int)this.guiEquipRes.oy;

@@ -74,7 +74,7 @@ public class PrerogativeActivityManager
 				}
 			}
 			// Window 951 is the paid activity screen; when it is closed the data is only cached.
-			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 			if (payActivityMainGUI != null)
 			{
 				payActivityMainGUI.prerogativeFuBenGUI.UpdateData();
@@ -188,7 +188,7 @@ public class PrerogativeActivityManager
 					this.wulinParyt.partySeats[i] = partySeat;
 				}
 			}
-			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 			if (payActivityMainGUI != null)
 			{
 				payActivityMainGUI.wulinPartyGUI.UpdateData();
@@ -445,7 +445,7 @@ public class PrerogativeActivityManager
 			// this.wulinPartyRecharge.
 			if (typeReturn == 0)
 			{
-				WulinPartyCelebrateGUI wulinPartyCelebrateGUI = (WulinPartyCelebrateGUI)Control.guiManager.FindGUI(1203);
+				WulinPartyCelebrateGUI wulinPartyCelebrateGUI = (WulinPartyCelebrateGUI)Control.guiManager.FindGUI(GUIDef.GUI_PartyCelebrate);
 				if (wulinPartyCelebrateGUI != null && wulinPartyCelebrateGUI.wulinPartyRecharge != null && wulinPartyCelebrateGUI.wulinPartyRecharge.awards != null && wulinPartyCelebrateGUI.wulinPartyRecharge.awards.Length > 0)
 				{
 					for (int j = 0; j < wulinPartyCelebrateGUI.wulinPartyRecharge.awards.Length; j++)
@@ -459,7 +459,7 @@ public class PrerogativeActivityManager
 			}
 			else if (typeReturn == 1)
 			{
-				PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+				PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 				if (payActivityMainGUI != null && payActivityMainGUI.killMonstersGUI != null && payActivityMainGUI.killMonstersGUI.killMonster != null && payActivityMainGUI.killMonstersGUI.killMonster.killMonsterTasks != null && payActivityMainGUI.killMonstersGUI.killMonster.killMonsterTasks.Length > 0)
 				{
 					for (int k = 0; k < payActivityMainGUI.killMonstersGUI.killMonster.killMonsterTasks.Length; k++)
@@ -502,7 +502,7 @@ public class PrerogativeActivityManager
 			}
 			else if (typeReturn == 2)
 			{
-				PayActivityMainGUI payActivityMainGUI2 = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+				PayActivityMainGUI payActivityMainGUI2 = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 				if (payActivityMainGUI2 != null && payActivityMainGUI2.collectionActivityGUI != null && payActivityMainGUI2.collectionActivityGUI.collectionActivity != null && payActivityMainGUI2.collectionActivityGUI.collectionActivity.collections != null && payActivityMainGUI2.collectionActivityGUI.collectionActivity.collections.Length > 0)
 				{
 					for (int m = 0; m < payActivityMainGUI2.collectionActivityGUI.collectionActivity.collections.Length; m++)
@@ -584,7 +584,7 @@ public class PrerogativeActivityManager
 		case 0:
 		{
 			int partyLeftTime = reMsg.GetInt();
-			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 			if (payActivityMainGUI != null)
 			{
 				WulinPartyGUI wulinPartyGUI = payActivityMainGUI.wulinPartyGUI;
@@ -661,7 +661,7 @@ public class PrerogativeActivityManager
 			byte seatPosition = reMsg.GetByte();
 			int roleID2 = reMsg.GetInt();
 			string roleName = reMsg.GetString();
-			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 			if (payActivityMainGUI != null)
 			{
 				WulinPartyGUI wulinPartyGUI = payActivityMainGUI.wulinPartyGUI;
@@ -789,7 +789,7 @@ public class PrerogativeActivityManager
 					this.killMonster.killMonsterTasks[i] = killMonsterTask;
 				}
 			}
-			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 			if (payActivityMainGUI != null)
 			{
 				payActivityMainGUI.killMonstersGUI.UpdateData();
@@ -904,7 +904,7 @@ public class PrerogativeActivityManager
 					this.collectionActivi.collections[i] = collection;
 				}
 			}
-			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 			if (payActivityMainGUI != null)
 			{
 				payActivityMainGUI.collectionActivityGUI.UpdateData();

@@ -29,7 +29,7 @@ public class PrerogativeFuBenGUI : IGUI
 		drawFlag = false;
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 1201;
+		gdata.id = GUIDef.GUI_PrerogativeFuBenGUI;
 		
 		guiRes = new GUIResource("PrerogativeFuBenGUI",true,-1,-1);
 		
@@ -190,7 +190,7 @@ public class PrerogativeFuBenGUI : IGUI
 		Control.audioManager.PlaySound("yx_ui_dianji",0,0);
 		if(eventType == 0)
 		{
-			Control.guiManager.CloseGUI(1201);
+			Control.guiManager.CloseGUI(GUIDef.GUI_PrerogativeFuBenGUI);
 		}
 		else if(eventType == 1)
 		{
@@ -246,7 +246,7 @@ public class LoginPrerogativeFubenQuestion : IGUIEvent
 	public  void ProcessOK()
 	{
 		//打开玩家充值界面
-		Control.guiManager.CloseGUI(1201);
+		Control.guiManager.CloseGUI(GUIDef.GUI_PrerogativeFuBenGUI);
 		Control.playerManager.HandleRecharge();
 		Control.guiManager.CloseGUI();
 	}

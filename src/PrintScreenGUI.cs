@@ -58,7 +58,7 @@ public class PrintScreenGUI : IGUI
 				Control.guiManager.OpenGUI(new ShowInfoGUI(string.Format("保存截图文件夹不存在且创建失败,请在{0}文件夹下手动创建PrintScreen文件夹",strPName), null));
 				// Closes this panel (id 22) because screenshots cannot be saved without the
 				// folder.
-				Control.guiManager.CloseGUI(22);
+				Control.guiManager.CloseGUI(GUIDef.GUI_PrintScreenGUI);
 				
 			}
 		}
@@ -80,7 +80,7 @@ public class PrintScreenGUI : IGUI
 
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 22;
+		gdata.id = GUIDef.GUI_PrintScreenGUI;
 
 		guiRes = new GUIResource("PrintScreenGUI", true, 0,0);
 
@@ -266,7 +266,7 @@ public class PrintScreenGUI : IGUI
 
 		if(eventType == 1)
 		{
-			Control.guiManager.CloseGUI(22);
+			Control.guiManager.CloseGUI(GUIDef.GUI_PrintScreenGUI);
 		}
 		else if(eventType == 2)
 		{

@@ -44,7 +44,7 @@ public class PropsDropInfoGUI : IGUI
 	{
 		gdata = new GuiData ();
 		gdata.isShow = false;
-		gdata.id = 104;
+		gdata.id = GUIDef.GUI_PropsDropInfoGUI;
 
 		guiRes = new GUIResource ("PropsDropInfoGUI", true, 0, 0);
 	
@@ -254,7 +254,7 @@ public class PropsDropInfoGUI : IGUI
 				if (Control.fightGUI.OpenModule (BtnFunc.shangcheng)) {
 					// 判断是否可以打开背包GUI
 					if(Control.sceneManager.SceneLimit(SceneManager.EnumSceneLimitType.OpenPackage)){
-						Control.guiManager.CloseGUI(602);
+						Control.guiManager.CloseGUI(GUIDef.GUI_StoreBusinessGUI);
 						// For shop entries iTargetID is cast to the store type to pick which shop
 						// opens.
 						StoreBusinessGUI sg =new StoreBusinessGUI ((BusinessManager.EnumStoreType)curSelectInfo.iTargetID);

@@ -20,7 +20,7 @@ public class QuabeVelServiceGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 67;
+		gdata.id = GUIDef.GUI_QuabeVelServiceGUI;
 		guiRes = new GUIResource("QuabeVelServiceGUI",true,-1,-1);
 		gdata.width = guiRes.width;
 		gdata.height = guiRes.height;
@@ -130,7 +130,7 @@ public class QuabeVelServiceGUI : IGUI
 		{		
 			// Closing is delegated to the GUI manager by window id 67, matching gdata.id set in
 			// Init.
-			Control.guiManager.CloseGUI(67);
+			Control.guiManager.CloseGUI(GUIDef.GUI_QuabeVelServiceGUI);
 		}
 	}
 

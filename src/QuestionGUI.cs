@@ -59,7 +59,7 @@ public class QuestionGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 2;
+		gdata.id = GUIDef.GUI_QuestionGUI;
 
 		guiRes = new GUIResource("QuestionGUI",
 			  true,-1, -1);

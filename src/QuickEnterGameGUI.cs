@@ -27,7 +27,7 @@ public class QuickEnterGameGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 66;
+		gdata.id = GUIDef.GUI_QuickEnterGameGUI;
 
 		guiRes = new GUIResource("QuickEnterGameGUI",
 			  true,-1, -1);
@@ -148,11 +148,11 @@ public class QuickEnterGameGUI : IGUI
 		
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(66);
+			Control.guiManager.CloseGUI(GUIDef.GUI_QuickEnterGameGUI);
 		}
 		else//进入游戏
 		{
-			Control.guiManager.CloseGUI(66);
+			Control.guiManager.CloseGUI(GUIDef.GUI_QuickEnterGameGUI);
 			// The flag and the stored credentials are set before Register sends. This lets the
 			// login that follows use them. The password is stored unencrypted here, while Register
 			// receives the SimpleEncrypt form.

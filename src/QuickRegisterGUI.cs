@@ -27,7 +27,7 @@ public class QuickRegisterGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 65;
+		gdata.id = GUIDef.GUI_QuickRegisterGUI;
 
 		guiRes = new GUIResource("QuickRegisterGUI",
 			  true,-1, -1);
@@ -160,7 +160,7 @@ public class QuickRegisterGUI : IGUI
 		
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(65);
+			Control.guiManager.CloseGUI(GUIDef.GUI_QuickRegisterGUI);
 		}
 		else if (eventType == 1)//完成注册
 		{
@@ -178,7 +178,7 @@ public class QuickRegisterGUI : IGUI
 			}
 			// Closing by id before opening the next window leaves only one registration step on
 			// screen.
-			Control.guiManager.CloseGUI(65);
+			Control.guiManager.CloseGUI(GUIDef.GUI_QuickRegisterGUI);
 			Control.guiManager.OpenGUI(new QuickEnterGameGUI(strPassword));
 		}
 		else if (eventType == 2)

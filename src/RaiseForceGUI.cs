@@ -39,7 +39,7 @@ public class RaiseForceGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 35;
+		gdata.id = GUIDef.GUI_RaiseForceGUI;
 		
 		guiRes = new GUIResource("RaiseForceGUI", 
 			true,0, 0);
@@ -198,7 +198,7 @@ public class RaiseForceGUI : IGUI
 		
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(35);
+			Control.guiManager.CloseGUI(GUIDef.GUI_RaiseForceGUI);
 		}
 		else if (eventType == 1)	// 装备培养
 		{
@@ -292,12 +292,12 @@ public class JumpToLevel15PianZhang : IGUIEvent{
 
 	}
 	public void ProcessOK(){
-		Control.guiManager.CloseGUI(2);
+		Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
 		
 		//打开证书关卡界面
 		FubenManager.OpenChapterGUI(102);
 	}
 	public void ProcessCancel(){
-		Control.guiManager.CloseGUI(2);
+		Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
 	}
 }

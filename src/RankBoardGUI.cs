@@ -32,7 +32,7 @@ public class RankBoardGUI : IGUI
         guiRes = new GUIResource("RankBoardGUI", true, -1, -1);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 1001;
+        guiData.id = GUIDef.GUI_RankBoardGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -54,7 +54,7 @@ public class RechargeAwardsManager
     public void Reset()
     {
         // Child views of the main activity GUI are freed before the data they display is cleared.
-        IGUI payActivityMainGUI = Control.guiManager.FindGUI(951);
+        IGUI payActivityMainGUI = Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
         if (payActivityMainGUI != null)
         {
             (payActivityMainGUI as PayActivityMainGUI).FreeSonGUI();
@@ -274,7 +274,7 @@ public class RechargeAwardsManager
                     }
                     else
                     {
-                        IGUI payActivityMainGUI = Control.guiManager.FindGUI(951);
+                        IGUI payActivityMainGUI = Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
                         if (payActivityMainGUI != null)
                         {
                             (payActivityMainGUI as PayActivityMainGUI).OpenSonGUI(act.type);

@@ -48,7 +48,7 @@ public class RechargeGUI : IGUI
 	public void Init()
 	{
 		gdata = new GuiData();
-		gdata.id = 1151;
+		gdata.id = GUIDef.GUI_RechargeGUI;
 
 		guiRes = new GUIResource("RechargeGUI", true, -1, -1);
 		gdata.x = (int)guiRes.ox;

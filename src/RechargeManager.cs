@@ -71,9 +71,9 @@ public class RechargeManager
 
 				// Closes any open 1151 GUI before opening RechargeGUI again, so the view is
 				// rebuilt with the new list.
-				if (Control.guiManager.FindGUI(1151) != null)
+				if (Control.guiManager.FindGUI(GUIDef.GUI_RechargeGUI) != null)
 				{
-					Control.guiManager.CloseGUI(1151);
+					Control.guiManager.CloseGUI(GUIDef.GUI_RechargeGUI);
 				}
 
 				Control.guiManager.OpenGUI(new RechargeGUI());

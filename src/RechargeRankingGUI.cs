@@ -54,7 +54,7 @@ public class RechargeRankingGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 961;
+		gdata.id = GUIDef.GUI_RechargeRankingGUI;
 		guiRes = new GUIResource("RechargeRankingGUI",true,0,0);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

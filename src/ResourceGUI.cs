@@ -36,7 +36,7 @@ public class ResourceGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1401;
+        gdata.id = GUIDef.GUI_ResourceGUI;
 
         guiRes = new GUIResource("ResourceGUI", true, 0, 0);
         gdata.x = (int)guiRes.ox;
@@ -276,7 +276,7 @@ public class ResourceGUI : IGUI
         switch (eventType)
         {
             case 0:
-                Control.guiManager.CloseGUI(1401);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ResourceGUI);
                 break;
             case 1:
                 // This check repeats the one in ShowArea, so a download started by any path still

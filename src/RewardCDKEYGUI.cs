@@ -27,7 +27,7 @@ public class RewardCDKEYGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 555;
+        gdata.id = GUIDef.GUI_RewardCDKEYGUI;
 
         guiRes = new GUIResource("RewardCDKEYGUI", true, 0, 0);
         gdata.x = (int)guiRes.ox;

@@ -48,7 +48,7 @@ public class RewardDailySignGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 553;
+        gdata.id = GUIDef.GUI_RewardDailySignGUI;
         this.guiRes = new GUIResource("RewardDailySignGUI", true);
         gdata.x = (int)this.guiRes.ox;
         gdata.y = (int)this.guiRes.oy;

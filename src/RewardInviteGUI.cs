@@ -53,7 +53,7 @@ public class RewardInviteGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 557;
+		gdata.id = GUIDef.GUI_RewardInviteGUI;
 		guiRes = new GUIResource ("RewardInviteGUI", true, 0, 0);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

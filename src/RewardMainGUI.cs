@@ -323,7 +323,7 @@ public class RewardMainGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 552;
+        gdata.id = GUIDef.GUI_RewardMainGUI;
         gdata.isShowBlack = true;
 
         guiRes = new GUIResource("RewardMainGUI", true, -1, -1);
@@ -611,7 +611,7 @@ public class RewardMainGUI : IGUI
             // closes.
             if (rewardDailySignGUI == null || rewardDailySignGUI.CanCloseThisUI() == true)
             {
-                Control.guiManager.CloseGUI(552);
+                Control.guiManager.CloseGUI(GUIDef.GUI_RewardMainGUI);
             }
         }
         else if (eventType == 1)
@@ -705,7 +705,7 @@ public class RewardOnLineGUI : IGUI
         // Init must run before Open, Action, Draw or SetFoucs, because all of them use gdata.
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 556;
+        gdata.id = GUIDef.GUI_RewardOnLineGUI;
 
         guiRes = new GUIResource("RewardOnLineGUI", true, 0, 0);
 

@@ -70,7 +70,7 @@ public class ServerSelectGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = 53;
+        gdata.id = GUIDef.GUI_ServerSelectGUI;
         gdata.isShow = false;
         guiRes = new GUIResource("ServerSelectGUI", true, -1, -1);
 

@@ -33,7 +33,7 @@ public class ServerSelectPostGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 63;
+        gdata.id = GUIDef.GUI_ServerSelectPostGUI;
         guiRes = new GUIResource("ServerSelectPostGUI", true, -1, -1);
 
         gdata.width = guiRes.width;
@@ -163,7 +163,7 @@ public class ServerSelectPostGUI : IGUI
         if (eventType == 0)
         {
             // Closes by id 63, the id given to this window in Init.
-            Control.guiManager.CloseGUI(63);
+            Control.guiManager.CloseGUI(GUIDef.GUI_ServerSelectPostGUI);
         }
     }
 

@@ -92,7 +92,7 @@ public class SocialGUI : IGUI
 
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 901;
+        guiData.id = GUIDef.GUI_SocialGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;
@@ -122,7 +122,7 @@ public class SocialGUI : IGUI
     /// </summary>
     public static void WriteMailToPlayer(int player_id, string player_name,string subject=null)
     {
-        SocialGUI gui = Control.guiManager.FindGUI(901) as SocialGUI;
+        SocialGUI gui = Control.guiManager.FindGUI(GUIDef.GUI_SocialGUI) as SocialGUI;
         if (gui==null)
         {
             gui = new SocialGUI(1);
@@ -1079,11 +1079,11 @@ public class SocialGUI : IGUI
             // An id of -1 is passed with the Apply type, for the clear-all action.
             SocialManager.Del(true, -1, (byte)SocialType.Apply);
             // The argument 2 is passed to CloseGUI here and in ProcessCancel.
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
     private class FlowerNumPadEvent : INumPadEvent
@@ -1113,11 +1113,11 @@ public class SocialGUI : IGUI
                 SocialManager.SendFlower(true,social_body.id,(short)inputNum);
             }
             // The argument 12 is passed to CloseGUI here and in ProcessCancel.
-            Control.guiManager.CloseGUI(12);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(12);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
     }
 }

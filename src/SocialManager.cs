@@ -823,7 +823,7 @@ public static class SocialManager
 			socialBody.friendliness = 1;
 		}
 		ChatSystemManager.HandleLoaclMessage(notice, ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
-		SocialGUI socialGUI = Control.guiManager.FindGUI(901) as SocialGUI;
+		SocialGUI socialGUI = Control.guiManager.FindGUI(GUIDef.GUI_SocialGUI) as SocialGUI;
 		if (socialGUI != null)
 		{
 			socialGUI.OnAddFriendByOther();

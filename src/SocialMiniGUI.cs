@@ -124,7 +124,7 @@ public class SocialMiniGUI : IGUI
         guiRes = new GUIResource("SocialMiniGUI", true);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 902;
+        guiData.id = GUIDef.GUI_SocialMiniGUI;
         guiData.width = guiRes.width;
         guiData.height = guiRes.height;
         // Clamps the window so it stays on screen even when pos is near the right or bottom edge.

@@ -56,7 +56,7 @@ public class StonesComposeGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 153;
+        gdata.id = GUIDef.GUI_StonesComposeGUI;
         guiRes = new GUIResource("StonesComposeGUI", true, startpositionX, startpositionY);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

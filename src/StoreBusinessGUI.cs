@@ -866,7 +866,7 @@ public partial class StoreBusinessGUI : IGUI
 
         if (eventType == (int)GUIEventType.Close)
         {
-            Control.guiManager.CloseGUI(602);
+            Control.guiManager.CloseGUI(GUIDef.GUI_StoreBusinessGUI);
         }
         else if (eventType == (int)GUIEventType.NewFreshBtn)
         {
@@ -897,7 +897,7 @@ public partial class StoreBusinessGUI : IGUI
         {
             if (Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI) != null)
             {
-                Control.guiManager.CloseGUI(602);
+                Control.guiManager.CloseGUI(GUIDef.GUI_StoreBusinessGUI);
             }
             else
             {

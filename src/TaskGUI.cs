@@ -92,7 +92,7 @@ public class TaskGUI : IGUI
         Control.taskManager.activeAwardStr = (Control.taskManager.activeAward + 1) * 100 + "％";
 
         gdata = new GuiData();
-        gdata.id = 801;
+        gdata.id = GUIDef.GUI_TaskGUI;
 
         guiRes_1 = new GUIResource("TaskGUI_1");
         gdata.x = (int)guiRes_1.ox;

@@ -565,7 +565,7 @@ public class TaskManager
     // <直接请求返回刷新>
     private void UpdateTaskGUI()
     {
-        TaskGUI gui = (TaskGUI)Control.guiManager.FindGUI(801);
+        TaskGUI gui = (TaskGUI)Control.guiManager.FindGUI(GUIDef.GUI_TaskGUI);
         if (gui != null)
         {
             gui.UpdateTaskData();
@@ -574,7 +574,7 @@ public class TaskManager
 
     private void UpdateBusinessRewardGUI()
     {
-        BusinessRewardGUI gui = (BusinessRewardGUI)Control.guiManager.FindGUI(802);
+        BusinessRewardGUI gui = (BusinessRewardGUI)Control.guiManager.FindGUI(GUIDef.GUI_BusinessRewardGUI);
         if (gui != null)
         {
             gui.UpdateTaskData();
@@ -583,7 +583,7 @@ public class TaskManager
 
     private void UpdateCampRewardTwoGUI()
     {
-        CampRewardTwoGUI gui = (CampRewardTwoGUI)Control.guiManager.FindGUI(804);
+        CampRewardTwoGUI gui = (CampRewardTwoGUI)Control.guiManager.FindGUI(GUIDef.GUI_CampRewardTwoGUI);
         if (gui != null)
         {
             gui.UpdateTaskData();
@@ -592,7 +592,7 @@ public class TaskManager
 
     private void UpdateCampRewardOneGUI()
     {
-        CampRewardOneGUI gui = (CampRewardOneGUI)Control.guiManager.FindGUI(803);
+        CampRewardOneGUI gui = (CampRewardOneGUI)Control.guiManager.FindGUI(GUIDef.GUI_CampRewardOneGUI);
         if (gui != null)
         {
             gui.UpdateTaskData();

@@ -29,7 +29,7 @@ public class TaskSubmitGoodsGUI : IGUI
 	public void Init()
 	{
 		this.gdata = new GuiData();
-		this.gdata.id = 805;
+		this.gdata.id = GUIDef.GUI_TaskSubmitGoodsGUI;
 		this.guiRes = new GUIResource("TaskSubmitGoodsGUI", true, -1, -1);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

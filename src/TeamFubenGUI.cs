@@ -49,7 +49,7 @@ public class TeamFubenGUI : IGUI
         //父数据初始化;
         gData = new GuiData();
         gData.isShow = false;
-        gData.id = 308;
+        gData.id = GUIDef.GUI_TeamFubenGUI;
         gData.isSingleUI = true;
 
         //GUIResource初始化;
@@ -741,7 +741,7 @@ public class TeamFubenGUI : IGUI
 
             // Award icons are loaded only while the screen is registered. Otherwise
             // LoadCrossingsIcons loads them the next time InitInfo runs.
-            TeamFubenGUI fubenGui = (TeamFubenGUI)Control.guiManager.FindGUI(308);
+            TeamFubenGUI fubenGui = (TeamFubenGUI)Control.guiManager.FindGUI(GUIDef.GUI_TeamFubenGUI);
             if (fubenGui != null)
             {
                 fubenGui.LoadAwardIcon(tempData);

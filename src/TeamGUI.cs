@@ -67,7 +67,7 @@ public class TeamGUI : IGUI
 	{
 		guiData = new GuiData();
 		guiData.isShow = false;
-		guiData.id = 303;
+		guiData.id = GUIDef.GUI_TeamGUI;
 		guiData.isSingleUI = true;
 
 		guiRes = new GUIResource("TeamGUI", true);

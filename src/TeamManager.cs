@@ -856,7 +856,7 @@ public class TeamManager
                 int points = reMsg.GetInt();
                 string dropItemsInfo = reMsg.GetString();
 
-                TeamGUI teamGui = (TeamGUI)Control.guiManager.FindGUI(303);
+                TeamGUI teamGui = (TeamGUI)Control.guiManager.FindGUI(GUIDef.GUI_TeamGUI);
 	            if(teamGui == null)
 	            {
 		            Control.guiManager.CloseAllGUI();

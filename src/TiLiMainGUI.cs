@@ -47,7 +47,7 @@ public class TiLiMainGUI : IGUI {
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 851;
+        gdata.id = GUIDef.GUI_TiLiMainGUI;
         gdata.isShowBlack = true;
 
         guiRes = new GUIResource("TiLiMainGUI", true);
@@ -214,7 +214,7 @@ public class TiLiMainGUI : IGUI {
             return;
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(851);
+            Control.guiManager.CloseGUI(GUIDef.GUI_TiLiMainGUI);
         }
         else if (eventType == 1)
         {

@@ -58,7 +58,7 @@ public class TipsInfoGUI : IGUI
 	{
 		gdata=new GuiData();
         gdata.isShow=false;
-        gdata.id = 11;
+        gdata.id = GUIDef.GUI_TipsInfoGUI;
 		
         strMiddleStyle=new GUIStyle();
         strMiddleStyle.font = CommonFont.commonFont;
@@ -199,7 +199,7 @@ public class TipsInfoGUI : IGUI
 
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(11);
+            Control.guiManager.CloseGUI(GUIDef.GUI_TipsInfoGUI);
         }
     }
 	

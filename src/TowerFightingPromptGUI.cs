@@ -37,7 +37,7 @@ public class TowerFightingPromptGUI : IGUI
 	{
 		gData=new GuiData();
         gData.isShow=false;
-        gData.id = 253;
+        gData.id = GUIDef.GUI_TowerFightingPromptGUI;
         gData.isSingleUI = true;
 		
         guiRes=new GUIResource("TowerFightingPromptGUI",true,-1,-1);

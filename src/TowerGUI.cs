@@ -57,7 +57,7 @@ public class TowerGUI : IGUI
     {
         gData = new GuiData();
         gData.isShow = false;
-        gData.id = 254;
+        gData.id = GUIDef.GUI_TowerGUI;
         gData.isSingleUI = true;
 
         guiRes = new GUIResource("TowerGUI", true, -1, -1);

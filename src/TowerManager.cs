@@ -17,9 +17,9 @@ public class TowerManager
         // any prompt already open.
         if (towerId == -1)
         {
-            if (Control.guiManager.FindGUI(253) != null)
+            if (Control.guiManager.FindGUI(GUIDef.GUI_TowerFightingPromptGUI) != null)
             {
-                Control.guiManager.CloseGUI(253);
+                Control.guiManager.CloseGUI(GUIDef.GUI_TowerFightingPromptGUI);
             }
             Control.guiManager.OpenGUI(new TowerFightingPromptGUI(status));
             return;
@@ -70,7 +70,7 @@ public class TowerManager
                     // The tower data is stored even when the window is closed; an open window is
                     // then refreshed from it.
                     TowerGUI.InitAllTowerInfo(reMsg, result);
-                    TowerGUI towerGui = (TowerGUI)Control.guiManager.FindGUI(254);
+                    TowerGUI towerGui = (TowerGUI)Control.guiManager.FindGUI(GUIDef.GUI_TowerGUI);
                     if (towerGui != null)
                     {
                         towerGui.InitTrialsInfo();

@@ -57,7 +57,7 @@ public class TowerPropBuyGUI : IGUI
     {
         gData = new GuiData();
         gData.isShow = false;
-        gData.id = 255;
+        gData.id = GUIDef.GUI_TowerPropBuyGUI;
         guiRes = new GUIResource("TowerPropBuyGUI", true, -1, -1);
         gData.width = guiRes.width;
         gData.height = guiRes.height;

@@ -47,7 +47,7 @@ public class TrialCarnetGUI : IGUI
     {
         gData = new GuiData();
         gData.isShow = false;
-        gData.id = 258;
+        gData.id = GUIDef.GUI_TrialCarnetGUI;
         guiRes = new GUIResource("TrialCarnetGUI", true, -1, -1);
         gData.width = guiRes.width;
         gData.height = guiRes.height;

@@ -86,7 +86,7 @@ public class TrialsGUI : IGUI
     {
         gData = new GuiData();
         gData.isShow = false;
-        gData.id = 256;
+        gData.id = GUIDef.GUI_TrialsGUI;
         guiRes = new GUIResource("TrialsGUI", true, -1, -1);
         gData.x = (int)guiRes.ox;
         gData.y = (int)guiRes.oy;

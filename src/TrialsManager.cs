@@ -42,7 +42,7 @@ public class TrialsManager
             {
                 case 0:
                     {
-                        TrialsGUI trialsGUI = (TrialsGUI)Control.guiManager.FindGUI(256);
+                        TrialsGUI trialsGUI = (TrialsGUI)Control.guiManager.FindGUI(GUIDef.GUI_TrialsGUI);
                         if (trialsGUI != null)
                         {
                             trialsGUI.InitTrialsTaskData(reMsg, code);

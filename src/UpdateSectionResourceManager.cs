@@ -440,7 +440,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
                 }
 
                 // 下载条形
-                IGUI igui = Control.guiManager.FindGUI(552);
+                IGUI igui = Control.guiManager.FindGUI(GUIDef.GUI_RewardMainGUI);
                 if (igui != null)
                 {
                     ResourceGUI resourceGUI = ((RewardMainGUI)igui).resourceGUI;

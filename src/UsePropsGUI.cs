@@ -36,7 +36,7 @@ public class UsePropsGUI : IGUI  {
     public void Init() {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 106;
+        gdata.id = GUIDef.GUI_UsePropsGUI;
         guiRes = new GUIResource( "UsePropsGUI",true,0,0 );
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

@@ -44,7 +44,7 @@ public class UserLoginGUI : IGUI {
     public void Init() {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 51;
+        gdata.id = GUIDef.GUI_UserLoginGUI;
         guiRes = new GUIResource( "UserLoginGUI",true,-1,-1 );
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

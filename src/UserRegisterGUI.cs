@@ -30,7 +30,7 @@ public class UserRegisterGUI : IGUI {
     public void Init() {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 52;
+        gdata.id = GUIDef.GUI_UserRegisterGUI;
         guiRes = new GUIResource( "UserRegisterGUI",true,-1,-1 );
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

@@ -65,7 +65,7 @@ public class VIPDesGUI : IGUI
         gdata = new GuiData();
         gdata.isShow = false;
         // The same id is passed to CloseGUI in GUIEvent, so both must change together.
-        gdata.id = 551;
+        gdata.id = GUIDef.GUI_VIPDesGUI;
 
         guiRes = new GUIResource("VIPDesGUI", true, -1, -1);
         gdata.x = (int)guiRes.ox;
@@ -540,12 +540,12 @@ public class VIPDesGUI : IGUI
         }
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(551);
+            Control.guiManager.CloseGUI(GUIDef.GUI_VIPDesGUI);
         }
         else if (eventType == 1)
         {
             // The screen closes before the recharge flow starts.
-            Control.guiManager.CloseGUI(551);
+            Control.guiManager.CloseGUI(GUIDef.GUI_VIPDesGUI);
             //充值
             Control.playerManager.HandleRecharge();
         }

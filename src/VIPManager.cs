@@ -104,7 +104,7 @@ public class VIPManager
                             // for refresh.
                             BusinessManager.isNeedUpdateNPCSell = true;
 
-                            VIPDesGUI gui = (VIPDesGUI)Control.guiManager.FindGUI(551);
+                            VIPDesGUI gui = (VIPDesGUI)Control.guiManager.FindGUI(GUIDef.GUI_VIPDesGUI);
                             if (gui != null)
                             {
                                 gui.SetCurShowLevel(iPlayerVIPLevel);

@@ -58,7 +58,7 @@ public class ViewMultipleRewardGUI : IGUI
         gdata = new GuiData();
         gdata.isShow = false;
         // The same id is passed to CloseGUI in GUIEvent.
-        gdata.id = 558;
+        gdata.id = GUIDef.GUI_ViewMultipleRewardGUI;
 
         guiRes = new GUIResource("ViewMultipleRewardGUI", true, 0, 0);
         gdata.width = guiRes.width;
@@ -229,7 +229,7 @@ public class ViewMultipleRewardGUI : IGUI
         // Closing plays no click sound; only View does.
         if (eventType == (int)ViewMultipleRewardGUIEvent.Close)
         {
-            Control.guiManager.CloseGUI(558);
+            Control.guiManager.CloseGUI(GUIDef.GUI_ViewMultipleRewardGUI);
         }
         else if (eventType == (int)ViewMultipleRewardGUIEvent.View)
         {

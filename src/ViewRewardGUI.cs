@@ -25,7 +25,7 @@ public class ViewRewardGUI : IGUI
 	{
 		gdata = new GuiData();		
 		gdata.isShow = false;
-		gdata.id = 559;
+		gdata.id = GUIDef.GUI_ViewRewardGUI;
 		
 		guiRes = new GUIResource("ViewRewardGUI", true, 0, 0);
 		gdata.width = guiRes.width;

@@ -41,7 +41,7 @@ public class WareHouseGUI : IGUI {
 		gdata.isShow = true;
 		// The slider is positioned against the full-screen host's origin when that exists.
 		// Otherwise it uses a fresh GuiData's origin.
-		fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+		fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 		GuiData guiData = new GuiData();
 		if(fullGUI != null && fullGUI.GetGUIData() != null)
 		{
@@ -61,7 +61,7 @@ public class WareHouseGUI : IGUI {
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 102;		
+		gdata.id = GUIDef.GUI_WareHouseGUI;		
 
 		//读取背景UI资源并初始化
 		guiRes = new GUIResource("WareHouseGUI", true, startpositionX, startpositionY);

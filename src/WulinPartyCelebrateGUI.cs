@@ -31,7 +31,7 @@ public class WulinPartyCelebrateGUI : IGUI
 	{
 		this.gdata = new GuiData();		
 		this.gdata.isShow = false;
-		this.gdata.id = 1203;
+		this.gdata.id = GUIDef.GUI_PartyCelebrate;
 		
 		this.guiRes = new GUIResource("WulinPartyCelebrateGUI", true, -1, -1);
 		

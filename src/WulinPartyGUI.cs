@@ -53,7 +53,7 @@ public class WulinPartyGUI : IGUI
         this.drawFlag = false;
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1202;
+        gdata.id = GUIDef.GUI_WulinPartyGUI;
 
 
         guiRes = new GUIResource("WulinPartyGUI", true, -1, -1);
@@ -345,7 +345,7 @@ public class WulinPartyGUI : IGUI
             switch (eventType)
             {
                 case 0:
-                    Control.guiManager.CloseGUI(1202);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_WulinPartyGUI);
                     break;
                 case 1:
                     Control.prerogativeActivityManager.HandleWuLinPartyRecharge(true);

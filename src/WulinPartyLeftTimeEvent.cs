@@ -9,7 +9,7 @@ public class WulinPartyLeftTimeEvent : EventTimer
 
 	public override void Process()
 	{
-		if (Control.guiManager.FindGUI(951) != null)
+		if (Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI) != null)
 		{
 			Control.prerogativeActivityManager.HandleWuLinPartyInit(true);
 		}

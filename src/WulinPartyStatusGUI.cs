@@ -34,7 +34,7 @@ public class WulinPartyStatusGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1204;
+        gdata.id = GUIDef.GUI_WulinPartyStatusGUI;
 
         guiRes = new GUIResource("WulinPartyStatusGUI", true, -1, -1);
 
@@ -150,7 +150,7 @@ public class WulinPartyStatusGUI : IGUI
                 case 0:
                     Debuger.Log("关闭界面");
                     // This id matches gdata.id set in Init.
-                    Control.guiManager.CloseGUI(1204);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_WulinPartyStatusGUI);
                     break;
                 case 1:
                     break;
