@@ -205,8 +205,8 @@ public class ServerFirstChoiceGUI : IGUI
         if (eventType == 0)
         {
             Control.guiManager.CloseAllGUI();
-            // With login disabled the game goes to the logo status instead of reopening the login
-            // screen.
+            // With the channel sign-in (enableLogin) the game goes back to the logo status instead of
+            // reopening its own login screen.
             if (!Config.enableLogin)
             {
                 //退出观察者模式
