@@ -270,16 +270,16 @@ public class HordeWelfareGUI : IGUI
             hordeWelfare = new HordeManager.HordeWelfare[count];
             for (int i = 0; i < count; i++)
             {
-                HordeManager.HordeWelfare temp = new HordeManager.HordeWelfare();
-                temp.id = reMsg.GetInt();
-                temp.name = reMsg.GetString();
-                temp.icon_file = reMsg.GetString();
-                temp.desc = reMsg.GetString();
-                temp.context = reMsg.GetString();
-                temp.xuqiu_dengji = reMsg.GetShort();
-                temp.xuqiu_zhongcheng = reMsg.GetShort();
-                temp.npcID = reMsg.GetInt();//npcID
-                hordeWelfare[i] = temp;
+                HordeManager.HordeWelfare welfare = new HordeManager.HordeWelfare();
+                welfare.id = reMsg.GetInt();
+                welfare.name = reMsg.GetString();
+                welfare.icon_file = reMsg.GetString();
+                welfare.desc = reMsg.GetString();
+                welfare.context = reMsg.GetString();
+                welfare.xuqiu_dengji = reMsg.GetShort();
+                welfare.xuqiu_zhongcheng = reMsg.GetShort();
+                welfare.npcID = reMsg.GetInt();//npcID
+                hordeWelfare[i] = welfare;
             }
             totalHeight = hordeWelfare.Length * guiRes.rects[(int)Rects.R48].height;
         }

@@ -156,7 +156,7 @@ public class PlayerState : MilitaryState
         float minDist = 400.0f;
         // When targetType is 1, actors whose type is 1 are skipped; otherwise only those with type
         // 1 are kept. Type 0 is always skipped, and targetType 4 does no search.
-        bool flag = targetType == 1 ? true : false;
+        bool targetTypeIsOne = targetType == 1 ? true : false;
 
         if (targetType != 4)
         {
@@ -178,7 +178,7 @@ public class PlayerState : MilitaryState
 
                 if (type == 0)
                     continue;
-                if (flag == (type == 1))
+                if (targetTypeIsOne == (type == 1))
                     continue;
 
                 float degree = 500;

@@ -39,9 +39,9 @@ public class QuickEnterGameGUI : IGUI
 		// The account is built once per Init: "yyMMdd" date, then one letter, then a number in the
 		// 1000–9998 range. For example, the date part followed by "K" and "4821".
 		strAccount = System.DateTime.Now.ToString("yyMMdd");
-		string[] str = new string[]{"A","B","C","D","E","F","G","H","J","K","L","M","N","P","Q","R","S","T","U","V","W","X","Y","Z"};
+		string[] letters = new string[]{"A","B","C","D","E","F","G","H","J","K","L","M","N","P","Q","R","S","T","U","V","W","X","Y","Z"};
 		int iIndex = UnityEngine.Random.Range(0,23);
-		strAccount += str[iIndex];
+		strAccount += letters[iIndex];
 		strAccount += UnityEngine.Random.Range(1000,9999);
 		
 	}

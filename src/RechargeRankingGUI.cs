@@ -64,16 +64,16 @@ public class RechargeRankingGUI : IGUI
 		// Key 10 picks this activity. The sideHeight sum is one row per suit across all packs.
 		if(Control.rechargeAwardsManager.acts.TryGetValue(10,out act))
 		{
-			int tempX = 0;
+			int suitCount = 0;
 
 			if(act.packs != null)
 			{
 				actTimeDes = string.Format("<color={0}>活动时间：</color><color={1}>{2}至{3}</color>",CommonText.strTextColors[4],CommonText.strTextColors[1],act.start_time,act.end_time);
 				foreach(Pack item in act.packs)
 				{
-					tempX += item.suits.Count;
+					suitCount += item.suits.Count;
 				}
-				sideHeight = tempX * guiRes.rects[10].height;
+				sideHeight = suitCount * guiRes.rects[10].height;
 			}
 			else
 			{
@@ -178,35 +178,35 @@ public class RechargeRankingGUI : IGUI
 
 		if(act.packs != null)
 		{
-			float tempY = 0f;
+			float rowY = 0f;
 
 			for(int i = 0; i < act.packs.Length; i++)
 			{
 				for(int j = 0; j < act.packs[i].suits.Count; j++)
 				{
-					Graphics.DrawTextureWithPixBorder(new Rect(0,0 + tempY,guiRes.rects[10].width,guiRes.rects[10].height),guiRes.images[15],10);
+					Graphics.DrawTextureWithPixBorder(new Rect(0,0 + rowY,guiRes.rects[10].width,guiRes.rects[10].height),guiRes.images[15],10);
 		
 					// A pack with several suits numbers each one from 1 as an option.
 					if(act.packs[i].suits.Count > 1)
 					{
-						GUI.Label(new Rect(rect_2.x,rect_2.y + tempY,rect_2.width,rect_2.height),act.packs[i].name + "<color=lime>[可选套餐" + (j + 1) + "]</color>",CommonText.str22leftStyles[10]);
+						GUI.Label(new Rect(rect_2.x,rect_2.y + rowY,rect_2.width,rect_2.height),act.packs[i].name + "<color=lime>[可选套餐" + (j + 1) + "]</color>",CommonText.str22leftStyles[10]);
 					}
 					else
 					{
-						GUI.Label(new Rect(rect_2.x,rect_2.y + tempY,rect_2.width,rect_2.height),act.packs[i].name,CommonText.str22leftStyles[10]);
+						GUI.Label(new Rect(rect_2.x,rect_2.y + rowY,rect_2.width,rect_2.height),act.packs[i].name,CommonText.str22leftStyles[10]);
 					}
 
-					int tempIndex = 0;
+					int prizeColumnStart = 0;
 					
 					if(act.packs[i].suits[j].pas != null)
 					{
 						for(int k = 0; k < act.packs[i].suits[j].pas.Length; k++)
 						{
-							Rect tempRect = new Rect(rect_1.x + k * widthSpace, rect_1.y + tempY, rect_1.width,rect_1.height);
+							Rect itemRect = new Rect(rect_1.x + k * widthSpace, rect_1.y + rowY, rect_1.width,rect_1.height);
 
-							Graphics.DrawRewardInfo(tempRect,act.packs[i].suits[j].pas[k],false);
+							Graphics.DrawRewardInfo(itemRect,act.packs[i].suits[j].pas[k],false);
 
-							if(GUI.Button(tempRect,string.Empty,CommonStyle.rectEmptyButtonStyle))
+							if(GUI.Button(itemRect,string.Empty,CommonStyle.rectEmptyButtonStyle))
 							{
 								// IsClick filters out presses that were part of a drag on the
 								// scroll list.
@@ -220,18 +220,18 @@ public class RechargeRankingGUI : IGUI
 						}
 						// Prizes continue on the same row after the items, so their column index
 						// starts after the pas count.
-						tempIndex = act.packs[i].suits[j].pas.Length;
+						prizeColumnStart = act.packs[i].suits[j].pas.Length;
 					}
 					
 					if(act.packs[i].suits[j].prizes != null)
 					{
 						for(int k = 0; k < act.packs[i].suits[j].prizes.Length; k++)
 						{
-							Rect tempRectA = new Rect(rect_1.x + (tempIndex + k) * widthSpace, rect_1.y + tempY, rect_1.width,rect_1.height);
+							Rect prizeRect = new Rect(rect_1.x + (prizeColumnStart + k) * widthSpace, rect_1.y + rowY, rect_1.width,rect_1.height);
 
-							Graphics.DrawRewardInfo(tempRectA,act.packs[i].suits[j].prizes[k],false);
+							Graphics.DrawRewardInfo(prizeRect,act.packs[i].suits[j].prizes[k],false);
 
-							if(GUI.Button(tempRectA,string.Empty,CommonStyle.rectEmptyButtonStyle))
+							if(GUI.Button(prizeRect,string.Empty,CommonStyle.rectEmptyButtonStyle))
 							{
 								if(sliderControl.IsClick)
 								{
@@ -243,7 +243,7 @@ public class RechargeRankingGUI : IGUI
 						}
 					}
 
-					tempY += heightSpace;
+					rowY += heightSpace;
 				}
 			}
 		}

@@ -70,8 +70,8 @@ public class ViewMultipleRewardGUI : IGUI
         //关闭窗口的点击区域
         rectCloseWindow = new Rect(gdata.x, gdata.y, gdata.width, gdata.height);
         
-        Rect rectTemp = new Rect(gdata.x + guiRes.rects[12].x, gdata.y + guiRes.rects[12].y, guiRes.rects[12].width, guiRes.rects[12].height);
-        sliderControl = new SliderControl(rectTemp, Control.inputManager, null);
+        Rect sliderRect = new Rect(gdata.x + guiRes.rects[12].x, gdata.y + guiRes.rects[12].y, guiRes.rects[12].width, guiRes.rects[12].height);
+        sliderControl = new SliderControl(sliderRect, Control.inputManager, null);
 
         if (showReward != null && showReward.Length > 0)
         {
