@@ -151,18 +151,18 @@ public class BusinessManager
 		}
 		string text = null;
 		// The first short of every reply is the status: 0 succeeds, negative values are errors.
-		short @short = reMsg.GetShort();
-		switch (@short)
+		short result = reMsg.GetShort();
+		switch (result)
 		{
 		case 0:
 		{
 			isNeedUpdateNPCSell = false;
 			CurShopID = reMsg.GetInt();
-			short short2 = reMsg.GetShort();
-			if (short2 > 0)
+			short sellCount = reMsg.GetShort();
+			if (sellCount > 0)
 			{
 				NPCSellList = new List<Props>();
-				for (int i = 0; i < short2; i++)
+				for (int i = 0; i < sellCount; i++)
 				{
 					Props props = new Props();
 					props.businessAttr = new Props.BusinessAttr();
@@ -173,14 +173,14 @@ public class BusinessManager
 					props.strName = reMsg.GetString();
 					props.iQuality = reMsg.GetByte();
 					props.iPlayerLevel = reMsg.GetShort();
-					short short3 = reMsg.GetShort();
-					if (short3 > 0)
+					short professionCount = reMsg.GetShort();
+					if (professionCount > 0)
 					{
-						props.aProfessionTypes = new int[short3];
-						for (int j = 0; j < short3; j++)
+						props.aProfessionTypes = new int[professionCount];
+						for (int j = 0; j < professionCount; j++)
 						{
-							int @int = reMsg.GetInt();
-							props.aProfessionTypes[j] = @int;
+							int professionType = reMsg.GetInt();
+							props.aProfessionTypes[j] = professionType;
 						}
 					}
 					props.strDes = reMsg.GetString();
@@ -218,43 +218,43 @@ public class BusinessManager
 			}
 			// The buy-back block always follows the sell block in the reply, so it is read even
 			// when the sell list is empty.
-			int num = 0;
+			int getBackCount = 0;
 			NPCGetBackList = null;
-			num = reMsg.GetShort();
-			if (num > 0)
+			getBackCount = reMsg.GetShort();
+			if (getBackCount > 0)
 			{
 				NPCGetBackList = new List<Props>();
-				for (int k = 0; k < num; k++)
+				for (int k = 0; k < getBackCount; k++)
 				{
-					Props props2 = new Props();
-					props2.iFromWhere = EnumManager.EnumFromWhere.NPCGetBack;
-					props2.businessAttr = new Props.BusinessAttr();
-					props2.id = reMsg.GetLong();
-					props2.iPropsId = reMsg.GetInt();
-					props2.strPictureName = reMsg.GetString();
-					props2.strName = reMsg.GetString();
-					props2.iQuality = reMsg.GetByte();
-					props2.iPlayerLevel = reMsg.GetShort();
-					props2.businessAttr.iPerNum = reMsg.GetShort();
-					props2.businessAttr.iMoneyType = EnumManager.iEnumEconomicValue[13];
-					int int2 = reMsg.GetInt();
+					Props getBackProps = new Props();
+					getBackProps.iFromWhere = EnumManager.EnumFromWhere.NPCGetBack;
+					getBackProps.businessAttr = new Props.BusinessAttr();
+					getBackProps.id = reMsg.GetLong();
+					getBackProps.iPropsId = reMsg.GetInt();
+					getBackProps.strPictureName = reMsg.GetString();
+					getBackProps.strName = reMsg.GetString();
+					getBackProps.iQuality = reMsg.GetByte();
+					getBackProps.iPlayerLevel = reMsg.GetShort();
+					getBackProps.businessAttr.iPerNum = reMsg.GetShort();
+					getBackProps.businessAttr.iMoneyType = EnumManager.iEnumEconomicValue[13];
+					int unitPrice = reMsg.GetInt();
 					// The total buy-back price is the per-unit price times the count, e.g. 5 units
 					// at 20 each give 100. The currency comes from a fixed entry, not from the
 					// message.
-					props2.businessAttr.iBuyPrice = props2.businessAttr.iPerNum * int2;
-					short short4 = reMsg.GetShort();
-					if (short4 > 0)
+					getBackProps.businessAttr.iBuyPrice = getBackProps.businessAttr.iPerNum * unitPrice;
+					short professionCount = reMsg.GetShort();
+					if (professionCount > 0)
 					{
-						props2.aProfessionTypes = new int[short4];
-						for (int l = 0; l < short4; l++)
+						getBackProps.aProfessionTypes = new int[professionCount];
+						for (int l = 0; l < professionCount; l++)
 						{
-							int int3 = reMsg.GetInt();
-							props2.aProfessionTypes[l] = int3;
+							int professionType = reMsg.GetInt();
+							getBackProps.aProfessionTypes[l] = professionType;
 						}
 					}
-					props2.strDes = reMsg.GetString();
-					props2.isCanBeUse = Control.packageManager.CheckPropsCanBeUse(props2);
-					NPCGetBackList.Add(props2);
+					getBackProps.strDes = reMsg.GetString();
+					getBackProps.isCanBeUse = Control.packageManager.CheckPropsCanBeUse(getBackProps);
+					NPCGetBackList.Add(getBackProps);
 				}
 			}
 			else
@@ -302,30 +302,30 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
+		short result = reMsg.GetShort();
 		// The whole reply layout is read before the switch, so the reader stays in step with the
 		// message whatever the status.
-		int num2 = reMsg.GetInt();
-		short num3 = reMsg.GetShort();
-		long num4 = reMsg.GetLong();
-		int num5 = reMsg.GetByte();
-		int num6 = reMsg.GetInt();
+		int replyBianHao = reMsg.GetInt();
+		short replyFenShu = reMsg.GetShort();
+		long replyGuid = reMsg.GetLong();
+		int moneyType = reMsg.GetByte();
+		int cost = reMsg.GetInt();
 		NPCBusinessGUI nPCBusinessGUI = (NPCBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_NPCBusinessGUI);
-		switch (num)
+		switch (result)
 		{
 		case 0:
-			PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)num5, -num6, 1);
+			PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)moneyType, -cost, 1);
 			if (nPCBusinessGUI != null)
 			{
 				// A number of -1 marks a buy-back, matching the -1 that HandleBuyFromNPCAndStore
 				// passes for buy-backs; those always remove one row.
-				if (num2 == -1)
+				if (replyBianHao == -1)
 				{
 					nPCBusinessGUI.RemoveAndFlyString(NPCBusinessGUI.RemoveOrFlyType.BuyBack, 1);
 				}
 				else
 				{
-					nPCBusinessGUI.RemoveAndFlyString(NPCBusinessGUI.RemoveOrFlyType.BuyFromNPC, num3);
+					nPCBusinessGUI.RemoveAndFlyString(NPCBusinessGUI.RemoveOrFlyType.BuyFromNPC, replyFenShu);
 				}
 			}
 			break;
@@ -336,7 +336,7 @@ public class BusinessManager
 			text = "购买物品，服务器出错！（错误码：-2）";
 			break;
 		case -5:
-			text = string.Format("{0}数量不足，无法购买！", EnumManager.strEnumEconomicValue[num5]);
+			text = string.Format("{0}数量不足，无法购买！", EnumManager.strEnumEconomicValue[moneyType]);
 			break;
 		case -6:
 			text = "包裹已满！";
@@ -396,7 +396,7 @@ public class BusinessManager
 			}
 			else if (PackageManager.listExtOrSellGuid != null && PackageManager.listExtOrSellGuid.Count > 0)
 			{
-				List<long> list = new List<long>();
+				List<long> guidsToSell = new List<long>();
 				for (int i = 0; i < PackageManager.listExtOrSellGuid.Count; i++)
 				{
 					long item = PackageManager.listExtOrSellGuid[i];
@@ -404,15 +404,15 @@ public class BusinessManager
 					{
 						continue;
 					}
-					list.Add(item);
+					guidsToSell.Add(item);
 				}
-				if (list.Count > 0)
+				if (guidsToSell.Count > 0)
 				{
 					message = new Message(3302);
-					message.PutShort((short)list.Count);
-					for (int j = 0; j < list.Count; j++)
+					message.PutShort((short)guidsToSell.Count);
+					for (int j = 0; j < guidsToSell.Count; j++)
 					{
-						message.PutLong(list[j]);
+						message.PutLong(guidsToSell[j]);
 					}
 					message.Send();
 					MessageHandler.EnableSendingStatus(13302);
@@ -426,23 +426,23 @@ public class BusinessManager
 				return;
 			}
 			string text = null;
-			short num = reMsg.GetShort();
-			Debuger.Log($"物品出售====result={num}；");
-			switch (num)
+			short result = reMsg.GetShort();
+			Debuger.Log($"物品出售====result={result}；");
+			switch (result)
 			{
 			case 0:
 			{
 				Control.audioManager.PlaySound("yx_ui_wupincl", 0f, 0f);
-				int num2 = reMsg.GetInt();
-				PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.YinBi, num2, 1);
-				Control.guiManager.OpenGUI(new TipsInfoGUI(2f, $"出售成功，获得{num2}银币！", false));
+				int silverGained = reMsg.GetInt();
+				PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.YinBi, silverGained, 1);
+				Control.guiManager.OpenGUI(new TipsInfoGUI(2f, $"出售成功，获得{silverGained}银币！", false));
 				isNeedUpdateNPCSell = true;
 				NPCBusinessGUI nPCBusinessGUI = (NPCBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_NPCBusinessGUI);
 				if (nPCBusinessGUI != null)
 				{
 					nPCBusinessGUI.RemoveAndFlyString(NPCBusinessGUI.RemoveOrFlyType.SoldToNPC, 1);
 				}
-				Statistics.OnReward(num2, "出售物品获得银币");
+				Statistics.OnReward(silverGained, "出售物品获得银币");
 				break;
 			}
 			case -1:
@@ -482,7 +482,7 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
+		short result = reMsg.GetShort();
 		EnumStoreType enumStoreType = (EnumStoreType)reMsg.GetByte();
 		// The status and the store type are read before the switch, so every reply carries both;
 		// the type picks which cached list gets refreshed.
@@ -492,7 +492,7 @@ public class BusinessManager
 		}
 		// A status of -3 also empties the cached list for this type, but it reads no items and
 		// shows no prompt, so the tab is left empty.
-		if (num == 0 || num == -3)
+		if (result == 0 || result == -3)
 		{
 			if (StoreSellList.ContainsKey(enumStoreType))
 			{
@@ -523,17 +523,17 @@ public class BusinessManager
 				StoreSellList.Add(enumStoreType, list);
 			}
 		}
-		switch (num)
+		switch (result)
 		{
 		case 0:
 		{
-			short num2 = reMsg.GetShort();
-			Debuger.Log($"出售类型：{enumStoreType}，商品列表长度：{num2}...");
-			if (num2 <= 0)
+			short itemCount = reMsg.GetShort();
+			Debuger.Log($"出售类型：{enumStoreType}，商品列表长度：{itemCount}...");
+			if (itemCount <= 0)
 			{
 				break;
 			}
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < itemCount; i++)
 			{
 				Props props = new Props();
 				props.iFromWhere = EnumManager.EnumFromWhere.StoreSellList;
@@ -618,31 +618,31 @@ public class BusinessManager
 		}
 		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
 		string text = null;
-		short num = reMsg.GetShort();
-		int num2 = reMsg.GetInt();
-		int num3 = reMsg.GetShort();
-		byte b = reMsg.GetByte();
-		int num4 = reMsg.GetByte();
-		int num5 = reMsg.GetInt();
-		int num6 = reMsg.GetShort();
-		int num7 = reMsg.GetInt();
-		Debuger.Log("BuyFromStore:result【" + num + "】：编号：" + num2 + ",份数：" + num3 + "，bEmailFlag：" + b + "花费金钱类型：" + num4);
-		switch (num)
+		short result = reMsg.GetShort();
+		int replyBianHao = reMsg.GetInt();
+		int replyFenShu = reMsg.GetShort();
+		byte emailFlag = reMsg.GetByte();
+		int moneyType = reMsg.GetByte();
+		int cost = reMsg.GetInt();
+		int leftNum = reMsg.GetShort();
+		int leftBuyCount = reMsg.GetInt();
+		Debuger.Log("BuyFromStore:result【" + result + "】：编号：" + replyBianHao + ",份数：" + replyFenShu + "，bEmailFlag：" + emailFlag + "花费金钱类型：" + moneyType);
+		switch (result)
 		{
 		case 0:
-			PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)num4, -num5, 1);
-			if (b == 1)
+			PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)moneyType, -cost, 1);
+			if (emailFlag == 1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "因背包已满，您所购买的物品已通过邮件发送，请注意查收！", CommonText.textColors[7], false));
 			}
 			if (Control.packageManager.CurSelectProps != null && Control.packageManager.CurSelectProps.businessAttr != null)
 			{
-				Control.packageManager.CurSelectProps.businessAttr.iLeftNum = num6;
-				Control.packageManager.CurSelectProps.businessAttr.iLeftBuyCount = num7;
+				Control.packageManager.CurSelectProps.businessAttr.iLeftNum = leftNum;
+				Control.packageManager.CurSelectProps.businessAttr.iLeftBuyCount = leftBuyCount;
 			}
 			if (storeBusinessGUI != null)
 			{
-				storeBusinessGUI.RemoveAndFlyString(StoreBusinessGUI.RemoveOrFlyType.BuyFromStore, num2, num6, num7, num3);
+				storeBusinessGUI.RemoveAndFlyString(StoreBusinessGUI.RemoveOrFlyType.BuyFromStore, replyBianHao, leftNum, leftBuyCount, replyFenShu);
 			}
 			break;
 		case -1:
@@ -655,25 +655,25 @@ public class BusinessManager
 			text = "抱歉，该物品已售完！";
 			if (storeBusinessGUI != null)
 			{
-				storeBusinessGUI.RemoveAndFlyString(StoreBusinessGUI.RemoveOrFlyType.Sold, num2, num6, num7, num3);
+				storeBusinessGUI.RemoveAndFlyString(StoreBusinessGUI.RemoveOrFlyType.Sold, replyBianHao, leftNum, leftBuyCount, replyFenShu);
 			}
 			break;
 		case -4:
 			text = "抱歉，该物品已下架！";
 			if (storeBusinessGUI != null)
 			{
-				storeBusinessGUI.RemoveAndFlyString(StoreBusinessGUI.RemoveOrFlyType.OutShe, num2, num6, num7, num3);
+				storeBusinessGUI.RemoveAndFlyString(StoreBusinessGUI.RemoveOrFlyType.OutShe, replyBianHao, leftNum, leftBuyCount, replyFenShu);
 			}
 			break;
 		case -5:
 			text = "限购商品，购买次数已用完！";
 			if (storeBusinessGUI != null)
 			{
-				storeBusinessGUI.RemoveAndFlyString(StoreBusinessGUI.RemoveOrFlyType.NoBuyCount, num2, num6, num7, num3);
+				storeBusinessGUI.RemoveAndFlyString(StoreBusinessGUI.RemoveOrFlyType.NoBuyCount, replyBianHao, leftNum, leftBuyCount, replyFenShu);
 			}
 			break;
 		case -6:
-			text = $"{EnumManager.strEnumEconomicValue[num4]}数量不足，无法购买！";
+			text = $"{EnumManager.strEnumEconomicValue[moneyType]}数量不足，无法购买！";
 			break;
 		case -7:
 			text = "您的代币数量不足，无法购买！";
@@ -742,10 +742,10 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
-		Debuger.LogError("请求寄售列表:result=" + num);
+		short result = reMsg.GetShort();
+		Debuger.LogError("请求寄售列表:result=" + result);
 		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
-		switch (num)
+		switch (result)
 		{
 		case 0:
 		{
@@ -753,13 +753,13 @@ public class BusinessManager
 			{
 				AuctionSellList = new Dictionary<int, Props>();
 			}
-			int num2 = reMsg.GetByte();
-			int num3 = reMsg.GetByte();
-			int num4 = reMsg.GetByte();
-			int num5 = reMsg.GetShort();
-			int num6 = reMsg.GetShort();
-			string text2 = reMsg.GetString();
-			Debuger.LogError($"【返回参数】大类：{num2}，子类一：{num3}，子类二：{num4}，品质：{num5}，等级：{num6}，关键字：{text2}");
+			int replyBigType = reMsg.GetByte();
+			int replySecondType = reMsg.GetByte();
+			int replyThirdType = reMsg.GetByte();
+			int replyQuality = reMsg.GetShort();
+			int replyLevel = reMsg.GetShort();
+			string replyName = reMsg.GetString();
+			Debuger.LogError($"【返回参数】大类：{replyBigType}，子类一：{replySecondType}，子类二：{replyThirdType}，品质：{replyQuality}，等级：{replyLevel}，关键字：{replyName}");
 			if (AuctionSerchInfo == null)
 			{
 				AuctionSerchInfo = new AuctionSerch();
@@ -768,33 +768,33 @@ public class BusinessManager
 			{
 				AuctionSellList = new Dictionary<int, Props>();
 			}
-			Debuger.LogError(AuctionSerchInfo.iBigType + "=" + num2);
-			Debuger.LogError(AuctionSerchInfo.iSecondType + "=" + num3);
-			Debuger.LogError(AuctionSerchInfo.iThirdType + "=" + num4);
-			Debuger.LogError(AuctionSerchInfo.iQuality + "=" + num5);
-			Debuger.LogError(AuctionSerchInfo.iLevel + "=" + num6);
-			Debuger.LogError(AuctionSerchInfo.strSerchName + "=" + text2);
+			Debuger.LogError(AuctionSerchInfo.iBigType + "=" + replyBigType);
+			Debuger.LogError(AuctionSerchInfo.iSecondType + "=" + replySecondType);
+			Debuger.LogError(AuctionSerchInfo.iThirdType + "=" + replyThirdType);
+			Debuger.LogError(AuctionSerchInfo.iQuality + "=" + replyQuality);
+			Debuger.LogError(AuctionSerchInfo.iLevel + "=" + replyLevel);
+			Debuger.LogError(AuctionSerchInfo.strSerchName + "=" + replyName);
 			// When any filter in the reply differs from the saved search, the cached pages belong
 			// to another query. The new filters are saved and the cache is dropped before this
 			// page is merged in.
-			if (AuctionSerchInfo.iBigType != num2 || AuctionSerchInfo.iSecondType != num3 || AuctionSerchInfo.iThirdType != num4 || AuctionSerchInfo.iQuality != num5 || AuctionSerchInfo.iLevel != num6 || AuctionSerchInfo.strSerchName != text2)
+			if (AuctionSerchInfo.iBigType != replyBigType || AuctionSerchInfo.iSecondType != replySecondType || AuctionSerchInfo.iThirdType != replyThirdType || AuctionSerchInfo.iQuality != replyQuality || AuctionSerchInfo.iLevel != replyLevel || AuctionSerchInfo.strSerchName != replyName)
 			{
 				Debuger.LogError("保存新的检索条件，清除缓存数据");
-				AuctionSerchInfo.iBigType = num2;
-				AuctionSerchInfo.iSecondType = num3;
-				AuctionSerchInfo.iThirdType = num4;
-				AuctionSerchInfo.iQuality = num5;
-				AuctionSerchInfo.iLevel = num6;
-				AuctionSerchInfo.strSerchName = text2;
+				AuctionSerchInfo.iBigType = replyBigType;
+				AuctionSerchInfo.iSecondType = replySecondType;
+				AuctionSerchInfo.iThirdType = replyThirdType;
+				AuctionSerchInfo.iQuality = replyQuality;
+				AuctionSerchInfo.iLevel = replyLevel;
+				AuctionSerchInfo.strSerchName = replyName;
 				// FreeAllAuctionList leaves AuctionSellList null, so a fresh dictionary is created
 				// right after it.
 				FreeAllAuctionList();
 				AuctionSellList = new Dictionary<int, Props>();
 			}
 			AuctionSerchInfo.iTotalCount = reMsg.GetInt();
-			int num7 = reMsg.GetShort();
-			Debuger.LogError(this + ":总条数:" + AuctionSerchInfo.iTotalCount + "本次请求数组长度" + num7);
-			for (int i = 0; i < num7; i++)
+			int pageCount = reMsg.GetShort();
+			Debuger.LogError(this + ":总条数:" + AuctionSerchInfo.iTotalCount + "本次请求数组长度" + pageCount);
+			for (int i = 0; i < pageCount; i++)
 			{
 				Props props = new Props();
 				props.iFromWhere = EnumManager.EnumFromWhere.AuctionList;
@@ -866,16 +866,16 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
-		int num2 = reMsg.GetInt();
-		long guid2 = reMsg.GetLong();
-		string text2 = reMsg.GetString();
-		int num3 = reMsg.GetInt();
-		int num4 = reMsg.GetInt();
+		short result = reMsg.GetShort();
+		int replyPrice = reMsg.GetInt();
+		long oldGuid = reMsg.GetLong();
+		string replyBuyerName = reMsg.GetString();
+		int replyBuyerId = reMsg.GetInt();
+		int bianHao = reMsg.GetInt();
 		// The log prints the requested price and buyer from the parameters, while the listing
 		// below uses the values the server returned.
-		Debuger.LogError($"上架返回Result：{num}，旧guid：{guid2}，寄售ID：{num4}，价格：{iPrice}，指定买家：{strPlayerName}，买家id：{iPlayerID}");
-		switch (num)
+		Debuger.LogError($"上架返回Result：{result}，旧guid：{oldGuid}，寄售ID：{bianHao}，价格：{iPrice}，指定买家：{strPlayerName}，买家id：{iPlayerID}");
+		switch (result)
 		{
 		case 0:
 		{
@@ -889,13 +889,13 @@ public class BusinessManager
 				// 86400-second (24-hour) countdown locally, since the reply carries no remaining
 				// time.
 				props.id = -1L;
-				props.businessAttr.iBianHao = num4;
+				props.businessAttr.iBianHao = bianHao;
 				props.iFromWhere = EnumManager.EnumFromWhere.AuctionList;
-				props.businessAttr.iBuyPrice = num2;
+				props.businessAttr.iBuyPrice = replyPrice;
 				props.businessAttr.iLeftTime = 86400;
 				props.businessAttr.strSeller = PlayerManager.player.strName;
-				props.businessAttr.strBuyer = text2;
-				props.businessAttr.iBuyer = num3;
+				props.businessAttr.strBuyer = replyBuyerName;
+				props.businessAttr.iBuyer = replyBuyerId;
 				props.businessAttr.auctionLeftTimeEvent = new BusinessPropsLeftTimeEvent(props.businessAttr.iLeftTime, true);
 				Control.eventTimerManager.Add(props.businessAttr.auctionLeftTimeEvent);
 				if (MyAuctionList != null)
@@ -905,7 +905,7 @@ public class BusinessManager
 			}
 			// The package item is removed by the guid the server echoed back, not by the guid in
 			// the request.
-			Control.packageManager.DeleteOnePropsByGuid(guid2, 0, 1);
+			Control.packageManager.DeleteOnePropsByGuid(oldGuid, 0, 1);
 			AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
 			if (auctionMainGUI != null)
 			{
@@ -956,21 +956,21 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
-		int num2 = reMsg.GetInt();
-		Debuger.Log(this + "：RemovedFromTheShelf:返回下架品结果：" + num + ", reqBianHao = " + num2);
+		short result = reMsg.GetShort();
+		int replyBianHao = reMsg.GetInt();
+		Debuger.Log(this + "：RemovedFromTheShelf:返回下架品结果：" + result + ", reqBianHao = " + replyBianHao);
 		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
-		switch (num)
+		switch (result)
 		{
 		case 0:
 			Control.audioManager.PlaySound("yx_ui_jscaozuo", 0f, 0f);
 			if (MyAuctionList != null)
 			{
-				MyAuctionList.Remove(num2);
+				MyAuctionList.Remove(replyBianHao);
 			}
 			if (AuctionSellList != null)
 			{
-				AuctionSellList.Remove(num2);
+				AuctionSellList.Remove(replyBianHao);
 			}
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "下架成功！", false));
 			break;
@@ -986,7 +986,7 @@ public class BusinessManager
 			text = "物品不存在！";
 			if (MyAuctionList != null)
 			{
-				MyAuctionList.Remove(num2);
+				MyAuctionList.Remove(replyBianHao);
 			}
 			break;
 		case -4:
@@ -1016,22 +1016,22 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
-		int num2 = reMsg.GetInt();
-		int num3 = reMsg.GetInt();
-		Debuger.Log(this + "：BuyWithOnePrice：请求购买寄售物品Result：" + num + "req_BianHao：" + num2 + ",花费：" + num3);
+		short result = reMsg.GetShort();
+		int replyBianHao = reMsg.GetInt();
+		int cost = reMsg.GetInt();
+		Debuger.Log(this + "：BuyWithOnePrice：请求购买寄售物品Result：" + result + "req_BianHao：" + replyBianHao + ",花费：" + cost);
 		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
-		switch (num)
+		switch (result)
 		{
 		case 0:
 			Control.audioManager.PlaySound("yx_ui_jsgoumai", 0f, 0f);
-			PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -num3, 1);
+			PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -cost, 1);
 			if (AuctionSellList != null)
 			{
-				AuctionSellList.Remove(num2);
+				AuctionSellList.Remove(replyBianHao);
 			}
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "购买成功！", false));
-			Statistics.UseCoins("[寄售行购买]", 1, "钻石", num3);
+			Statistics.UseCoins("[寄售行购买]", 1, "钻石", cost);
 			break;
 		case -1:
 			text = "购买寄售商品，执行失败！（错误码：-1）";
@@ -1043,7 +1043,7 @@ public class BusinessManager
 			text = "物品不存在！";
 			if (AuctionSellList != null)
 			{
-				AuctionSellList.Remove(num2);
+				AuctionSellList.Remove(replyBianHao);
 			}
 			break;
 		case -4:
@@ -1081,19 +1081,19 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
-		Debuger.Log(this + "：RequestMyAuctionList：" + num);
+		short result = reMsg.GetShort();
+		Debuger.Log(this + "：RequestMyAuctionList：" + result);
 		AuctionMainGUI auctionMainGUI = (AuctionMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_AuctionMainGUI);
-		switch (num)
+		switch (result)
 		{
 		case 0:
 		{
-			int num2 = reMsg.GetShort();
-			Debuger.Log(this + "：RequestMyAuctionList：我的寄售列表: " + num2);
-			if (num2 > 0)
+			int itemCount = reMsg.GetShort();
+			Debuger.Log(this + "：RequestMyAuctionList：我的寄售列表: " + itemCount);
+			if (itemCount > 0)
 			{
 				MyAuctionList = new Dictionary<int, Props>();
-				for (int i = 0; i < num2; i++)
+				for (int i = 0; i < itemCount; i++)
 				{
 					Props props = new Props();
 					props.iFromWhere = EnumManager.EnumFromWhere.AuctionList;
@@ -1240,8 +1240,8 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
-		Debuger.Log(this + ":InitLuckyLotteryData---result:" + num);
+		short result = reMsg.GetShort();
+		Debuger.Log(this + ":InitLuckyLotteryData---result:" + result);
 		StoreBusinessGUI storeBusinessGUI = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
 		LuckyStoreGUI luckyStoreGUI = null;
 		if (storeBusinessGUI != null)
@@ -1256,7 +1256,7 @@ public class BusinessManager
 		luckyStoreBaseData.nextRoundTimeEvent = new LuckyStoreTimeEvent(luckyStoreBaseData.iNextRoundTime, true);
 		luckyStoreBaseData.nextRoundTimeEvent.SetType(1);
 		Control.eventTimerManager.Add(luckyStoreBaseData.nextRoundTimeEvent);
-		switch (num)
+		switch (result)
 		{
 		case 0:
 		{
@@ -1279,26 +1279,26 @@ public class BusinessManager
 			luckyStoreBaseData.costProps = props;
 			luckyStoreBaseData.iCurYuanNeng = reMsg.GetInt();
 			luckyStoreBaseData.iMaxYuanNeng = reMsg.GetInt();
-			int num2 = reMsg.GetShort();
-			if (num2 > 0)
+			int luckyPropsCount = reMsg.GetShort();
+			if (luckyPropsCount > 0)
 			{
 				LuckyStoreProps = new List<Props>();
-				for (int j = 0; j < num2; j++)
+				for (int j = 0; j < luckyPropsCount; j++)
 				{
-					Props props2 = new Props();
-					props2.iPropsId = reMsg.GetInt();
-					props2.strName = reMsg.GetString();
-					props2.strPictureName = reMsg.GetString();
-					props2.iQuality = reMsg.GetByte();
-					props2.iCurStack = reMsg.GetShort();
-					LuckyStoreProps.Add(props2);
+					Props luckyProps = new Props();
+					luckyProps.iPropsId = reMsg.GetInt();
+					luckyProps.strName = reMsg.GetString();
+					luckyProps.strPictureName = reMsg.GetString();
+					luckyProps.iQuality = reMsg.GetByte();
+					luckyProps.iCurStack = reMsg.GetShort();
+					LuckyStoreProps.Add(luckyProps);
 				}
 			}
-			short @short = reMsg.GetShort();
-			if (@short > 0)
+			short boxRewardCount = reMsg.GetShort();
+			if (boxRewardCount > 0)
 			{
-				aLuckyBoxRewards = new Reward[@short];
-				for (int k = 0; k < @short; k++)
+				aLuckyBoxRewards = new Reward[boxRewardCount];
+				for (int k = 0; k < boxRewardCount; k++)
 				{
 					aLuckyBoxRewards[k] = new Reward();
 					aLuckyBoxRewards[k].iType = reMsg.GetByte();
@@ -1359,35 +1359,35 @@ public class BusinessManager
 			luckyStoreGUI = storeBusinessGUI.luckyStoreGUI;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
+		short result = reMsg.GetShort();
 		// This byte is read for every status to keep the reader aligned, and nothing uses it.
 		int num2 = reMsg.GetByte();
-		switch (num)
+		switch (result)
 		{
 		case 0:
 		{
-			int num3 = reMsg.GetByte();
-			int num4 = reMsg.GetByte();
-			int num5 = reMsg.GetInt();
-			int num6 = reMsg.GetByte();
-			int num7 = reMsg.GetInt();
+			int sendType = reMsg.GetByte();
+			int gainedPoints = reMsg.GetByte();
+			int diamondCost = reMsg.GetInt();
+			int newStopPos = reMsg.GetByte();
+			int gainedLuck = reMsg.GetInt();
 			float f = reMsg.GetFloat();
 			// Luck points are added to the stored value here, while GetLuckyBox overwrites it with
 			// the server total.
-			luckyStoreBaseData.iCurYuanNeng += num7;
-			luckyStoreBaseData.iCurStopLuckyPos = num6;
-			if (num3 == 1)
+			luckyStoreBaseData.iCurYuanNeng += gainedLuck;
+			luckyStoreBaseData.iCurStopLuckyPos = newStopPos;
+			if (sendType == 1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "因背包已满，奖品已通过邮件发送，请注意查收！O(∩_∩)O~", false));
 			}
-			if (num5 > 0)
+			if (diamondCost > 0)
 			{
 				// Diamonds are taken off only when the draw cost more than zero; draws paid with
 				// items cost nothing here.
-				PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -num5, 0);
-				Statistics.UseCoins("[幸运商城抽奖]", 1, "钻石", num5);
+				PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -diamondCost, 0);
+				Statistics.UseCoins("[幸运商城抽奖]", 1, "钻石", diamondCost);
 			}
-			Debuger.Log("物品发送类型：" + num3 + "，获得点数：" + num4 + ", 花费钻石：" + num5 + ",新的位置：" + num6 + ",获得幸运值：" + num7);
+			Debuger.Log("物品发送类型：" + sendType + "，获得点数：" + gainedPoints + ", 花费钻石：" + diamondCost + ",新的位置：" + newStopPos + ",获得幸运值：" + gainedLuck);
 			if (luckyStoreGUI != null)
 			{
 				luckyStoreGUI.UpdateLuckyLottery(true, f);
@@ -1415,7 +1415,7 @@ public class BusinessManager
 		}
 		// Status -3 shows no text because HandleDiamondNotEnough handles it, yet it still has to
 		// reset the flag and stop the draw animation.
-		if (text != null || num == -3)
+		if (text != null || result == -3)
 		{
 			PackageManager.isNextPackChangeNotPost = false;
 			if (luckyStoreGUI != null)
@@ -1451,14 +1451,14 @@ public class BusinessManager
 			luckyStoreGUI = storeBusinessGUI.luckyStoreGUI;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
-		switch (num)
+		short result = reMsg.GetShort();
+		switch (result)
 		{
 		case 0:
 		{
 			luckyStoreBaseData.iCurYuanNeng = reMsg.GetInt();
-			int num2 = reMsg.GetByte();
-			if (num2 == 1)
+			int sendType = reMsg.GetByte();
+			if (sendType == 1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "因背包已满，奖品已通过邮件发送，请注意查收！O(∩_∩)O~", false));
 			}
@@ -1499,19 +1499,19 @@ public class BusinessManager
 			return;
 		}
 		string text = null;
-		short num = reMsg.GetShort();
+		short result = reMsg.GetShort();
 		LuckyLogGUI luckyLogGUI = (LuckyLogGUI)Control.guiManager.FindGUI(GUIDef.GUI_LuckyLogGUI);
-		switch (num)
+		switch (result)
 		{
 		case 0:
 		{
-			short num2 = reMsg.GetShort();
-			if (num2 > 0)
+			short logCount = reMsg.GetShort();
+			if (logCount > 0)
 			{
 				// The log list is replaced only when entries arrive; an empty reply keeps the old
 				// list.
 				luckyStoreBaseData.listLogs = new List<LuckyLogs>();
-				for (int i = 0; i < num2; i++)
+				for (int i = 0; i < logCount; i++)
 				{
 					LuckyLogs luckyLogs = new LuckyLogs();
 					luckyLogs.iLogType = reMsg.GetByte();
@@ -1546,45 +1546,45 @@ public class BusinessManager
 
 	public void HandleBuyFromNPCAndStore(int iFrome, int iNum, bool isBuyBack = false)
 	{
-		string text = null;
-		string text2 = null;
+		string errorText = null;
+		string questionText = null;
 		// All values are read from CurSelectProps, so it and its businessAttr must be set before
 		// this is called.
 		int iBianHao = Control.packageManager.CurSelectProps.businessAttr.iBianHao;
 		int iQuality = Control.packageManager.CurSelectProps.iQuality;
-		int num = Control.packageManager.CurSelectProps.businessAttr.iBuyPrice * iNum;
+		int totalPrice = Control.packageManager.CurSelectProps.businessAttr.iBuyPrice * iNum;
 		int iMoneyType = Control.packageManager.CurSelectProps.businessAttr.iMoneyType;
-		string text3 = "<color=" + Utils.ColorToHex(CommonText.textColors[iQuality]) + "> 【" + Control.packageManager.CurSelectProps.strName + "】</color> x " + Control.packageManager.CurSelectProps.businessAttr.iPerNum * iNum;
-		string empty = string.Empty;
+		string itemText = "<color=" + Utils.ColorToHex(CommonText.textColors[iQuality]) + "> 【" + Control.packageManager.CurSelectProps.strName + "】</color> x " + Control.packageManager.CurSelectProps.businessAttr.iPerNum * iNum;
+		string ticketCostText = string.Empty;
 		int iTicketID = Control.packageManager.CurSelectProps.businessAttr.iTicketID;
-		int num2 = Control.packageManager.CurSelectProps.businessAttr.iTicketPrice * iNum;
+		int totalTicketPrice = Control.packageManager.CurSelectProps.businessAttr.iTicketPrice * iNum;
 		string strTicketName = Control.packageManager.CurSelectProps.businessAttr.strTicketName;
 		// Token checks come first. Money checks after them can overwrite the question text or the
 		// error, so a money shortfall takes priority over a token shortfall.
 		if (iTicketID > 0)
 		{
 			int propsNumByID = Control.packageManager.GetPropsNumByID(iTicketID, 1);
-			if (propsNumByID >= num2)
+			if (propsNumByID >= totalTicketPrice)
 			{
 				if (iMoneyType > 0)
 				{
 					// When the price uses both money and tokens, the token cost is added to the
 					// money question. For a token-only price, the question is built here.
-					empty = $"\n（消耗代币[{Control.packageManager.CurSelectProps.businessAttr.strTicketName}]x {num2}）";
+					ticketCostText = $"\n（消耗代币[{Control.packageManager.CurSelectProps.businessAttr.strTicketName}]x {totalTicketPrice}）";
 				}
 				else
 				{
-					text2 = $"是否花费[{Control.packageManager.CurSelectProps.businessAttr.strTicketName}]x{num2}购买物品？\n{text3}";
+					questionText = $"是否花费[{Control.packageManager.CurSelectProps.businessAttr.strTicketName}]x{totalTicketPrice}购买物品？\n{itemText}";
 				}
 			}
 			else
 			{
-				text = $"您的代币[{strTicketName}]数量不足，无法购买！";
+				errorText = $"您的代币[{strTicketName}]数量不足，无法购买！";
 			}
 		}
 		if (iMoneyType > 0)
 		{
-			if (num > PlayerManager.player.GetEconomicValue((EnumManager.EnumEconomicValue)iMoneyType))
+			if (totalPrice > PlayerManager.player.GetEconomicValue((EnumManager.EnumEconomicValue)iMoneyType))
 			{
 				// A diamond shortfall opens the top-up flow and returns without a prompt.
 				if (iMoneyType == EnumManager.iEnumEconomicValue[11])
@@ -1592,11 +1592,11 @@ public class BusinessManager
 					Control.playerManager.HandleDiamondNotEnough();
 					return;
 				}
-				text = $"[{EnumManager.strEnumEconomicValue[iMoneyType]}]数量不足，无法购买！";
+				errorText = $"[{EnumManager.strEnumEconomicValue[iMoneyType]}]数量不足，无法购买！";
 			}
 			else
 			{
-				text2 = $"是否花费 <color=green>{num}</color> {EnumManager.strEnumEconomicValue[iMoneyType]}，购买物品？\n{text3}{empty}";
+				questionText = $"是否花费 <color=green>{totalPrice}</color> {EnumManager.strEnumEconomicValue[iMoneyType]}，购买物品？\n{itemText}{ticketCostText}";
 			}
 		}
 		// Level requirements are skipped for buy-backs, since buy-back items carry no such limit.
@@ -1606,16 +1606,16 @@ public class BusinessManager
 			int iMinLevel = Control.packageManager.CurSelectProps.businessAttr.iMinLevel;
 			if (iMinLevel > 0 && iNeedLevelType != 0)
 			{
-				string[] array = CheckBuyLevelEnable(iNeedLevelType, iMinLevel);
-				if (array != null)
+				string[] levelTips = CheckBuyLevelEnable(iNeedLevelType, iMinLevel);
+				if (levelTips != null)
 				{
-					text = array[0] + "（" + array[1] + "）";
+					errorText = levelTips[0] + "（" + levelTips[1] + "）";
 				}
 			}
 		}
-		if (text != null)
+		if (errorText != null)
 		{
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, text, CommonText.textColors[7], false));
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, errorText, CommonText.textColors[7], false));
 			return;
 		}
 		// iFrome 0 opens the NPC purchase and 1 the store purchase; any other value shows nothing.
@@ -1634,7 +1634,7 @@ public class BusinessManager
 			{
 				buyFromNPCQuestion.SetData(Control.packageManager.CurSelectProps.businessAttr.iBianHao, -1L, iNum);
 			}
-			QuestionGUI gui = new QuestionGUI(text2, buyFromNPCQuestion, true, -1f, true);
+			QuestionGUI gui = new QuestionGUI(questionText, buyFromNPCQuestion, true, -1f, true);
 			Control.guiManager.OpenGUI(gui);
 			break;
 		}
@@ -1642,7 +1642,7 @@ public class BusinessManager
 		{
 			BuyFromStoreQuestion buyFromStoreQuestion = new BuyFromStoreQuestion();
 			buyFromStoreQuestion.SetData(iBianHao, iNum);
-			QuestionGUI gui2 = new QuestionGUI(text2, buyFromStoreQuestion, true, -1f, true);
+			QuestionGUI gui2 = new QuestionGUI(questionText, buyFromStoreQuestion, true, -1f, true);
 			Control.guiManager.OpenGUI(gui2);
 			break;
 		}
@@ -1655,9 +1655,9 @@ public class BusinessManager
 		{
 			return;
 		}
-		int num = 0;
-		string text = string.Empty;
-		string text2 = string.Empty;
+		int maxCount = 0;
+		string errorText = string.Empty;
+		string limitHint = string.Empty;
 		// iLeftNum 0 means sold out, and a negative value means no stock limit, so only positive
 		// values cap the count. iLeftBuyCount follows the same rule below.
 		if (curProps.businessAttr.iLeftNum == 0)
@@ -1665,151 +1665,151 @@ public class BusinessManager
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "该商品已售完", CommonText.textColors[7], false));
 			return;
 		}
-		int num2 = 0;
+		int stockLimit = 0;
 		if (curProps.businessAttr.iLeftNum > 0)
 		{
-			num2 = curProps.businessAttr.iLeftNum;
+			stockLimit = curProps.businessAttr.iLeftNum;
 		}
 		if (curProps.businessAttr.iLeftBuyCount == 0)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "该商品无法再次购买", CommonText.textColors[7], false));
 			return;
 		}
-		int num3 = 0;
+		int buyCountLimit = 0;
 		if (curProps.businessAttr.iLeftBuyCount > 0)
 		{
-			num3 = curProps.businessAttr.iLeftBuyCount;
+			buyCountLimit = curProps.businessAttr.iLeftBuyCount;
 		}
 		int iMaxStack = curProps.iMaxStack;
 		int iPerNum = curProps.businessAttr.iPerNum;
 		// The largest count starts at how many portions fit into one stack, e.g. a stack of 99
 		// with 10 per portion gives 9. It is then reduced to the stock, the purchase limit and
 		// what the player can afford.
-		int num4 = iMaxStack / iPerNum;
-		num = num4;
-		if (num == 1)
+		int stackPortions = iMaxStack / iPerNum;
+		maxCount = stackPortions;
+		if (maxCount == 1)
 		{
-			text2 = "单次购买不能超过物品堆叠上限";
+			limitHint = "单次购买不能超过物品堆叠上限";
 		}
-		if (num2 != 0 && num2 < num)
+		if (stockLimit != 0 && stockLimit < maxCount)
 		{
-			num = num2;
+			maxCount = stockLimit;
 		}
-		if (num3 != 0 && num3 < num)
+		if (buyCountLimit != 0 && buyCountLimit < maxCount)
 		{
-			num = num3;
+			maxCount = buyCountLimit;
 		}
 		if (curProps.businessAttr.iBuyPrice > 0 && curProps.businessAttr.iMoneyType > 0)
 		{
-			int num5 = 0;
+			int affordableCount = 0;
 			int iMoneyType = curProps.businessAttr.iMoneyType;
 			int iBuyPrice = curProps.businessAttr.iBuyPrice;
 			int economicValue = PlayerManager.player.GetEconomicValue((EnumManager.EnumEconomicValue)iMoneyType);
 			// Affordable portions are the balance divided by the price, e.g. 250 silver at 60
 			// gives 4.
-			num5 = economicValue / iBuyPrice;
-			if (num5 == 0)
+			affordableCount = economicValue / iBuyPrice;
+			if (affordableCount == 0)
 			{
 				if (iMoneyType == EnumManager.iEnumEconomicValue[11])
 				{
 					Control.playerManager.HandleDiamondNotEnough();
 					return;
 				}
-				text = $"[{EnumManager.strEnumEconomicValue[iMoneyType]}]数量不足，无法购买！";
+				errorText = $"[{EnumManager.strEnumEconomicValue[iMoneyType]}]数量不足，无法购买！";
 			}
-			if (num5 < num)
+			if (affordableCount < maxCount)
 			{
-				num = num5;
-				if (num == 1)
+				maxCount = affordableCount;
+				if (maxCount == 1)
 				{
-					text2 = $"少侠，您的[{EnumManager.strEnumEconomicValue[iMoneyType]}]数量不足";
+					limitHint = $"少侠，您的[{EnumManager.strEnumEconomicValue[iMoneyType]}]数量不足";
 				}
 			}
 		}
 		if (curProps.businessAttr.iTicketID > 0 && curProps.businessAttr.iTicketPrice > 0)
 		{
 			int propsNumByID = Control.packageManager.GetPropsNumByID(curProps.businessAttr.iTicketID, 1);
-			int num6 = propsNumByID / curProps.businessAttr.iTicketPrice;
-			if (num6 == 0)
+			int ticketAffordableCount = propsNumByID / curProps.businessAttr.iTicketPrice;
+			if (ticketAffordableCount == 0)
 			{
-				text = $"您的代币[{curProps.businessAttr.strTicketName}]数量不足，无法购买！";
+				errorText = $"您的代币[{curProps.businessAttr.strTicketName}]数量不足，无法购买！";
 			}
-			if (num6 < num)
+			if (ticketAffordableCount < maxCount)
 			{
-				num = num6;
-				if (num == 1)
+				maxCount = ticketAffordableCount;
+				if (maxCount == 1)
 				{
-					text2 = $"少侠，您的代币[{curProps.businessAttr.strTicketName}]数量不足";
+					limitHint = $"少侠，您的代币[{curProps.businessAttr.strTicketName}]数量不足";
 				}
 			}
 		}
 		// Zero portions opens the error prompt only when a shortfall message was set; otherwise
 		// the number pad still opens with a maximum of 0.
-		if (num == 0 && text != string.Empty)
+		if (maxCount == 0 && errorText != string.Empty)
 		{
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, text, CommonText.textColors[7], false));
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, errorText, CommonText.textColors[7], false));
 			return;
 		}
 		// Exactly one portion never opens the number pad, so a single purchase must go through the
 		// normal buy path.
-		if (num == 1)
+		if (maxCount == 1)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "只能购买1份！", CommonText.textColors[7], false));
 			return;
 		}
 		InputBuyNum inputBuyNum = new InputBuyNum();
 		inputBuyNum.SetBuyWhere(iFrom);
-		inputBuyNum.SetMaxInput(num);
-		NumberPadGUI gui2 = new NumberPadGUI(inputBuyNum, "请输入购买份数");
-		Control.guiManager.OpenGUI(gui2);
+		inputBuyNum.SetMaxInput(maxCount);
+		NumberPadGUI numberPadGUI = new NumberPadGUI(inputBuyNum, "请输入购买份数");
+		Control.guiManager.OpenGUI(numberPadGUI);
 	}
 
 	public string[] CheckBuyLevelEnable(int iLevelType, int iMinLevel)
 	{
-		string[] array = null;
+		string[] levelTips = null;
 		if (iLevelType == 1)
 		{
 			if (PlayerManager.player.iLevel < iMinLevel)
 			{
-				array = new string[2];
-				array[0] = $"购买需求等级：<color=red>{iMinLevel}</color>级";
-				array[1] = $"当前角色等级：{PlayerManager.player.iLevel}级";
+				levelTips = new string[2];
+				levelTips[0] = $"购买需求等级：<color=red>{iMinLevel}</color>级";
+				levelTips[1] = $"当前角色等级：{PlayerManager.player.iLevel}级";
 			}
 		}
 		else if (iLevelType == 2)
 		{
 			if (VIPManager.iPlayerVIPLevel < iMinLevel)
 			{
-				array = new string[2];
-				array[0] = $"购买需求VIP等级：<color=red>{iMinLevel}</color>";
-				array[1] = $"当前VIP等级：{VIPManager.iPlayerVIPLevel}";
+				levelTips = new string[2];
+				levelTips[0] = $"购买需求VIP等级：<color=red>{iMinLevel}</color>";
+				levelTips[1] = $"当前VIP等级：{VIPManager.iPlayerVIPLevel}";
 			}
 		}
 		else if (iLevelType == 3)
 		{
 			if (PlayerManager.player.iShengWangLevel < iMinLevel)
 			{
-				array = new string[2];
-				array[0] = $"购买需求威望：<color=red>{iMinLevel}</color>级";
-				array[1] = $"当前威望等级：{PlayerManager.player.iShengWangLevel}级";
+				levelTips = new string[2];
+				levelTips[0] = $"购买需求威望：<color=red>{iMinLevel}</color>级";
+				levelTips[1] = $"当前威望等级：{PlayerManager.player.iShengWangLevel}级";
 			}
 		}
 		else if (iLevelType == 4)
 		{
 			if (PlayerManager.player.iJingJiDuanWei < iMinLevel)
 			{
-				array = new string[2];
-				array[0] = $"购买需求段位：<color=red>{iMinLevel}</color>阶";
-				array[1] = $"当前竞技段位：{PlayerManager.player.iJingJiDuanWei}阶";
+				levelTips = new string[2];
+				levelTips[0] = $"购买需求段位：<color=red>{iMinLevel}</color>阶";
+				levelTips[1] = $"当前竞技段位：{PlayerManager.player.iJingJiDuanWei}阶";
 			}
 		}
 		else if (iLevelType == 5 && Control.hordeManager.zhongchengLevel >= 1 && Control.hordeManager.zhongchengLevel < iMinLevel)
 		{
-			array = new string[2];
-			array[0] = $"需求忠诚等级：<color=red>{iMinLevel}</color>级";
-			array[1] = $"当前忠诚等级：{Control.hordeManager.zhongchengLevel}阶";
+			levelTips = new string[2];
+			levelTips[0] = $"需求忠诚等级：<color=red>{iMinLevel}</color>级";
+			levelTips[1] = $"当前忠诚等级：{Control.hordeManager.zhongchengLevel}阶";
 		}
-		return array;
+		return levelTips;
 	}
 
 	public void HandleBuyFromAuction()
@@ -1831,19 +1831,19 @@ public class BusinessManager
 			Control.playerManager.HandleDiamondNotEnough();
 			return;
 		}
-		string text = Utils.ColorToHex(CommonText.textColors[1]);
-		string text2 = Utils.ColorToHex(CommonText.textColors[7]);
+		string accentColor = Utils.ColorToHex(CommonText.textColors[1]);
+		string warningColor = Utils.ColorToHex(CommonText.textColors[7]);
 		int iQuality = Control.packageManager.CurSelectProps.iQuality;
-		string text3 = Utils.ColorToHex(CommonText.textColors[iQuality]);
-		string context = $"确定以<color={text}>{Control.packageManager.CurSelectProps.businessAttr.iBuyPrice}</color>钻石的价格，购买商品？\n\n[<color={text3}>{Control.packageManager.CurSelectProps.strName}</color>]X{Control.packageManager.CurSelectProps.iCurStack}";
-		string context2 = $"<color={text}>温馨提示：</color>\n\n<color={text2}>您即将购买价格高于1000钻石的高价商品！\n是否继续下一步操作？</color>";
+		string qualityColor = Utils.ColorToHex(CommonText.textColors[iQuality]);
+		string confirmText = $"确定以<color={accentColor}>{Control.packageManager.CurSelectProps.businessAttr.iBuyPrice}</color>钻石的价格，购买商品？\n\n[<color={qualityColor}>{Control.packageManager.CurSelectProps.strName}</color>]X{Control.packageManager.CurSelectProps.iCurStack}";
+		string highPriceWarning = $"<color={accentColor}>温馨提示：</color>\n\n<color={warningColor}>您即将购买价格高于1000钻石的高价商品！\n是否继续下一步操作？</color>";
 		// Prices of 1000 diamonds or more show an extra warning first, and the normal confirmation
 		// is passed on to open after it.
 		if (Control.packageManager.CurSelectProps.businessAttr.iBuyPrice >= 1000)
 		{
 			BuyAuctionHighPriceQuestion buyAuctionHighPriceQuestion = new BuyAuctionHighPriceQuestion();
-			buyAuctionHighPriceQuestion.SetData(Control.packageManager.CurSelectProps.businessAttr.iBianHao, context);
-			ShowInfoGUI showInfoGUI = new ShowInfoGUI(context2, null);
+			buyAuctionHighPriceQuestion.SetData(Control.packageManager.CurSelectProps.businessAttr.iBianHao, confirmText);
+			ShowInfoGUI showInfoGUI = new ShowInfoGUI(highPriceWarning, null);
 			showInfoGUI.SetGUIEvent(buyAuctionHighPriceQuestion);
 			Control.guiManager.OpenGUI(showInfoGUI);
 		}
@@ -1851,58 +1851,58 @@ public class BusinessManager
 		{
 			BuyFromAuctionQuestion buyFromAuctionQuestion = new BuyFromAuctionQuestion();
 			buyFromAuctionQuestion.SetData(Control.packageManager.CurSelectProps.businessAttr.iBianHao);
-			QuestionGUI gui = new QuestionGUI(context, buyFromAuctionQuestion, false, -1f, true);
+			QuestionGUI gui = new QuestionGUI(confirmText, buyFromAuctionQuestion, false, -1f, true);
 			Control.guiManager.OpenGUI(gui);
 		}
 	}
 
 	public List<TwoLevelBtn> GetAuctionSerchType()
 	{
-		List<TwoLevelBtn> list = new List<TwoLevelBtn>();
+		List<TwoLevelBtn> searchTypes = new List<TwoLevelBtn>();
 		// The first-level ids 1 to 5 are the major types sent as bigType in the auction search.
-		TwoLevelBtn twoLevelBtn = new TwoLevelBtn();
-		twoLevelBtn.iFirstLevelID = 1;
-		twoLevelBtn.strFirstLevelName = "装备";
-		twoLevelBtn.dicSecondLevelBtn = EnumManager.strEnumEquipPosition;
-		list.Add(twoLevelBtn);
-		TwoLevelBtn twoLevelBtn2 = new TwoLevelBtn();
-		twoLevelBtn2.iFirstLevelID = 2;
-		twoLevelBtn2.strFirstLevelName = "宝石";
-		twoLevelBtn2.dicSecondLevelBtn = EnumManager.strEnumBaoShiSecondType;
-		list.Add(twoLevelBtn2);
-		TwoLevelBtn twoLevelBtn3 = new TwoLevelBtn();
-		twoLevelBtn3.iFirstLevelID = 3;
-		twoLevelBtn3.strFirstLevelName = "道具";
-		twoLevelBtn3.dicSecondLevelBtn = EnumManager.strEnumDaoJuSecondType;
-		list.Add(twoLevelBtn3);
-		TwoLevelBtn twoLevelBtn4 = new TwoLevelBtn();
-		twoLevelBtn4.iFirstLevelID = 4;
-		twoLevelBtn4.strFirstLevelName = "时装";
-		twoLevelBtn4.dicSecondLevelBtn = EnumManager.strEnumFashionDress;
-		list.Add(twoLevelBtn4);
-		TwoLevelBtn twoLevelBtn5 = new TwoLevelBtn();
-		twoLevelBtn5.iFirstLevelID = 5;
-		twoLevelBtn5.strFirstLevelName = "消耗";
-		twoLevelBtn5.dicSecondLevelBtn = EnumManager.strEnumXiaoHaoSecondType;
-		list.Add(twoLevelBtn5);
-		return list;
+		TwoLevelBtn equipBtn = new TwoLevelBtn();
+		equipBtn.iFirstLevelID = 1;
+		equipBtn.strFirstLevelName = "装备";
+		equipBtn.dicSecondLevelBtn = EnumManager.strEnumEquipPosition;
+		searchTypes.Add(equipBtn);
+		TwoLevelBtn baoShiBtn = new TwoLevelBtn();
+		baoShiBtn.iFirstLevelID = 2;
+		baoShiBtn.strFirstLevelName = "宝石";
+		baoShiBtn.dicSecondLevelBtn = EnumManager.strEnumBaoShiSecondType;
+		searchTypes.Add(baoShiBtn);
+		TwoLevelBtn daoJuBtn = new TwoLevelBtn();
+		daoJuBtn.iFirstLevelID = 3;
+		daoJuBtn.strFirstLevelName = "道具";
+		daoJuBtn.dicSecondLevelBtn = EnumManager.strEnumDaoJuSecondType;
+		searchTypes.Add(daoJuBtn);
+		TwoLevelBtn fashionBtn = new TwoLevelBtn();
+		fashionBtn.iFirstLevelID = 4;
+		fashionBtn.strFirstLevelName = "时装";
+		fashionBtn.dicSecondLevelBtn = EnumManager.strEnumFashionDress;
+		searchTypes.Add(fashionBtn);
+		TwoLevelBtn xiaoHaoBtn = new TwoLevelBtn();
+		xiaoHaoBtn.iFirstLevelID = 5;
+		xiaoHaoBtn.strFirstLevelName = "消耗";
+		xiaoHaoBtn.dicSecondLevelBtn = EnumManager.strEnumXiaoHaoSecondType;
+		searchTypes.Add(xiaoHaoBtn);
+		return searchTypes;
 	}
 
 	public List<int> GetAuctionSerchLevels(int iBigType, int iSecondType, int iThirdType)
 	{
 		// The level steps are fixed and ignore the type arguments.
-		List<int> list = new List<int>();
-		list.Add(1);
-		list.Add(15);
-		list.Add(30);
-		list.Add(40);
-		list.Add(50);
-		list.Add(60);
-		list.Add(70);
-		list.Add(80);
-		list.Add(90);
-		list.Add(100);
-		return list;
+		List<int> levels = new List<int>();
+		levels.Add(1);
+		levels.Add(15);
+		levels.Add(30);
+		levels.Add(40);
+		levels.Add(50);
+		levels.Add(60);
+		levels.Add(70);
+		levels.Add(80);
+		levels.Add(90);
+		levels.Add(100);
+		return levels;
 	}
 
 	public void Reset()
