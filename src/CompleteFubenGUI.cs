@@ -598,7 +598,7 @@ public  class CompleteFubenGUI:IGUI
 	{
 		if(count > 0)
 		{
-			Rect tempRect = start;
+			Rect starRect = start;
 			// Rows the pop animation has not reached yet show only empty star frames. While the
 			// pop is running, the current row shows its active star scaled and the stars before it
 			// filled.
@@ -606,8 +606,8 @@ public  class CompleteFubenGUI:IGUI
 			{
 				for(int i=0; i<count; i++)
 				{
-					tempRect.x = start.x + i*fStarWidth;
-					GUI.DrawTexture(tempRect,guiRes.images[43]);
+					starRect.x = start.x + i*fStarWidth;
+					GUI.DrawTexture(starRect,guiRes.images[43]);
 				}
 				return;
 			}
@@ -617,16 +617,16 @@ public  class CompleteFubenGUI:IGUI
 				{
 					for(int i=0; i<count; i++)
 					{
-						tempRect.x = start.x + i*fStarWidth;
-						GUI.DrawTexture(tempRect,guiRes.images[43]);
+						starRect.x = start.x + i*fStarWidth;
+						GUI.DrawTexture(starRect,guiRes.images[43]);
 						if(iCurScaleApp == i)
 						{
-							Graphics.DrawScaleTexture(tempRect,new Vector2(fCurScale,fCurScale),guiRes.images[36]);
+							Graphics.DrawScaleTexture(starRect,new Vector2(fCurScale,fCurScale),guiRes.images[36]);
 						}
 						else
 						{
-							GUI.DrawTexture(tempRect,guiRes.images[43]);
-							GUI.DrawTexture(tempRect,guiRes.images[36]);
+							GUI.DrawTexture(starRect,guiRes.images[43]);
+							GUI.DrawTexture(starRect,guiRes.images[36]);
 						}
 							
 					}
@@ -635,8 +635,8 @@ public  class CompleteFubenGUI:IGUI
 				{
 					for(int i=0; i<count; i++)
 					{
-						tempRect.x = start.x + i*fStarWidth;
-						GUI.DrawTexture(tempRect,guiRes.images[36]);
+						starRect.x = start.x + i*fStarWidth;
+						GUI.DrawTexture(starRect,guiRes.images[36]);
 						
 					}
 				}
@@ -645,8 +645,8 @@ public  class CompleteFubenGUI:IGUI
 			{
 				for(int i=0; i<count; i++)
 				{
-					tempRect.x = start.x + i*fStarWidth;
-					GUI.DrawTexture(tempRect,guiRes.images[43]);
+					starRect.x = start.x + i*fStarWidth;
+					GUI.DrawTexture(starRect,guiRes.images[43]);
 				}
 			}
 		}

@@ -1537,9 +1537,9 @@ public class HeroSoulGUI : IGUI
                         // growing the list.
                         if (playerSkills.Count > endDragPlayerSkillIndex)
                         {
-                            PlayerSkill tempPs = playerSkills[endDragPlayerSkillIndex];
+                            PlayerSkill displacedSkill = playerSkills[endDragPlayerSkillIndex];
                             playerSkills[endDragPlayerSkillIndex] = dragPlayerSkill;
-                            playerSkills[startDragPlayerSkillIndex] = tempPs;
+                            playerSkills[startDragPlayerSkillIndex] = displacedSkill;
                         }
                     }
                 }
