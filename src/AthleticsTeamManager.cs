@@ -69,9 +69,9 @@ public class AthleticsTeamManager
 		{
 			return;
 		}
-		int num = reMsg.GetShort();
-		Debuger.Log("获取竞技信息 result = " + num);
-		if (num == 0)
+		int result = reMsg.GetShort();
+		Debuger.Log("获取竞技信息 result = " + result);
+		if (result == 0)
 		{
 			AthleticsTeamManager.isHadGetInfo = true;
 			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
@@ -80,11 +80,11 @@ public class AthleticsTeamManager
 				athleticsGUI.InitData(reMsg);
 			}
 		}
-		else if (num == -1)
+		else if (result == -1)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "获取竞技信息失败!(错误码：-1)", CommonText.textColors[7], false));
 		}
-		else if (num == -2)
+		else if (result == -2)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "获取竞技信息服务器错误!(错误码：-2)", CommonText.textColors[7], false));
 		}
@@ -104,8 +104,8 @@ public class AthleticsTeamManager
 		// Each failure code picks a tip text. Success handles its own UI, and codes not listed
 		// show nothing.
 		string text = null;
-		int num = reMsg.GetShort();
-		switch (num)
+		int result = reMsg.GetShort();
+		switch (result)
 		{
 		case -7:
 			text = EnumManager.strEnumEconomicValue[AthleticsGUI.staticInfo.xuQiuVType] + "不足!";
@@ -132,8 +132,8 @@ public class AthleticsTeamManager
 		{
 			// The team id and name still have to be read, even though they go unused, to keep the
 			// reader in step with the reply layout.
-			long num2 = reMsg.GetLong();
-			string text2 = reMsg.GetString();
+			long teamID = reMsg.GetLong();
+			string teamName = reMsg.GetString();
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "队伍创建成功!", false));
 			Control.guiManager.CloseGUI(GUIDef.GUI_AthleticsCreateTeamGUI);
 			// The creation cost is deducted on the client to match the server's charge. The amount
@@ -173,8 +173,8 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = reMsg.GetShort();
-		switch (num)
+		int result = reMsg.GetShort();
+		switch (result)
 		{
 		case -4:
 			text = "排位赛不能解散队伍!";
@@ -211,8 +211,8 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = reMsg.GetShort();
-		switch (num)
+		int result = reMsg.GetShort();
+		switch (result)
 		{
 		case -6:
 			text = "该角色已有战队";
@@ -236,12 +236,12 @@ public class AthleticsTeamManager
 		{
 			// The inviter id and name, the team id and the team name must be read in this order.
 			// The team id and the inviter id go into the accept/decline question.
-			int num2 = reMsg.GetInt();
-			string text2 = reMsg.GetString();
-			long num3 = reMsg.GetLong();
-			string text3 = reMsg.GetString();
-			string question = string.Format("{0}邀请您加入竞技队伍{1},确定加入吗？", text2, text3);
-			Control.guiManager.OpenGUI(new QuestionGUI(question, new AthleticsInvitationQuestion(num3, num2), false, -1f, true));
+			int inviterID = reMsg.GetInt();
+			string inviterName = reMsg.GetString();
+			long teamID = reMsg.GetLong();
+			string teamName = reMsg.GetString();
+			string question = string.Format("{0}邀请您加入竞技队伍{1},确定加入吗？", inviterName, teamName);
+			Control.guiManager.OpenGUI(new QuestionGUI(question, new AthleticsInvitationQuestion(teamID, inviterID), false, -1f, true));
 			break;
 		}
 		}
@@ -265,8 +265,8 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = reMsg.GetShort();
-		switch (num)
+		int result = reMsg.GetShort();
+		switch (result)
 		{
 		case -6:
 			text = "该角色已有战队!";
@@ -290,9 +290,9 @@ public class AthleticsTeamManager
 		{
 			// Only the case where the invitee declined is reported here. The returned string is
 			// the invitee's name.
-			string value = reMsg.GetString();
-			Debuger.Log("被邀请角色名称: " + value);
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("{0}拒绝了你的邀请!", value), CommonText.textColors[7], false));
+			string inviteeName = reMsg.GetString();
+			Debuger.Log("被邀请角色名称: " + inviteeName);
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("{0}拒绝了你的邀请!", inviteeName), CommonText.textColors[7], false));
 			break;
 		}
 		}
@@ -314,8 +314,8 @@ public class AthleticsTeamManager
 			return;
 		}
 		// Only -1 is reported. Success shows up through HandleSyncArenaInfo instead.
-		int num = reMsg.GetShort();
-		if (num == -1)
+		int result = reMsg.GetShort();
+		if (result == -1)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "踢出竞技队伍失败(错误码：-1)", CommonText.textColors[7], false));
 		}
@@ -332,8 +332,8 @@ public class AthleticsTeamManager
 			Debuger.Log("发送转移竞技队长请求");
 			return;
 		}
-		int num = reMsg.GetShort();
-		if (num == -1)
+		int result = reMsg.GetShort();
+		if (result == -1)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "转移竞技队长失败(错误码：-1)", CommonText.textColors[7], false));
 		}
@@ -345,29 +345,29 @@ public class AthleticsTeamManager
 	/// </summary>
 	public void HandleSyncArenaInfo(Message reMsg)
 	{
-		int num = reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("竞技队伍信息同步");
-		if (num != 0)
+		if (result != 0)
 		{
 			return;
 		}
-		int num2 = reMsg.GetByte();
-		int num3 = reMsg.GetInt();
-		string text = reMsg.GetString();
+		int changeType = reMsg.GetByte();
+		int roleID = reMsg.GetInt();
+		string memberName = reMsg.GetString();
 		int zhiYe = reMsg.GetInt();
 		short dengji = reMsg.GetShort();
 		byte duanwei = reMsg.GetByte();
-		switch (num2)
+		switch (changeType)
 		{
 		case 1:
 			// The local roster is updated before the window refresh below, so the refresh shows
 			// the new member.
-			Control.athleticsTeamManager.JoinClan(num3, text, zhiYe, dengji, duanwei);
-			if (num3 == PlayerManager.player.id)
+			Control.athleticsTeamManager.JoinClan(roleID, memberName, zhiYe, dengji, duanwei);
+			if (roleID == PlayerManager.player.id)
 			{
 				// When the change concerns the local player, the name in chat and tips is swapped
 				// for "you".
-				text = "你";
+				memberName = "你";
 				AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 				if (athleticsGUI != null)
 				{
@@ -381,26 +381,26 @@ public class AthleticsTeamManager
 					}
 				}
 			}
-			ChatSystemManager.HandleLoaclMessage(text + "加入战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, text + "加入竞技队伍!", false));
+			ChatSystemManager.HandleLoaclMessage(memberName + "加入战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, memberName + "加入竞技队伍!", false));
 			break;
 		case 2:
-			Control.athleticsTeamManager.ExitClan(num3);
-			if (num3 == PlayerManager.player.id)
+			Control.athleticsTeamManager.ExitClan(roleID);
+			if (roleID == PlayerManager.player.id)
 			{
-				text = "你";
+				memberName = "你";
 			}
-			ChatSystemManager.HandleLoaclMessage(text + "离开战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, text + "离开竞技队伍!", false));
+			ChatSystemManager.HandleLoaclMessage(memberName + "离开战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, memberName + "离开竞技队伍!", false));
 			break;
 		case 3:
 			// If the local player is kicked while the window is open, the window is closed and the
 			// method returns early. That skips the chat line, the tip and RefreshHeight on a
 			// window that has already closed.
-			Control.athleticsTeamManager.ExitClan(num3);
-			if (num3 == PlayerManager.player.id)
+			Control.athleticsTeamManager.ExitClan(roleID);
+			if (roleID == PlayerManager.player.id)
 			{
-				text = "你";
+				memberName = "你";
 				AthleticsGUI athleticsGUI2 = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 				if (athleticsGUI2 != null)
 				{
@@ -408,25 +408,25 @@ public class AthleticsTeamManager
 					return;
 				}
 			}
-			ChatSystemManager.HandleLoaclMessage(text + "被请出了战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("{0}已被移出竞技队伍！", text), false));
+			ChatSystemManager.HandleLoaclMessage(memberName + "被请出了战队", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("{0}已被移出竞技队伍！", memberName), false));
 			break;
 		case 4:
-			Control.athleticsTeamManager.ShiftLeader(num3);
-			if (num3 == PlayerManager.player.id)
+			Control.athleticsTeamManager.ShiftLeader(roleID);
+			if (roleID == PlayerManager.player.id)
 			{
-				text = "你";
+				memberName = "你";
 			}
-			ChatSystemManager.HandleLoaclMessage(text + "被任命为队长", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("{0}现成为竞技队伍的队长！", text), false));
+			ChatSystemManager.HandleLoaclMessage(memberName + "被任命为队长", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("{0}现成为竞技队伍的队长！", memberName), false));
 			break;
 		case 5:
-			Control.athleticsTeamManager.UpdateTeamerDuanWei(num3, duanwei);
-			if (num3 == PlayerManager.player.id)
+			Control.athleticsTeamManager.UpdateTeamerDuanWei(roleID, duanwei);
+			if (roleID == PlayerManager.player.id)
 			{
-				text = "你";
+				memberName = "你";
 			}
-			ChatSystemManager.HandleLoaclMessage(text + string.Format("段位升级为{0}段", duanwei), ChatMessageChannel.EMSGTYPE_SYSTEM, false);
+			ChatSystemManager.HandleLoaclMessage(memberName + string.Format("段位升级为{0}段", duanwei), ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 			break;
 		}
 		AthleticsGUI athleticsGUI3 = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
@@ -448,8 +448,8 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = reMsg.GetShort();
-		switch (num)
+		int result = reMsg.GetShort();
+		switch (result)
 		{
 		case -6:
 			text = "战队在战斗中";
@@ -470,13 +470,13 @@ public class AthleticsTeamManager
 		{
 			// 0 means matching has started, and 1 means it was cancelled. teamState follows: 1
 			// while matching, 0 when idle.
-			byte b = reMsg.GetByte();
-			if (b == 0)
+			byte matchState = reMsg.GetByte();
+			if (matchState == 0)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "您的队伍正在竞技匹配中，请等待！", false));
 				AthleticsGUI.teamState = 1;
 			}
-			else if (b == 1)
+			else if (matchState == 1)
 			{
 				// The cancel tip is held back while a matched fight is pending, because the cancel
 				// arrives as part of entering the fight.
@@ -497,33 +497,33 @@ public class AthleticsTeamManager
 
 	public void HandleNotifyJoinArenaFight(Message reMsg)
 	{
-		int num = reMsg.GetShort();
+		int result = reMsg.GetShort();
 		Debuger.Log("通知加入竞技战斗");
 		// -1 is a promotion-round bye: no opponent, and the team goes straight on to the next
 		// round.
-		if (num == -1)
+		if (result == -1)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "晋级赛本次匹配轮空，恭喜您直接晋级下轮匹配，请等待！", false));
 			ChatSystemManager.HandleLoaclMessage("晋级赛本次匹配轮空，恭喜您直接晋级下轮匹配，请等待！", ChatMessageChannel.EMSGTYPE_SYSTEM, false);
 		}
-		else if (num == 0)
+		else if (result == 0)
 		{
-			byte b = reMsg.GetByte();
+			byte matchType = reMsg.GetByte();
 			byte second = reMsg.GetByte();
 			// The match type is 1 for ranked and 3 for promotion. Any other value leaves the
 			// question text empty.
-			string text = string.Empty;
-			if (b == 1)
+			string question = string.Empty;
+			if (matchType == 1)
 			{
-				text = "[排位赛]匹配成功，请尽快进入竞技场！";
+				question = "[排位赛]匹配成功，请尽快进入竞技场！";
 			}
-			else if (b == 3)
+			else if (matchType == 3)
 			{
-				text = "[晋级赛]匹配成功，请尽快进入竞技场！";
+				question = "[晋级赛]匹配成功，请尽快进入竞技场！";
 			}
 			// The question's timeout uses the server's countdown in seconds. isWaitForCalc stays
 			// true until a result arrives.
-			QuestionGUI guiQs = new QuestionGUI(text, new JoinAthleticsQuestion(), "参战", "放弃", false, second, false);
+			QuestionGUI guiQs = new QuestionGUI(question, new JoinAthleticsQuestion(), "参战", "放弃", false, second, false);
 			Control.guiManager.OpenGUI(guiQs);
 			this.isWaitForCalc = true;
 		}
@@ -541,8 +541,8 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = reMsg.GetShort();
-		switch (num)
+		int result = reMsg.GetShort();
+		switch (result)
 		{
 		case -4:
 			text = "本轮战斗已结束!";
@@ -558,14 +558,14 @@ public class AthleticsTeamManager
 			break;
 		case 0:
 		{
-			int num2 = reMsg.GetInt();
+			int roleID = reMsg.GetInt();
 			string name = reMsg.GetString();
-			int num3 = reMsg.GetByte();
-			// Only the local player's own join starts the countdown tip, which lasts num3 seconds
+			int countdownSeconds = reMsg.GetByte();
+			// Only the local player's own join starts the countdown tip, which lasts countdownSeconds seconds
 			// and marks the team as in a fight: matchFlag 2, teamState 2.
-			if (num2 == PlayerManager.player.id)
+			if (roleID == PlayerManager.player.id)
 			{
-				Control.guiManager.OpenGUI(new TipsInfoGUI(num3, "战斗即将开始！", true));
+				Control.guiManager.OpenGUI(new TipsInfoGUI(countdownSeconds, "战斗即将开始！", true));
 				if (AthleticsGUI.athleticsTeam != null)
 				{
 					AthleticsGUI.athleticsTeam.matchFlag = 2;
@@ -596,8 +596,8 @@ public class AthleticsTeamManager
 		// AthleticsCalcGUI.
 		this.athleticsTeams = null;
 		this.athleticsAwards = null;
-		int num = reMsg.GetShort();
-		switch (num)
+		int result = reMsg.GetShort();
+		switch (result)
 		{
 		case -2:
 			text = "竞技战斗结果返回服务器错误(错误码：-2)";
@@ -610,11 +610,11 @@ public class AthleticsTeamManager
 		case 0:
 		case 1:
 		{
-			byte b = reMsg.GetByte();
+			byte matchType = reMsg.GetByte();
 			this.isWin = reMsg.GetByte();
 			this.selfTeamID = reMsg.GetLong();
-			string text2 = string.Empty;
-			this.isPaiWei = (b == 1);
+			string awardText = string.Empty;
+			this.isPaiWei = (matchType == 1);
 			AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(GUIDef.GUI_AthleticsGUI);
 			// The cached team counters are updated only while the arena window is open. isWin 1
 			// counts as a win; 0 counts as a loss, and both add to the current total.
@@ -632,21 +632,21 @@ public class AthleticsTeamManager
 					AthleticsGUI.athleticsTeam.team_loseCount++;
 				}
 			}
-			int num2 = reMsg.GetShort();
-			if (num2 > 0)
+			int teamCount = reMsg.GetShort();
+			if (teamCount > 0)
 			{
-				this.athleticsTeams = new AthleticsTeam[num2];
-				for (int i = 0; i < num2; i++)
+				this.athleticsTeams = new AthleticsTeam[teamCount];
+				for (int i = 0; i < teamCount; i++)
 				{
 					AthleticsTeam athleticsTeam = new AthleticsTeam();
 					athleticsTeam.teamID = reMsg.GetLong();
 					athleticsTeam.teamName = reMsg.GetString();
 					athleticsTeam.teamExp = reMsg.GetInt();
-					int num3 = reMsg.GetShort();
-					if (num3 > 0)
+					int memberCount = reMsg.GetShort();
+					if (memberCount > 0)
 					{
-						athleticsTeam.teamMembers = new Member[num3];
-						for (int j = 0; j < num3; j++)
+						athleticsTeam.teamMembers = new Member[memberCount];
+						for (int j = 0; j < memberCount; j++)
 						{
 							Member member = new Member();
 							member.id = reMsg.GetInt();
@@ -663,20 +663,20 @@ public class AthleticsTeamManager
 					this.athleticsTeams[i] = athleticsTeam;
 				}
 			}
-			int num4 = reMsg.GetShort();
-			Debuger.LogError("竞技结算awardsCount： " + num4);
-			if (num4 > 0)
+			int awardCount = reMsg.GetShort();
+			Debuger.LogError("竞技结算awardsCount： " + awardCount);
+			if (awardCount > 0)
 			{
-				this.athleticsAwards = new AthleticsAwards[num4];
-				for (int k = 0; k < num4; k++)
+				this.athleticsAwards = new AthleticsAwards[awardCount];
+				for (int k = 0; k < awardCount; k++)
 				{
 					AthleticsAwards athleticsAwards = new AthleticsAwards();
 					athleticsAwards.type = reMsg.GetByte();
 					athleticsAwards.count = reMsg.GetInt();
 					Debuger.LogError("竞技结算type： " + athleticsAwards.type);
 					this.athleticsAwards[k] = athleticsAwards;
-					string previous = text2;
-					text2 = string.Concat(new object[]
+					string previous = awardText;
+					awardText = string.Concat(new object[]
 					{
 						previous,
 						EnumManager.strEnumEconomicValue[athleticsAwards.type],
@@ -720,18 +720,18 @@ public class AthleticsTeamManager
 			{
 				Control.guiManager.OpenGUI(new AthleticsCalcGUI());
 			}
-			else if (num4 > 0)
+			else if (awardCount > 0)
 			{
 				if (this.isWin == 1)
 				{
-					Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("<color=green>您的战队取得比赛胜利！获得：</color>\n{0}", text2), false));
+					Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("<color=green>您的战队取得比赛胜利！获得：</color>\n{0}", awardText), false));
 				}
 				else
 				{
-					Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("<color=red>您的战队战败了！获得：</color>\n{0}", text2), false));
+					Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("<color=red>您的战队战败了！获得：</color>\n{0}", awardText), false));
 				}
 			}
-			if (b == 3)
+			if (matchType == 3)
 			{
 				if (this.isWin == 0)
 				{
@@ -739,7 +739,7 @@ public class AthleticsTeamManager
 				}
 				else if (this.isWin == 1)
 				{
-					if (num == 0)
+					if (result == 0)
 					{
 						ChatSystemManager.HandleLoaclMessage("恭喜，您的战队在竞技晋级赛中晋级！请等待下一轮匹配！", ChatMessageChannel.EMSGTYPE_SYSTEM, 1);
 					}
@@ -770,11 +770,11 @@ public class AthleticsTeamManager
 			Debuger.Log("通知战队晋级晋级赛");
 			return;
 		}
-		int num = reMsg.GetShort();
-		if (num == 0)
+		int result = reMsg.GetShort();
+		if (result == 0)
 		{
-			string text = reMsg.GetString();
-			ChatSystemManager.HandleLoaclMessage(string.Format("恭喜，您的战队获得竞技晋级赛资格！晋级赛将于{0}开始！", text), ChatMessageChannel.EMSGTYPE_SYSTEM, 1);
+			string startTime = reMsg.GetString();
+			ChatSystemManager.HandleLoaclMessage(string.Format("恭喜，您的战队获得竞技晋级赛资格！晋级赛将于{0}开始！", startTime), ChatMessageChannel.EMSGTYPE_SYSTEM, 1);
 		}
 	}
 
@@ -793,34 +793,34 @@ public class AthleticsTeamManager
 			}
 			return;
 		}
-		int num = 0;
+		int secondsLeft = 0;
 		CoolDown coolDown = new CoolDown
 		{
 			frameNum = cooldown.FrameNo,
 			status = (byte)cooldown.ShowType,
 			period = cooldown.Period
 		};
-		num = coolDown.period - (currentFrame - coolDown.frameNum) / 10;
+		secondsLeft = coolDown.period - (currentFrame - coolDown.frameNum) / 10;
 		if (coolDown.status == 0)
 		{
 			Debuger.LogError(">>>>收到的准备倒计时长: " + coolDown.period);
-			this.readyTime = num;
+			this.readyTime = secondsLeft;
 			Debuger.LogError(">>>>计算后实际准备倒计时长: " + this.readyTime);
 		}
 		else if (coolDown.status == 1)
 		{
 			Debuger.LogError(">>>>收到的战斗倒计时长: " + coolDown.period);
-			this.fightTime = num;
+			this.fightTime = secondsLeft;
 			Debuger.LogError(">>>>计算后实际战斗倒计时长: " + this.fightTime);
 		}
 		else if (coolDown.status == 2)
 		{
 			Debuger.LogError(">>>>收到的副本计时长: " + coolDown.period);
-			Control.fightGUI.fLimitTime = num;
+			Control.fightGUI.fLimitTime = secondsLeft;
 			Debuger.LogError(">>>>计算后实际副本计时长: " + Control.fightGUI.fLimitTime);
 			// Outside the wild scene, a negative remaining time switches the timer to mode 1.
 			// Otherwise it uses mode 0.
-			if (SceneManager.sceneCore.eSceneType != ESceneType.EWild && num < 0)
+			if (SceneManager.sceneCore.eSceneType != ESceneType.EWild && secondsLeft < 0)
 			{
 				Control.fightGUI.timeCounterType = 1;
 			}
@@ -867,8 +867,8 @@ public class AthleticsTeamManager
 			return;
 		}
 		string text = null;
-		int num = reMsg.GetShort();
-		switch (num)
+		int result = reMsg.GetShort();
+		switch (result)
 		{
 		case -5:
 			text = "角色等级不足!";
@@ -887,8 +887,8 @@ public class AthleticsTeamManager
 			break;
 		case 0:
 		{
-			int num2 = reMsg.GetInt();
-			PlayerManager.player.iMaxJingJiJF_Week += num2;
+			int capIncrease = reMsg.GetInt();
+			PlayerManager.player.iMaxJingJiJF_Week += capIncrease;
 			break;
 		}
 		}
@@ -925,20 +925,20 @@ public class AthleticsTeamManager
 	/// </summary>
 	private void MyTeamMemberJoinAthletics(DomeUnitCore player)
 	{
-		bool flag = false;
+		bool alreadyAdded = false;
 		if (this.myTeam.Count > 0)
 		{
 			for (int i = 0; i < this.myTeam.Count; i++)
 			{
 				if (this.myTeam[i].iRealId == player.iRealId)
 				{
-					flag = true;
+					alreadyAdded = true;
 					ChatBubbleGUI.Instance.RegisterPlayer(this.myTeam[i].iBaseId, Control.fightGUI.GetMemberChatVector2(i), ChatMessageChannel.EMSGTYPE_TEAM);
 					return;
 				}
 			}
 		}
-		if (!flag)
+		if (!alreadyAdded)
 		{
 			this.myTeam.Add(player);
 			// The new member's bubble position is taken from its index in myTeam.
@@ -948,19 +948,19 @@ public class AthleticsTeamManager
 
 	private void OtherTeamMemberJoinAthletics(DomeUnitCore player)
 	{
-		bool flag = false;
+		bool alreadyAdded = false;
 		if (this.otherTeam.Count > 0)
 		{
 			for (int i = 0; i < this.otherTeam.Count; i++)
 			{
 				if (this.otherTeam[i].iRealId == player.iRealId)
 				{
-					flag = true;
+					alreadyAdded = true;
 					return;
 				}
 			}
 		}
-		if (!flag)
+		if (!alreadyAdded)
 		{
 			this.otherTeam.Add(player);
 		}

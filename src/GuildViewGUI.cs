@@ -99,35 +99,35 @@ public class GuildViewGUI : IGUI
         GUI.BeginGroup(this.guiRes.rects[10]);
         // These are group-local offsets inside rects[10], with the slide position added to y. Each
         // row then advances by the rects[9] height.
-        float num = -this.guiRes.rects[10].x;
-        float num2 = this.slide.CurrSlidePos - this.guiRes.rects[10].y;
+        float offsetX = -this.guiRes.rects[10].x;
+        float offsetY = this.slide.CurrSlidePos - this.guiRes.rects[10].y;
         List<GuildMember> list = GuildManager.GuildsMemberCache[this.guild_id];
         for (int i = 0; i < list.Count; i++)
         {
-            GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[8], num, num2), this.guiRes.images[8]);
-            GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[17], num, num2), this.guiRes.images[17]);
+            GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[8], offsetX, offsetY), this.guiRes.images[8]);
+            GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[17], offsetX, offsetY), this.guiRes.images[17]);
             // Profession and VIP level are used directly as array indexes. The VIP icon is skipped
             // at level 0.
-            GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[29], num, num2), CommonIcon.ProfessorIcon[(int)list[i].profession]);
+            GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[29], offsetX, offsetY), CommonIcon.ProfessorIcon[(int)list[i].profession]);
             if (list[i].vip_lv > 0)
             {
-                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[2], num, num2), CommonTexture2.VipIcon[(int)list[i].vip_lv]);
+                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[2], offsetX, offsetY), CommonTexture2.VipIcon[(int)list[i].vip_lv]);
             }
-            int num3 = 0;
+            int styleIndex = 0;
             // Style 5 highlights the guild leader; every other member uses style 0.
             if (list[i].duty_type == GuildDutyType.HuiZhang)
             {
-                num3 = 5;
+                styleIndex = 5;
             }
-            GUI.Label(this.OffsetRect(this.guiRes.rects[3], num, num2), list[i].name, CommonText.str20middleStyles[num3]);
-            GUI.Label(this.OffsetRect(this.guiRes.rects[4], num, num2), list[i].level.ToString(), CommonText.str20middleStyles[num3]);
+            GUI.Label(this.OffsetRect(this.guiRes.rects[3], offsetX, offsetY), list[i].name, CommonText.str20middleStyles[styleIndex]);
+            GUI.Label(this.OffsetRect(this.guiRes.rects[4], offsetX, offsetY), list[i].level.ToString(), CommonText.str20middleStyles[styleIndex]);
             // Assumes duty_infos has an entry for every duty type a member can have.
-            GUI.Label(this.OffsetRect(this.guiRes.rects[5], num, num2), GuildManager.GuildBaseData.duty_infos[list[i].duty_type].name, CommonText.str20middleStyles[num3]);
+            GUI.Label(this.OffsetRect(this.guiRes.rects[5], offsetX, offsetY), GuildManager.GuildBaseData.duty_infos[list[i].duty_type].name, CommonText.str20middleStyles[styleIndex]);
             // A rank of -1 means the member is not on the ranking.
-            GUI.Label(this.OffsetRect(this.guiRes.rects[6], num, num2), (list[i].rank == -1) ? "未上榜" : list[i].rank.ToString(), CommonText.str20middleStyles[num3]);
+            GUI.Label(this.OffsetRect(this.guiRes.rects[6], offsetX, offsetY), (list[i].rank == -1) ? "未上榜" : list[i].rank.ToString(), CommonText.str20middleStyles[styleIndex]);
             // The button is evaluated first, so clicking on your own row or at the end of a drag
             // does nothing.
-            if (GUI.Button(this.OffsetRect(this.guiRes.rects[9], num, num2), string.Empty, CommonStyle.rectEmptyButtonStyle) && list[i].id != PlayerManager.player.id && this.slide.IsClick)
+            if (GUI.Button(this.OffsetRect(this.guiRes.rects[9], offsetX, offsetY), string.Empty, CommonStyle.rectEmptyButtonStyle) && list[i].id != PlayerManager.player.id && this.slide.IsClick)
             {
                 Control.guiManager.OpenGUI(new GameMenuGUI(Control.inputManager.ScaledScreenMousePosition, list[i], new GameMenuGUI.OnCallBack(this.OnMenuCallBack), new string[]
                     {
@@ -137,7 +137,7 @@ public class GuildViewGUI : IGUI
                         "复制名称"
                     }));
             }
-            num2 += this.guiRes.rects[9].height;
+            offsetY += this.guiRes.rects[9].height;
         }
         this.slide.MaxLength = list.Count * this.guiRes.rects[9].height;
         this.slide.DrawSlideBar(this.guiRes.rects[10], 10f, null);
@@ -170,10 +170,10 @@ public class GuildViewGUI : IGUI
                         
                     }
                     
-                    int num2;
-                    if (rt.TryGetValue(text, out num2))
+                    int labelIndex;
+                    if (rt.TryGetValue(text, out labelIndex))
                     {
-                        switch (num2)
+                        switch (labelIndex)
                         {
                             case 0:
                                 SocialGUI.WriteMailToPlayer(guildMember.id, guildMember.name, null);

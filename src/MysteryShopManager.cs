@@ -64,10 +64,10 @@ public class MysteryShopManager
         }
         else
         {
-            // Flag 0 means success. Negative flags only show an error tip and leave the stored
+            // Result 0 means success. Negative results only show an error tip and leave the stored
             // state as it was.
-            short flag = msg.GetShort();
-            if (flag == 0)
+            short result = msg.GetShort();
+            if (result == 0)
             {
                 // The field order must match the server reply exactly, since each read takes the
                 // next value from the message.
@@ -85,15 +85,15 @@ public class MysteryShopManager
 
                 desc = msg.GetString();
             }
-            else if (flag == -1)
+            else if (result == -1)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "请求失败。", Color.red, false));
             }
-            else if (flag == -2)
+            else if (result == -2)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "服务器错误。", Color.red, false));
             }
-            else if(flag == -3)
+            else if(result == -3)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "活动已过期。", Color.red, false));
             }
@@ -112,8 +112,8 @@ public class MysteryShopManager
         }
         else
         {
-            short flag = msg.GetShort();
-            if (flag == 0)
+            short result = msg.GetShort();
+            if (result == 0)
             {
                 leftRefreshTime = msg.GetInt();
                 // Replaces any running countdown so only one timer for this shop is registered.
@@ -179,23 +179,23 @@ public class MysteryShopManager
                     ((PayActivityMainGUI)gui).mysteryShopGUI.UpdateSliderControl();
                 }
             }
-            else if (flag == -1)
+            else if (result == -1)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "请求失败。", Color.red, false));
             }
-            else if (flag == -2)
+            else if (result == -2)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "服务器错误。", Color.red, false));
             }
-            else if (flag == -3)
+            else if (result == -3)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "代币不足。", Color.red, false));
             }
-            else if (flag == -4)
+            else if (result == -4)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "离刷新时间少于一分钟，不能刷新。", Color.red, false));
             }
-            else if (flag == -5)
+            else if (result == -5)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "刷新次数已经用完。", Color.red, false));
             }
@@ -214,8 +214,8 @@ public class MysteryShopManager
         }
         else
         {
-            short flag = msg.GetShort();
-            if (flag == 0)
+            short result = msg.GetShort();
+            if (result == 0)
             {
                 int itemId = msg.GetInt();
                 byte valueType = msg.GetByte();
@@ -239,23 +239,23 @@ public class MysteryShopManager
 
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "购买成功", false));
             }
-            else if (flag == -1)
+            else if (result == -1)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "请求失败。", Color.red, false));
             }
-            else if (flag == -2)
+            else if (result == -2)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "服务器错误。", Color.red, false));
             }
-            else if (flag == -3)
+            else if (result == -3)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "代币不足。", Color.red, false));
             }
-            else if(flag == -4)
+            else if(result == -4)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "背包已满。", Color.red, false));
             }
-            else if (flag == -5)
+            else if (result == -5)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1f, "物品已过期。", Color.red, false));
             }            
