@@ -862,13 +862,13 @@ public class PayActivityMainGUI : IGUI
             }
 
             //若该选项有数量，显示
-            int num = Control.rechargeAwardsManager.actBtnList[i].times;
+            int times = Control.rechargeAwardsManager.actBtnList[i].times;
             // The count badge is drawn only for positive counts; zero and negative counts show
             // nothing.
-            if (num > 0)
+            if (times > 0)
             {
                 GUI.DrawTexture(new Rect(X_2, Y_2 + i * guiRes.rects[5].height, guiRes.rects[9].width, guiRes.rects[9].height), guiRes.images[9]);
-                GUI.Label(new Rect(X_2, Y_2 + i * guiRes.rects[5].height, guiRes.rects[9].width, guiRes.rects[9].height), num.ToString(), CommonText.str16middleStyles[0]);
+                GUI.Label(new Rect(X_2, Y_2 + i * guiRes.rects[5].height, guiRes.rects[9].width, guiRes.rects[9].height), times.ToString(), CommonText.str16middleStyles[0]);
             }
 
             if (Control.rechargeAwardsManager.actBtnList[i].isNeedShowNewer)

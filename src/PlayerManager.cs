@@ -516,33 +516,33 @@ public class PlayerManager
     }
     private Role RespondToCreateRole(string strName, int iProfession, int iRoleID)
     {
-        Role temp = new Role();
-        temp.strNickName = strName;
-        temp.iProfession = iProfession;
-        temp.iRoleID = iRoleID;
-        temp.iRoleLevel = 1;
+        Role role = new Role();
+        role.strNickName = strName;
+        role.iProfession = iProfession;
+        role.iRoleID = iRoleID;
+        role.iRoleLevel = 1;
         // CanCreateRoleList must not be null here, since the foreach throws on null.
         foreach(Role preData in CanCreateRoleList)
         {
-            if(preData.iProfession == temp.iProfession)
+            if(preData.iProfession == role.iProfession)
             {
-                temp.strProfessionName = preData.strProfessionName;
-                temp.bSex = preData.bSex;
-                temp.strPhoto = preData.strPhoto;
-                temp.strBaseModel = preData.strBaseModel;
-                temp.strClothesModel = preData.strClothesModel;
-                temp.strWeaponModel = preData.strWeaponModel;
-                temp.strHatModel = preData.strHatModel;
-                temp.texPhoto = Resource.GetIcon(preData.strPhoto, 60, 60, false, false);
-                temp.texPhotoGray = Utils.Color2Gray(temp.texPhoto);
-                temp.strDes = preData.strDes;
+                role.strProfessionName = preData.strProfessionName;
+                role.bSex = preData.bSex;
+                role.strPhoto = preData.strPhoto;
+                role.strBaseModel = preData.strBaseModel;
+                role.strClothesModel = preData.strClothesModel;
+                role.strWeaponModel = preData.strWeaponModel;
+                role.strHatModel = preData.strHatModel;
+                role.texPhoto = Resource.GetIcon(preData.strPhoto, 60, 60, false, false);
+                role.texPhotoGray = Utils.Color2Gray(role.texPhoto);
+                role.strDes = preData.strDes;
                 break;
             }
         }
         // The new role becomes both the last-login role and the current player id.
-        lastLoginRole = temp.iRoleID;
-        player.id = temp.iRoleID;
-        return temp;
+        lastLoginRole = role.iRoleID;
+        player.id = role.iRoleID;
+        return role;
     }
 
     public void DeleteRole(bool isReq, int roleID, Message reMsg)
@@ -565,15 +565,15 @@ public class PlayerManager
 				{
 				case 0:             //删除成功
 					int idToDelete = reMsg.GetInt();           //删除角色的ID
-					string strPrefeb1 = null;
-					string strPrefeb2 = null;
+					string strDeletedProfession = null;
+					string strShownProfession = null;
 					// AlreadyCreateRoleList must be non-null. Removing inside foreach is safe only
 					// because of the immediate break.
 					foreach(Role preData in AlreadyCreateRoleList)
 					{
 						if(preData.iRoleID == idToDelete)
 						{
-							strPrefeb1 = preData.strProfessionName;
+							strDeletedProfession = preData.strProfessionName;
 							AlreadyCreateRoleList.Remove(preData);
 							break;
 						}
@@ -587,7 +587,7 @@ public class PlayerManager
 					}
 					if(AlreadyCreateRoleList.Count > 0)
 					{
-						strPrefeb2 = AlreadyCreateRoleList[0].strProfessionName;
+						strShownProfession = AlreadyCreateRoleList[0].strProfessionName;
 						extraElements = AlreadyCreateRoleList[0].elements;
 					}
 					if(Control.guiManager.FindGUI((int)GuiID.SelectRoleGUI) != null)
@@ -600,13 +600,13 @@ public class PlayerManager
 					{
 						if(CanCreateRoleList != null && CanCreateRoleList.Count > 0)
 						{
-							strPrefeb2 = CanCreateRoleList[0].strProfessionName;
+							strShownProfession = CanCreateRoleList[0].strProfessionName;
 						}
 						Control.guiManager.CloseAllGUI();
-						CreateRoleGUI createRoleGUI = new CreateRoleGUI(strPrefeb1);
+						CreateRoleGUI createRoleGUI = new CreateRoleGUI(strDeletedProfession);
 						Control.guiManager.OpenGUI(createRoleGUI);
 					}
-					ChangeModelToShow(strPrefeb1, strPrefeb2, extraElements);
+					ChangeModelToShow(strDeletedProfession, strShownProfession, extraElements);
 					Debuger.Log(this + ":DeleteRole:删除角色（id=" + idToDelete);
 					
 					// The guide flags are removed using player.id, not the deleted role's id.
@@ -1615,12 +1615,12 @@ public class PlayerManager
             {
                 case 0:
                     {
-                        int num = reMsg.GetShort();
+                        int tiLi = reMsg.GetShort();
                         // The remaining time arrives as a short, so it is limited to 32767 units.
                         int endTime = reMsg.GetShort();
-                        Debuger.Log("--->tili: " + num);
+                        Debuger.Log("--->tili: " + tiLi);
                         isHaveRequestTiLi = true;
-                        player.iTiLi = num;
+                        player.iTiLi = tiLi;
                         Debuger.Log("--->shengyuTime； " + endTime);
                         // A new timer is added on every refresh; earlier ones are not removed
                         // here.
@@ -2111,10 +2111,10 @@ public class PlayerManager
                     }
                     for (int i = 0; i < length; i++)
                     {
-                        int result2 = reMsg.GetInt();
+                        int baseSkillId = reMsg.GetInt();
                         foreach (var data2 in allSkillList)
                         {
-                            if (data2.iBaseSkill == result2)
+                            if (data2.iBaseSkill == baseSkillId)
                             {
                                 // Returned skill ids fill playerSkills from index 1 onward, so
                                 // index 0 is never replaced by this reply. A skill moved into a
@@ -2284,12 +2284,12 @@ public class PlayerManager
             switch (result)
             {
                 case 0:
-                    int result2 = reMsg.GetInt();
+                    int baseSkillId = reMsg.GetInt();
                     // Only the first skill with the matching base id takes the four bonus values;
                     // if none matches, they stay unread.
                     foreach (var data in playerSkills)
                     {
-                        if (data.iBaseSkill == result2)
+                        if (data.iBaseSkill == baseSkillId)
                         {
                             data.fHarmAddRate = reMsg.GetFloat();
                             data.fReduceSkillCold = reMsg.GetFloat();

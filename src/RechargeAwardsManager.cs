@@ -222,12 +222,12 @@ public class RechargeAwardsManager
                             pas[j] = newItem;
                         }
                     }
-                    int b = msg.GetShort();
+                    int prizeCount = msg.GetShort();
                     Reward[] prizes = null;
-                    if (b > 0)
+                    if (prizeCount > 0)
                     {
-                        prizes = new Reward[b];
-                        for (int j = 0; j < b; j++)
+                        prizes = new Reward[prizeCount];
+                        for (int j = 0; j < prizeCount; j++)
                         {
                             Reward newItem = new Reward();
                             newItem.iType = 1;
@@ -543,9 +543,9 @@ public class RechargeAwardsManager
                     }
                 }
 
-                short count2 = msg.GetShort();
+                short timesCount = msg.GetShort();
 
-                for (int i = 0; i < count2; ++i)
+                for (int i = 0; i < timesCount; ++i)
                 {
                     // Counts only apply to buttons that already exist. Counts for unknown types
                     // are skipped.
@@ -688,35 +688,35 @@ public class RechargeAwardsManager
             {
                 // Both branches only set the flag to true. A button marked earlier stays marked.
                 List<string> showItems = new List<string>(shownewerItems);
-                string temp = string.Empty;
+                string shownTypes = string.Empty;
                 for (int i = 0; i < actBtnList.Count; i++)
                 {
                     if (!showItems.Contains(actBtnList[i].act_type.ToString()))
                     {
                         actBtnList[i].isNeedShowNewer = true;
                     }
-                    temp += actBtnList[i].act_type.ToString();
+                    shownTypes += actBtnList[i].act_type.ToString();
                     if (i + 1 < actBtnList.Count)
                     {
-                        temp += "|";
+                        shownTypes += "|";
                     }
                 }
-                PlayerPrefs.SetString("shownewer", temp);
+                PlayerPrefs.SetString("shownewer", shownTypes);
             }
         }
         else
         {
-            string temp = string.Empty;
+            string shownTypes = string.Empty;
             for (int i = 0; i < actBtnList.Count; i++)
             {
                 actBtnList[i].isNeedShowNewer = true;
-                temp += actBtnList[i].act_type.ToString();
+                shownTypes += actBtnList[i].act_type.ToString();
                 if (i + 1 < actBtnList.Count)
                 {
-                    temp += "|";
+                    shownTypes += "|";
                 }
             }
-            PlayerPrefs.SetString("shownewer", temp);
+            PlayerPrefs.SetString("shownewer", shownTypes);
         }
     }
 }
