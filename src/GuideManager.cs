@@ -368,34 +368,34 @@ public class GuideManager
 		float maxVerticalHeight = CommonTexture2.guideVects [0].y + CommonTexture2.guideVects [4].y;
 		float maxVerticalWidth = CommonTexture2.guideVects [0].y + CommonTexture2.guideVects [3].y;
 		
-		float result = rect.x - left_right;
-		float result1 = Screen.width - (rect.x + rect.width) - up_down;
-		float result2 = rect.y - maxVerticalHeight;
-		float result3 = Screen.height - (rect.y + rect.height) - maxVerticalWidth;
+		float leftSpace = rect.x - left_right;
+		float rightSpace = Screen.width - (rect.x + rect.width) - up_down;
+		float topSpace = rect.y - maxVerticalHeight;
+		float bottomSpace = Screen.height - (rect.y + rect.height) - maxVerticalWidth;
 		
 		
 		// The hint goes on the side with the most free screen space. Ties go to left, then right,
 		// then top, then bottom. For example, if left has 50 and right has 120 spare while top and
 		// bottom have less, it picks right, which is draw_type 1.
-		if (result >= result1 && result >= result2 && result >= result3) {//左
+		if (leftSpace >= rightSpace && leftSpace >= topSpace && leftSpace >= bottomSpace) {//左
 			bg_x = rect.x - left_right;
 			bg_y = rect.y + rect.height / 2 - CommonTexture2.guideVects [0].y / 2;
 			arrow_x = rect.x - CommonTexture2.guideVects [2].x;
 			arrow_y = rect.y + rect.height / 2 - CommonTexture2.guideVects [2].y / 2;
 			draw_type = 0;
-		} else if (result1 >= result && result1 >= result2 && result1 >= result3) {//右
+		} else if (rightSpace >= leftSpace && rightSpace >= topSpace && rightSpace >= bottomSpace) {//右
 			bg_x = rect.x + rect.width + CommonTexture2.guideVects [1].x;
 			bg_y = rect.y + rect.height / 2 - CommonTexture2.guideVects [0].y / 2;
 			arrow_x = rect.x + rect.width;
 			arrow_y = rect.y + rect.height / 2 - CommonTexture2.guideVects [1].y / 2;
 			draw_type = 1;
-		} else if (result2 >= result && result2 >= result1 && result2 >= result3) {//顶
+		} else if (topSpace >= leftSpace && topSpace >= rightSpace && topSpace >= bottomSpace) {//顶
 			bg_x = rect.x + rect.width / 2 - CommonTexture2.guideVects [0].x / 2;
 			bg_y = rect.y - maxVerticalHeight;
 			arrow_x = rect.x + rect.width / 2 - CommonTexture2.guideVects [4].x / 2;
 			arrow_y = rect.y - CommonTexture2.guideVects [4].y;
 			draw_type = 2;
-		} else if (result3 >= result && result3 >= result1 && result3 >= result2) {//底
+		} else if (bottomSpace >= leftSpace && bottomSpace >= rightSpace && bottomSpace >= topSpace) {//底
 			bg_x = rect.x + rect.width / 2 - CommonTexture2.guideVects [0].x / 2;
 			bg_y = rect.y + rect.height + CommonTexture2.guideVects [3].y;
 			arrow_x = rect.x + rect.width / 2 - CommonTexture2.guideVects [3].x / 2;

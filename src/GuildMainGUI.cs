@@ -319,14 +319,14 @@ public class GuildMainGUI : IGUI
 
         if (!lock_tags)
         {
-            GuildGUITag temp = (GuildGUITag)GUI.SelectionGrid(gui.rects[16],
+            GuildGUITag selected_tag = (GuildGUITag)GUI.SelectionGrid(gui.rects[16],
                 (int)gui_tag, tag_names, 1, CommonStyle.buttonStyle3);
             // A tab change refreshes that tab's data and plays the tab-switch sound only when the
             // selection actually changes.
-            if (temp != gui_tag)
+            if (selected_tag != gui_tag)
             {
-                RefreshData(temp);
-                gui_tag = temp;
+                RefreshData(selected_tag);
+                gui_tag = selected_tag;
                 Control.audioManager.PlaySound("yx_ui_tabqiehuan");
             }
 
@@ -1611,11 +1611,11 @@ public class GuildMainGUI : IGUI
         GuildMember member = obj as GuildMember;
         List<GuildDuty> duty_list = new List<GuildDuty>(GuildManager.GuildBaseData.duty_infos.Values);
 
-        GuildDuty temp = duty_list.Find(item => item.name == menu_item);
-        if (temp != null)
+        GuildDuty duty = duty_list.Find(item => item.name == menu_item);
+        if (duty != null)
         {
             // The duty type is sent as its byte value in decimal text.
-            GuildManager.ManageGuild(true, GuildManageType.AdjustDuty, ((byte)temp.type).ToString(), member.id, null);
+            GuildManager.ManageGuild(true, GuildManageType.AdjustDuty, ((byte)duty.type).ToString(), member.id, null);
         }
         else
         {

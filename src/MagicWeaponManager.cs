@@ -615,7 +615,7 @@ public class MagicWeaponManager : MonoBehaviour {
 		{
 			string strTip = null;
 			short rs = msg.GetShort();
-			byte bType2 = msg.GetByte();
+			byte bReplyType = msg.GetByte();
 			
 			// The panel is told a result arrived before rs is checked, so it is released on
 			// failures too.
@@ -675,15 +675,15 @@ public class MagicWeaponManager : MonoBehaviour {
 						listFuBenRewards.Add(stuOne);
 					}
 					
-					// bType2 0 carries the full refresh-cost table. Any other type sends no table,
+					// bReplyType 0 carries the full refresh-cost table. Any other type sends no table,
 					// so the local entry for that type has one use subtracted, never going below
 					// 0.
-					if (bType2 == 0)
+					if (bReplyType == 0)
 					{
 						listRefreshCost = new List<RefreshCost>();
-						short cnt2 = msg.GetShort();
+						short costCount = msg.GetShort();
 						
-						for (int i = 0; i < cnt2; i++)
+						for (int i = 0; i < costCount; i++)
 						{
 							RefreshCost stuCost = new RefreshCost();
 							
@@ -703,7 +703,7 @@ public class MagicWeaponManager : MonoBehaviour {
 						{
 							for (int i = 0; i < listRefreshCost.Count; i++) 
 							{
-								if (listRefreshCost[i] != null && listRefreshCost[i].iType == bType2 && listRefreshCost[i].iLeftTime > 0)
+								if (listRefreshCost[i] != null && listRefreshCost[i].iType == bReplyType && listRefreshCost[i].iLeftTime > 0)
 								{
 									listRefreshCost[i].iLeftTime--;
 								}
@@ -733,7 +733,7 @@ public class MagicWeaponManager : MonoBehaviour {
 					{
 						for (int i = 0; i < listRefreshCost.Count; i++) 
 						{
-							if (listRefreshCost[i] != null && listRefreshCost[i].iType == bType2)
+							if (listRefreshCost[i] != null && listRefreshCost[i].iType == bReplyType)
 							{
 								iMoneyType = listRefreshCost[i].iCostMoneyType;
 							}

@@ -246,13 +246,13 @@ public class SocialGUI : IGUI
     private void DrawSocial()
     {
         GUI.BeginGroup(guiRes.rects[6]);
-        var v3 = -guiRes.rects[6].x;
-        var v4 = -guiRes.rects[6].y;
+        var offset_x = -guiRes.rects[6].x;
+        var offset_y = -guiRes.rects[6].y;
 
         for (int i = 0; i < social_names.Length; i++)
         {
             // A tab click counts only while this GUI has focus.
-            if (GUI.Button(OffsetRect(guiRes.rects[2], v3, v4), string.Empty, GUIStyle.none) && guiData.isFocus)
+            if (GUI.Button(OffsetRect(guiRes.rects[2], offset_x, offset_y), string.Empty, GUIStyle.none) && guiData.isFocus)
             {
                 Control.audioManager.PlaySound("yx_ui_dianji");
                 select_social_tag_index = i;
@@ -275,32 +275,32 @@ public class SocialGUI : IGUI
             }
             if (select_social_tag_index == i)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[3], v3, v4), guiRes.images[3]);
-                MyGUI.Label(OffsetRect(guiRes.rects[3], v3, v4), social_names[i], CommonText.str22middleStyles[0]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[3], offset_x, offset_y), guiRes.images[3]);
+                MyGUI.Label(OffsetRect(guiRes.rects[3], offset_x, offset_y), social_names[i], CommonText.str22middleStyles[0]);
             }
             else
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[2], v3, v4), guiRes.images[2]);
-                MyGUI.Label(OffsetRect(guiRes.rects[2], v3, v4), social_names[i],CommonText.str22middleStyles[10]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[2], offset_x, offset_y), guiRes.images[2]);
+                MyGUI.Label(OffsetRect(guiRes.rects[2], offset_x, offset_y), social_names[i],CommonText.str22middleStyles[10]);
             }
 
             if (social_tag_map[i] == SocialType.Apply && SocialManager.CurrentSocialBodyCount[SocialType.Apply] > 0)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[61], v3, v4), guiRes.images[61]);
-                GUI.Label(OffsetRect(guiRes.rects[74], v3, v4), SocialManager.CurrentSocialBodyCount[SocialType.Apply].ToString(),CommonText.str16middleStyles[12]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[61], offset_x, offset_y), guiRes.images[61]);
+                GUI.Label(OffsetRect(guiRes.rects[74], offset_x, offset_y), SocialManager.CurrentSocialBodyCount[SocialType.Apply].ToString(),CommonText.str16middleStyles[12]);
             }
             if (social_tag_map[i]==SocialType.UnKnow&&SocialManager.PreciousCanPick)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[61], v3, v4), guiRes.images[61]);
-                GUI.Label(OffsetRect(guiRes.rects[74], v3, v4), "1", CommonText.str16middleStyles[12]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[61], offset_x, offset_y), guiRes.images[61]);
+                GUI.Label(OffsetRect(guiRes.rects[74], offset_x, offset_y), "1", CommonText.str16middleStyles[12]);
             }
             if (social_tag_map[i] == SocialType.Enemy && SocialManager.NewEnemyCount > 0)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[61], v3, v4), guiRes.images[61]);
-                GUI.Label(OffsetRect(guiRes.rects[74], v3, v4), SocialManager.NewEnemyCount.ToString(), CommonText.str16middleStyles[12]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[61], offset_x, offset_y), guiRes.images[61]);
+                GUI.Label(OffsetRect(guiRes.rects[74], offset_x, offset_y), SocialManager.NewEnemyCount.ToString(), CommonText.str16middleStyles[12]);
             }
             // Tabs are laid out horizontally, each one step of rects[5].width.
-            v3 += guiRes.rects[5].width;
+            offset_x += guiRes.rects[5].width;
         }
         GUI.EndGroup();
 
@@ -396,46 +396,46 @@ public class SocialGUI : IGUI
         int len = list.Count;
 
         GUI.BeginGroup(rect);
-        var v3 = -rect.x;
+        var offset_x = -rect.x;
         // Rows are moved by the current slide offset inside the clipped group.
-        var v4 = -rect.y + slide.CurrSlidePos;
+        var offset_y = -rect.y + slide.CurrSlidePos;
 
         for (int i = 0; i < list.Count; i++)
         {
-            GUI.DrawTexture(OffsetRect(guiRes.rects[7], v3, v4), guiRes.images[7]);
+            GUI.DrawTexture(OffsetRect(guiRes.rects[7], offset_x, offset_y), guiRes.images[7]);
             if (list[i].online)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[8], v3, v4), guiRes.images[8]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[8], offset_x, offset_y), guiRes.images[8]);
                 // Indices are checked against icon arrays; VIP level 0 draws no icon.
                 if (list[i].profession < CommonIcon.ProfessorIcon.Length)
                 {
-                    GUI.DrawTexture(OffsetRect(guiRes.rects[9], v3, v4), CommonIcon.ProfessorIcon[list[i].profession]);
+                    GUI.DrawTexture(OffsetRect(guiRes.rects[9], offset_x, offset_y), CommonIcon.ProfessorIcon[list[i].profession]);
                 }
                 if (list[i].vip_level > 0 && list[i].vip_level < CommonTexture2.VipIcon.Length)
                 {
-                    GUI.DrawTexture(OffsetRect(guiRes.rects[10], v3, v4), CommonTexture2.VipIcon[list[i].vip_level]);
+                    GUI.DrawTexture(OffsetRect(guiRes.rects[10], offset_x, offset_y), CommonTexture2.VipIcon[list[i].vip_level]);
                 }
-                MyGUI.Label(OffsetRect(guiRes.rects[20], v3, v4), list[i].name, CommonText.str22leftStyles[12]);
-                GUI.DrawTexture(OffsetRect(guiRes.rects[12], v3, v4), guiRes.images[12]);
-                GUI.Label(OffsetRect(guiRes.rects[75], v3, v4), string.Format("{0}", list[i].force), CommonText.str22leftStyles[10]);
-                GUI.Label(OffsetRect(guiRes.rects[66], v3, v4), string.Format("Lv.{0}", list[i].level), CommonText.str22leftStyles[12]);
+                MyGUI.Label(OffsetRect(guiRes.rects[20], offset_x, offset_y), list[i].name, CommonText.str22leftStyles[12]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[12], offset_x, offset_y), guiRes.images[12]);
+                GUI.Label(OffsetRect(guiRes.rects[75], offset_x, offset_y), string.Format("{0}", list[i].force), CommonText.str22leftStyles[10]);
+                GUI.Label(OffsetRect(guiRes.rects[66], offset_x, offset_y), string.Format("Lv.{0}", list[i].level), CommonText.str22leftStyles[12]);
 
             }
             else
             {
-                Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[8], v3, v4), guiRes.images[8]);
+                Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[8], offset_x, offset_y), guiRes.images[8]);
                 if (list[i].profession < CommonIcon.ProfessorIcon.Length)
                 {
-                    Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[9], v3, v4), CommonIcon.ProfessorIcon[list[i].profession]);
+                    Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[9], offset_x, offset_y), CommonIcon.ProfessorIcon[list[i].profession]);
                 }
                 if (list[i].vip_level > 0 && list[i].vip_level < CommonTexture2.VipIcon.Length)
                 {
-                    Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[10], v3, v4), CommonTexture2.VipIcon[list[i].vip_level]);
+                    Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[10], offset_x, offset_y), CommonTexture2.VipIcon[list[i].vip_level]);
                 }
-                MyGUI.Label(OffsetRect(guiRes.rects[20], v3, v4), list[i].name, CommonText.str22leftStyles[9]);
-                Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[12], v3, v4), guiRes.images[12]);
-                GUI.Label(OffsetRect(guiRes.rects[75], v3, v4), string.Format("{0}", list[i].force), CommonText.str22leftStyles[9]);
-                GUI.Label(OffsetRect(guiRes.rects[66], v3, v4), string.Format("Lv.{0}", list[i].level), CommonText.str22leftStyles[9]);
+                MyGUI.Label(OffsetRect(guiRes.rects[20], offset_x, offset_y), list[i].name, CommonText.str22leftStyles[9]);
+                Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[12], offset_x, offset_y), guiRes.images[12]);
+                GUI.Label(OffsetRect(guiRes.rects[75], offset_x, offset_y), string.Format("{0}", list[i].force), CommonText.str22leftStyles[9]);
+                GUI.Label(OffsetRect(guiRes.rects[66], offset_x, offset_y), string.Format("Lv.{0}", list[i].level), CommonText.str22leftStyles[9]);
             }
 
             switch (social_tag_map[select_social_tag_index])
@@ -444,10 +444,10 @@ public class SocialGUI : IGUI
 
                     if (list[i].online)
                     {
-                        GUI.DrawTexture(OffsetRect(guiRes.rects[13], v3, v4), guiRes.images[13]);
-                        GUI.Label(OffsetRect(guiRes.rects[64], v3, v4), list[i].friendliness.ToString(), CommonText.str22leftStyles[10]);
-                        GUI.Label(OffsetRect(guiRes.rects[21], v3, v4), list[i].scene_name, CommonText.str22leftStyles[10]);
-                        if (MyGUI.Button(OffsetRect(guiRes.rects[43], v3, v4), "聊天", CommonStyle.buttonStyle)&&slide.IsClick)
+                        GUI.DrawTexture(OffsetRect(guiRes.rects[13], offset_x, offset_y), guiRes.images[13]);
+                        GUI.Label(OffsetRect(guiRes.rects[64], offset_x, offset_y), list[i].friendliness.ToString(), CommonText.str22leftStyles[10]);
+                        GUI.Label(OffsetRect(guiRes.rects[21], offset_x, offset_y), list[i].scene_name, CommonText.str22leftStyles[10]);
+                        if (MyGUI.Button(OffsetRect(guiRes.rects[43], offset_x, offset_y), "聊天", CommonStyle.buttonStyle)&&slide.IsClick)
                         {
                             Control.audioManager.PlaySound("yx_ui_dianji");
                             select_social_body = list[i];
@@ -456,16 +456,16 @@ public class SocialGUI : IGUI
                     }
                     else
                     {
-                        Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[13], v3, v4), guiRes.images[13]);
-                        GUI.Label(OffsetRect(guiRes.rects[64], v3, v4), list[i].friendliness.ToString(), CommonText.str22leftStyles[9]);
-                        GUI.Label(OffsetRect(guiRes.rects[21], v3, v4), "角色不在线", CommonText.str22leftStyles[9]);
-                        MyGUI.Label(OffsetRect(guiRes.rects[43], v3, v4), "聊天", CommonStyle.buttonGrayStyle);
+                        Graphics.DrawGrayTexture(OffsetRect(guiRes.rects[13], offset_x, offset_y), guiRes.images[13]);
+                        GUI.Label(OffsetRect(guiRes.rects[64], offset_x, offset_y), list[i].friendliness.ToString(), CommonText.str22leftStyles[9]);
+                        GUI.Label(OffsetRect(guiRes.rects[21], offset_x, offset_y), "角色不在线", CommonText.str22leftStyles[9]);
+                        MyGUI.Label(OffsetRect(guiRes.rects[43], offset_x, offset_y), "聊天", CommonStyle.buttonGrayStyle);
                     }
                     if (!list[i].already_bless)
                     {
                         if(list[i].friendliness>0)
                         {
-                            if (MyGUI.Button(OffsetRect(guiRes.rects[45], v3, v4), "祝福", CommonStyle.buttonStyle35)&&slide.IsClick)
+                            if (MyGUI.Button(OffsetRect(guiRes.rects[45], offset_x, offset_y), "祝福", CommonStyle.buttonStyle35)&&slide.IsClick)
                             {
                                 Control.audioManager.PlaySound("yx_ui_dianji");
                                 select_social_body = list[i];
@@ -473,27 +473,27 @@ public class SocialGUI : IGUI
                             }
                         }else
                         {
-                            MyGUI.Label(OffsetRect(guiRes.rects[45], v3, v4), "祝福", CommonStyle.buttonGrayStyle);
+                            MyGUI.Label(OffsetRect(guiRes.rects[45], offset_x, offset_y), "祝福", CommonStyle.buttonGrayStyle);
                         }
                         
                     }
                     else
                     {
-                        MyGUI.Label(OffsetRect(guiRes.rects[45], v3, v4), "已祝福", CommonStyle.buttonGrayStyle);
+                        MyGUI.Label(OffsetRect(guiRes.rects[45], offset_x, offset_y), "已祝福", CommonStyle.buttonGrayStyle);
                     }
                     break;
                 case SocialType.UnKnow:
                     break;
                 case SocialType.Nearby:
-                    GUI.Label(OffsetRect(guiRes.rects[21], v3, v4), SocialManager.SocialTypeNames[list[i].social_type], CommonText.str22leftStyles[10]);
+                    GUI.Label(OffsetRect(guiRes.rects[21], offset_x, offset_y), SocialManager.SocialTypeNames[list[i].social_type], CommonText.str22leftStyles[10]);
                     // The add button is hidden for players already in Friends; the lambda captures
                     // i, which is safe since it runs at once.
-                    if (!SocialManager.Friends.Exists((item) => { return item.id == list[i].id; })&&MyGUI.Button(OffsetRect(guiRes.rects[45], v3, v4), "加为好友", CommonStyle.buttonStyle)&&slide.IsClick)
+                    if (!SocialManager.Friends.Exists((item) => { return item.id == list[i].id; })&&MyGUI.Button(OffsetRect(guiRes.rects[45], offset_x, offset_y), "加为好友", CommonStyle.buttonStyle)&&slide.IsClick)
                     {
                         select_social_body = list[i];
                         GUIEvent(EVENT_ADD_FRD);
                     }
-                    if (MyGUI.Button(OffsetRect(guiRes.rects[43], v3, v4), "聊天", CommonStyle.buttonStyle35)&&slide.IsClick)
+                    if (MyGUI.Button(OffsetRect(guiRes.rects[43], offset_x, offset_y), "聊天", CommonStyle.buttonStyle35)&&slide.IsClick)
                     {
                         Control.audioManager.PlaySound("yx_ui_dianji");
                         select_social_body = list[i];
@@ -503,19 +503,19 @@ public class SocialGUI : IGUI
                 case SocialType.Contact:
                     if (list[i].online)
                     {
-                        MyGUI.Label(OffsetRect(guiRes.rects[21], v3, v4), list[i].scene_name, CommonText.str22leftStyles[10]);
+                        MyGUI.Label(OffsetRect(guiRes.rects[21], offset_x, offset_y), list[i].scene_name, CommonText.str22leftStyles[10]);
                     }
                     else
                     {
-                        MyGUI.Label(OffsetRect(guiRes.rects[21], v3, v4), "角色不在线", CommonText.str22leftStyles[9]);
+                        MyGUI.Label(OffsetRect(guiRes.rects[21], offset_x, offset_y), "角色不在线", CommonText.str22leftStyles[9]);
                     }
-                    if (!SocialManager.Friends.Exists((item) => { return item.id == list[i].id; }) && MyGUI.Button(OffsetRect(guiRes.rects[45], v3, v4), "加为好友", CommonStyle.buttonStyle)&&slide.IsClick)
+                    if (!SocialManager.Friends.Exists((item) => { return item.id == list[i].id; }) && MyGUI.Button(OffsetRect(guiRes.rects[45], offset_x, offset_y), "加为好友", CommonStyle.buttonStyle)&&slide.IsClick)
                     {
                         Control.audioManager.PlaySound("yx_ui_dianji");
                         select_social_body = list[i];
                         GUIEvent(EVENT_ADD_FRD);
                     }
-                    if (MyGUI.Button(OffsetRect(guiRes.rects[43], v3, v4), "聊天", CommonStyle.buttonStyle35)&&slide.IsClick)
+                    if (MyGUI.Button(OffsetRect(guiRes.rects[43], offset_x, offset_y), "聊天", CommonStyle.buttonStyle35)&&slide.IsClick)
                     {
                         Control.audioManager.PlaySound("yx_ui_dianji");
                         select_social_body = list[i];
@@ -523,13 +523,13 @@ public class SocialGUI : IGUI
                     }
                     break;
                 case SocialType.Apply:
-                    if (MyGUI.Button(OffsetRect(guiRes.rects[45], v3, v4), "接受", CommonStyle.buttonStyle)&&slide.IsClick)
+                    if (MyGUI.Button(OffsetRect(guiRes.rects[45], offset_x, offset_y), "接受", CommonStyle.buttonStyle)&&slide.IsClick)
                     {
                         Control.audioManager.PlaySound("yx_ui_dianji");
                         select_social_body = list[i];
                         GUIEvent(EVENT_ACCEPT);
                     }
-                    if (MyGUI.Button(OffsetRect(guiRes.rects[43], v3, v4), "拒绝", CommonStyle.buttonStyle35)&&slide.IsClick)
+                    if (MyGUI.Button(OffsetRect(guiRes.rects[43], offset_x, offset_y), "拒绝", CommonStyle.buttonStyle35)&&slide.IsClick)
                     {
                         Control.audioManager.PlaySound("yx_ui_dianji");
                         select_social_body = list[i];
@@ -539,17 +539,17 @@ public class SocialGUI : IGUI
                 case SocialType.Enemy:
                     if (list[i].online)
                     {
-                        GUI.Label(OffsetRect(guiRes.rects[21], v3, v4), list[i].scene_name, CommonText.str22leftStyles[10]);
+                        GUI.Label(OffsetRect(guiRes.rects[21], offset_x, offset_y), list[i].scene_name, CommonText.str22leftStyles[10]);
                     }
                     else
                     {
-                        GUI.Label(OffsetRect(guiRes.rects[21], v3, v4), "角色不在线", CommonText.str22leftStyles[9]);
+                        GUI.Label(OffsetRect(guiRes.rects[21], offset_x, offset_y), "角色不在线", CommonText.str22leftStyles[9]);
                     }
-                    GUI.Label(OffsetRect(guiRes.rects[36], v3, v4), string.Format("击杀：{0}", list[i].kill_count), CommonText.str22leftStyles[10]);
-                    GUI.Label(OffsetRect(guiRes.rects[42], v3, v4), string.Format("被杀：{0}", list[i].be_kill_count), CommonText.str22leftStyles[10]);
+                    GUI.Label(OffsetRect(guiRes.rects[36], offset_x, offset_y), string.Format("击杀：{0}", list[i].kill_count), CommonText.str22leftStyles[10]);
+                    GUI.Label(OffsetRect(guiRes.rects[42], offset_x, offset_y), string.Format("被杀：{0}", list[i].be_kill_count), CommonText.str22leftStyles[10]);
                     break;
                 case SocialType.Black:
-                    if (MyGUI.Button(OffsetRect(guiRes.rects[43], v3, v4), "移出", CommonStyle.buttonStyle35)&&slide.IsClick)
+                    if (MyGUI.Button(OffsetRect(guiRes.rects[43], offset_x, offset_y), "移出", CommonStyle.buttonStyle35)&&slide.IsClick)
                     {
                         Control.audioManager.PlaySound("yx_ui_dianji");
                         select_social_body = list[i];
@@ -560,14 +560,14 @@ public class SocialGUI : IGUI
 
             // The row-wide invisible button opens the context menu at the mouse, flipping Y
             // because Input has its origin at the bottom while GUI has it at the top.
-            if (GUI.Button(OffsetRect(guiRes.rects[14], v3, v4), string.Empty, CommonStyle.rectEmptyButtonStyle)&&slide.IsClick)
+            if (GUI.Button(OffsetRect(guiRes.rects[14], offset_x, offset_y), string.Empty, CommonStyle.rectEmptyButtonStyle)&&slide.IsClick)
             {
                 Control.audioManager.PlaySound("yx_ui_dianji");
                 Vector3 mousepos = Input.mousePosition;
                 mousepos.y = Screen.height - mousepos.y;
                 Control.guiManager.OpenGUI(new GameMenuGUI(mousepos, list[i], OnMenuCallBack, SocialManager.GenMenuItem(list[i].id)));
             }
-            v4 += guiRes.rects[14].height;
+            offset_y += guiRes.rects[14].height;
         }
 
         slide.MaxLength = list.Count * guiRes.rects[14].height;
@@ -672,13 +672,13 @@ public class SocialGUI : IGUI
         }
 
         GUI.DrawTexture(guiRes.rects[48],guiRes.images[48]);
-        var v1 = new Rect(guiRes.rects[50]);
+        var fill_rect = new Rect(guiRes.rects[50]);
         // The fill is clamped at 1 so extra blessings do not overflow the bar. For example, 7 of
         // 10 fills 70 percent of the width; a zero PreciousBlessPoint gives infinity or NaN before
         // Min.
         var val = Mathf.Min((float)SocialManager.CurrentBlessPoint/ SocialManager.PreciousBlessPoint,1f);
-        v1.width *= val;
-        GUI.DrawTexture(v1, guiRes.images[50]);
+        fill_rect.width *= val;
+        GUI.DrawTexture(fill_rect, guiRes.images[50]);
         GUI.Label(guiRes.rects[48], string.Format("{0}/{1}",SocialManager.CurrentBlessPoint,SocialManager.PreciousBlessPoint), CommonText.str22middleStyles[0]);
     }
     #endregion
@@ -695,12 +695,12 @@ public class SocialGUI : IGUI
         }
         var res = mailRes;
         GUI.BeginGroup(res.rects[6]);
-        var v3 = -res.rects[6].x;
-        var v4 = -res.rects[6].y;
+        var offset_x = -res.rects[6].x;
+        var offset_y = -res.rects[6].y;
 
         for (int i = 0; i < mail_tags.Length; i++)
         {
-            if (GUI.Button(OffsetRect(res.rects[2], v3, v4), string.Empty, GUIStyle.none))
+            if (GUI.Button(OffsetRect(res.rects[2], offset_x, offset_y), string.Empty, GUIStyle.none))
             {
                 Control.audioManager.PlaySound("yx_ui_dianji");
                 selected_mail = null;
@@ -712,21 +712,21 @@ public class SocialGUI : IGUI
             // The tab is drawn as selected only while no mail is opened.
             if (selected_mail == null && selected_mail_tag == i)
             {
-                GUI.DrawTexture(OffsetRect(res.rects[3], v3, v4), res.images[3]);
-                MyGUI.Label(OffsetRect(res.rects[3], v3, v4), mail_tags[i], CommonText.str22middleStyles[0]);
+                GUI.DrawTexture(OffsetRect(res.rects[3], offset_x, offset_y), res.images[3]);
+                MyGUI.Label(OffsetRect(res.rects[3], offset_x, offset_y), mail_tags[i], CommonText.str22middleStyles[0]);
             }
             else
             {
-                GUI.DrawTexture(OffsetRect(res.rects[2], v3, v4), res.images[2]);
-                MyGUI.Label(OffsetRect(res.rects[2], v3, v4), mail_tags[i], CommonText.str22middleStyles[10]);
+                GUI.DrawTexture(OffsetRect(res.rects[2], offset_x, offset_y), res.images[2]);
+                MyGUI.Label(OffsetRect(res.rects[2], offset_x, offset_y), mail_tags[i], CommonText.str22middleStyles[10]);
             }
 
             if (i == 0 && MailManager.NewMailList.Count > 0)
             {
-                GUI.DrawTexture(OffsetRect(res.rects[61], v3, v4), res.images[61]);
-                GUI.Label(OffsetRect(res.rects[74], v3, v4), MailManager.NewMailList.Count.ToString(), CommonText.str16middleStyles[12]);
+                GUI.DrawTexture(OffsetRect(res.rects[61], offset_x, offset_y), res.images[61]);
+                GUI.Label(OffsetRect(res.rects[74], offset_x, offset_y), MailManager.NewMailList.Count.ToString(), CommonText.str16middleStyles[12]);
             }
-            v3 += res.rects[5].width;
+            offset_x += res.rects[5].width;
         }
         GUI.EndGroup();
 
@@ -749,19 +749,19 @@ public class SocialGUI : IGUI
         var res = mailRes;
         bool has_attachments = false;
         GUI.BeginGroup(res.rects[16]);
-        var v3 = -res.rects[16].x;
-        var v4 = mail_slide.CurrSlidePos - res.rects[16].y;
+        var offset_x = -res.rects[16].x;
+        var offset_y = mail_slide.CurrSlidePos - res.rects[16].y;
 
         for (int i = 0; i < list.Count; i++)
         {
-            GUI.DrawTexture(OffsetRect(res.rects[7], v3, v4), res.images[7]);
-            GUI.DrawTexture(OffsetRect(res.rects[9], v3, v4), res.images[9]);
+            GUI.DrawTexture(OffsetRect(res.rects[7], offset_x, offset_y), res.images[7]);
+            GUI.DrawTexture(OffsetRect(res.rects[9], offset_x, offset_y), res.images[9]);
             if (list[i].readed)
             {
-                Graphics.DrawGrayTexture(OffsetRect(res.rects[12], v3, v4), res.images[12]);
+                Graphics.DrawGrayTexture(OffsetRect(res.rects[12], offset_x, offset_y), res.images[12]);
                 if (list[i].has_attachment)
                 {
-                    Graphics.DrawGrayTexture(OffsetRect(res.rects[1], v3, v4), res.images[1]);
+                    Graphics.DrawGrayTexture(OffsetRect(res.rects[1], offset_x, offset_y), res.images[1]);
                     // Collect all is only offered for lists other than the old-mail list.
                     if (list!=MailManager.OldMailList)
                     {
@@ -771,10 +771,10 @@ public class SocialGUI : IGUI
             }
             else
             {
-                GUI.DrawTexture(OffsetRect(res.rects[12], v3, v4), res.images[12]);
+                GUI.DrawTexture(OffsetRect(res.rects[12], offset_x, offset_y), res.images[12]);
                 if (list[i].has_attachment)
                 {
-                    GUI.DrawTexture(OffsetRect(res.rects[1], v3, v4), res.images[1]);
+                    GUI.DrawTexture(OffsetRect(res.rects[1], offset_x, offset_y), res.images[1]);
                     if (list != MailManager.OldMailList)
                     {
                         has_attachments = true;
@@ -783,10 +783,10 @@ public class SocialGUI : IGUI
             }
             if (list[i].subject.Length>0)
             {
-                GUI.Label(OffsetRect(res.rects[20], v3, v4), string.Format("主题:{0}", list[i].subject), CommonText.str22upperleftStyles[12]);
+                GUI.Label(OffsetRect(res.rects[20], offset_x, offset_y), string.Format("主题:{0}", list[i].subject), CommonText.str22upperleftStyles[12]);
             }else
             {
-                GUI.Label(OffsetRect(res.rects[20], v3, v4), string.Format("主题:{0}的邮件", list[i].mail_type==1? ViewBlock.ColorText("[系统]",CommonText.textColors[5]):"["+list[i].sender_name +"]"), CommonText.str22upperleftStyles[12]);
+                GUI.Label(OffsetRect(res.rects[20], offset_x, offset_y), string.Format("主题:{0}的邮件", list[i].mail_type==1? ViewBlock.ColorText("[系统]",CommonText.textColors[5]):"["+list[i].sender_name +"]"), CommonText.str22upperleftStyles[12]);
             }            
             if (MailManager.NewMailList == list)
             {
@@ -794,24 +794,24 @@ public class SocialGUI : IGUI
                 // received at 100, now 700, gives 3000 seconds left. Zero or less shows as
                 // expired.
                 var rest_time = Mathf.Max(list[i].valid_time - ((int)Time.time - list[i].get_time),0);
-                GUI.Label(OffsetRect(res.rects[21], v3, v4), string.Format("{0}", rest_time>0? Utils.TimeFormateToSMHDSimple(rest_time):"<color=red>已过期</color>"), CommonText.str22rightStyles[0]);
+                GUI.Label(OffsetRect(res.rects[21], offset_x, offset_y), string.Format("{0}", rest_time>0? Utils.TimeFormateToSMHDSimple(rest_time):"<color=red>已过期</color>"), CommonText.str22rightStyles[0]);
             }
             else
             {
-                GUI.Label(OffsetRect(res.rects[21], v3, v4), string.Format("{0}", Utils.TimeFormatToDate(list[i].send_data, "yyyy-MM-dd")), CommonText.str22rightStyles[10]);
+                GUI.Label(OffsetRect(res.rects[21], offset_x, offset_y), string.Format("{0}", Utils.TimeFormatToDate(list[i].send_data, "yyyy-MM-dd")), CommonText.str22rightStyles[10]);
             }
 
             if (list[i].mail_type == 1)
             {
-                GUI.Label(OffsetRect(res.rects[10], v3, v4), string.Format("来自:{0}", "系统邮件"), CommonText.str22leftStyles[12]);
+                GUI.Label(OffsetRect(res.rects[10], offset_x, offset_y), string.Format("来自:{0}", "系统邮件"), CommonText.str22leftStyles[12]);
             }
             else
             {
-                GUI.Label(OffsetRect(res.rects[10], v3, v4), string.Format("来自:{0}",list[i].sender_name), CommonText.str22leftStyles[10]);
+                GUI.Label(OffsetRect(res.rects[10], offset_x, offset_y), string.Format("来自:{0}",list[i].sender_name), CommonText.str22leftStyles[10]);
             }
 
             // The mail_slide.IsClick check keeps a drag-scroll release from opening a mail.
-            if (GUI.Button(OffsetRect(res.rects[14], v3, v4), string.Empty, CommonStyle.rectEmptyButtonStyle)&&mail_slide.IsClick)
+            if (GUI.Button(OffsetRect(res.rects[14], offset_x, offset_y), string.Empty, CommonStyle.rectEmptyButtonStyle)&&mail_slide.IsClick)
             {
                 Control.audioManager.PlaySound("yx_ui_dianji");
                 selected_mail = list[i];
@@ -820,7 +820,7 @@ public class SocialGUI : IGUI
                 // turns it back on for tabs 0 and 1.
                 mail_slide.Enable = false;
             }
-            v4 += res.rects[14].height;
+            offset_y += res.rects[14].height;
         }
 
         mail_slide.MaxLength = list.Count * res.rects[14].height;
@@ -868,7 +868,7 @@ public class SocialGUI : IGUI
         Graphics.DrawTextureWithPixBorder(res.rects[7], res.images[15], 20);
         if(mail.attachments!=null && mail.attachments.Count > 0)
         {
-            var num = 0;float width_offset = 0f;
+            var unpicked_count = 0;float width_offset = 0f;
             for (int i = 0; i < mail.attachments.Count; i++)
             {
                 // Icons load on demand when the content is first shown; Close frees them for
@@ -884,7 +884,7 @@ public class SocialGUI : IGUI
                 }
                 else
                 {
-                    ++num;
+                    ++unpicked_count;
                 }
                 if (GUI.Button(OffsetRect(res.rects[9], width_offset, 0), string.Empty, CommonStyle.rectEmptyButtonStyle)) {
                     Control.audioManager.PlaySound("yx_ui_dianji");
@@ -897,7 +897,7 @@ public class SocialGUI : IGUI
             var rest_time = Mathf.Max(mail.valid_time - ((int)Time.time - mail.get_time), 0);
                       
             // Order matters: a fully collected mail shows collected even once it has expired.
-            if (num<1)
+            if (unpicked_count<1)
             {
                 MyGUI.Label(res.rects[14], "已收取", CommonStyle.buttonGrayStyle);
             }else
