@@ -1051,9 +1051,9 @@ public class PlayerManager
                             {
                                 // Each entry is a one-byte currency type followed by an int value,
                                 // applied through ModifyEconomicValue.
-                                int k = reMsg.GetByte();
-                                int v = reMsg.GetInt();
-                                player.ModifyEconomicValue((EnumManager.EnumEconomicValue)k, v);
+                                int moneyType = reMsg.GetByte();
+                                int amount = reMsg.GetInt();
+                                player.ModifyEconomicValue((EnumManager.EnumEconomicValue)moneyType, amount);
                             }
                         }
                         break;
@@ -1585,10 +1585,10 @@ public class PlayerManager
                     short arrayLength = reMsg.GetShort();
                     for (int i = 0; i < arrayLength; i++)
                     {
-                        int k = reMsg.GetByte();
-                        int val = reMsg.GetInt();
+                        int moneyType = reMsg.GetByte();
+                        int amount = reMsg.GetInt();
                         // Each synced cost is subtracted by negating the value sent by the server.
-                        player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)k, -val, 1);
+                        player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)moneyType, -amount, 1);
                     }
                 }
                 break;
@@ -2363,18 +2363,18 @@ public class PlayerManager
                         short curAttrLength = reMsg.GetShort();
                         for (int i = 0; i < curAttrLength; i++)
                         {
-                            byte k = reMsg.GetByte();
-                            int v = reMsg.GetInt();
+                            byte attrType = reMsg.GetByte();
+                            int attrValue = reMsg.GetInt();
                             // Add throws on a repeated attribute key in the same list.
-                            player.curShengWangAttr.Add(k, v);
+                            player.curShengWangAttr.Add(attrType, attrValue);
                         }
                         player.nextShengWangAttr = new Dictionary<byte, int>();
                         short nextAttrLength = reMsg.GetShort();
                         for (int i = 0; i < nextAttrLength; i++)
                         {
-                            byte k = reMsg.GetByte();
-                            int v = reMsg.GetInt();
-                            player.nextShengWangAttr.Add(k, v);
+                            byte attrType = reMsg.GetByte();
+                            int attrValue = reMsg.GetInt();
+                            player.nextShengWangAttr.Add(attrType, attrValue);
                         }
                         break;
                     case -1:

@@ -194,8 +194,8 @@ public class RechargeAwardsManager
                     acts_2.Add(act.id, act);
                 }
 
-                int a = msg.GetShort();
-                for (int i = 0; i < a; i++)
+                int suitCount = msg.GetShort();
+                for (int i = 0; i < suitCount; i++)
                 {
                     Suit suit = new Suit();
                     suit.pack_id = msg.GetInt();
@@ -329,8 +329,8 @@ public class RechargeAwardsManager
         }
         else
         {
-            short a = msg.GetShort();
-            if (a == 0)
+            short result = msg.GetShort();
+            if (result == 0)
             {
                 int _act_id = msg.GetInt();
                 int _pack_id = msg.GetInt();
@@ -426,27 +426,27 @@ public class RechargeAwardsManager
                     }
                 }
             }
-            else if (a == -1)
+            else if (result == -1)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1, "请求错误。", Color.red));
             }
-            else if (a == -2)
+            else if (result == -2)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1, "服务器错误。", Color.red));
             }
-            else if (a == -3)
+            else if (result == -3)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1, "背包已满。", Color.red));
             }
-            else if (a == -4)
+            else if (result == -4)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1, "领取条件不满足。", Color.red));
             }
-            else if (a == -5)
+            else if (result == -5)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1, "活动已结束。", Color.red));
             }
-            else if (a == -6)
+            else if (result == -6)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1, "奖励已领取。", Color.red));
             }
@@ -510,8 +510,8 @@ public class RechargeAwardsManager
         }
         else
         {
-            short a = msg.GetShort();
-            if (a == 0)
+            short result = msg.GetShort();
+            if (result == 0)
             {
                 // ResetNotify does nothing, so buttons from earlier replies stay. A repeated
                 // act_type keeps the old button, and the new name and order are ignored.
@@ -567,11 +567,11 @@ public class RechargeAwardsManager
                 // changes.
                 CheckShowNewer();
             }
-            else if (a == -1)
+            else if (result == -1)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1, "请求错误。", Color.red));
             }
-            else if (a == -2)
+            else if (result == -2)
             {
                 Control.guiManager.OpenGUI(new TipsInfoGUI(1, "服务器错误。", Color.red));
             }
@@ -593,8 +593,8 @@ public class RechargeAwardsManager
 		}
 		else
 		{
-			short a = msg.GetShort();
-			if(a == 0)
+			short result = msg.GetShort();
+			if(result == 0)
 			{
                 int _type = msg.GetByte();
                 // Type 8 fills the spending ranking and type 10 the top-up ranking. Any other type
@@ -630,11 +630,11 @@ public class RechargeAwardsManager
                     }
                 }
 			}
-			else if(a == -1)
+			else if(result == -1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(1, "请求错误。", Color.red));
             }
-			else if(a == -2)
+			else if(result == -2)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(1, "服务器错误。", Color.red));
 			}
@@ -655,17 +655,17 @@ public class RechargeAwardsManager
 		}
 		else
 		{
-			short a = msg.GetShort();
-			if(a == 0)
+			short result = msg.GetShort();
+			if(result == 0)
 			{
 				xiaofeiyouli_ingots = msg.GetInt();
 				xiaofeiyouli_next_award = msg.GetInt();
 			}
-			else if(a == -1)
+			else if(result == -1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(1, "请求错误。", Color.red));
 			}
-			else if(a == -2)
+			else if(result == -2)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(1, "服务器错误。", Color.red));
 			}

@@ -937,17 +937,17 @@ public class TeamManager
                     }
                     else
                     {
-                        int temppre = 0;
+                        int bestTierTime = 0;
                         for (int k = 0; k < inviteNeed.Length; k++)
                         {
                             // This picks the tier with the highest iTime not above currentT. For
                             // example, with tiers 1, 3 and 5 and currentT = 4, tier 3 applies,
                             // even if the tiers arrive out of order.
-                            if (currentT >= inviteNeed[k].iTime && temppre <= inviteNeed[k].iTime)
+                            if (currentT >= inviteNeed[k].iTime && bestTierTime <= inviteNeed[k].iTime)
                             {
                                 hadInviteFriendTime[roleId].iNeed = inviteNeed[k].iNeed;
                                 hadInviteFriendTime[roleId].iType = inviteNeed[k].iType;
-                                temppre = inviteNeed[k].iTime;
+                                bestTierTime = inviteNeed[k].iTime;
                             }
                         }
                     }
