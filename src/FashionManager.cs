@@ -710,18 +710,18 @@ public class FashionManager
                         if (fd.iPosition == returnBuwei)
                         {
                             FullScreenGUI fg = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.GUIName.FullScreenGUI);
-                            FashionStrengthenGUI f = fg == null ? null : (FashionStrengthenGUI)fg.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
+                            FashionStrengthenGUI strengthenGUI = fg == null ? null : (FashionStrengthenGUI)fg.GetGUIByID((int)EnumFullScreenChildGUIType.FashionGUI);
                             // Resets the GUI's selection to the first entry, because the list it
                             // indexes is about to shrink.
-                            if (f != null)
-                                f.selectIndex = 0;
+                            if (strengthenGUI != null)
+                                strengthenGUI.selectIndex = 0;
                             fd.activeLevel = fashionLevel;
                             if (fashoinProperty != null)
                                 fd.fashoinProperty = fashoinProperty;
-                            if (fd.fashoinProperty != null && f != null)
+                            if (fd.fashoinProperty != null && strengthenGUI != null)
                             {
-                                f.targetFashion.fashoinProperty = fd.fashoinProperty;
-                                f.RefreshFashionsAttr();
+                                strengthenGUI.targetFashion.fashoinProperty = fd.fashoinProperty;
+                                strengthenGUI.RefreshFashionsAttr();
                             }
                             if (fd.fashions != null)
                             {
@@ -733,13 +733,13 @@ public class FashionManager
                                         // running. This only works because the break follows right
                                         // away, before the enumerator moves again.
                                         fd.fashions.Remove(fs);
-                                        if (f != null)
+                                        if (strengthenGUI != null)
                                         {
                                             // The GUI's targetFashion list is cleared of the entry
                                             // separately, in case it is not the same list as
                                             // fd.fashions.
-                                            f.targetFashion.fashions.Remove(fs);
-                                            f.RefreshFashionList();
+                                            strengthenGUI.targetFashion.fashions.Remove(fs);
+                                            strengthenGUI.RefreshFashionList();
                                         }
                                         break;
                                     }

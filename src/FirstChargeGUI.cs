@@ -79,10 +79,10 @@ public class FirstChargeGUI : IGUI
 
         public override bool OnAssetLoad(Asset asset)
         {
-            UnityEngine.GameObject obj = (GameObject.Instantiate(asset.main_asset) as GameObject);
-            view.SetModel(obj);
-            Utils.ChangeCharacterSkinShader(obj);
-            Utils.PlayAniamtion(obj, "daiji1", WrapMode.Loop);
+            UnityEngine.GameObject model = (GameObject.Instantiate(asset.main_asset) as GameObject);
+            view.SetModel(model);
+            Utils.ChangeCharacterSkinShader(model);
+            Utils.PlayAniamtion(model, "daiji1", WrapMode.Loop);
             return true;
         }
         public override void OnAssetLoadFailed(string error)

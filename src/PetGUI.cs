@@ -1653,8 +1653,8 @@ public class PetGUI : IGUI
                 if (selectedPet != null)
                 {
                     PetActionQuestion petActionQue   = new PetActionQuestion(selectedPet.iRealId, PetAction.ERelease, true);
-                    string str = string.Format("放生将永远失去<color=red>{0}</color> ,是否继续?", selectedPet.strName);
-                    Control.guiManager.OpenGUI(new QuestionGUI(str, petActionQue, false));
+                    string question = string.Format("放生将永远失去<color=red>{0}</color> ,是否继续?", selectedPet.strName);
+                    Control.guiManager.OpenGUI(new QuestionGUI(question, petActionQue, false));
                 }
                 break;
             //休息当前宠物

@@ -233,15 +233,15 @@ public class RewardInviteGUI : IGUI
 				Graphics.DrawTextureWithPixBorder (new Rect (guiRes.rects [52].x + fOffsetX, guiRes.rects [52].y + fOffsetY, guiRes.rects [52].width, guiRes.rects [52].height), guiRes.images [6], 40);
 				GUI.DrawTexture (new Rect (guiRes.rects [55].x + fOffsetX, guiRes.rects [55].y + fOffsetY, guiRes.rects [55].width, guiRes.rects [55].height), guiRes.images [55]);
 				MyGUI.Label (new Rect (guiRes.rects [25].x + fOffsetX, guiRes.rects [25].y + fOffsetY, guiRes.rects [25].width, guiRes.rects [25].height), DailyLoginManager.aInviteReward [i].strTitle, CommonText.str24leftStyles [10], 1f);
-				string str = string.Empty;
+				string progressText = string.Empty;
 				// Once the goal is met, the count shown is capped at the goal. Example: 7 of 5 is
 				// displayed as 5/5.
 				if (DailyLoginManager.aInviteReward [i].iCurComplete >= DailyLoginManager.aInviteReward [i].iNeedComplete) {
-					str = string.Format ("进度：<color={0}>{1}/{2}</color>", CommonText.strTextColors [1], DailyLoginManager.aInviteReward [i].iNeedComplete, DailyLoginManager.aInviteReward [i].iNeedComplete);
+					progressText = string.Format ("进度：<color={0}>{1}/{2}</color>", CommonText.strTextColors [1], DailyLoginManager.aInviteReward [i].iNeedComplete, DailyLoginManager.aInviteReward [i].iNeedComplete);
 				} else {
-					str = string.Format ("进度：<color={0}>{1}/{2}</color>", CommonText.strTextColors [7], DailyLoginManager.aInviteReward [i].iCurComplete, DailyLoginManager.aInviteReward [i].iNeedComplete);
+					progressText = string.Format ("进度：<color={0}>{1}/{2}</color>", CommonText.strTextColors [7], DailyLoginManager.aInviteReward [i].iCurComplete, DailyLoginManager.aInviteReward [i].iNeedComplete);
 				}
-				GUI.Label (new Rect (guiRes.rects [29].x + fOffsetX, guiRes.rects [29].y + fOffsetY, guiRes.rects [29].width, guiRes.rects [29].height), str, CommonText.str20middleStyles [0]);
+				GUI.Label (new Rect (guiRes.rects [29].x + fOffsetX, guiRes.rects [29].y + fOffsetY, guiRes.rects [29].width, guiRes.rects [29].height), progressText, CommonText.str20middleStyles [0]);
 
 				Rect itemsRect = new Rect (guiRes.rects [48].x + fOffsetX, guiRes.rects [48].y + fOffsetY, guiRes.rects [48].width, guiRes.rects [48].height);
 				Rect btnRect = new Rect (guiRes.rects [12].x + fOffsetX, guiRes.rects [12].y + fOffsetY, guiRes.rects [12].width, guiRes.rects [12].height);
