@@ -189,44 +189,44 @@ public class HelperWeekGUI : IGUI
 				// Everything below is drawn inside the group at rects[5], but the template rects
 				// are in panel coordinates. Subtracting the rects[5] origin converts them into
 				// group space.
-				float num = -this.guiRes.rects[5].x;
+				float groupX = -this.guiRes.rects[5].x;
 				// Even and odd rows use different background templates. The odd-row templates (57
 				// and 22) already sit one row lower, so they offset by (i-1) rows instead of i.
 				// For example, row 3 uses the same offset as row 2.
 				if (i % 2 == 0)
 				{
-					float num2 = -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height;
-					GUI.DrawTexture(new Rect(this.guiRes.rects[54].x + num, this.guiRes.rects[54].y + num2, this.guiRes.rects[54].width, this.guiRes.rects[54].height), this.guiRes.images[10]);
+					float rowY = -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height;
+					GUI.DrawTexture(new Rect(this.guiRes.rects[54].x + groupX, this.guiRes.rects[54].y + rowY, this.guiRes.rects[54].width, this.guiRes.rects[54].height), this.guiRes.images[10]);
 					for (int j = 1; j < 8; j++)
 					{
 						if (j == this.GetWeekTime(System.DateTime.Today))
 						{
-							GUI.DrawTexture(new Rect(this.guiRes.rects[10].x + num + (j - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y + num2, this.guiRes.rects[10].width, this.guiRes.rects[10].height), this.guiRes.images[60]);
+							GUI.DrawTexture(new Rect(this.guiRes.rects[10].x + groupX + (j - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y + rowY, this.guiRes.rects[10].width, this.guiRes.rects[10].height), this.guiRes.images[60]);
 						}
 						else
 						{
-							GUI.DrawTexture(new Rect(this.guiRes.rects[10].x + num + (j - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y + num2, this.guiRes.rects[10].width, this.guiRes.rects[10].height), this.guiRes.images[10]);
+							GUI.DrawTexture(new Rect(this.guiRes.rects[10].x + groupX + (j - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y + rowY, this.guiRes.rects[10].width, this.guiRes.rects[10].height), this.guiRes.images[10]);
 						}
 					}
 				}
 				else if (i % 2 != 0)
 				{
-					float num3 = -this.guiRes.rects[5].y + (i - 1) * this.guiRes.rects[3].height;
-					GUI.DrawTexture(new Rect(this.guiRes.rects[57].x + num, this.guiRes.rects[57].y + num3, this.guiRes.rects[57].width, this.guiRes.rects[57].height), this.guiRes.images[22]);
+					float oddRowY = -this.guiRes.rects[5].y + (i - 1) * this.guiRes.rects[3].height;
+					GUI.DrawTexture(new Rect(this.guiRes.rects[57].x + groupX, this.guiRes.rects[57].y + oddRowY, this.guiRes.rects[57].width, this.guiRes.rects[57].height), this.guiRes.images[22]);
 					for (int k = 1; k < 8; k++)
 					{
 						if (k == this.GetWeekTime(System.DateTime.Today))
 						{
-							GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + num + (k - 1) * this.guiRes.rects[22].width, this.guiRes.rects[22].y + num3, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[60]);
+							GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + groupX + (k - 1) * this.guiRes.rects[22].width, this.guiRes.rects[22].y + oddRowY, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[60]);
 						}
 						else
 						{
-							GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + num + (k - 1) * this.guiRes.rects[22].width, this.guiRes.rects[22].y + num3, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[22]);
+							GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + groupX + (k - 1) * this.guiRes.rects[22].width, this.guiRes.rects[22].y + oddRowY, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[22]);
 						}
 					}
 				}
-				GUI.Label(new Rect(this.guiRes.rects[39].x + num, this.guiRes.rects[39].y + -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[39].width, this.guiRes.rects[39].height), this.startTimeList[i], CommonText.str24middleStyles[10]);
-				GUI.DrawTexture(new Rect(this.guiRes.rects[43].x + num, this.guiRes.rects[43].y + -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[43].width, this.guiRes.rects[43].height), this.guiRes.images[43]);
+				GUI.Label(new Rect(this.guiRes.rects[39].x + groupX, this.guiRes.rects[39].y + -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[39].width, this.guiRes.rects[39].height), this.startTimeList[i], CommonText.str24middleStyles[10]);
+				GUI.DrawTexture(new Rect(this.guiRes.rects[43].x + groupX, this.guiRes.rects[43].y + -this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[43].width, this.guiRes.rects[43].height), this.guiRes.images[43]);
 				for (int l = 0; l < this.scheduleps.Count; l++)
 				{
 					// startTime must hold a space followed by a zero-padded "HH:mm..." part, so "x
@@ -238,26 +238,26 @@ public class HelperWeekGUI : IGUI
 						' '
 					})[1].Substring(0, 5) == this.startTimeList[i])
 					{
-						string[] array = this.scheduleps[l].huodongDate.Split(new char[]
+						string[] activityDays = this.scheduleps[l].huodongDate.Split(new char[]
 						{
 							'|'
 						});
-						for (int m = 0; m < array.Length; m++)
+						for (int m = 0; m < activityDays.Length; m++)
 						{
 							// Each '|'-separated entry must be an integer from 1 to 7 (e.g.
 							// "1|3|5"). Convert.ToInt32 throws on non-numeric text, and values
 							// outside that range draw outside the grid.
-							if (System.Convert.ToInt32(array[m]) == this.GetWeekTime(System.DateTime.Today))
+							if (System.Convert.ToInt32(activityDays[m]) == this.GetWeekTime(System.DateTime.Today))
 							{
-								GUI.Label(new Rect(this.guiRes.rects[68].x + num + (System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[68].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[68].width, this.guiRes.rects[68].height), this.scheduleps[l].name, CommonText.str20middleStyles[4]);
+								GUI.Label(new Rect(this.guiRes.rects[68].x + groupX + (System.Convert.ToInt32(activityDays[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[68].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[68].width, this.guiRes.rects[68].height), this.scheduleps[l].name, CommonText.str20middleStyles[4]);
 							}
 							else
 							{
-								GUI.Label(new Rect(this.guiRes.rects[68].x + num + (System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[68].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[68].width, this.guiRes.rects[68].height), this.scheduleps[l].name, CommonText.str20middleStyles[10]);
+								GUI.Label(new Rect(this.guiRes.rects[68].x + groupX + (System.Convert.ToInt32(activityDays[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[68].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[68].width, this.guiRes.rects[68].height), this.scheduleps[l].name, CommonText.str20middleStyles[10]);
 							}
 							// IsClick is also required, so a press that was part of dragging the
 							// slider does not open the detail view.
-							if (GUI.Button(new Rect(this.guiRes.rects[10].x + num + (System.Convert.ToInt32(array[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[10].width, this.guiRes.rects[10].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl1.IsClick)
+							if (GUI.Button(new Rect(this.guiRes.rects[10].x + groupX + (System.Convert.ToInt32(activityDays[m]) - 1) * this.guiRes.rects[10].width, this.guiRes.rects[10].y - this.guiRes.rects[5].y + i * this.guiRes.rects[3].height, this.guiRes.rects[10].width, this.guiRes.rects[10].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl1.IsClick)
 							{
 								this.selectScheduleP = this.scheduleps[l];
 								this.GUIEvent(2);
@@ -335,12 +335,12 @@ public class HelperWeekGUI : IGUI
 	/// </summary>
 	private int GetWeekTime(System.DateTime d)
 	{
-		int num = System.Convert.ToInt32(d.DayOfWeek);
-		if (num == 0)
+		int weekDay = System.Convert.ToInt32(d.DayOfWeek);
+		if (weekDay == 0)
 		{
-			num = 7;
+			weekDay = 7;
 		}
-		return num;
+		return weekDay;
 	}
 
 	private void InitTimeList()
@@ -348,15 +348,15 @@ public class HelperWeekGUI : IGUI
 		this.startTimeList.Clear();
 		foreach (ScheduleHelperManager.ScheduleP current in this.scheduleps)
 		{
-			// This uses the same "HH:mm" key as the row match in Window. Only the text after the
+			// This uses the same "HH:mm" key as the row match in Window. Only the timeKey after the
 			// first space counts, so events on different dates share a row when their times match.
-			string text = current.startTime.Split(new char[]
+			string timeKey = current.startTime.Split(new char[]
 			{
 				' '
 			})[1].Substring(0, 5);
-			if (!this.startTimeList.Contains(text))
+			if (!this.startTimeList.Contains(timeKey))
 			{
-				this.startTimeList.Add(text);
+				this.startTimeList.Add(timeKey);
 			}
 		}
 		// Sorting compares strings, which matches time order only because the times are
@@ -384,10 +384,10 @@ public class HelperWeekGUI : IGUI
 			{
 				return 1;
 			}
-			int num = a.CompareTo(b);
-			if (num != 0)
+			int comparison = a.CompareTo(b);
+			if (comparison != 0)
 			{
-				return num;
+				return comparison;
 			}
 			return a.CompareTo(b);
 		}

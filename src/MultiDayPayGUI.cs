@@ -71,7 +71,7 @@ public class MultiDayPayGUI : IGUI
 		// should only open while that activity exists.
 		if (Control.rechargeAwardsManager.acts.TryGetValue(6, out this.act))
 		{
-			int num = 0;
+			int suitCount = 0;
 			if (this.act.packs != null)
 			{
 				this.actTimeDes = string.Format("<color={0}>活动时间：</color><color={1}>{2}至{3}</color>", new object[]
@@ -83,12 +83,12 @@ public class MultiDayPayGUI : IGUI
 				});
 				for (int i = 0; i < this.act.packs.Length; i++)
 				{
-					num += this.act.packs[i].suits.Count;
+					suitCount += this.act.packs[i].suits.Count;
 				}
 				// The scroll extent is one row per suit across all packs. Pack 0 counts too,
 				// although it is drawn in the fixed header. Example: packs holding 1, 2 and 1
 				// suits with a row height of 80 give 320.
-				this.sideHeight = num * this.guiRes.rects[14].height;
+				this.sideHeight = suitCount * this.guiRes.rects[14].height;
 			}
 			else
 			{
@@ -171,38 +171,38 @@ public class MultiDayPayGUI : IGUI
 		GUI.BeginGroup(new Rect(0f, this.sliderY, this.guiRes.rects[16].width, this.guiRes.rects[16].height + this.sideHeight));
 		if (this.act.packs != null)
 		{
-			float num = 0f;
+			float rowY = 0f;
 			// This starts at 1 because pack 0 is shown separately as the featured header below the
 			// list.
 			for (int i = 1; i < this.act.packs.Length; i++)
 			{
 				for (int j = 0; j < this.act.packs[i].suits.Count; j++)
 				{
-					Graphics.DrawTextureWithPixBorder(new Rect(this.guiRes.rects[14].x, this.guiRes.rects[14].y + num, this.guiRes.rects[14].width, this.guiRes.rects[14].height), this.guiRes.images[15], 10);
+					Graphics.DrawTextureWithPixBorder(new Rect(this.guiRes.rects[14].x, this.guiRes.rects[14].y + rowY, this.guiRes.rects[14].width, this.guiRes.rects[14].height), this.guiRes.images[15], 10);
 					// Packs with several suits label each row with a 1-based option number.
 					if (this.act.packs[i].suits.Count > 1)
 					{
-						GUI.Label(new Rect(this.rect_2.x, this.rect_2.y + num, this.rect_2.width, this.rect_2.height), this.act.packs[i].name + "<color=lime>[可选套餐" + (j + 1) + "]</color>", CommonText.str22leftStyles[10]);
+						GUI.Label(new Rect(this.rect_2.x, this.rect_2.y + rowY, this.rect_2.width, this.rect_2.height), this.act.packs[i].name + "<color=lime>[可选套餐" + (j + 1) + "]</color>", CommonText.str22leftStyles[10]);
 					}
 					else
 					{
-						GUI.Label(new Rect(this.rect_2.x, this.rect_2.y + num, this.rect_2.width, this.rect_2.height), this.act.packs[i].name, CommonText.str22leftStyles[10]);
+						GUI.Label(new Rect(this.rect_2.x, this.rect_2.y + rowY, this.rect_2.width, this.rect_2.height), this.act.packs[i].name, CommonText.str22leftStyles[10]);
 					}
-					float num2 = 0f;
+					float rowWidth = 0f;
 					if (this.act.packs[i].suits[j].pas != null)
 					{
-						num2 += act.packs[i].suits[j].pas.Length * this.widthSpace;
+						rowWidth += act.packs[i].suits[j].pas.Length * this.widthSpace;
 					}
 					if (this.act.packs[i].suits[j].prizes != null)
 					{
-						num2 += act.packs[i].suits[j].prizes.Length * this.widthSpace;
+						rowWidth += act.packs[i].suits[j].prizes.Length * this.widthSpace;
 					}
-					int num3 = 0;
+					int pasCount = 0;
 					if (this.act.packs[i].suits[j].pas != null)
 					{
 						for (int k = 0; k < this.act.packs[i].suits[j].pas.Length; k++)
 						{
-							Rect rect = new Rect(this.rect_1.x + k * this.widthSpace, this.rect_1.y + num, this.rect_1.width, this.rect_1.height);
+							Rect rect = new Rect(this.rect_1.x + k * this.widthSpace, this.rect_1.y + rowY, this.rect_1.width, this.rect_1.height);
 							Graphics.DrawRewardInfo(rect, this.act.packs[i].suits[j].pas[k], false);
 							// IsClick filters out releases that ended a drag, so scrolling the
 							// list does not open an item.
@@ -212,7 +212,7 @@ public class MultiDayPayGUI : IGUI
 								this.GUIEvent(2);
 							}
 						}
-						num3 = this.act.packs[i].suits[j].pas.Length;
+						pasCount = this.act.packs[i].suits[j].pas.Length;
 					}
 					if (this.act.packs[i].suits[j].prizes != null)
 					{
@@ -220,9 +220,9 @@ public class MultiDayPayGUI : IGUI
 						{
 							// Prizes continue on the same row after the pas items, so prize l sits
 							// at slot pas.Length + l.
-							Rect rect2 = new Rect(this.rect_1.x + (num3 + l) * this.widthSpace, this.rect_1.y + num, this.rect_1.width, this.rect_1.height);
-							Graphics.DrawRewardInfo(rect2, this.act.packs[i].suits[j].prizes[l], false);
-							if (GUI.Button(rect2, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl.IsClick)
+							Rect prizeRect = new Rect(this.rect_1.x + (pasCount + l) * this.widthSpace, this.rect_1.y + rowY, this.rect_1.width, this.rect_1.height);
+							Graphics.DrawRewardInfo(prizeRect, this.act.packs[i].suits[j].prizes[l], false);
+							if (GUI.Button(prizeRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl.IsClick)
 							{
 								this.selectReward = this.act.packs[i].suits[j].prizes[l];
 								this.GUIEvent(2);
@@ -234,13 +234,13 @@ public class MultiDayPayGUI : IGUI
 					// label.
 					if (this.act.packs[i].times == 0)
 					{
-						MyGUI.Button(new Rect(this.rect_8.x, this.rect_8.y + num, this.rect_8.width, this.rect_8.height), "领取", CommonStyle.buttonGrayStyle);
+						MyGUI.Button(new Rect(this.rect_8.x, this.rect_8.y + rowY, this.rect_8.width, this.rect_8.height), "领取", CommonStyle.buttonGrayStyle);
 					}
 					else if (this.act.packs[i].times < 0)
 					{
-						MyGUI.Button(new Rect(this.rect_8.x, this.rect_8.y + num, this.rect_8.width, this.rect_8.height), "已领取", CommonStyle.buttonGrayStyle);
+						MyGUI.Button(new Rect(this.rect_8.x, this.rect_8.y + rowY, this.rect_8.width, this.rect_8.height), "已领取", CommonStyle.buttonGrayStyle);
 					}
-					else if (MyGUI.Button(new Rect(this.rect_8.x, this.rect_8.y + num, this.rect_8.width, this.rect_8.height), "领取(" + this.act.packs[i].times + ")", CommonStyle.buttonStyle35) && this.sliderControl.IsClick)
+					else if (MyGUI.Button(new Rect(this.rect_8.x, this.rect_8.y + rowY, this.rect_8.width, this.rect_8.height), "领取(" + this.act.packs[i].times + ")", CommonStyle.buttonStyle35) && this.sliderControl.IsClick)
 					{
 						this.act_id = this.act.id;
 						this.pack_id = this.act.packs[i].id;
@@ -248,7 +248,7 @@ public class MultiDayPayGUI : IGUI
 						// The ids are stored in fields because GUIEvent takes only an event type.
 						this.GUIEvent(1);
 					}
-					num += this.heightSpace;
+					rowY += this.heightSpace;
 				}
 			}
 		}
@@ -260,38 +260,38 @@ public class MultiDayPayGUI : IGUI
 		if (this.act.packs != null && this.act.packs.Length > 0)
 		{
 			GUI.Label(this.guiRes.rects[31], this.act.packs[0].name, CommonText.str26leftStyles[10]);
-			float num4 = 0f;
+			float headerWidth = 0f;
 			// This assumes pack 0 has at least one suit. An empty suits list would throw here.
 			if (this.act.packs[0].suits[0].pas != null)
 			{
-				num4 += act.packs[0].suits[0].pas.Length * this.widthSpace;
+				headerWidth += act.packs[0].suits[0].pas.Length * this.widthSpace;
 			}
 			if (this.act.packs[0].suits[0].prizes != null)
 			{
-				num4 += act.packs[0].suits[0].prizes.Length * this.widthSpace;
+				headerWidth += act.packs[0].suits[0].prizes.Length * this.widthSpace;
 			}
-			int num5 = 0;
+			int headerPasCount = 0;
 			if (this.act.packs[0].suits[0].pas != null)
 			{
 				for (int m = 0; m < this.act.packs[0].suits[0].pas.Length; m++)
 				{
-					Rect rect3 = new Rect(this.guiRes.rects[36].x + m * this.widthSpace, this.guiRes.rects[36].y, this.guiRes.rects[36].width, this.guiRes.rects[36].height);
-					Graphics.DrawRewardInfo(rect3, this.act.packs[0].suits[0].pas[m], false);
+					Rect headerPasRect = new Rect(this.guiRes.rects[36].x + m * this.widthSpace, this.guiRes.rects[36].y, this.guiRes.rects[36].width, this.guiRes.rects[36].height);
+					Graphics.DrawRewardInfo(headerPasRect, this.act.packs[0].suits[0].pas[m], false);
 					// The header sits outside the scroll area, so no IsClick check is applied.
-					if (GUI.Button(rect3, string.Empty, CommonStyle.rectEmptyButtonStyle))
+					if (GUI.Button(headerPasRect, string.Empty, CommonStyle.rectEmptyButtonStyle))
 					{
 						this.selectReward = this.act.packs[0].suits[0].pas[m];
 						this.GUIEvent(2);
 					}
 				}
-				num5 = this.act.packs[0].suits[0].pas.Length;
+				headerPasCount = this.act.packs[0].suits[0].pas.Length;
 			}
 			if (this.act.packs[0].suits[0].prizes != null)
 			{
 				for (int n = 0; n < this.act.packs[0].suits[0].prizes.Length; n++)
 				{
-					Rect rect4 = new Rect(this.guiRes.rects[36].x + (num5 + n) * this.widthSpace, this.guiRes.rects[36].y, this.guiRes.rects[22].width, this.guiRes.rects[22].height);
-					Graphics.DrawRewardInfo(rect4, this.act.packs[0].suits[0].prizes[n], false);
+					Rect headerPrizeRect = new Rect(this.guiRes.rects[36].x + (headerPasCount + n) * this.widthSpace, this.guiRes.rects[36].y, this.guiRes.rects[22].width, this.guiRes.rects[22].height);
+					Graphics.DrawRewardInfo(headerPrizeRect, this.act.packs[0].suits[0].prizes[n], false);
 				}
 			}
 			if (this.act.packs[0].times == 0)

@@ -285,87 +285,87 @@ public class NPCBusinessGUI : IGUI
             // Cell origin in a grid of iPerRowCount columns. The rects[3] position is subtracted
             // because the layout rects are in window coordinates while drawing happens inside the
             // rects[3] group. With 3 per row, item 7 is column 1, row 2.
-            float num = i % iPerRowCount * guiRes.rects[26].width - guiRes.rects[3].x;
-            float num2 = (i - i % iPerRowCount) / iPerRowCount * guiRes.rects[26].height - guiRes.rects[3].y;
+            float cellX = i % iPerRowCount * guiRes.rects[26].width - guiRes.rects[3].x;
+            float cellY = (i - i % iPerRowCount) / iPerRowCount * guiRes.rects[26].height - guiRes.rects[3].y;
             // The row and column are computed before the skip, so a null entry leaves an empty
             // cell rather than shifting later items.
             if (showList[i] == null || showList[i].businessAttr == null)
             {
                 continue;
             }
-            GUI.DrawTexture(new Rect(guiRes.rects[13].x + num, guiRes.rects[13].y + num2, guiRes.rects[13].width, guiRes.rects[13].height), guiRes.images[13]);
-            GUI.DrawTexture(new Rect(guiRes.rects[1].x + num, guiRes.rects[1].y + num2, guiRes.rects[1].width, guiRes.rects[1].height), guiRes.images[1]);
-            GUI.DrawTexture(new Rect(guiRes.rects[17].x + num, guiRes.rects[17].y + num2, guiRes.rects[17].width, guiRes.rects[17].height), guiRes.images[17]);
-            GUI.DrawTexture(new Rect(guiRes.rects[17].x + num, guiRes.rects[17].y + num2, guiRes.rects[17].width, guiRes.rects[17].height), CommonTexture2.PropsColorBGSquare[showList[i].iQuality]);
+            GUI.DrawTexture(new Rect(guiRes.rects[13].x + cellX, guiRes.rects[13].y + cellY, guiRes.rects[13].width, guiRes.rects[13].height), guiRes.images[13]);
+            GUI.DrawTexture(new Rect(guiRes.rects[1].x + cellX, guiRes.rects[1].y + cellY, guiRes.rects[1].width, guiRes.rects[1].height), guiRes.images[1]);
+            GUI.DrawTexture(new Rect(guiRes.rects[17].x + cellX, guiRes.rects[17].y + cellY, guiRes.rects[17].width, guiRes.rects[17].height), guiRes.images[17]);
+            GUI.DrawTexture(new Rect(guiRes.rects[17].x + cellX, guiRes.rects[17].y + cellY, guiRes.rects[17].width, guiRes.rects[17].height), CommonTexture2.PropsColorBGSquare[showList[i].iQuality]);
             if (showList[i].texPicture != null)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[17].x + num, guiRes.rects[17].y + num2, guiRes.rects[17].width, guiRes.rects[17].height), showList[i].texPicture);
+                GUI.DrawTexture(new Rect(guiRes.rects[17].x + cellX, guiRes.rects[17].y + cellY, guiRes.rects[17].width, guiRes.rects[17].height), showList[i].texPicture);
             }
             if (!showList[i].isCanBeUse)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[17].x + num, guiRes.rects[17].y + num2, guiRes.rects[17].width, guiRes.rects[17].height), CommonTexture2.CannotUseSquare);
+                GUI.DrawTexture(new Rect(guiRes.rects[17].x + cellX, guiRes.rects[17].y + cellY, guiRes.rects[17].width, guiRes.rects[17].height), CommonTexture2.CannotUseSquare);
             }
             // iLeftBuyCount of -1 means no purchase limit. Any value of 0 or more, including 0,
             // shows the limited-purchase badge.
             if (showList[i].businessAttr.iLeftBuyCount >= 0)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[17].x + num, guiRes.rects[17].y + num2, guiRes.rects[17].width, guiRes.rects[17].height), texLimitBuy);
+                GUI.DrawTexture(new Rect(guiRes.rects[17].x + cellX, guiRes.rects[17].y + cellY, guiRes.rects[17].width, guiRes.rects[17].height), texLimitBuy);
             }
-            MyGUI.Label(new Rect(guiRes.rects[23].x + num, guiRes.rects[23].y + num2, guiRes.rects[23].width, guiRes.rects[23].height), showList[i].strName + "x" + showList[i].businessAttr.iPerNum, CommonText.str20middleStyles[showList[i].iQuality]);
+            MyGUI.Label(new Rect(guiRes.rects[23].x + cellX, guiRes.rects[23].y + cellY, guiRes.rects[23].width, guiRes.rects[23].height), showList[i].strName + "x" + showList[i].businessAttr.iPerNum, CommonText.str20middleStyles[showList[i].iQuality]);
             // The three price branches exclude each other: money and ticket, money only, ticket
             // only. An item with neither shows no price.
             if (showList[i].businessAttr.iMoneyType > 0 && showList[i].businessAttr.iTicketID > 0)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[83].x + num, guiRes.rects[83].y + num2, guiRes.rects[83].width, guiRes.rects[83].height), guiRes.images[83]);
-                GUI.DrawTexture(new Rect(guiRes.rects[85].x + num, guiRes.rects[85].y + num2, guiRes.rects[85].width, guiRes.rects[85].height), guiRes.images[85]);
+                GUI.DrawTexture(new Rect(guiRes.rects[83].x + cellX, guiRes.rects[83].y + cellY, guiRes.rects[83].width, guiRes.rects[83].height), guiRes.images[83]);
+                GUI.DrawTexture(new Rect(guiRes.rects[85].x + cellX, guiRes.rects[85].y + cellY, guiRes.rects[85].width, guiRes.rects[85].height), guiRes.images[85]);
                 int iMoneyType = showList[i].businessAttr.iMoneyType;
                 // The money type indexes EconomicIcon directly, so out-of-range types skip the
                 // icon but still show the price.
                 if (iMoneyType > 0 && iMoneyType < CommonTexture2.EconomicIcon.Length)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[21].x + num, guiRes.rects[21].y + num2, guiRes.rects[21].width, guiRes.rects[21].height), CommonTexture2.EconomicIcon[iMoneyType]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[21].x + cellX, guiRes.rects[21].y + cellY, guiRes.rects[21].width, guiRes.rects[21].height), CommonTexture2.EconomicIcon[iMoneyType]);
                 }
-                GUI.Label(new Rect(guiRes.rects[24].x + num, guiRes.rects[24].y + num2, guiRes.rects[24].width, guiRes.rects[24].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str24leftStyles[4]);
-                GUI.Label(new Rect(guiRes.rects[33].x + num, guiRes.rects[33].y + num2, guiRes.rects[33].width, guiRes.rects[33].height), "和", CommonText.str18leftStyles[9]);
-                GUI.DrawTexture(new Rect(guiRes.rects[22].x + num, guiRes.rects[22].y + num2, guiRes.rects[22].width, guiRes.rects[22].height), CommonTexture2.PropsColorBGSquare[showList[i].businessAttr.iTicketQuality]);
+                GUI.Label(new Rect(guiRes.rects[24].x + cellX, guiRes.rects[24].y + cellY, guiRes.rects[24].width, guiRes.rects[24].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str24leftStyles[4]);
+                GUI.Label(new Rect(guiRes.rects[33].x + cellX, guiRes.rects[33].y + cellY, guiRes.rects[33].width, guiRes.rects[33].height), "和", CommonText.str18leftStyles[9]);
+                GUI.DrawTexture(new Rect(guiRes.rects[22].x + cellX, guiRes.rects[22].y + cellY, guiRes.rects[22].width, guiRes.rects[22].height), CommonTexture2.PropsColorBGSquare[showList[i].businessAttr.iTicketQuality]);
                 if (showList[i].businessAttr.texTicketIcon != null)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[22].x + num, guiRes.rects[22].y + num2, guiRes.rects[22].width, guiRes.rects[22].height), showList[i].businessAttr.texTicketIcon);
+                    GUI.DrawTexture(new Rect(guiRes.rects[22].x + cellX, guiRes.rects[22].y + cellY, guiRes.rects[22].width, guiRes.rects[22].height), showList[i].businessAttr.texTicketIcon);
                 }
-                GUI.Label(new Rect(guiRes.rects[25].x + num, guiRes.rects[25].y + num2, guiRes.rects[25].width, guiRes.rects[25].height), string.Empty + showList[i].businessAttr.iTicketPrice, CommonText.str20leftStyles[4]);
+                GUI.Label(new Rect(guiRes.rects[25].x + cellX, guiRes.rects[25].y + cellY, guiRes.rects[25].width, guiRes.rects[25].height), string.Empty + showList[i].businessAttr.iTicketPrice, CommonText.str20leftStyles[4]);
             }
             if (showList[i].businessAttr.iMoneyType > 0 && showList[i].businessAttr.iTicketID <= 0)
             {
                 int iMoneyType2 = showList[i].businessAttr.iMoneyType;
-                GUI.DrawTexture(new Rect(guiRes.rects[83].x + num, guiRes.rects[83].y + num2, guiRes.rects[83].width, guiRes.rects[83].height), guiRes.images[83]);
+                GUI.DrawTexture(new Rect(guiRes.rects[83].x + cellX, guiRes.rects[83].y + cellY, guiRes.rects[83].width, guiRes.rects[83].height), guiRes.images[83]);
                 if (iMoneyType2 > 0 && iMoneyType2 < CommonTexture2.EconomicIcon.Length)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[21].x + num, guiRes.rects[21].y + num2, guiRes.rects[21].width, guiRes.rects[21].height), CommonTexture2.EconomicIcon[iMoneyType2]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[21].x + cellX, guiRes.rects[21].y + cellY, guiRes.rects[21].width, guiRes.rects[21].height), CommonTexture2.EconomicIcon[iMoneyType2]);
                 }
-                GUI.Label(new Rect(guiRes.rects[24].x + num, guiRes.rects[24].y + num2, guiRes.rects[24].width, guiRes.rects[24].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str24leftStyles[4]);
+                GUI.Label(new Rect(guiRes.rects[24].x + cellX, guiRes.rects[24].y + cellY, guiRes.rects[24].width, guiRes.rects[24].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str24leftStyles[4]);
             }
             if (showList[i].businessAttr.iMoneyType <= 0 && showList[i].businessAttr.iTicketID > 0)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[83].x + num, guiRes.rects[83].y + num2, guiRes.rects[83].width, guiRes.rects[83].height), guiRes.images[83]);
-                GUI.DrawTexture(new Rect(guiRes.rects[21].x + num, guiRes.rects[21].y + num2, guiRes.rects[21].width, guiRes.rects[21].height), CommonTexture2.PropsColorBGSquare[showList[i].businessAttr.iTicketQuality]);
+                GUI.DrawTexture(new Rect(guiRes.rects[83].x + cellX, guiRes.rects[83].y + cellY, guiRes.rects[83].width, guiRes.rects[83].height), guiRes.images[83]);
+                GUI.DrawTexture(new Rect(guiRes.rects[21].x + cellX, guiRes.rects[21].y + cellY, guiRes.rects[21].width, guiRes.rects[21].height), CommonTexture2.PropsColorBGSquare[showList[i].businessAttr.iTicketQuality]);
                 if (showList[i].businessAttr.texTicketIcon != null)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[21].x + num, guiRes.rects[21].y + num2, guiRes.rects[21].width, guiRes.rects[21].height), showList[i].businessAttr.texTicketIcon);
+                    GUI.DrawTexture(new Rect(guiRes.rects[21].x + cellX, guiRes.rects[21].y + cellY, guiRes.rects[21].width, guiRes.rects[21].height), showList[i].businessAttr.texTicketIcon);
                 }
-                GUI.Label(new Rect(guiRes.rects[24].x + num, guiRes.rects[24].y + num2, guiRes.rects[24].width, guiRes.rects[24].height), string.Empty + showList[i].businessAttr.iTicketPrice, CommonText.str24leftStyles[4]);
+                GUI.Label(new Rect(guiRes.rects[24].x + cellX, guiRes.rects[24].y + cellY, guiRes.rects[24].width, guiRes.rects[24].height), string.Empty + showList[i].businessAttr.iTicketPrice, CommonText.str24leftStyles[4]);
             }
             // A negative iLeftNum means unlimited stock and shows no stock line. 0 shows the
             // sold-out text.
             if (showList[i].businessAttr.iLeftNum >= 0)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[70].x + num, guiRes.rects[70].y + num2, guiRes.rects[70].width, guiRes.rects[70].height), guiRes.images[70]);
+                GUI.DrawTexture(new Rect(guiRes.rects[70].x + cellX, guiRes.rects[70].y + cellY, guiRes.rects[70].width, guiRes.rects[70].height), guiRes.images[70]);
                 if (showList[i].businessAttr.iLeftNum == 0)
                 {
-                    MyGUI.Label(new Rect(guiRes.rects[71].x + num, guiRes.rects[71].y + num2, guiRes.rects[71].width, guiRes.rects[71].height), "已售完", CommonText.str16leftStyles[7]);
+                    MyGUI.Label(new Rect(guiRes.rects[71].x + cellX, guiRes.rects[71].y + cellY, guiRes.rects[71].width, guiRes.rects[71].height), "已售完", CommonText.str16leftStyles[7]);
                 }
                 else
                 {
-                    MyGUI.Label(new Rect(guiRes.rects[71].x + num, guiRes.rects[71].y + num2, guiRes.rects[71].width, guiRes.rects[71].height), string.Format("剩余:{0}份", showList[i].businessAttr.iLeftNum), CommonText.str16leftStyles[12]);
+                    MyGUI.Label(new Rect(guiRes.rects[71].x + cellX, guiRes.rects[71].y + cellY, guiRes.rects[71].width, guiRes.rects[71].height), string.Format("剩余:{0}份", showList[i].businessAttr.iLeftNum), CommonText.str16leftStyles[12]);
                 }
             }
             // GetSurplusTime is read every frame, so the countdown updates live and turns into the
@@ -375,28 +375,28 @@ public class NPCBusinessGUI : IGUI
                 int surplusTime = showList[i].businessAttr.businessLeftTimeEvent.GetSurplusTime();
                 if (surplusTime > 0)
                 {
-                    GUI.Label(new Rect(guiRes.rects[72].x + num, guiRes.rects[72].y + num2, guiRes.rects[72].width, guiRes.rects[72].height), Utils.GetTime2(surplusTime), CommonText.str16leftStyles[8]);
+                    GUI.Label(new Rect(guiRes.rects[72].x + cellX, guiRes.rects[72].y + cellY, guiRes.rects[72].width, guiRes.rects[72].height), Utils.GetTime2(surplusTime), CommonText.str16leftStyles[8]);
                 }
                 else
                 {
-                    GUI.Label(new Rect(guiRes.rects[72].x + num, guiRes.rects[72].y + num2, guiRes.rects[72].width, guiRes.rects[72].height), "已过期", CommonText.str16leftStyles[7]);
+                    GUI.Label(new Rect(guiRes.rects[72].x + cellX, guiRes.rects[72].y + cellY, guiRes.rects[72].width, guiRes.rects[72].height), "已过期", CommonText.str16leftStyles[7]);
                 }
             }
             // IsClick is required so that releasing a drag-scroll over a cell does not also select
             // it.
-            if (GUI.Button(new Rect(guiRes.rects[13].x + num, guiRes.rects[13].y + num2, guiRes.rects[13].width, guiRes.rects[13].height), string.Empty, GUIStyle.none) && sliderControl.IsClick)
+            if (GUI.Button(new Rect(guiRes.rects[13].x + cellX, guiRes.rects[13].y + cellY, guiRes.rects[13].width, guiRes.rects[13].height), string.Empty, GUIStyle.none) && sliderControl.IsClick)
             {
                 iWTSelectIndex = i;
                 wTSelectProps = showList[i];
                 // Source rect for the fly animation, converted back to window space by adding the
                 // list origin and the current scroll offset.
-                rectIconFlyS = new Rect(guiRes.rects[17].x + num + guiRes.rects[3].x, guiRes.rects[17].y + num2 + guiRes.rects[3].y + fSliderY, guiRes.rects[17].width, guiRes.rects[17].height);
+                rectIconFlyS = new Rect(guiRes.rects[17].x + cellX + guiRes.rects[3].x, guiRes.rects[17].y + cellY + guiRes.rects[3].y + fSliderY, guiRes.rects[17].width, guiRes.rects[17].height);
                 GUIEvent(102);
             }
             // Drawn after the button so the highlight sits on top of the cell.
             if (i == iCurSelectIndex)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[13].x + num, guiRes.rects[13].y + num2, guiRes.rects[13].width, guiRes.rects[13].height), guiRes.images[4]);
+                GUI.DrawTexture(new Rect(guiRes.rects[13].x + cellX, guiRes.rects[13].y + cellY, guiRes.rects[13].width, guiRes.rects[13].height), guiRes.images[4]);
             }
         }
         GUI.EndGroup();
@@ -426,9 +426,9 @@ public class NPCBusinessGUI : IGUI
         int iMoneyType = curSelectProps.businessAttr.iMoneyType;
         // Totals scale with the lot count. For example, a price of 20 with 3 lots costs 60, and
         // the cost turns red when the player holds less.
-        int num = curSelectProps.businessAttr.iBuyPrice * iBuyFenShu;
+        int totalPrice = curSelectProps.businessAttr.iBuyPrice * iBuyFenShu;
         int economicValue = PlayerManager.player.GetEconomicValue((EnumManager.EnumEconomicValue)iMoneyType);
-        int num2 = curSelectProps.businessAttr.iTicketPrice * iBuyFenShu;
+        int totalTicketPrice = curSelectProps.businessAttr.iTicketPrice * iBuyFenShu;
         GUI.DrawTexture(guiRes.rects[51], guiRes.images[51]);
         GUI.DrawTexture(guiRes.rects[20], guiRes.images[51]);
         GUI.DrawTexture(guiRes.rects[5], guiRes.images[17]);
@@ -490,13 +490,13 @@ public class NPCBusinessGUI : IGUI
             if (curSelectProps.businessAttr.iBuyPrice > 0 && curSelectProps.businessAttr.iTicketPrice > 0)
             {
                 GUI.DrawTexture(guiRes.rects[73], CommonTexture2.EconomicIcon[iMoneyType]);
-                if (economicValue >= num)
+                if (economicValue >= totalPrice)
                 {
-                    GUI.Label(guiRes.rects[40], string.Empty + num, CommonText.str20leftStyles[4]);
+                    GUI.Label(guiRes.rects[40], string.Empty + totalPrice, CommonText.str20leftStyles[4]);
                 }
                 else
                 {
-                    GUI.Label(guiRes.rects[40], string.Empty + num, CommonText.str20leftStyles[7]);
+                    GUI.Label(guiRes.rects[40], string.Empty + totalPrice, CommonText.str20leftStyles[7]);
                 }
                 GUI.DrawTexture(guiRes.rects[35], CommonTexture2.EconomicIcon[iMoneyType]);
                 // Holdings of one million or more are shortened with ValueFormatToMillion so they
@@ -520,13 +520,13 @@ public class NPCBusinessGUI : IGUI
                 {
                     ViewTicket(curSelectProps.businessAttr.iTicketID);
                 }
-                if (iTicketTotalHave >= num2)
+                if (iTicketTotalHave >= totalTicketPrice)
                 {
-                    GUI.Label(guiRes.rects[43], string.Empty + num2, CommonText.str20leftStyles[4]);
+                    GUI.Label(guiRes.rects[43], string.Empty + totalTicketPrice, CommonText.str20leftStyles[4]);
                 }
                 else
                 {
-                    GUI.Label(guiRes.rects[43], string.Empty + num2, CommonText.str20leftStyles[7]);
+                    GUI.Label(guiRes.rects[43], string.Empty + totalTicketPrice, CommonText.str20leftStyles[7]);
                 }
                 GUI.DrawTexture(guiRes.rects[36], CommonTexture2.PropsColorBGSquare[curSelectProps.businessAttr.iTicketQuality]);
                 if (curSelectProps.businessAttr.texTicketIcon != null)
@@ -542,14 +542,14 @@ public class NPCBusinessGUI : IGUI
             if (curSelectProps.businessAttr.iBuyPrice > 0 && curSelectProps.businessAttr.iTicketPrice <= 0)
             {
                 GUI.DrawTexture(guiRes.rects[73], CommonTexture2.EconomicIcon[iMoneyType]);
-                num = curSelectProps.businessAttr.iBuyPrice * iBuyFenShu;
-                if (economicValue >= num)
+                totalPrice = curSelectProps.businessAttr.iBuyPrice * iBuyFenShu;
+                if (economicValue >= totalPrice)
                 {
-                    GUI.Label(guiRes.rects[40], string.Empty + num, CommonText.str20leftStyles[4]);
+                    GUI.Label(guiRes.rects[40], string.Empty + totalPrice, CommonText.str20leftStyles[4]);
                 }
                 else
                 {
-                    GUI.Label(guiRes.rects[40], string.Empty + num, CommonText.str20leftStyles[7]);
+                    GUI.Label(guiRes.rects[40], string.Empty + totalPrice, CommonText.str20leftStyles[7]);
                 }
                 GUI.DrawTexture(guiRes.rects[35], CommonTexture2.EconomicIcon[iMoneyType]);
                 if (economicValue >= 1000000)
@@ -572,14 +572,14 @@ public class NPCBusinessGUI : IGUI
                 {
                     ViewTicket(curSelectProps.businessAttr.iTicketID);
                 }
-                num2 = curSelectProps.businessAttr.iTicketPrice * iBuyFenShu;
-                if (iTicketTotalHave >= num2)
+                totalTicketPrice = curSelectProps.businessAttr.iTicketPrice * iBuyFenShu;
+                if (iTicketTotalHave >= totalTicketPrice)
                 {
-                    GUI.Label(guiRes.rects[40], string.Empty + num2, CommonText.str20leftStyles[4]);
+                    GUI.Label(guiRes.rects[40], string.Empty + totalTicketPrice, CommonText.str20leftStyles[4]);
                 }
                 else
                 {
-                    GUI.Label(guiRes.rects[40], string.Empty + num2, CommonText.str20leftStyles[7]);
+                    GUI.Label(guiRes.rects[40], string.Empty + totalTicketPrice, CommonText.str20leftStyles[7]);
                 }
                 GUI.DrawTexture(guiRes.rects[35], CommonTexture2.PropsColorBGSquare[curSelectProps.businessAttr.iTicketQuality]);
                 if (curSelectProps.businessAttr.texTicketIcon != null)
@@ -833,12 +833,12 @@ public class NPCBusinessGUI : IGUI
         // A negative iMinLevel or a level type of 0 means there is no level requirement.
         if (iMinLevel >= 0 && iNeedLevelType != 0)
         {
-            string[] array = Control.businessManager.CheckBuyLevelEnable(iNeedLevelType, iMinLevel);
-            if (array != null)
+            string[] levelInfo = Control.businessManager.CheckBuyLevelEnable(iNeedLevelType, iMinLevel);
+            if (levelInfo != null)
             {
                 isEnableBuy = false;
-                strNeedLevelInfo = array[0];
-                strPlayerLevelInfo = array[1];
+                strNeedLevelInfo = levelInfo[0];
+                strPlayerLevelInfo = levelInfo[1];
             }
         }
         Control.packageManager.CurSelectProps = curSelectProps;
@@ -976,10 +976,10 @@ public class NPCBusinessGUI : IGUI
                 iCurSelectIndex = 0;
             }
         }
-        float num = 0f - guiRes.rects[3].x;
-        float num2 = 0f - guiRes.rects[3].y;
+        float cellX = 0f - guiRes.rects[3].x;
+        float cellY = 0f - guiRes.rects[3].y;
         // Resets the fly source to the first cell at scroll 0, matching the item selected above.
-        rectIconFlyS = new Rect(guiRes.rects[17].x + num + guiRes.rects[3].x, guiRes.rects[17].y + num2 + guiRes.rects[3].y + fSliderY, guiRes.rects[17].width, guiRes.rects[17].height);
+        rectIconFlyS = new Rect(guiRes.rects[17].x + cellX + guiRes.rects[3].x, guiRes.rects[17].y + cellY + guiRes.rects[3].y + fSliderY, guiRes.rects[17].width, guiRes.rects[17].height);
         SetSelectInfo();
     }
 
