@@ -303,7 +303,7 @@ public class ArenaGUI : IGUI
             // Shifts rect 8 back to the group's own origin and adds the scroll position. Example:
             // rect 8 at (20,100) with CurrSlidePos -40 puts the first entry at (0,-40), so the top
             // entry always sits at CurrSlidePos.
-            Vector2 vector = new Vector2(-guiRes.rects[8].x, logSlide.CurrSlidePos - guiRes.rects[8].y);
+            Vector2 scrollOffset = new Vector2(-guiRes.rects[8].x, logSlide.CurrSlidePos - guiRes.rects[8].y);
             GUI.BeginGroup(guiRes.rects[8]);
             for (int i = 0; i < logs.Count; i++)
             {
@@ -316,7 +316,7 @@ public class ArenaGUI : IGUI
                 Rect realRect = new Rect();
                 if (i == 0)
                 {
-                    realRect = OffsetRect(guiRes.rects[8], vector);
+                    realRect = OffsetRect(guiRes.rects[8], scrollOffset);
                 }
                 if (i > 0)
                 {
@@ -701,18 +701,18 @@ public class ArenaGUI : IGUI
         }
         log.winWinCount = reMsg.GetShort();
 
-        int arrawLength = reMsg.GetShort();
-        if (arrawLength > 0)
+        int winAwardCount = reMsg.GetShort();
+        if (winAwardCount > 0)
         {
-            Awards[] aw = new Awards[arrawLength];
-            for (int i = 0; i < arrawLength; i++)
+            Awards[] winAwards = new Awards[winAwardCount];
+            for (int i = 0; i < winAwardCount; i++)
             {
                 Awards award = new Awards();
                 award.type = reMsg.GetByte();
                 award.count = reMsg.GetInt();
-                aw[i] = award;
+                winAwards[i] = award;
             }
-            log.winAwards = aw;
+            log.winAwards = winAwards;
         }
 
 
@@ -729,19 +729,19 @@ public class ArenaGUI : IGUI
         // the read order would shift every field after it.
         isEliminated = reMsg.GetByte();
 
-        int arrawLength2 = reMsg.GetShort();
-        if (arrawLength2 > 0)
+        int loseAwardCount = reMsg.GetShort();
+        if (loseAwardCount > 0)
         {
 
-            Awards[] aw2 = new Awards[arrawLength2];
-            for (int i = 0; i < arrawLength2; i++)
+            Awards[] loseAwards = new Awards[loseAwardCount];
+            for (int i = 0; i < loseAwardCount; i++)
             {
                 Awards award = new Awards();
                 award.type = reMsg.GetByte();
                 award.count = reMsg.GetInt();
-                aw2[i] = award;
+                loseAwards[i] = award;
             }
-            log.loseAwards = aw2;
+            log.loseAwards = loseAwards;
 
         }
         // The log is recorded only when both IDs are positive. The result notices further down

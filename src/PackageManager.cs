@@ -936,11 +936,11 @@ public class PackageManager
                 // Each lost entry is checked, but the medicine bar is rebuilt only for medicine
                 // items.
                 CheckMedicineBtnUpdate(true, listDel[i]);//检查更新快捷药品栏                
-                BroadCastTypes b = new BroadCastTypes();
-                b.iBigType = listDel[i].iBigType;
-                b.iSecondType = listDel[i].iSecondType;
-                b.iThirdType = listDel[i].iThirdType;
-                lisTypes.Add(b);
+                BroadCastTypes broadcastType = new BroadCastTypes();
+                broadcastType.iBigType = listDel[i].iBigType;
+                broadcastType.iSecondType = listDel[i].iSecondType;
+                broadcastType.iThirdType = listDel[i].iThirdType;
+                lisTypes.Add(broadcastType);
             }
 
             if (listAdd.Count > 0)
@@ -957,11 +957,11 @@ public class PackageManager
                         ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
                     }
                     CheckMedicineBtnUpdate(true, listAdd[i]);//检查更新快捷药品栏                  
-                    BroadCastTypes b = new BroadCastTypes();
-                    b.iBigType = listAdd[i].iBigType;
-                    b.iSecondType = listAdd[i].iSecondType;
-                    b.iThirdType = listAdd[i].iThirdType;
-                    lisTypes.Add(b);
+                    BroadCastTypes broadcastType = new BroadCastTypes();
+                    broadcastType.iBigType = listAdd[i].iBigType;
+                    broadcastType.iSecondType = listAdd[i].iSecondType;
+                    broadcastType.iThirdType = listAdd[i].iThirdType;
+                    lisTypes.Add(broadcastType);
                 }
 
                 if (PackageProps != null)
@@ -2232,11 +2232,11 @@ public class PackageManager
                     needFresh = true;
                 }
 
-                BroadCastTypes b = new BroadCastTypes();
-                b.iBigType = pps[i].iBigType;
-                b.iSecondType = pps[i].iSecondType;
-                b.iThirdType = pps[i].iThirdType;
-                lisTypes.Add(b);
+                BroadCastTypes broadcastType = new BroadCastTypes();
+                broadcastType.iBigType = pps[i].iBigType;
+                broadcastType.iSecondType = pps[i].iSecondType;
+                broadcastType.iThirdType = pps[i].iThirdType;
+                lisTypes.Add(broadcastType);
 
                 if (num == 0 || num >= pps[i].iCurStack)
                 {

@@ -544,8 +544,8 @@ public class TaskManager
                         }
                         else if (indexStr.Equals("8"))
                         {
-                            string[] array = restStr.Split(',');
-                            guideSceneId = int.Parse(array[0]);
+                            string[] guideArgs = restStr.Split(',');
+                            guideSceneId = int.Parse(guideArgs[0]);
                         }
                     }
                     if (sceneId == guideSceneId)
@@ -899,12 +899,12 @@ public class TaskManager
                     Control.npcManager.TrackNPCFromTask(task.id, eventIndex, restStr);
                     break;
                 case 2:
-                    int id1 = int.Parse(restStr);
-                    FubenManager.OpenCrossingGUI(id1);
+                    int crossingId = int.Parse(restStr);
+                    FubenManager.OpenCrossingGUI(crossingId);
                     break;
                 case 3:
-                    int id2 = int.Parse(restStr);
-                    FubenManager.OpenChapterGUI(id2);
+                    int chapterId = int.Parse(restStr);
+                    FubenManager.OpenChapterGUI(chapterId);
                     break;
                 case 4:
                     Control.fightGUI.SwitchModule((int)FightGUI.Module.eTreasure);
@@ -1480,20 +1480,20 @@ public class TaskManager
     //更新任务系统提示消息
     public void UpdateMisionSystemNotice()
     {
-        int num = 0;
+        int noticeCount = 0;
         //日常活跃度奖励
         if (isHaveReward)
         {
-            num += 1;
+            noticeCount += 1;
         }
         //门派武盟赏金
         if ((shangmeng_max - shangmeng_accept) > 0 && isShangmenEnable)
         {
-            num += (shangmeng_max - shangmeng_accept);
+            noticeCount += (shangmeng_max - shangmeng_accept);
         }
         if ((zhenying_max - zhenying_accept) > 0 && isZhenyingEnable)
         {
-            num += (zhenying_max - zhenying_accept);
+            noticeCount += (zhenying_max - zhenying_accept);
         }
 
         //成就任务
@@ -1508,8 +1508,8 @@ public class TaskManager
                 }
             }
         }
-        num += iChengJiuMissonCount;
-        Control.fightGUI.SetNotifyNum(BtnFunc.renwu, 0, num);
+        noticeCount += iChengJiuMissonCount;
+        Control.fightGUI.SetNotifyNum(BtnFunc.renwu, 0, noticeCount);
     }
 
     private void ResetTask(Task task)
@@ -1811,16 +1811,16 @@ public class TaskManager
                 break;
             case 8:
                 str = te.desc + ":";
-                string[] str8 = te.total_count.Split(',');
-                string strName1 = str8[1];
-                int totalCount1 = int.Parse(str8[2]);
+                string[] totalParts = te.total_count.Split(',');
+                string strName1 = totalParts[1];
+                int totalCount1 = int.Parse(totalParts[2]);
                 if (te.state == TaskEvent.STATE_FINISHED)
                 {
                     str += "\n    " + strName1 + " (" + totalCount1 + "/" + totalCount1 + ")";
                 }
                 else
                 {
-                    int realCount1 = Control.packageManager.GetPropsNumByID(int.Parse(str8[0]), 1);
+                    int realCount1 = Control.packageManager.GetPropsNumByID(int.Parse(totalParts[0]), 1);
                     str += "\n    " + strName1 + " (" + (realCount1 > totalCount1 ? totalCount1 : realCount1) + "/" + totalCount1 + ")";
                     if (realCount1 > 0)
                     {
