@@ -26,9 +26,9 @@ public class DigTreasureManager
             if (reMsg == null) return;
             // The reply starts with a short status. On 0 the same message, already past the
             // status, goes to InitDiggerData. If the panel is not open, that data is dropped.
-            int flag = reMsg.GetShort();
-            string s = String.Empty;
-            switch (flag)
+            int result = reMsg.GetShort();
+            string tipText = String.Empty;
+            switch (result)
             {
                 case 0:
                     {
@@ -38,15 +38,15 @@ public class DigTreasureManager
                     }
                     break;
                 case -1:
-                    s = "失败(错误码：-1)";
+                    tipText = "失败(错误码：-1)";
                     break;
                 case -2:
-                    s = "服务器错误(错误码：-2)";
+                    tipText = "服务器错误(错误码：-2)";
                     break;
             }
-            // Codes not listed leave s empty, so no tip is shown.
-            if (s != String.Empty)
-                Control.guiManager.OpenGUI(new TipsInfoGUI(2, s, CommonText.textColors[7],false));
+            // Codes not listed leave tipText empty, so no tip is shown.
+            if (tipText != String.Empty)
+                Control.guiManager.OpenGUI(new TipsInfoGUI(2, tipText, CommonText.textColors[7],false));
         }
     }
 
@@ -80,9 +80,9 @@ public class DigTreasureManager
 		}
 		else{
             if (reMsg == null) return;
-            int flag = reMsg.GetShort();
-            string s = String.Empty;
-            switch (flag)
+            int result = reMsg.GetShort();
+            string tipText = String.Empty;
+            switch (result)
             {
                 case 0:
                     {
@@ -92,39 +92,39 @@ public class DigTreasureManager
                     }
                     break;
                 case -1:
-                    s = "请求错误(错误码：-1)";
+                    tipText = "请求错误(错误码：-1)";
                     break;
                 case -2:
-                    s = "服务器错误(错误码：-2)";
+                    tipText = "服务器错误(错误码：-2)";
                     break;
                 case -3:
-                    s = "背包空间不足";
+                    tipText = "背包空间不足";
                     break;
                 case -4:
-                    s = "钻石不足";
+                    tipText = "钻石不足";
                     break;
                 // For -5, -6 and -7 a refreshing init request is sent as well as the tip. It
                 // passes null, since the request branch never reads reMsg.
                 case -5:
-                    s = "活动未开始";
+                    tipText = "活动未开始";
                     HandleInitDig(true, true, null);
                     break;
                 case -6:
-                    s = "轮次不匹配";
+                    tipText = "轮次不匹配";
                     HandleInitDig(true, true, null);
                     break;
                 case -7:
-                    s = "挖宝剩余次数不足";
+                    tipText = "挖宝剩余次数不足";
                     HandleInitDig(true, true, null);
                     break;
                 case -8:
-                    s = "宝物数量不足";
+                    tipText = "宝物数量不足";
                     break;
             }
-            if (s != String.Empty)
+            if (tipText != String.Empty)
             {
                 PackageManager.isNextPackChangeNotPost = false;
-                Control.guiManager.OpenGUI(new TipsInfoGUI(2, s, CommonText.textColors[7],false));
+                Control.guiManager.OpenGUI(new TipsInfoGUI(2, tipText, CommonText.textColors[7],false));
             }              
 		}
     }

@@ -250,8 +250,8 @@ public class MiniMap : MonoBehaviour
             {
                 // Only the horizontal part of the camera's forward vector is used, so camera pitch
                 // does not affect the yaw.
-                Vector3 tempVect3 = new Vector3(Camera.main.transform.forward.x, 0, Camera.main.transform.forward.z);
-                cameraAngle = Quaternion.LookRotation(tempVect3).eulerAngles.y;
+                Vector3 flatForward = new Vector3(Camera.main.transform.forward.x, 0, Camera.main.transform.forward.z);
+                cameraAngle = Quaternion.LookRotation(flatForward).eulerAngles.y;
                 rotVec.z = cameraAngle * Mathf.Deg2Rad;
             }
 
@@ -372,8 +372,8 @@ public class MiniMap : MonoBehaviour
                         {
                             // headTaskStatus starts at 1 for the first task icon, so 1 selects
                             // taskNpcLogo[0].
-                            int num = npcs[i].npc.headTaskStatus - 1;
-                            GUI.DrawTexture(new Rect(x - CommonTexture2.taskNpcLogo[num].width / 2, y - CommonTexture2.taskNpcLogo[num].height / 2, CommonTexture2.taskNpcLogo[num].width, CommonTexture2.taskNpcLogo[num].height), CommonTexture2.taskNpcLogo[num]);
+                            int taskIconIndex = npcs[i].npc.headTaskStatus - 1;
+                            GUI.DrawTexture(new Rect(x - CommonTexture2.taskNpcLogo[taskIconIndex].width / 2, y - CommonTexture2.taskNpcLogo[taskIconIndex].height / 2, CommonTexture2.taskNpcLogo[taskIconIndex].width, CommonTexture2.taskNpcLogo[taskIconIndex].height), CommonTexture2.taskNpcLogo[taskIconIndex]);
                         }
                         else
                         {
