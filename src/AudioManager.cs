@@ -84,10 +84,10 @@ public class AudioManager : MonoBehaviour
         /// </summary>
         public int source = -1;
         public float remain = -1;
-        public SoundPlayEvent(int s, float t)
+        public SoundPlayEvent(int sourceIndex, float remainTime)
         {
-            source = s;
-            remain = t;
+            source = sourceIndex;
+            remain = remainTime;
         }
     }
 

@@ -63,81 +63,81 @@ public class NPCManager
     private void InitBtnDic()
     {
         //可以接任务    
-        FunctionBtn fb1 = new FunctionBtn();
-        fb1.id = "1";
-        fb1.name = "商盟任务发放";
-        fb1.type = FunctionBtnType.UI;
-        fb1.functionId = 802;
-        btnDic.Add(fb1.id, fb1);
+        FunctionBtn shangMengTaskBtn = new FunctionBtn();
+        shangMengTaskBtn.id = "1";
+        shangMengTaskBtn.name = "商盟任务发放";
+        shangMengTaskBtn.type = FunctionBtnType.UI;
+        shangMengTaskBtn.functionId = 802;
+        btnDic.Add(shangMengTaskBtn.id, shangMengTaskBtn);
 
-        FunctionBtn fb2 = new FunctionBtn();
-        fb2.id = "2";
-        fb2.name = "阵营1任务发放";
-        fb2.type = FunctionBtnType.UI;
-        fb2.functionId = 803;
-        btnDic.Add(fb2.id, fb2);
+        FunctionBtn camp1TaskBtn = new FunctionBtn();
+        camp1TaskBtn.id = "2";
+        camp1TaskBtn.name = "阵营1任务发放";
+        camp1TaskBtn.type = FunctionBtnType.UI;
+        camp1TaskBtn.functionId = 803;
+        btnDic.Add(camp1TaskBtn.id, camp1TaskBtn);
 
 
-        FunctionBtn fb3 = new FunctionBtn();
-        fb3.id = "3";
-        fb3.name = "阵营2任务发放";
-        fb3.type = FunctionBtnType.UI;
-        fb3.functionId = 804;
-        btnDic.Add(fb3.id, fb3);
+        FunctionBtn camp2TaskBtn = new FunctionBtn();
+        camp2TaskBtn.id = "3";
+        camp2TaskBtn.name = "阵营2任务发放";
+        camp2TaskBtn.type = FunctionBtnType.UI;
+        camp2TaskBtn.functionId = 804;
+        btnDic.Add(camp2TaskBtn.id, camp2TaskBtn);
 
 
         //商店
-        FunctionBtn fb4 = new FunctionBtn();
-        fb4.id = "4";
-        fb4.name = "商店";
-        fb4.type = FunctionBtnType.UI;
-        fb4.functionId = 601;
-        btnDic.Add(fb4.id, fb4);
+        FunctionBtn shopBtn = new FunctionBtn();
+        shopBtn.id = "4";
+        shopBtn.name = "商店";
+        shopBtn.type = FunctionBtnType.UI;
+        shopBtn.functionId = 601;
+        btnDic.Add(shopBtn.id, shopBtn);
 
         //户籍官
-        FunctionBtn fb5 = new FunctionBtn();
-        fb5.id = "5";
-        fb5.name = "户籍官";
-        fb5.type = FunctionBtnType.UI;
+        FunctionBtn registrarBtn = new FunctionBtn();
+        registrarBtn.id = "5";
+        registrarBtn.name = "户籍官";
+        registrarBtn.type = FunctionBtnType.UI;
         // It shares function id 601 with the shop, so both buttons open the same UI.
-        fb5.functionId = 601;
-        btnDic.Add(fb5.id, fb5);
+        registrarBtn.functionId = 601;
+        btnDic.Add(registrarBtn.id, registrarBtn);
 
         //传送
-        FunctionBtn fb6 = new FunctionBtn();
-        fb6.id = "6";
-        fb6.name = "传送";
-        fb6.type = FunctionBtnType.UI;
-        fb6.functionId = 1351;
-        btnDic.Add(fb6.id, fb6);
+        FunctionBtn teleportBtn = new FunctionBtn();
+        teleportBtn.id = "6";
+        teleportBtn.name = "传送";
+        teleportBtn.type = FunctionBtnType.UI;
+        teleportBtn.functionId = 1351;
+        btnDic.Add(teleportBtn.id, teleportBtn);
 
-        FunctionBtn fb7 = new FunctionBtn();
-        fb7.id = "7";
-        fb7.name = "公会宝库";
-        fb7.type = FunctionBtnType.Event;
-        fb7.functionId = 1;
-        btnDic.Add(fb7.id, fb7);
+        FunctionBtn guildTreasuryBtn = new FunctionBtn();
+        guildTreasuryBtn.id = "7";
+        guildTreasuryBtn.name = "公会宝库";
+        guildTreasuryBtn.type = FunctionBtnType.Event;
+        guildTreasuryBtn.functionId = 1;
+        btnDic.Add(guildTreasuryBtn.id, guildTreasuryBtn);
 
-        FunctionBtn fb8 = new FunctionBtn();
-        fb8.id = "8";
-        fb8.name = "公会商店";
-        fb8.type = FunctionBtnType.Event;
-        fb8.functionId = 2;
-        btnDic.Add(fb8.id, fb8);
+        FunctionBtn guildShopBtn = new FunctionBtn();
+        guildShopBtn.id = "8";
+        guildShopBtn.name = "公会商店";
+        guildShopBtn.type = FunctionBtnType.Event;
+        guildShopBtn.functionId = 2;
+        btnDic.Add(guildShopBtn.id, guildShopBtn);
 
-        FunctionBtn fb9 = new FunctionBtn();
-        fb9.id = "9";
-        fb9.name = "温泉池";
-        fb9.type = FunctionBtnType.Event;
-        fb9.functionId = 3;
-        btnDic.Add(fb9.id, fb9);
+        FunctionBtn hotSpringBtn = new FunctionBtn();
+        hotSpringBtn.id = "9";
+        hotSpringBtn.name = "温泉池";
+        hotSpringBtn.type = FunctionBtnType.Event;
+        hotSpringBtn.functionId = 3;
+        btnDic.Add(hotSpringBtn.id, hotSpringBtn);
 
-        FunctionBtn fb10 = new FunctionBtn();
-        fb10.id = "10";
-        fb10.name = "家园建设";
-        fb10.type = FunctionBtnType.Event;
-        fb10.functionId = 4;
-        btnDic.Add(fb10.id, fb10);
+        FunctionBtn homeBuildBtn = new FunctionBtn();
+        homeBuildBtn.id = "10";
+        homeBuildBtn.name = "家园建设";
+        homeBuildBtn.type = FunctionBtnType.Event;
+        homeBuildBtn.functionId = 4;
+        btnDic.Add(homeBuildBtn.id, homeBuildBtn);
 
 
     }
@@ -318,8 +318,8 @@ public class NPCManager
     public void TrackNPCFromTask(int taskid, int eventIndex, string guide_value)
     {
 
-        Task t;
-        if (Control.taskManager.tasks.TryGetValue(taskid, out t))
+        Task task;
+        if (Control.taskManager.tasks.TryGetValue(taskid, out task))
         {
             this.taskid = taskid;
             taskEventIndex = eventIndex;
