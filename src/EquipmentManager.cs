@@ -301,15 +301,15 @@ public class EquipmentManager
                             }
                         }
 
-                        FullScreenGUI pbasGui1 = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.EnumGUIType.XingDong);
+                        FullScreenGUI fullScreenGui = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.EnumGUIType.XingDong);
                         // After an unequip the bag view is rebuilt so the returned item shows.
-                        if ((packPos == -1) && (pbasGui1 != null))
+                        if ((packPos == -1) && (fullScreenGui != null))
                         {
-                            pbasGui1.SetRightGUI(new PackageGUI(true,2));//更新包裹
+                            fullScreenGui.SetRightGUI(new PackageGUI(true,2));//更新包裹
                         }
-                        if ((pbasGui1 != null) && pbasGui1.GetPackageGUI() != null)
+                        if ((fullScreenGui != null) && fullScreenGui.GetPackageGUI() != null)
                         {
-                            pbasGui1.GetPackageGUI().UpdatePackageShow(false);//服务端暂时只广播一件装备更换
+                            fullScreenGui.GetPackageGUI().UpdatePackageShow(false);//服务端暂时只广播一件装备更换
                         }
                         // Recomputed after every successful change, since the score is the sum of
                         // the worn items.
@@ -815,8 +815,8 @@ public class EquipmentManager
                         int useJinbi = reMsg.GetInt();
                         int fengLingType = reMsg.GetByte();
                         int fengLingLv = reMsg.GetByte();
-                        int iVal = reMsg.GetShort();
-                        int iVal2 = reMsg.GetInt();
+                        int attrLevel = reMsg.GetShort();
+                        int attrValue = reMsg.GetInt();
                         iJuLingCiShu = reMsg.GetInt();
                         iJuLingJinBi = reMsg.GetInt();
                                 
@@ -852,9 +852,9 @@ public class EquipmentManager
                             DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0] = new Props.FengLingAttr();
                             DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0].iHole = 0;
                             DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0].iType = fengLingType;
-                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0].iValue = iVal2;
+                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0].iValue = attrValue;
                             DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0].iQuality = fengLingLv;
-                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0].iLevel = iVal;
+                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0].iLevel = attrLevel;
                         }
 
                         if (equipStrengthenGUI != null)
@@ -986,9 +986,9 @@ public class EquipmentManager
                         int iEquipPos = reMsg.GetByte();
                         int iCurHole = reMsg.GetByte();
                         int fengLingLingQi = reMsg.GetInt();
-                        int iVal = reMsg.GetShort();
+                        int attrLevel = reMsg.GetShort();
                         int sillLv = reMsg.GetByte();
-                        int iVal2 = reMsg.GetInt();
+                        int attrValue = reMsg.GetInt();
                         int quality = reMsg.GetByte();
                         // Sealing adds the spirit energy amount reported by the reply.
                         PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.LingQi, fengLingLingQi, 1);
@@ -997,11 +997,11 @@ public class EquipmentManager
                         {
                             // The sealed hole is written before entry 0 is cleared; when iCurHole
                             // is 0 the write is overwritten straight after.
-                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iLevel = iVal;
+                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iLevel = attrLevel;
                             // The type field takes the byte read as sillLv, as the reply places it
                             // in that position.
                             DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iType = sillLv;
-                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iValue = iVal2;
+                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iValue = attrValue;
                             DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iQuality = quality;
 
                             DressEquipDevelop[iEquipPos - 1].aFengLingAttr[0] = new Props.FengLingAttr();
@@ -1067,7 +1067,7 @@ public class EquipmentManager
                         int iEquipPos = reMsg.GetByte();
                         int iCurHole = reMsg.GetByte();
                         int sealLv = reMsg.GetShort();
-                        int iVal = reMsg.GetInt();
+                        int attrValue = reMsg.GetInt();
                         int fengLingLingQi = reMsg.GetInt();
 
                         // Levelling an attribute costs spirit energy, so the amount is subtracted.
@@ -1077,7 +1077,7 @@ public class EquipmentManager
                         {
                             // Only value and level change; the type and quality of the hole stay
                             // as before.
-                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iValue = iVal;
+                            DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iValue = attrValue;
                             DressEquipDevelop[iEquipPos - 1].aFengLingAttr[iCurHole].iLevel = sealLv;
                         }
                         if (equipStrengthenGUI != null)
@@ -1164,8 +1164,8 @@ public class EquipmentManager
         tempEquip.iMaxStack = 1;
         tempEquip.iYinBi = ms.GetInt();
         tempEquip.iJinBi = ms.GetInt();
-        int count1 = ms.GetShort();
-        for (int i = 0; i < count1; i++)
+        int baseAttrCount = ms.GetShort();
+        for (int i = 0; i < baseAttrCount; i++)
         {
             int tempType = ms.GetByte();
             int tempValue = ms.GetInt();
@@ -1314,15 +1314,15 @@ public class EquipmentManager
         // includes it even if that slot is empty.
         int iCount = 1;
         //非当前提升部位的情况下
-        foreach (Props temp in DressEquip)
+        foreach (Props equip in DressEquip)
         {
             // An id of 0 or less marks an empty slot.
-            if (temp == null || temp.id <= 0)
+            if (equip == null || equip.id <= 0)
             {//无道具
                 continue;
             }
 
-            if (temp.iPosition != iPosition && temp.iSuitID == iSuitID)
+            if (equip.iPosition != iPosition && equip.iSuitID == iSuitID)
             {
                 iCount++;
             }
