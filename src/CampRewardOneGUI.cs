@@ -177,17 +177,17 @@ public class CampRewardOneGUI:IGUI
     {
         sliderY1 = 0;
         sliderY2 = 0;
-        float tempHeight = 0;
+        float listHeight = 0;
         // One row per task plus one row for the progress label drawn at index 0. For 3 tasks this
         // is 4 × item_height. The height is never less than the visible list area.
-        tempHeight = (campRewardTasks.Count + 1) * item_height;
-        if (tempHeight < guiRes.rects[10].height)
+        listHeight = (campRewardTasks.Count + 1) * item_height;
+        if (listHeight < guiRes.rects[10].height)
         {
             sideHeight1 = guiRes.rects[10].height;
         }
         else
         {
-            sideHeight1 = tempHeight;
+            sideHeight1 = listHeight;
         }
     }
     /// <summary>
@@ -251,7 +251,7 @@ public class CampRewardOneGUI:IGUI
         {
             GUI.BeginGroup(guiRes.rects[16]);
             GUI.BeginGroup(new Rect(0, sliderY2, guiRes.rects[16].width, guiRes.rects[16].height + sideHeight2));
-            float tempY = 0;
+            float contentY = 0;
             //任务目标
             string str_1 = "任务目标";
             // flagCalc is set by CalcContentHeight when a task is chosen. Heights are measured on
@@ -261,17 +261,17 @@ public class CampRewardOneGUI:IGUI
             {
                 height_1 = segmentTitleStyle.CalcHeight(new GUIContent(str_1), contWidth);
             }
-            GUI.Label(new Rect(0, tempY, contWidth, height_1), str_1, segmentTitleStyle);
-            GUI.DrawTexture(new Rect(0, tempY + height_1 - rect_2.height, contWidth, rect_2.height), guiRes.images[18]);
-            tempY += height_1;
+            GUI.Label(new Rect(0, contentY, contWidth, height_1), str_1, segmentTitleStyle);
+            GUI.DrawTexture(new Rect(0, contentY + height_1 - rect_2.height, contWidth, rect_2.height), guiRes.images[18]);
+            contentY += height_1;
             for (int i = 0; i < showTask.task_event.Length; i++)
             {
                 if (flagCalc)
                 {
                     height_2[i] = textInfoStyle.CalcHeight(new GUIContent(showTask.task_event[i].show_desc), contWidth);
                 }
-                GUI.Label(new Rect(0, tempY, contWidth, height_2[i]), "<color=#327f91>" + showTask.task_event[i].show_desc + "</color>", textInfoStyle);
-                tempY += height_2[i];
+                GUI.Label(new Rect(0, contentY, contWidth, height_2[i]), "<color=#327f91>" + showTask.task_event[i].show_desc + "</color>", textInfoStyle);
+                contentY += height_2[i];
             }
             //任务奖励
             string str_3 = "任务奖励";
@@ -279,9 +279,9 @@ public class CampRewardOneGUI:IGUI
             {
                 height_3 = segmentTitleStyle.CalcHeight(new GUIContent(str_3), contWidth);
             }
-            GUI.Label(new Rect(0, tempY, contWidth, height_3), str_3, segmentTitleStyle);
-            GUI.DrawTexture(new Rect(0, tempY + height_3 - rect_2.height, contWidth, rect_2.height), guiRes.images[18]);
-            tempY += height_3;
+            GUI.Label(new Rect(0, contentY, contWidth, height_3), str_3, segmentTitleStyle);
+            GUI.DrawTexture(new Rect(0, contentY + height_3 - rect_2.height, contWidth, rect_2.height), guiRes.images[18]);
+            contentY += height_3;
 
             if (flagCalc)
             {
@@ -292,30 +292,30 @@ public class CampRewardOneGUI:IGUI
             }
             int i2 = 0;
             int j = 0;
-            float tempX = X_27;
-            float tempY2 = Y_12;
+            float cellX = X_27;
+            float rowGapY = Y_12;
             for (int i = 0; i < showTask.jiangli_shuzhi.Length; i++)
             {
                 // Reward cells are laid out 5 per line. Each new line moves down one cell plus
                 // Y_12. Numeric rewards also add X_10 spacing per cell, while item rewards do not,
                 // so spacing differs by reward kind until the line wraps.
-                Rect rect = new Rect(tempX + j * X_92, tempY + tempY2 + i2 * X_92, X_92, X_92);
+                Rect rect = new Rect(cellX + j * X_92, contentY + rowGapY + i2 * X_92, X_92, X_92);
                 GUI.DrawTexture(rect, CommonTexture2.PropsBGSquare);
                 GUI.DrawTexture(rect, CommonTexture2.EconomicIcon[showTask.jiangli_shuzhi[i].id]);
                 GUI.Label(rect, showTask.jiangli_shuzhi[i].iNum.ToString(), CommonText.str20lowerrightStyles[0]);
-                tempX += X_10;
+                cellX += X_10;
                 j++;
                 if (j >= REWARD_COUNT_PER_LINE)
                 {
                     i2++;
                     j = 0;
-                    tempX = X_27;
-                    tempY2 += Y_12;
+                    cellX = X_27;
+                    rowGapY += Y_12;
                 }
             }
             for (int i = 0; i < showTask.jiangli_wupin.Length; i++)
             {
-                Rect rect = new Rect(tempX + j * X_92, tempY + tempY2 + i2 * X_92, X_92, X_92);
+                Rect rect = new Rect(cellX + j * X_92, contentY + rowGapY + i2 * X_92, X_92, X_92);
                 Graphics.DrawRewardInfo(rect, showTask.jiangli_wupin[i], false);
                 // A tap opens item details only when the slider reports a click and not a drag.
                 // This keeps scrolling the pane from opening a popup.
@@ -328,27 +328,27 @@ public class CampRewardOneGUI:IGUI
                 {
                     i2++;
                     j = 0;
-                    tempX = X_27;
-                    tempY2 += Y_12;
+                    cellX = X_27;
+                    rowGapY += Y_12;
                 }
             }
             for (int i = 0; i < showTask.gonghui_shuzhi.Length; i++)
             {
-                Rect rect = new Rect(tempX + j * X_92, tempY + tempY2 + i2 * X_92, X_92, X_92);
+                Rect rect = new Rect(cellX + j * X_92, contentY + rowGapY + i2 * X_92, X_92, X_92);
                 Graphics.DrawRewardInfo(rect, showTask.gonghui_shuzhi[i], false);
-                tempX += X_10;
+                cellX += X_10;
                 j++;
                 if (j >= REWARD_COUNT_PER_LINE)
                 {
                     i2++;
                     j = 0;
-                    tempX = X_27;
-                    tempY2 += Y_12;
+                    cellX = X_27;
+                    rowGapY += Y_12;
                 }
             }
             for (int i = 0; i < showTask.gonghui_wupin.Length; i++)
             {
-                Rect rect = new Rect(tempX + j * X_92, tempY + tempY2 + i2 * X_92, X_92, X_92);
+                Rect rect = new Rect(cellX + j * X_92, contentY + rowGapY + i2 * X_92, X_92, X_92);
                 Graphics.DrawRewardInfo(rect, showTask.gonghui_wupin[i], false);
                 if (GUI.Button(rect, string.Empty, GUIStyle.none) && sliderControl2.IsClick)
                 {
@@ -359,24 +359,24 @@ public class CampRewardOneGUI:IGUI
                 {
                     i2++;
                     j = 0;
-                    tempX = X_27;
-                    tempY2 += Y_12;
+                    cellX = X_27;
+                    rowGapY += Y_12;
                 }
             }
 
             // The scroll height is the title and goal heights above the grid plus the reward grid,
             // reward_lines times one cell height and its line spacing.
-            tempY += (X_92 + Y_12) * reward_lines;
+            contentY += (X_92 + Y_12) * reward_lines;
             if (flagCalc)
             {
                 flagCalc = false;
-                if (tempY < guiRes.rects[16].height)
+                if (contentY < guiRes.rects[16].height)
                 {
                     sideHeight2 = guiRes.rects[16].height;
                 }
                 else
                 {
-                    sideHeight2 = tempY;
+                    sideHeight2 = contentY;
                 }
             }
             GUI.EndGroup();

@@ -216,35 +216,35 @@ public class HonorShowGUI : IGUI
                         //放到第一个空的槽里
                         if (selected_list[k_i].type == EHonorType.Exclusive)
                         {
-                            HonorSlot slot1 = honor_slots.Find(
+                            HonorSlot empty_slot = honor_slots.Find(
                                 delegate(HonorSlot item)
                                 {
                                     return item.honors[0] == null && item.honors[1] == null;
                                 });
 
-                            if (slot1 == null)
+                            if (empty_slot == null)
                             {
                                 Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "空槽不足,无法放置", Color.red, false));
                             }
                             else
                             {
-                                slot1.honors[0] = selected_list[k_i];
+                                empty_slot.honors[0] = selected_list[k_i];
                             }
                         }
                         else//可拼接的称号
                         {
                             // Combinable titles may live in only one slot. If any slot already has
                             // both places filled, the title is refused.
-                            HonorSlot slot2 = honor_slots.Find(
+                            HonorSlot full_slot = honor_slots.Find(
                                 delegate(HonorSlot item)
                                 {
                                     return item.honors[0] != null && item.honors[1] != null;
                                 });
 
-                            HonorSlot slot3 = null;
-                            if (slot2 == null)
+                            HonorSlot target_slot = null;
+                            if (full_slot == null)
                             {
-                                slot3 = honor_slots.Find(
+                                target_slot = honor_slots.Find(
                                     delegate(HonorSlot item)
                                     {
                                         return (item.honors[0] != null && item.honors[0].type != EHonorType.Exclusive) ||
@@ -253,40 +253,40 @@ public class HonorShowGUI : IGUI
 
                                 //查找有可以存放可拼接的称号的slot
                                 //分别优先查找空槽和具有Exclusive类型的称号的slot
-                                for (int k_j = 0; slot3 == null && k_j < honor_slots.Count; k_j++)
+                                for (int k_j = 0; target_slot == null && k_j < honor_slots.Count; k_j++)
                                 {
                                     if (honor_slots[k_j].honors[0] == null && honor_slots[k_j].honors[1] == null)
                                     {
-                                        slot3 = honor_slots[k_j];
+                                        target_slot = honor_slots[k_j];
                                         break;
                                     }
                                     else if (honor_slots[k_j].honors[0] == null && 
                                         honor_slots[k_j].honors[1] != null &&
                                         honor_slots[k_j].honors[1].type == EHonorType.Exclusive)
                                     {
-                                        slot3 = honor_slots[k_j];
+                                        target_slot = honor_slots[k_j];
                                         break;
                                     }
                                     else if (honor_slots[k_j].honors[1] == null &&
                                         honor_slots[k_j].honors[0] != null &&
                                         honor_slots[k_j].honors[0].type == EHonorType.Exclusive)
                                     {
-                                        slot3 = honor_slots[k_j];
+                                        target_slot = honor_slots[k_j];
                                         break;
                                     }
                                 }
 
-                                if (slot3 == null)
+                                if (target_slot == null)
                                 {
                                     Control.guiManager.OpenGUI(new TipsInfoGUI(2f, "空槽不足,无法放置", Color.red, false));
                                 }
-                                else if (slot3.honors[0] == null)
+                                else if (target_slot.honors[0] == null)
                                 {
-                                    slot3.honors[0] = selected_list[k_i];
+                                    target_slot.honors[0] = selected_list[k_i];
                                 }
-                                else if (slot3.honors[1] == null)
+                                else if (target_slot.honors[1] == null)
                                 {
-                                    slot3.honors[1] = selected_list[k_i];
+                                    target_slot.honors[1] = selected_list[k_i];
                                 }
                             }
                             else

@@ -206,17 +206,17 @@ public static class RankManager
                     short item_count = msg.GetShort();
                     for (int k = 0; k < item_count; ++k)
                     {
-                        Reward r = new Reward();
-                        r.iType = msg.GetByte();
-                        r.id = msg.GetInt();
-                        r.iNum = msg.GetInt();
-                        r.strName = msg.GetString();
-                        r.strIcon = msg.GetString();
-                        r.iQuality = msg.GetByte();
-                        r.iPlayerLevel = msg.GetShort();
-                        r.strDes = msg.GetString();
+                        Reward rewardItem = new Reward();
+                        rewardItem.iType = msg.GetByte();
+                        rewardItem.id = msg.GetInt();
+                        rewardItem.iNum = msg.GetInt();
+                        rewardItem.strName = msg.GetString();
+                        rewardItem.strIcon = msg.GetString();
+                        rewardItem.iQuality = msg.GetByte();
+                        rewardItem.iPlayerLevel = msg.GetShort();
+                        rewardItem.strDes = msg.GetString();
 
-                        reward.rewards.Add(r);
+                        reward.rewards.Add(rewardItem);
                     }
 
                     rank_activity.reward.Add(reward);

@@ -999,9 +999,9 @@ namespace ComponentEngine {
             // ResetStatus ends it.
             if (shockAffair == null) {
                 shockAffair = new ShockAffair();
-                uint frame1 = (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber;
-                uint frame2 = (uint)(frame1 + Mathf.CeilToInt(delta_time * 10));
-                unit.AttachAffair(shockAffair, frame1, frame2);
+                uint start_frame = (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber;
+                uint end_frame = (uint)(start_frame + Mathf.CeilToInt(delta_time * 10));
+                unit.AttachAffair(shockAffair, start_frame, end_frame);
             }
             if (FightManager.Instance.OnPlayHit != null) {
                 FightManager.Instance.OnPlayHit(new_helper);
@@ -1115,9 +1115,9 @@ namespace ComponentEngine {
                 }
                 if (shockAffair == null) {
                     shockAffair = new ShockAffair();
-                    uint frame1 = (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber;
-                    uint frame2 = (uint)(frame1 + Mathf.CeilToInt(delta_time * 10));
-                    unit.AttachAffair(shockAffair, frame1, frame2);
+                    uint start_frame = (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber;
+                    uint end_frame = (uint)(start_frame + Mathf.CeilToInt(delta_time * 10));
+                    unit.AttachAffair(shockAffair, start_frame, end_frame);
                 }
             }
 
