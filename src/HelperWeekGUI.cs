@@ -348,7 +348,7 @@ public class HelperWeekGUI : IGUI
 		this.startTimeList.Clear();
 		foreach (ScheduleHelperManager.ScheduleP current in this.scheduleps)
 		{
-			// This uses the same "HH:mm" key as the row match in Window. Only the timeKey after the
+			// This uses the same "HH:mm" key as the row match in Window. Only the text after the
 			// first space counts, so events on different dates share a row when their times match.
 			string timeKey = current.startTime.Split(new char[]
 			{

@@ -293,10 +293,10 @@ public class HordeManager
 				}
 				// The overview is refreshed only if the main faction window and its overview page
 				// are open.
-				HordeMainGUI m = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
-				if (m != null && m.hordeOverViewGUI != null)
+				HordeMainGUI mainGui = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
+				if (mainGui != null && mainGui.hordeOverViewGUI != null)
 				{
-					m.hordeOverViewGUI.RefreshData();
+					mainGui.hordeOverViewGUI.RefreshData();
 				}
 			}
 			else if (result == -1)
@@ -449,16 +449,16 @@ public class HordeManager
 					PlayerManager.player.bCamp = (byte)hordeID;
 					// Diamonds are reduced locally by the amount the server reports.
 					PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -diamondValue, 1);
-					HordeMainGUI m = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
+					HordeMainGUI mainGui = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
 					// A transfer resets join days to 0 and loyalty level to 1 in the overview.
-					if (m != null && m.hordeOverViewGUI != null)
+					if (mainGui != null && mainGui.hordeOverViewGUI != null)
 					{
-						m.hordeOverViewGUI.transCost = transCost;
-						m.hordeOverViewGUI.rongyuValue = rongyuValue;
+						mainGui.hordeOverViewGUI.transCost = transCost;
+						mainGui.hordeOverViewGUI.rongyuValue = rongyuValue;
 						PlayerManager.player.iRongYu = rongyuValue;
-						m.hordeOverViewGUI.leftDays = leftDays;
-						m.hordeOverViewGUI.joinDays = 0;
-						m.hordeOverViewGUI.zhongchengLevel = 1;
+						mainGui.hordeOverViewGUI.leftDays = leftDays;
+						mainGui.hordeOverViewGUI.joinDays = 0;
+						mainGui.hordeOverViewGUI.zhongchengLevel = 1;
 					}
 					if (PlayerManager.playerState != null)
 					{
@@ -599,27 +599,27 @@ public class HordeManager
 			{
 				case 0:
 					int playerId = reMsg.GetInt();
-					HordeVoteGUI v = (HordeVoteGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeVoteGUI);
-					if (v != null)
+					HordeVoteGUI voteGui = (HordeVoteGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeVoteGUI);
+					if (voteGui != null)
 					{
 						// Flag 1 marks the vote as cast in the open window. Without candidates,
 						// the window stays open.
-						if (v.vote == null) return;
-						v.vote.flag = 1;
-						if (v.vote.candidates == null) return;
-						for (int i = 0; i < v.vote.candidates.Length; ++i)
+						if (voteGui.vote == null) return;
+						voteGui.vote.flag = 1;
+						if (voteGui.vote.candidates == null) return;
+						for (int i = 0; i < voteGui.vote.candidates.Length; ++i)
 						{
-							if (v.vote.candidates[i].id == playerId)
+							if (voteGui.vote.candidates[i].id == playerId)
 							{
-								string playerName = v.vote.candidates[i].name;
+								string playerName = voteGui.vote.candidates[i].name;
 								Control.guiManager.OpenGUI(new TipsInfoGUI(2, playerName + "感谢您的投票！", false));
-								Control.guiManager.CloseGUI(v);
+								Control.guiManager.CloseGUI(voteGui);
 								return;
 							}
 						}
 						// The window closes even when the voted id matches no candidate, just
 						// without the thank-you tip.
-						Control.guiManager.CloseGUI(v);
+						Control.guiManager.CloseGUI(voteGui);
 					}
 					break;
 				case -1:
@@ -666,12 +666,12 @@ public class HordeManager
 			switch (result)
 			{
 				case 0:
-					HordeMainGUI h = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
+					HordeMainGUI mainGui = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
 					// Only if the faction main window is still open does its welfare page receive
 					// the rest of the reply.
-					if (h != null && h.hordeWelfareGUI != null)
+					if (mainGui != null && mainGui.hordeWelfareGUI != null)
 					{
-						h.hordeWelfareGUI.InitData(reMsg);
+						mainGui.hordeWelfareGUI.InitData(reMsg);
 					}
 					break;
 				case -1:
@@ -711,10 +711,10 @@ public class HordeManager
 				case 0:
 					// The treasury data is parsed only if the treasury window is open. Otherwise
 					// the reply is ignored.
-					HordeTreasureGUI t = (HordeTreasureGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeTreasureGUI);
-					if (t != null)
+					HordeTreasureGUI treasureGui = (HordeTreasureGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeTreasureGUI);
+					if (treasureGui != null)
 					{
-						t.InitData(reMsg);
+						treasureGui.InitData(reMsg);
 					}
 					break;
 				case -1:
@@ -769,14 +769,14 @@ public class HordeManager
 					// with confirm 50 ends at 0 rather than -20.
 					PlayerManager.player.iRongYu -= confirm;
 					PlayerManager.player.iRongYu = Mathf.Clamp(PlayerManager.player.iRongYu, 0, PlayerManager.player.iMaxRongYu);
-					HordeTreasureGUI h = (HordeTreasureGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeTreasureGUI);
-					if (h != null)
+					HordeTreasureGUI treasureGui = (HordeTreasureGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeTreasureGUI);
+					if (treasureGui != null)
 					{
-						h.hordeTreasure.costRongyu = cost;
-						--h.hordeTreasure.leftCount;
+						treasureGui.hordeTreasure.costRongyu = cost;
+						--treasureGui.hordeTreasure.leftCount;
 						// The clamp keeps the draw count from going negative. A count of 0
 						// decrements to -1 and is clamped back to 0.
-						h.hordeTreasure.leftCount = (short)Mathf.Clamp(h.hordeTreasure.leftCount, 0, int.MaxValue);
+						treasureGui.hordeTreasure.leftCount = (short)Mathf.Clamp(treasureGui.hordeTreasure.leftCount, 0, int.MaxValue);
 						HordeTreasuryLog log = new HordeTreasuryLog();
 						log.flag = 2;
 						log.obj_id = PlayerManager.player.id;
@@ -790,24 +790,24 @@ public class HordeManager
 						log.baowu.Add(newProp);
 						// The draw is appended to the local log as a flag 2 entry for this player,
 						// so it shows without a fresh treasury reload.
-						h.hordeTreasure.logs.Add(log);
-						h.logSlide.MoveToBottom();
+						treasureGui.hordeTreasure.logs.Add(log);
+						treasureGui.logSlide.MoveToBottom();
 
 						bool isNewProp = false;
 						// If the drawn prop already exists in the treasury list, only its count is
 						// replaced with propCount. Otherwise the icon count is set and the
 						// player's economic value rises by count, with propId cast to that enum.
-						for (int i = 0; i < h.hordeTreasure.props.Count; ++i)
+						for (int i = 0; i < treasureGui.hordeTreasure.props.Count; ++i)
 						{
-							if (h.hordeTreasure.props[i].id == propId)
+							if (treasureGui.hordeTreasure.props[i].id == propId)
 							{
 								isNewProp = true;
-								h.hordeTreasure.props[i].count = propCount;
+								treasureGui.hordeTreasure.props[i].count = propCount;
 							}
 						}
 						if (!isNewProp)
 						{
-							h.SetIconNum(newProp, propCount);
+							treasureGui.SetIconNum(newProp, propCount);
 							Debuger.LogError("更新角色数值");
 							PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)propId, count, 3);
 						}
@@ -871,10 +871,10 @@ public class HordeManager
 				case 0:
 					// Only if the faction main window is still open does its activity page parse
 					// the rest of the reply.
-					HordeMainGUI h = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
-					if (h != null && h.hordeActivityGUI != null)
+					HordeMainGUI mainGui = (HordeMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_HordeMainGUI);
+					if (mainGui != null && mainGui.hordeActivityGUI != null)
 					{
-						h.hordeActivityGUI.InitData(reMsg);
+						mainGui.hordeActivityGUI.InitData(reMsg);
 					}
 					break;
 				case -1:

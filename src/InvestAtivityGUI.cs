@@ -249,24 +249,24 @@ public class InvestAtivityGUI : IGUI
             {
                 for (int i = 0; i < investAtivity.investReturn.Length; i++)
                 {
-                    float tempX = -guiRes.rects[investSliderId].x;
+                    float rowX = -guiRes.rects[investSliderId].x;
                     // Row rects are in window coordinates; subtracting the list origin places row
                     // i at i row heights inside the scrolling group.
-                    float tempY = -guiRes.rects[investSliderId].y + i * guiRes.rects[(int)Rects.R40].height;
+                    float rowY = -guiRes.rects[investSliderId].y + i * guiRes.rects[(int)Rects.R40].height;
 
                     #region 绘制列表items
-                    Graphics.DrawTextureWithPixBorder(new Rect(guiRes.rects[(int)Rects.R40].x + tempX, guiRes.rects[(int)Rects.R40].y + tempY, guiRes.rects[(int)Rects.R40].width, guiRes.rects[(int)Rects.R40].height), guiRes.images[5], 10);//列表item背景
+                    Graphics.DrawTextureWithPixBorder(new Rect(guiRes.rects[(int)Rects.R40].x + rowX, guiRes.rects[(int)Rects.R40].y + rowY, guiRes.rects[(int)Rects.R40].width, guiRes.rects[(int)Rects.R40].height), guiRes.images[5], 10);//列表item背景
                     if (investAtivity.investReturn[i].needLevel > 0)
                     {
                         //奖励提示信息
-                        GUI.Label(new Rect(guiRes.rects[(int)Rects.R6].x + tempX, guiRes.rects[(int)Rects.R6].y + tempY, guiRes.rects[(int)Rects.R6].width, guiRes.rects[(int)Rects.R6].height), string.Format("达到{0}级，将能获得：", investAtivity.investReturn[i].needLevel), CommonText.str18leftStyles[2]);
+                        GUI.Label(new Rect(guiRes.rects[(int)Rects.R6].x + rowX, guiRes.rects[(int)Rects.R6].y + rowY, guiRes.rects[(int)Rects.R6].width, guiRes.rects[(int)Rects.R6].height), string.Format("达到{0}级，将能获得：", investAtivity.investReturn[i].needLevel), CommonText.str18leftStyles[2]);
                     }
                     // flag 0 means not yet invested, so claim buttons are grey; flag 1 means
                     // invested.
                     if (investAtivity.flag == 0)
                     {
                         //投资状态 为投资状态 不可领取奖励
-                        MyGUI.Button(new Rect(guiRes.rects[36].x + tempX, guiRes.rects[36].y + tempY, guiRes.rects[36].width, guiRes.rects[36].height), "领取", CommonStyle.buttonGrayStyle);
+                        MyGUI.Button(new Rect(guiRes.rects[36].x + rowX, guiRes.rects[36].y + rowY, guiRes.rects[36].width, guiRes.rects[36].height), "领取", CommonStyle.buttonGrayStyle);
                     }
                     else if (investAtivity.flag == 1)
                     {
@@ -275,9 +275,9 @@ public class InvestAtivityGUI : IGUI
                             // Claiming needs the player level to reach needLevel; equal is enough.
                             if (PlayerManager.player.iLevel < investAtivity.investReturn[i].needLevel)
                             {
-                                MyGUI.Button(new Rect(guiRes.rects[(int)Rects.R36].x + tempX, guiRes.rects[(int)Rects.R36].y + tempY, guiRes.rects[(int)Rects.R36].width, guiRes.rects[(int)Rects.R36].height), "等级不足", CommonStyle.buttonGrayStyle);
+                                MyGUI.Button(new Rect(guiRes.rects[(int)Rects.R36].x + rowX, guiRes.rects[(int)Rects.R36].y + rowY, guiRes.rects[(int)Rects.R36].width, guiRes.rects[(int)Rects.R36].height), "等级不足", CommonStyle.buttonGrayStyle);
                             }
-                            else if (MyGUI.Button(new Rect(guiRes.rects[(int)Rects.R36].x + tempX, guiRes.rects[(int)Rects.R36].y + tempY, guiRes.rects[(int)Rects.R36].width, guiRes.rects[(int)Rects.R36].height), "领取", CommonStyle.buttonStyle35) && investSlider.IsClick)
+                            else if (MyGUI.Button(new Rect(guiRes.rects[(int)Rects.R36].x + rowX, guiRes.rects[(int)Rects.R36].y + rowY, guiRes.rects[(int)Rects.R36].width, guiRes.rects[(int)Rects.R36].height), "领取", CommonStyle.buttonStyle35) && investSlider.IsClick)
                             {
                                 //可领取奖励
                                 investSelectIndex = i;
@@ -288,26 +288,26 @@ public class InvestAtivityGUI : IGUI
                         else if (investAtivity.investReturn[i].isHaveGet == 1)
                         {
                             //已领取奖励
-                            MyGUI.Button(new Rect(guiRes.rects[(int)Rects.R36].x + tempX, guiRes.rects[(int)Rects.R36].y + tempY, guiRes.rects[(int)Rects.R36].width, guiRes.rects[(int)Rects.R36].height), "已领取", CommonStyle.buttonGrayStyle);
+                            MyGUI.Button(new Rect(guiRes.rects[(int)Rects.R36].x + rowX, guiRes.rects[(int)Rects.R36].y + rowY, guiRes.rects[(int)Rects.R36].width, guiRes.rects[(int)Rects.R36].height), "已领取", CommonStyle.buttonGrayStyle);
                         }
                     }
                     #endregion
 
                     #region 绘制奖励item
-                    GUI.BeginGroup(new Rect(guiRes.rects[(int)Rects.R13].x + tempX, guiRes.rects[(int)Rects.R13].y + tempY, guiRes.rects[(int)Rects.R13].width, guiRes.rects[(int)Rects.R13].height));
+                    GUI.BeginGroup(new Rect(guiRes.rects[(int)Rects.R13].x + rowX, guiRes.rects[(int)Rects.R13].y + rowY, guiRes.rects[(int)Rects.R13].width, guiRes.rects[(int)Rects.R13].height));
                     // Rewards of a row sit side by side, one R19 width apart, e.g. the third at 2
                     // widths.
                     for (int j = 0; j < investAtivity.investReturn[i].rewards.Length; j++)
                     {
-                        float temp1X = -guiRes.rects[(int)Rects.R13].x + j * guiRes.rects[(int)Rects.R19].width;
-                        float temp1Y = -guiRes.rects[(int)Rects.R13].y + 0;
+                        float rewardX = -guiRes.rects[(int)Rects.R13].x + j * guiRes.rects[(int)Rects.R19].width;
+                        float rewardY = -guiRes.rects[(int)Rects.R13].y + 0;
 
                         //资源道具物品icon
-                        Rect rect = new Rect(guiRes.rects[(int)Rects.R3].x + temp1X, guiRes.rects[(int)Rects.R3].y + temp1Y, guiRes.rects[(int)Rects.R3].width, guiRes.rects[(int)Rects.R3].height);
+                        Rect rect = new Rect(guiRes.rects[(int)Rects.R3].x + rewardX, guiRes.rects[(int)Rects.R3].y + rewardY, guiRes.rects[(int)Rects.R3].width, guiRes.rects[(int)Rects.R3].height);
                         Graphics.DrawRewardInfo(rect, investAtivity.investReturn[i].rewards[j], false);//绘制奖励信息
 
                         //查看物品
-                        if (GUI.Button(new Rect(guiRes.rects[(int)Rects.R3].x + temp1X, guiRes.rects[(int)Rects.R3].y + temp1Y, guiRes.rects[(int)Rects.R3].width, guiRes.rects[(int)Rects.R3].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && investSlider.IsClick)
+                        if (GUI.Button(new Rect(guiRes.rects[(int)Rects.R3].x + rewardX, guiRes.rects[(int)Rects.R3].y + rewardY, guiRes.rects[(int)Rects.R3].width, guiRes.rects[(int)Rects.R3].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && investSlider.IsClick)
                         {
                             curSelectReward = investAtivity.investReturn[i].rewards[j];
                             GUIEvent((int)GUIEventType.GUIMonthInvestyck);

@@ -105,11 +105,11 @@ public class MountGUI : IGUI {
         // rects[7] is relative to the window group. ModelView is given screen coordinates, so the
         // window origin is added; DrawPeiYang still draws the render target at the unshifted
         // rects[7] because it draws inside the group.
-        Rect mr = guiRes.rects[7];
-        mr.x += guiData.x;
-        mr.y += guiData.y;
+        Rect modelRect = guiRes.rects[7];
+        modelRect.x += guiData.x;
+        modelRect.y += guiData.y;
 
-        modelView = new ModelView(mr, null, 2f, ViewMode.RenderBufferMode, 0.7f, 512, 512);
+        modelView = new ModelView(modelRect, null, 2f, ViewMode.RenderBufferMode, 0.7f, 512, 512);
         // If the mount list has already arrived, icons, models and prop counts are prepared here
         // and the selection is resolved now. Otherwise a request is sent and InitMountInfo must be
         // called once the reply arrives.
@@ -221,12 +221,12 @@ public class MountGUI : IGUI {
 	private void ShowMainWindow() {
         GUI.Label(guiRes.rects[42], "坐骑", CommonText.str30leftStyles[4]);
         GUI.DrawTexture(guiRes.rects[28], guiRes.images[28]);
-        bool tmp = GUI.enabled;
+        bool wasEnabled = GUI.enabled;
         // The tab grid only accepts clicks while this window has focus and input is enabled; the
         // earlier enabled state is put back right after.
-        GUI.enabled = tmp && guiData.isFocus && Control.inputManager.GetState();
+        GUI.enabled = wasEnabled && guiData.isFocus && Control.inputManager.GetState();
         iWantoSelectGrid = GUI.SelectionGrid(guiRes.rects[62], iWantoSelectGrid, strGridName, 1, CommonStyle.buttonStyle50);
-        GUI.enabled = tmp;
+        GUI.enabled = wasEnabled;
         // When the tab changes, the rest of this frame is skipped and GUIEvent(6) switches the
         // tab. If the event is rejected for lack of focus, the mismatch stays and nothing else is
         // drawn until it goes through.
@@ -434,7 +434,7 @@ public class MountGUI : IGUI {
                     GUIEvent(52);
                 }
 
-                bool tmp = GUI.enabled;
+                bool wasEnabled = GUI.enabled;
                 // In timed mode the cost and evolve controls are disabled once the form is owned.
                 // A timed form can't be extended again from here.
                 GUI.enabled = !selectVisualize.isHad;
@@ -462,7 +462,7 @@ public class MountGUI : IGUI {
                 {
                     GUI.Button(evolutionRes.rects[19], "进化", CommonStyle.buttonGrayStyle);
                 }
-                GUI.enabled = tmp;
+                GUI.enabled = wasEnabled;
             }
             
         }
@@ -599,12 +599,12 @@ public class MountGUI : IGUI {
         GUI.DrawTexture(guiRes.rects[10], guiRes.images[9]);
         GUI.DrawTexture(guiRes.rects[11], guiRes.images[9]);
         GUI.DrawTexture(guiRes.rects[12], guiRes.images[9]);
-        bool tmp = GUI.enabled;
+        bool wasEnabled = GUI.enabled;
         if (allMounts == null){
             GUI.enabled = false;
             GUI.Button(guiRes.rects[6], "", CommonStyle.leftPageButtonStyle);
             GUI.Button(guiRes.rects[19], "", CommonStyle.rightPageButtonStyle);
-            GUI.enabled = tmp;
+            GUI.enabled = wasEnabled;
             return;
         }
         if (selectMount != null)
@@ -649,7 +649,7 @@ public class MountGUI : IGUI {
         {
             GUIEvent(13);
         }
-        GUI.enabled = tmp;
+        GUI.enabled = wasEnabled;
 	}
 
     private void DrawSelectMount()
