@@ -172,24 +172,24 @@ public class PackageManager
         // The first short is the slot count and sizes the whole array; the second is how many
         // occupied slots follow. Slots the message leaves out stay as the empty placeholders built
         // below.
-        Props[] p = new Props[iMaxSize];
+        Props[] slots = new Props[iMaxSize];
         // Every slot is filled with a blank Props first, so later code can read .id or .texPicture
         // on any index without a null check. Positions are 1-based: the slot at index 0 has
         // iWeiZhi 1.
         for (int i = 0; i < iMaxSize; i++)
         {
             //新建物品，其余数据协议没有给出
-            p[i] = new Props();
-            p[i].iWeiZhi = i + 1;
+            slots[i] = new Props();
+            slots[i].iWeiZhi = i + 1;
         }
         for (int j = 0; j < iCurSize; j++)
         {
             Props prop = ReadPropsFromMsg(msg); //将协议数据写入到物品中
             prop.iFromWhere = (EnumManager.EnumFromWhere)iPackage;        
             prop.isHaveDevelopData = false; //包裹协议不会读取装备养成数据
-            // Server positions are 1-based, so an item reported at iWeiZhi 5 lands in p[4]. A
+            // Server positions are 1-based, so an item reported at iWeiZhi 5 lands in slots[4]. A
             // position of 0 or one above the slot count would throw here.
-            p[prop.iWeiZhi - 1] = prop;     //将物品放入包裹对应位置
+            slots[prop.iWeiZhi - 1] = prop;     //将物品放入包裹对应位置
         }
 
         // The old array is torn down only after the new one is fully read. Its icons are released
@@ -214,7 +214,7 @@ public class PackageManager
             }
             // Swapping the reference replaces the whole container at once. Nothing from the
             // previous array is carried over.
-            PackageProps = p;
+            PackageProps = slots;
         }
         else if (iPackage == EnumManager.iEnumPackage[2])
         {
@@ -233,7 +233,7 @@ public class PackageManager
                     }
                 }
             }
-            WarehouseProps = p;
+            WarehouseProps = slots;
         }
     }
     #endregion
@@ -345,17 +345,17 @@ public class PackageManager
 
             // Record layout: package type byte, slot number byte, diamond cost short. Rows for any
             // other package type are read and then dropped.
-            FileIO f = new FileIO("ti_kuorong.dat", true);
-            if (f.CheckFile())
+            FileIO file = new FileIO("ti_kuorong.dat", true);
+            if (file.CheckFile())
             {
                 expandPackageCost = new Dictionary<byte, int>();
                 expandWarehouseCost = new Dictionary<byte, int>();
-                int n = f.GetShort();
-                for (int i = 0; i < n; i++)
+                int rowCount = file.GetShort();
+                for (int i = 0; i < rowCount; i++)
                 {
-                    byte bPackageType = f.GetByte();//包裹类型
-                    byte bWeiZhi = f.GetByte();//扩充的位置
-                    int iCost = f.GetShort();//消耗钻石数
+                    byte bPackageType = file.GetByte();//包裹类型
+                    byte bWeiZhi = file.GetByte();//扩充的位置
+                    int iCost = file.GetShort();//消耗钻石数
                     if (bPackageType == EnumManager.iEnumPackage[1])
                     {
                         // Dictionary.Add throws on a slot number that appears twice for the same
@@ -369,7 +369,7 @@ public class PackageManager
                 }
             }
             // Close is reached whether or not the file check passed.
-            f.Close();
+            file.Close();
         }
         else
         {
@@ -848,19 +848,19 @@ public class PackageManager
         // so they must exist before the loop.
         listAdd = new List<Props>();
         listDel = new List<Props>();
-        Props[] p = null;
+        Props[] container = null;
         if (bPackage == EnumManager.iEnumPackage[1])
         {
-            p = PackageProps;
+            container = PackageProps;
         }
         else if (bPackage == EnumManager.iEnumPackage[2])
         {
-            p = WarehouseProps;
+            container = WarehouseProps;
         }
 
         // If the target container was never loaded, there is nothing to diff against and the
         // change is dropped.
-        if (p == null) return;
+        if (container == null) return;
 
         for (int i = 0; i < writeProps.Length; i++)
         {
@@ -870,51 +870,51 @@ public class PackageManager
             // is a gain, and a filled slot becoming empty is a loss. A different guid counts as
             // both a loss of the old item and a gain of the new one. A matching guid compares
             // stack counts.
-            if (p[iWeiZhi].id <= 0 && writeProps[i].id > 0)
+            if (container[iWeiZhi].id <= 0 && writeProps[i].id > 0)
             {
                 //增加，原本格子中无东西，现在添加
-                Props t = writeProps[i].CloneSelf();
-                PackageChangeCombinTheSame(true, t);
+                Props changedProps = writeProps[i].CloneSelf();
+                PackageChangeCombinTheSame(true, changedProps);
             }
-            if (p[iWeiZhi].id > 0 && writeProps[i].id <= 0)
+            if (container[iWeiZhi].id > 0 && writeProps[i].id <= 0)
             {
                 //删除，原本格子中有东西，现在清除
-                Props t = p[iWeiZhi].CloneSelf();
-                PackageChangeCombinTheSame(false, t);
+                Props changedProps = container[iWeiZhi].CloneSelf();
+                PackageChangeCombinTheSame(false, changedProps);
             }
-            if (p[iWeiZhi].id > 0 && writeProps[i].id > 0 && writeProps[i].id != p[iWeiZhi].id)
+            if (container[iWeiZhi].id > 0 && writeProps[i].id > 0 && writeProps[i].id != container[iWeiZhi].id)
             {
                 //交换位置，原本格子中有东西，现在和原有东西不一样
-                Props t = p[iWeiZhi].CloneSelf();
-                PackageChangeCombinTheSame(false, t);
-                Props t2 = writeProps[i].CloneSelf();
-                PackageChangeCombinTheSame(true, t2);
+                Props changedProps = container[iWeiZhi].CloneSelf();
+                PackageChangeCombinTheSame(false, changedProps);
+                Props addedProps = writeProps[i].CloneSelf();
+                PackageChangeCombinTheSame(true, addedProps);
             }
-            if (p[iWeiZhi].id > 0 && writeProps[i].id > 0 && writeProps[i].id == p[iWeiZhi].id)
+            if (container[iWeiZhi].id > 0 && writeProps[i].id > 0 && writeProps[i].id == container[iWeiZhi].id)
             {
                 //格子2中有此物品,且和原来一样——进行属性值比对，之后刷新UI
-                if (writeProps[i].iCurStack > p[iWeiZhi].iCurStack)
+                if (writeProps[i].iCurStack > container[iWeiZhi].iCurStack)
                 {
                     //增加
-                    Props t = p[iWeiZhi].CloneSelf();
+                    Props changedProps = container[iWeiZhi].CloneSelf();
                     // Only the difference is reported. A stack going from 3 to 8 records a gain of
                     // 5; going from 8 to 3 records a loss of 5. With an equal count nothing is
                     // recorded.
-                    t.iCurStack = writeProps[i].iCurStack - p[iWeiZhi].iCurStack;
-                    PackageChangeCombinTheSame(true, t);
+                    changedProps.iCurStack = writeProps[i].iCurStack - container[iWeiZhi].iCurStack;
+                    PackageChangeCombinTheSame(true, changedProps);
                 }
-                else if (writeProps[i].iCurStack < p[iWeiZhi].iCurStack)
+                else if (writeProps[i].iCurStack < container[iWeiZhi].iCurStack)
                 {
                     //减少
-                    Props t = p[iWeiZhi].CloneSelf();
-                    t.iCurStack = p[iWeiZhi].iCurStack - writeProps[i].iCurStack;
-                    PackageChangeCombinTheSame(false, t);
+                    Props changedProps = container[iWeiZhi].CloneSelf();
+                    changedProps.iCurStack = container[iWeiZhi].iCurStack - writeProps[i].iCurStack;
+                    PackageChangeCombinTheSame(false, changedProps);
                 }
             }
-            p[iWeiZhi] = null;
+            container[iWeiZhi] = null;
             // The slot is replaced only after the diff, because the comparisons above read the old
             // contents.
-            p[iWeiZhi] = writeProps[i];
+            container[iWeiZhi] = writeProps[i];
         }
 
         // Chat lines, the medicine bar, popups and the change broadcast apply to the package only.
@@ -1055,10 +1055,10 @@ public class PackageManager
     public void PackageChangeBroadCast(List<BroadCastTypes> lisTypes)
     {
         FullScreenGUI guiFullScreen = (FullScreenGUI)global::Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
-        EquipStrengthenGUI gui152 = null;
+        EquipStrengthenGUI strengthenGui = null;
         if (guiFullScreen != null)
         {
-            gui152 = (EquipStrengthenGUI)guiFullScreen.GetGUIByID(GUIDef.GUI_EquipStrengthenGUI);
+            strengthenGui = (EquipStrengthenGUI)guiFullScreen.GetGUIByID(GUIDef.GUI_EquipStrengthenGUI);
             //刷新包裹表现
             if (guiFullScreen != null && guiFullScreen.GetPackageGUI() != null)
             {
@@ -1071,11 +1071,11 @@ public class PackageManager
                 global::Control.fashionManager.CheckWhichFashionCanDevelop();
             }
 
-            if (gui152 != null)
+            if (strengthenGui != null)
             {
                 // Gems are reloaded into the strengthen window before the develop check runs, so
                 // the check sees the new bag contents.
-                gui152.InitStonesFromPackage();
+                strengthenGui.InitStonesFromPackage();
                 global::Control.equipmentManager.CheckWitchCanDevelop();
             }
         }
@@ -1700,10 +1700,10 @@ public class PackageManager
                         tipValue = "职业不符，无法使用！";
                         break;
                     case -7:
-                        string t = string.Format("缺少开启道具[{0}]！\n是否前往购买？", name);
+                        string questionText = string.Format("缺少开启道具[{0}]！\n是否前往购买？", name);
                         JumpToStoreQuestion jts = new JumpToStoreQuestion();
                         jts.SetJumpType(BusinessManager.EnumStoreType.DaoJu);
-                        global::Control.guiManager.OpenGUI(new QuestionGUI(t, jts, false, -1, true));
+                        global::Control.guiManager.OpenGUI(new QuestionGUI(questionText, jts, false, -1, true));
                         break;
                     case -8:
                         tipValue = "您今天使用次数已达到上限，请明日再使用！";
@@ -2772,8 +2772,8 @@ public class PackageManager
             return;
         }
 
-        FileIO f = new FileIO("ti_huoqu_tujing.dat", true);
-        if (f.CheckFile())
+        FileIO file = new FileIO("ti_huoqu_tujing.dat", true);
+        if (file.CheckFile())
         {
             dicPropsDropInfo = new Dictionary<int, List<DropInfo>>();
 
@@ -2781,14 +2781,14 @@ public class PackageManager
             // list, wild list, activity list, cross-server list, operation id, guild id and camp
             // id. Every field must be read, even an empty "-1", so the next record starts at the
             // right place.
-            int n = f.GetShort();
-            for (int i = 0; i < n; i++)
+            int rowCount = file.GetShort();
+            for (int i = 0; i < rowCount; i++)
             {
                 List<DropInfo> lDi = new List<DropInfo>();
 
-                int iPropsID = f.GetInt();//物品ID
+                int iPropsID = file.GetInt();//物品ID
 
-                short iStoreID = f.GetShort();//商店ID
+                short iStoreID = file.GetShort();//商店ID
                 if (iStoreID != -1)
                 {
                     DropInfo di = new DropInfo();
@@ -2799,7 +2799,7 @@ public class PackageManager
                     lDi.Add(di);
                 }
 
-                string str_NPC_ID = f.GetString();//NPC
+                string str_NPC_ID = file.GetString();//NPC
                 if (str_NPC_ID != "-1")
                 {
                     // Entries are separated by '|' and their fields by ','. An NPC or dungeon
@@ -2831,7 +2831,7 @@ public class PackageManager
                     }
                 }
 
-                string str_Store_Name = f.GetString();//集市
+                string str_Store_Name = file.GetString();//集市
                 if (str_Store_Name != "-1")
                 {
                     DropInfo di = new DropInfo();
@@ -2842,7 +2842,7 @@ public class PackageManager
                     lDi.Add(di);
                 }
 
-                string str_FuBen_ID = f.GetString();//副本
+                string str_FuBen_ID = file.GetString();//副本
                 if (str_FuBen_ID != "-1")
                 {
                     string[] strs = str_FuBen_ID.Split('|');
@@ -2868,7 +2868,7 @@ public class PackageManager
                     }
                 }
 
-                string str_YeWai_ID = f.GetString();//野外
+                string str_YeWai_ID = file.GetString();//野外
                 if (str_YeWai_ID != "-1")
                 {
                     string[] strs = str_YeWai_ID.Split('|');
@@ -2897,7 +2897,7 @@ public class PackageManager
                     }
                 }
 
-                string str_WanFa_ID = f.GetString();//玩法
+                string str_WanFa_ID = file.GetString();//玩法
                 if (str_WanFa_ID != "-1")
                 {
                     string[] strs = str_WanFa_ID.Split('|');
@@ -2906,27 +2906,27 @@ public class PackageManager
                         for (int k = 0; k < strs.Length; k++)
                         {
                             int iWanFaID = int.Parse(strs[k]);
-                            DropInfo t = new DropInfo();
-                            t.iPropsID = iPropsID;
-                            t.enumDropType = DropType.WanFa;
+                            DropInfo wanFaDi = new DropInfo();
+                            wanFaDi.iPropsID = iPropsID;
+                            wanFaDi.enumDropType = DropType.WanFa;
                             // The button label comes from the fightGUI kfs table when the id is
                             // listed there, otherwise the default label is used. That table must
                             // already be loaded.
                             if (global::Control.fightGUI.kfs.ContainsKey(iWanFaID))
                             {
-                                t.strBtnName = global::Control.fightGUI.kfs[iWanFaID].str_xitong_mingcheng;
+                                wanFaDi.strBtnName = global::Control.fightGUI.kfs[iWanFaID].str_xitong_mingcheng;
                             }
                             else
                             {
-                                t.strBtnName = "点击前往";
+                                wanFaDi.strBtnName = "点击前往";
                             }
-                            t.iTargetID = iWanFaID;
-                            lDi.Add(t);
+                            wanFaDi.iTargetID = iWanFaID;
+                            lDi.Add(wanFaDi);
                         }
                     }
                 }
 
-                string str_KuaFu_ID = f.GetString();//跨服
+                string str_KuaFu_ID = file.GetString();//跨服
                 if (str_KuaFu_ID != "-1")
                 {
                     string[] strs = str_KuaFu_ID.Split('|');
@@ -2935,24 +2935,24 @@ public class PackageManager
                         for (int k = 0; k < strs.Length; k++)
                         {
                             int iKuaFuID = int.Parse(strs[k]);
-                            DropInfo t = new DropInfo();
-                            t.iPropsID = iPropsID;
-                            t.enumDropType = DropType.KuaFu;
+                            DropInfo kuaFuDi = new DropInfo();
+                            kuaFuDi.iPropsID = iPropsID;
+                            kuaFuDi.enumDropType = DropType.KuaFu;
                             if (global::Control.fightGUI.kfs.ContainsKey(iKuaFuID))
                             {
-                                t.strBtnName = global::Control.fightGUI.kfs[iKuaFuID].str_xitong_mingcheng;
+                                kuaFuDi.strBtnName = global::Control.fightGUI.kfs[iKuaFuID].str_xitong_mingcheng;
                             }
                             else
                             {
-                                t.strBtnName = "点击前往";
+                                kuaFuDi.strBtnName = "点击前往";
                             }
-                            t.iTargetID = iKuaFuID;
-                            lDi.Add(t);
+                            kuaFuDi.iTargetID = iKuaFuID;
+                            lDi.Add(kuaFuDi);
                         }
                     }
                 }
 
-                short iYunYingID = f.GetShort();//运营活动
+                short iYunYingID = file.GetShort();//运营活动
                 if (iYunYingID != -1)
                 {
                     DropInfo di = new DropInfo();
@@ -2963,7 +2963,7 @@ public class PackageManager
                     lDi.Add(di);
                 }
 
-                short iGonghuiID = f.GetShort();//公会
+                short iGonghuiID = file.GetShort();//公会
                 if (iGonghuiID != -1)
                 {
                     //公会类型【100：宝库领取，200：公会商店，300：公会活动】
@@ -2989,7 +2989,7 @@ public class PackageManager
                 }
 
                 //阵营处理
-                short iZhengYingID = f.GetShort();//阵营
+                short iZhengYingID = file.GetShort();//阵营
                 if (iZhengYingID != -1)
                 {
                     //阵营类型【100：阵营宝库，200：阵营商店，300：阵营活动】
@@ -3024,7 +3024,7 @@ public class PackageManager
                 }
             }
         }
-        f.Close();
+        file.Close();
     }
 
     #region 资源释放

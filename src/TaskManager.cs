@@ -134,14 +134,14 @@ public class TaskManager
             // selection is kept.
             autoSelectedIndicator = taskIndicator[0];
         }
-        Task temp;
+        Task selectedTask;
         // The guide only restarts when the top task changes, so repeated refreshes do not restart
         // the guide over and over.
         if (memorydemo != autoSelectedIndicator)
         {
-            if (tasks.TryGetValue(autoSelectedIndicator, out temp))
+            if (tasks.TryGetValue(autoSelectedIndicator, out selectedTask))
             {
-                if (IsNewPlayerGuideTask(temp) && temp.type == Task.TYPE_MAIN && temp.state != Task.STATE_CANT_ACCEPT && temp.state != Task.STATE_FINISHED)
+                if (IsNewPlayerGuideTask(selectedTask) && selectedTask.type == Task.TYPE_MAIN && selectedTask.state != Task.STATE_CANT_ACCEPT && selectedTask.state != Task.STATE_FINISHED)
                 {
                     // Outside a scene, or while other GUIs are open, the guide check is deferred
                     // by setting a flag instead of starting it now.
@@ -157,7 +157,7 @@ public class TaskManager
                         }
                         else
                         {
-                            CheckGuideTask(temp);
+                            CheckGuideTask(selectedTask);
                         }
                     }
                 }
@@ -199,12 +199,12 @@ public class TaskManager
 
     public void CheckGuideTask2()
     {
-        Task temp;
-        if (tasks.TryGetValue(autoSelectedIndicator, out temp))
+        Task selectedTask;
+        if (tasks.TryGetValue(autoSelectedIndicator, out selectedTask))
         {
-            if (temp.type == Task.TYPE_MAIN && temp.state != Task.STATE_CANT_ACCEPT && temp.state != Task.STATE_FINISHED)
+            if (selectedTask.type == Task.TYPE_MAIN && selectedTask.state != Task.STATE_CANT_ACCEPT && selectedTask.state != Task.STATE_FINISHED)
             {
-                CheckGuideTask(temp);
+                CheckGuideTask(selectedTask);
             }
         }
     }
@@ -360,63 +360,63 @@ public class TaskManager
                     task.jiangli_wupin = new Reward[jiangli_wupin_count];
                     for (int k = 0; k < jiangli_wupin_count; ++k)
                     {
-                        Reward temp = new Reward();
-                        temp.iType = 2;
-                        temp.id = msg.GetInt();
-                        temp.strName = msg.GetString();
-                        temp.iNum = msg.GetInt();
-                        temp.strIcon = msg.GetString();
-                        temp.iQuality = msg.GetByte();
-                        temp.texIcon = Resource.GetIcon(temp.strIcon, 92, 92, false, false);
-                        task.jiangli_wupin[k] = temp;
+                        Reward reward = new Reward();
+                        reward.iType = 2;
+                        reward.id = msg.GetInt();
+                        reward.strName = msg.GetString();
+                        reward.iNum = msg.GetInt();
+                        reward.strIcon = msg.GetString();
+                        reward.iQuality = msg.GetByte();
+                        reward.texIcon = Resource.GetIcon(reward.strIcon, 92, 92, false, false);
+                        task.jiangli_wupin[k] = reward;
                     }
                     short jiangli_shuzhi_count = msg.GetShort();
                     task.jiangli_shuzhi = new Reward[jiangli_shuzhi_count];
                     for (int k = 0; k < jiangli_shuzhi_count; ++k)
                     {
-                        Reward temp = new Reward();
-                        temp.iType = 1;
-                        temp.id = msg.GetByte();
-                        temp.iNum = msg.GetInt();
-                        task.jiangli_shuzhi[k] = temp;
+                        Reward reward = new Reward();
+                        reward.iType = 1;
+                        reward.id = msg.GetByte();
+                        reward.iNum = msg.GetInt();
+                        task.jiangli_shuzhi[k] = reward;
                     }
 
                     short gonghui_wupin_count = msg.GetShort();
                     task.gonghui_wupin = new Reward[gonghui_wupin_count];
                     for (int k = 0; k < gonghui_wupin_count; ++k)
                     {
-                        Reward temp = new Reward();
-                        temp.iType = 2;
-                        temp.id = msg.GetInt();
-                        temp.strName = msg.GetString();
-                        temp.iNum = msg.GetInt();
-                        temp.strIcon = msg.GetString();
-                        temp.iQuality = msg.GetByte();
-                        temp.texIcon = Resource.GetIcon(temp.strIcon, 92, 92, false, false);
-                        task.gonghui_wupin[k] = temp;
+                        Reward reward = new Reward();
+                        reward.iType = 2;
+                        reward.id = msg.GetInt();
+                        reward.strName = msg.GetString();
+                        reward.iNum = msg.GetInt();
+                        reward.strIcon = msg.GetString();
+                        reward.iQuality = msg.GetByte();
+                        reward.texIcon = Resource.GetIcon(reward.strIcon, 92, 92, false, false);
+                        task.gonghui_wupin[k] = reward;
                     }
                     short gonghui_shuzhi_count = msg.GetShort();
                     task.gonghui_shuzhi = new Reward[gonghui_shuzhi_count];
                     for (int k = 0; k < gonghui_shuzhi_count; ++k)
                     {
-                        Reward temp = new Reward();
-                        temp.iType = 1;
-                        temp.id = msg.GetByte();
-                        temp.iNum = msg.GetInt();
-                        task.gonghui_shuzhi[k] = temp;
+                        Reward reward = new Reward();
+                        reward.iType = 1;
+                        reward.id = msg.GetByte();
+                        reward.iNum = msg.GetInt();
+                        task.gonghui_shuzhi[k] = reward;
                     }
 
                     short task_event_count = msg.GetShort();
                     task.task_event = new TaskEvent[task_event_count];
                     for (int k = 0; k < task_event_count; ++k)
                     {
-                        TaskEvent temp = new TaskEvent();
-                        temp.type = msg.GetShort();
-                        temp.state = msg.GetByte();
-                        temp.guide = msg.GetString();
-                        temp.desc = msg.GetString();
+                        TaskEvent taskEvent = new TaskEvent();
+                        taskEvent.type = msg.GetShort();
+                        taskEvent.state = msg.GetByte();
+                        taskEvent.guide = msg.GetString();
+                        taskEvent.desc = msg.GetString();
                         short xuqiu_wupin_count = msg.GetShort();
-                        temp.xuqiu_wupin = new Reward[xuqiu_wupin_count];
+                        taskEvent.xuqiu_wupin = new Reward[xuqiu_wupin_count];
                         for (int l = 0; l < xuqiu_wupin_count; ++l)
                         {
                             Reward xuqiu_wupin = new Reward();
@@ -426,11 +426,11 @@ public class TaskManager
                             xuqiu_wupin.iNum = msg.GetInt();
                             xuqiu_wupin.iQuality = msg.GetByte();
                             xuqiu_wupin.delete = msg.GetByte();
-                            temp.xuqiu_wupin[l] = xuqiu_wupin;
+                            taskEvent.xuqiu_wupin[l] = xuqiu_wupin;
                         }
-                        temp.total_count = msg.GetString();
-                        temp.cur_count = msg.GetString();
-                        task.task_event[k] = temp;
+                        taskEvent.total_count = msg.GetString();
+                        taskEvent.cur_count = msg.GetString();
+                        task.task_event[k] = taskEvent;
                     }
 
                     // DelTask runs before Add so a task id sent again replaces the old entry and
@@ -456,11 +456,11 @@ public class TaskManager
                 taskDaily.Clear();
                 for (int i = 0; i < daily_task_count; ++i)
                 {
-                    TaskDaily temp = new TaskDaily();
-                    temp.huo_yue = msg.GetShort();
-                    temp.flag = msg.GetByte();
+                    TaskDaily daily = new TaskDaily();
+                    daily.huo_yue = msg.GetShort();
+                    daily.flag = msg.GetByte();
                     short jiangli_count = msg.GetShort();
-                    temp.jiangli = new Reward[jiangli_count];
+                    daily.jiangli = new Reward[jiangli_count];
                     for (int k = 0; k < jiangli_count; ++k)
                     {
                         Reward jiangli = new Reward();
@@ -473,9 +473,9 @@ public class TaskManager
                         jiangli.iQuality = msg.GetByte();
                         jiangli.iPlayerLevel = msg.GetShort();
                         jiangli.strDes = msg.GetString();
-                        temp.jiangli[k] = jiangli;
+                        daily.jiangli[k] = jiangli;
                     }
-                    taskDaily.Add(temp);
+                    taskDaily.Add(daily);
                 }
 
                 // States are rebuilt before TaskSelect so the panel order reflects tasks deleted
@@ -603,13 +603,13 @@ public class TaskManager
     // <更新所有任务状态>
     public void UpdateTasksStates(bool isFirstInit = false)
     {
-        Task temp;
+        Task task;
         List<int> taskIds = new List<int>(tasks.Keys);
         foreach (int id in taskIds)
         {
-            if (tasks.TryGetValue(id, out temp))
+            if (tasks.TryGetValue(id, out task))
             {
-                UpdateTaskState(temp, isFirstInit);
+                UpdateTaskState(task, isFirstInit);
             }
         }
     }
@@ -1079,7 +1079,7 @@ public class TaskManager
             Control.guiManager.OpenGUI(new TipsInfoGUI(2.0f, string.Format("等级不足，请先提升到【{0}】级！", task.min_dengji), Color.green, false));
             return;
         }
-        TaskEvent temp = null;
+        TaskEvent unfinishedEvent = null;
         int index = 0;
         // index ends 1-based for the first unfinished step and is passed on that way.
         foreach (TaskEvent te in task.task_event)
@@ -1091,13 +1091,13 @@ public class TaskManager
             }
             else
             {
-                temp = te;
+                unfinishedEvent = te;
                 break;
             }
         }
         // When all steps are finished, tracking opens the task panel instead, but only if it is
         // not already open.
-        if (temp == null)
+        if (unfinishedEvent == null)
         {
             if (Control.guiManager.FindGUI(GUIDef.GUI_TaskGUI) == null)
             {
@@ -1106,7 +1106,7 @@ public class TaskManager
         }
         else
         {
-            ProcessTrackTaskEvent(task, temp, index);
+            ProcessTrackTaskEvent(task, unfinishedEvent, index);
         }
     }
 
@@ -1324,11 +1324,11 @@ public class TaskManager
                 Reward[] rewards = new Reward[reward_sv_count];
                 for (int i = 0; i < reward_sv_count; ++i)
                 {
-                    Reward temp = new Reward();
-                    temp.iType = 1;
-                    temp.id = msg.GetByte();
-                    temp.iNum = msg.GetInt();
-                    rewards[i] = temp;
+                    Reward reward = new Reward();
+                    reward.iType = 1;
+                    reward.id = msg.GetByte();
+                    reward.iNum = msg.GetInt();
+                    rewards[i] = reward;
                 }
                 Task task;
                 if (tasks.TryGetValue(task_id1, out task))
@@ -1549,24 +1549,24 @@ public class TaskManager
                 Reward[] shuzhis = new Reward[shuzhi_count];
                 for (int i = 0; i < shuzhi_count; ++i)
                 {
-                    Reward temp = new Reward();
-                    temp.iType = 1;
-                    temp.id = msg.GetByte();
-                    temp.iNum = msg.GetInt();
-                    shuzhis[i] = temp;
-                    PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)temp.id, temp.iNum, (byte)EnumManager.EnumEconomicValueChange.TASK);
+                    Reward reward = new Reward();
+                    reward.iType = 1;
+                    reward.id = msg.GetByte();
+                    reward.iNum = msg.GetInt();
+                    shuzhis[i] = reward;
+                    PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)reward.id, reward.iNum, (byte)EnumManager.EnumEconomicValueChange.TASK);
                 }
                 short wupin_count = msg.GetShort();
                 Reward[] wupins = new Reward[wupin_count];
                 for (int i = 0; i < wupin_count; ++i)
                 {
-                    Reward temp = new Reward();
-                    temp.id = msg.GetInt();
-                    temp.strName = msg.GetString();
-                    temp.strIcon = msg.GetString();
-                    temp.iQuality = msg.GetByte();
-                    temp.iNum = msg.GetShort();
-                    wupins[i] = temp;
+                    Reward reward = new Reward();
+                    reward.id = msg.GetInt();
+                    reward.strName = msg.GetString();
+                    reward.strIcon = msg.GetString();
+                    reward.iQuality = msg.GetByte();
+                    reward.iNum = msg.GetShort();
+                    wupins[i] = reward;
                 }
                 // Every tier whose threshold equals the value the server returned is flagged as
                 // claimed, and only those; the claimed item rewards are parsed but not added here.
@@ -1625,11 +1625,11 @@ public class TaskManager
                     int task_id = msg.GetInt();
                     short total_count = msg.GetShort();
                     short cur_count = msg.GetShort();
-                    Task temp;
-                    if (tasks.TryGetValue(task_id, out temp))
+                    Task task;
+                    if (tasks.TryGetValue(task_id, out task))
                     {
-                        temp.compete_total_count = total_count;
-                        temp.compete_cur_count = cur_count;
+                        task.compete_total_count = total_count;
+                        task.compete_cur_count = cur_count;
                     }
                 }
             }
