@@ -491,9 +491,9 @@ public class ArenaGUI : IGUI
                 else
                 {
                     string strq = "拥有替身娃娃效果后，替身可以帮您进行擂台报名，并随时可以选择让替身代战！是否前往获取？";
-                    JumpToStoreQuestion q = new JumpToStoreQuestion();
-                    q.SetJumpType(BusinessManager.EnumStoreType.DaoJu);
-                    Control.guiManager.OpenGUI(new QuestionGUI(strq, q));
+                    JumpToStoreQuestion storeQuestion = new JumpToStoreQuestion();
+                    storeQuestion.SetJumpType(BusinessManager.EnumStoreType.DaoJu);
+                    Control.guiManager.OpenGUI(new QuestionGUI(strq, storeQuestion));
                 }
 
             }

@@ -15,10 +15,10 @@ public class DigTreasureManager
     {
         if (isReq)
         {
-            Message m = new Message(2700);
-            m.PutByte(refresh ? (byte)1 : (byte)0);
-            m.Send();
-            m = null;
+            Message req = new Message(2700);
+            req.PutByte(refresh ? (byte)1 : (byte)0);
+            req.Send();
+            req = null;
 
             MessageHandler.EnableSendingStatus(12700);
 		}
@@ -57,9 +57,9 @@ public class DigTreasureManager
     {
         if (isReq)
         {
-            Message m = new Message(2701);
-            m.Send();
-            m = null;
+            Message req = new Message(2701);
+            req.Send();
+            req = null;
         }
     }
 
@@ -67,11 +67,11 @@ public class DigTreasureManager
     {
         if (isReq)
         {
-            Message m = new Message(2702);
-            m.PutInt(iCurrRound);//挖宝的轮次
-            m.PutByte(type);//挖几次
-            m.Send();
-            m = null;
+            Message req = new Message(2702);
+            req.PutInt(iCurrRound);//挖宝的轮次
+            req.PutByte(type);//挖几次
+            req.Send();
+            req = null;
 
             MessageHandler.EnableSendingStatus(12702);
             // Set before the reply arrives. It is cleared only when an error tip is shown, so a

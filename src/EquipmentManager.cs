@@ -644,11 +644,11 @@ public class EquipmentManager
                 Debuger.Log(string.Format("摘除宝石====result={0},装备部位={1}，摘除孔={2}，花费货币类型{3}，数量{4}；"
                         , result, equip_pos, stone_hole, useMoneyType, useMoneyCount));
 				
-                FullScreenGUI pbasGUI1 = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.EnumGUIType.XingDong);
+                FullScreenGUI fullScreenGui = (FullScreenGUI)Control.guiManager.FindGUI((int)EnumManager.EnumGUIType.XingDong);
 				EquipStrengthenGUI equipStrengthenGUI = null;
-                if (pbasGUI1 != null)
+                if (fullScreenGui != null)
                 {
-                    equipStrengthenGUI = (EquipStrengthenGUI)pbasGUI1.GetGUIByID((int)EnumManager.EnumGUIType.XingDong_ZhuangBeiDaZao);
+                    equipStrengthenGUI = (EquipStrengthenGUI)fullScreenGui.GetGUIByID((int)EnumManager.EnumGUIType.XingDong_ZhuangBeiDaZao);
                 }
 				
 				switch(result)

@@ -182,10 +182,10 @@ public class MiniMap : MonoBehaviour
     /// </summary>
     internal void GetImageXY(float x ,float y ,out float destX, out float destY)
     {
-        float temp_y = sceneHeight - y;
+        float flippedY = sceneHeight - y;
 
         destX = (mapPicWidth / sceneWidth) * x;
-        destY =(mapPicHeight / sceneHeight) * temp_y;
+        destY =(mapPicHeight / sceneHeight) * flippedY;
     }
     /// <summary>
     /// 获得地图中玩家位置
@@ -316,12 +316,12 @@ public class MiniMap : MonoBehaviour
             for (int i = 0; i < towers.Count; i++)
             {
                 // Both the unit and its GameObject may be null; such entries are skipped.
-                GameObject t = towers[i] != null ? towers[i].GameObject : null;
-                if (t != null)
+                GameObject towerGo = towers[i] != null ? towers[i].GameObject : null;
+                if (towerGo != null)
                 {
                     float x = 0;
                     float y = 0;
-                    CalcPos(t.transform, playerPos, out x, out y);
+                    CalcPos(towerGo.transform, playerPos, out x, out y);
                     GetImageXY(x, y, out x, out y);
                     x = ox + (x + dx);
                     y = oy + (y + dy);
@@ -388,12 +388,12 @@ public class MiniMap : MonoBehaviour
         {
             for (int i = 0; i < monsters.Count; i++)
             {
-                GameObject m = monsters[i] != null ? monsters[i].GameObject : null;
-                if (m != null)
+                GameObject monsterGo = monsters[i] != null ? monsters[i].GameObject : null;
+                if (monsterGo != null)
                 {
                     float x = 0;
                     float y = 0;
-                    CalcPos(m.transform, playerPos, out x, out y);
+                    CalcPos(monsterGo.transform, playerPos, out x, out y);
                     GetImageXY(x, y, out x, out y);
                     x = ox + (x + dx);
                     y = oy + (y + dy);
@@ -429,13 +429,13 @@ public class MiniMap : MonoBehaviour
         {
             for (int i = 0; i < players.Count; i++)
             {
-                var p = players[i];
+                var player = players[i];
                 // A plain reference check on the unit, skipping Unity's overloaded null
                 // comparison.
-                if (p == null)
+                if (player == null)
                     continue;
 
-                GameObject go = p.GameObject;
+                GameObject go = player.GameObject;
                 if (go != null)
                 {
                     float x = 0;

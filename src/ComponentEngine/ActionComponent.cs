@@ -74,14 +74,14 @@ namespace ComponentEngine {
 
             if (this.animation) {
                 foreach (AnimationState state in this.animation) {
-                    string tmp = state.name;
+                    string clip_key = state.name;
                     // Clip names are keyed by the text after their second underscore, lowercased.
                     // For "a_b_run" the key is "run". With fewer than two underscores IndexOf
                     // returns -1, so the whole name is kept. Two clips that reduce to the same key
                     // make Dictionary.Add throw.
-                    int second = tmp.IndexOf('_', tmp.IndexOf('_') + 1);
-                    tmp = tmp.Remove(0, second + 1).ToLower();
-                    this.animation_states.Add(tmp, state);
+                    int second = clip_key.IndexOf('_', clip_key.IndexOf('_') + 1);
+                    clip_key = clip_key.Remove(0, second + 1).ToLower();
+                    this.animation_states.Add(clip_key, state);
                 }
             }
             this.bones.Clear();
