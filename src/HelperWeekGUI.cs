@@ -333,9 +333,9 @@ public class HelperWeekGUI : IGUI
 	/// Callers subtract 1 to get the column, so Monday draws in the first column and Sunday in the
 	/// seventh.
 	/// </summary>
-	private int GetWeekTime(System.DateTime d)
+	private int GetWeekTime(System.DateTime date)
 	{
-		int weekDay = System.Convert.ToInt32(d.DayOfWeek);
+		int weekDay = System.Convert.ToInt32(date.DayOfWeek);
 		if (weekDay == 0)
 		{
 			weekDay = 7;

@@ -90,11 +90,11 @@ public class MiniMap : MonoBehaviour
     /// <summary>
     /// 从本地载小地图入资源
     /// </summary>
-    /// <param name="s"></param>
+    /// <param name="picName"></param>
     /// <returns></returns>
-    IEnumerator LoadMinimapTex(string s)
+    IEnumerator LoadMinimapTex(string picName)
     {
-        string name = Resource.R_DIR + "/sc/m/" + s + ".i";
+        string name = Resource.R_DIR + "/sc/m/" + picName + ".i";
         WWW www = new WWW(name);
         yield return www;
         mapPicture = www.texture;
@@ -108,9 +108,9 @@ public class MiniMap : MonoBehaviour
         maskMat.SetTexture("_MainTex", mapPicture);
     }
 
-    public void SetPlayer(Transform t)
+    public void SetPlayer(Transform player)
     {
-        playerPos = t;
+        playerPos = player;
     }
     public void AddPlayer(ComponentEngine.DomeUnitCore du)
     {

@@ -230,9 +230,9 @@ public class OtherPlayerEquipGUI : IGUI
         // SetModelToShow, which builds modelView.
         Control.assetManager.SetActorBornAsset(model);
     }
-    public void SetModelToShow(GameObject obj)
+    public void SetModelToShow(GameObject loadedModel)
     {
-        player = obj;
+        player = loadedModel;
         // The model's rect is in this GUI's layout space and is shifted by the full-screen GUI
         // origin, which Open captured before the model was requested.
         player.AddComponent("IdleSwitch");
