@@ -201,21 +201,21 @@ public class ArenaManager
             switch (result)
             {
                 case 0:
-                    int flag = reMsg.GetByte();
+                    int joinType = reMsg.GetByte();
                     int countDown = reMsg.GetByte();        // 倒计时
-                    Debuger.LogError("加入擂台flag =  " + flag);
-                    if (flag == 0)
+                    Debuger.LogError("加入擂台flag =  " + joinType);
+                    if (joinType == 0)
                     {
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你已拒绝进入擂台！", false));
                     }
-                    else if (flag == 1)
+                    else if (joinType == 1)
                     {
                         if (countDown > 0)
                         {
                             Control.guiManager.OpenGUI(new TipsInfoGUI(countDown, "战斗即将开始！", true));
                         }
                     }
-                    else if (flag == 2)
+                    else if (joinType == 2)
                     {
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2, "已使用替身进入战斗！", false));
                     }
@@ -280,7 +280,7 @@ public class ArenaManager
                         if (reMsg == null) return;
 
                         BattleLog log = new BattleLog();
-                        byte flag = 0;  //0默认 1本人角色 2替身      
+                        byte selfEntryType = 0;  //0默认 1本人角色 2替身      
 
                         // Fields must be read in server order: the winner block, the award list,
                         // the loser block, then replaceType.
@@ -289,12 +289,12 @@ public class ArenaManager
 
                         log.winRoleName = reMsg.GetString();
                         // log.flag is overwritten by the loser's flag below. The local variable
-                        // flag keeps only the entry that belongs to the local player.
+                        // selfEntryType keeps only the entry that belongs to the local player.
                         log.flag = reMsg.GetByte();
                        
                         if (log.winRoleID == PlayerManager.player.id)
                         {
-                            flag = log.flag;
+                            selfEntryType = log.flag;
                         }
                         log.winWinCount = reMsg.GetShort();
 
@@ -318,7 +318,7 @@ public class ArenaManager
                         log.flag = reMsg.GetByte();
                         if (log.loseRoleID == PlayerManager.player.id)
                         {
-                            flag = log.flag;
+                            selfEntryType = log.flag;
                         }
                         log.loseWinCount = reMsg.GetShort();
 
@@ -352,7 +352,7 @@ public class ArenaManager
                        
                         else if (log.winRoleID == PlayerManager.player.id)
                         {
-                            if (flag == 1)
+                            if (selfEntryType == 1)
                             {
                                 if (result == 0)
                                 {
@@ -365,7 +365,7 @@ public class ArenaManager
                                     ChatSystemManager.HandleLoaclMessage("因对手未敢应战，您获得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                             }
-                            else if (flag == 2)
+                            else if (selfEntryType == 2)
                             {
                                 Control.guiManager.OpenGUI(new TipsInfoGUI(2, "你的替身在擂台比赛中为你取得一场胜利！", false));
                                 ChatSystemManager.HandleLoaclMessage("你的替身在擂台比赛中为你取得一场胜利！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
@@ -373,7 +373,7 @@ public class ArenaManager
                         }
                         else if (log.loseRoleID == PlayerManager.player.id)
                         {
-                            if (flag == 1)
+                            if (selfEntryType == 1)
                             {
                                 if (replaceType == 1)
                                 {
@@ -386,7 +386,7 @@ public class ArenaManager
                                     ChatSystemManager.HandleLoaclMessage("你在擂台比赛中落败！", ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
                                 }
                             }
-                            else if (flag == 2)
+                            else if (selfEntryType == 2)
                             {
                                 if (replaceType == 1)
                                 {
@@ -969,20 +969,20 @@ public class AssetManager : UnityEngine.MonoBehaviour
                 }
 			}
 			
-			bool flag = false;
+			bool downloadStarted = false;
 			if(cache is ModifyElementsSync)
 			{
-				flag = characterDownloader.DownloadElements(cache.elements);
+				downloadStarted = characterDownloader.DownloadElements(cache.elements);
 			}
 			else
 			{
-				flag = characterDownloader.DownloadCharacter(cache.strModelName, cache.strAnimations , cache.elements, cache.bornPos, Vector3.zero);
+				downloadStarted = characterDownloader.DownloadCharacter(cache.strModelName, cache.strAnimations , cache.elements, cache.bornPos, Vector3.zero);
 			}
 
 
 			// A download that could not start is dropped at once. isload is still set on the
 			// entry, but that entry is no longer in the queue.
-			if(!flag)
+			if(!downloadStarted)
 			{
 				bornQueue.Dequeue();
 			}

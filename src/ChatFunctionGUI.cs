@@ -213,16 +213,16 @@ public class ChatFunctionGUI : IGUI
     string DrawFace()
     {
         Rect FaceShowRect = new Rect(guiRes.rects[10]);
-		int num = 0;
+		int cellIndex = 0;
 		
 		foreach (string key in ChatSystemGUI.faceTextures.Keys)
         {
 			float width = guiRes.rects[13].width;
 			float height = guiRes.rects[13].height;
-			// Six columns. The row comes from num / 6, and CurrSlidePos shifts everything
+			// Six columns. The row comes from cellIndex / 6, and CurrSlidePos shifts everything
 			// vertically.
-			FaceShowRect.x = (num % 6) * width;
-			FaceShowRect.y = (num / 6) * height + slide.CurrSlidePos;
+			FaceShowRect.x = (cellIndex % 6) * width;
+			FaceShowRect.y = (cellIndex / 6) * height + slide.CurrSlidePos;
             GUI.DrawTexture(FaceShowRect,ChatSystemGUI.faceTextures[key]);
             if(guiData.isFocus && GUI.Button(FaceShowRect,string.Empty,CommonStyle.rectEmptyButtonStyle) && slide.IsClick)
             {
@@ -233,17 +233,17 @@ public class ChatFunctionGUI : IGUI
                 }
                 return key;
             }
-			num ++;
+			cellIndex ++;
         }
         // Rows times cell height. 13 faces give 2 full rows plus 1 partial row, so 3 rows.
-        slide.MaxLength = (num / 6 + (num % 6 > 0 ? 1 : 0)) * guiRes.rects[13].height;
+        slide.MaxLength = (cellIndex / 6 + (cellIndex % 6 > 0 ? 1 : 0)) * guiRes.rects[13].height;
         return null;
     }
 
     Props DrawProps()
     {
         Rect PropsShowRect = new Rect(guiRes.rects[11]);
-		int num = 0;
+		int cellIndex = 0;
 
 		for (int i = 0;i < PackageManager.PackageProps.Length;i++)
         {
@@ -254,8 +254,8 @@ public class ChatFunctionGUI : IGUI
                 continue;
             }
 
-            PropsShowRect.x = (num % 4) * guiRes.rects[12].width;
-            PropsShowRect.y = (num / 4) * guiRes.rects[12].height + slide.CurrSlidePos;
+            PropsShowRect.x = (cellIndex % 4) * guiRes.rects[12].width;
+            PropsShowRect.y = (cellIndex / 4) * guiRes.rects[12].height + slide.CurrSlidePos;
 
             // Each icon is loaded once per picture name and freed in Close.
             if (!props_icon.ContainsKey(props.strPictureName))
@@ -277,10 +277,10 @@ public class ChatFunctionGUI : IGUI
                 return props;
             }
 
-			num ++;
+			cellIndex ++;
         }
         // Four columns, so 9 items need 3 rows.
-        slide.MaxLength = (num / 4 + (num % 4 > 0 ? 1 : 0)) * guiRes.rects[12].height;
+        slide.MaxLength = (cellIndex / 4 + (cellIndex % 4 > 0 ? 1 : 0)) * guiRes.rects[12].height;
         return null;
     }
 

@@ -170,10 +170,10 @@ public class DailyLoginManager
 			}
 		}
 
-        short num = reMsg.GetShort();
-        if (num > 0)
+        short iCount = reMsg.GetShort();
+        if (iCount > 0)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < iCount; i++)
             {
                 int iDays = reMsg.GetByte();
 
@@ -203,14 +203,14 @@ public class DailyLoginManager
         }
 
         //////////////////////////月度登陆
-        num = reMsg.GetShort();
-        if (num > 0)
+        iCount = reMsg.GetShort();
+        if (iCount > 0)
         {
-            // When num is 0 the array is not replaced, so it keeps the previous init's data.
-            aMonthLoginRewards = new DailyRewards[num];
+            // When iCount is 0 the array is not replaced, so it keeps the previous init's data.
+            aMonthLoginRewards = new DailyRewards[iCount];
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < iCount; i++)
         {
             aMonthLoginRewards[i] = new DailyRewards();
 
@@ -223,12 +223,12 @@ public class DailyLoginManager
                 aMonthLoginRewards[i].iFlag = 2;
             }
 
-            short num2 = reMsg.GetShort();
-            if (num2 > 0)
+            short iRewardNum = reMsg.GetShort();
+            if (iRewardNum > 0)
             {
-                aMonthLoginRewards[i].aRewards = new Reward[num2];
+                aMonthLoginRewards[i].aRewards = new Reward[iRewardNum];
 
-                for (int j = 0; j < num2; j++)
+                for (int j = 0; j < iRewardNum; j++)
                 {
                     aMonthLoginRewards[i].aRewards[j] = new Reward();
 
@@ -246,26 +246,26 @@ public class DailyLoginManager
         //////////////////////////月度登陆
 
         //////////////////////////连续每日登陆
-        num = reMsg.GetShort();
-        if (num > 0)
+        iCount = reMsg.GetShort();
+        if (iCount > 0)
         {
             // As with the monthly array, a count of 0 leaves the previous array in place.
-            aDailyLoginRewards = new DailyRewards[num];
+            aDailyLoginRewards = new DailyRewards[iCount];
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < iCount; i++)
         {
             aDailyLoginRewards[i] = new DailyRewards();
 
             aDailyLoginRewards[i].iLoginDays = reMsg.GetByte();
             aDailyLoginRewards[i].iFlag = reMsg.GetByte();
 
-            short num2 = reMsg.GetShort();
-            if (num2 > 0)
+            short iRewardNum = reMsg.GetShort();
+            if (iRewardNum > 0)
             {
-                aDailyLoginRewards[i].aRewards = new Reward[num2];
+                aDailyLoginRewards[i].aRewards = new Reward[iRewardNum];
 
-                for (int j = 0; j < num2; j++)
+                for (int j = 0; j < iRewardNum; j++)
                 {
                     aDailyLoginRewards[i].aRewards[j] = new Reward();
 
@@ -285,15 +285,15 @@ public class DailyLoginManager
     //读取七天登录数据
     private void ReadSevenDayMsg(Message reMsg)
     {
-        int num = reMsg.GetShort();
-        if (num > 0)
+        int iCount = reMsg.GetShort();
+        if (iCount > 0)
         {
             // A count of 0 keeps the earlier array, so IsNeedShowSevenDayReward can stay true from
             // a previous init.
-            aSevenDayRewards = new DailyRewards[num];
+            aSevenDayRewards = new DailyRewards[iCount];
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < iCount; i++)
         {
             aSevenDayRewards[i] = new DailyRewards();
 
@@ -332,10 +332,10 @@ public class DailyLoginManager
         // the remainder as its countdown.
         int iLeftTime = iPlayerOnlineTime;
 
-        int num = reMsg.GetShort();
-        aOnLineRewards = new OnLineRewards[num];
+        int iCount = reMsg.GetShort();
+        aOnLineRewards = new OnLineRewards[iCount];
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < iCount; i++)
         {
             OnLineRewards curOnLine = new OnLineRewards();
 
@@ -379,11 +379,11 @@ public class DailyLoginManager
                 }
             }
 
-            short num2 = reMsg.GetShort();
-            curOnLine.aRewards = new Reward[num2];
-            if (num2 > 0)
+            short iRewardNum = reMsg.GetShort();
+            curOnLine.aRewards = new Reward[iRewardNum];
+            if (iRewardNum > 0)
             {
-                for (int j = 0; j < num2; j++)
+                for (int j = 0; j < iRewardNum; j++)
                 {
                     curOnLine.aRewards[j] = new Reward();
 
@@ -399,7 +399,7 @@ public class DailyLoginManager
             }
 
             // Rounds are stored by their 1-based round number, not by arrival order. A round
-            // outside 1..num throws, and a duplicate round number overwrites an earlier entry.
+            // outside 1..iCount throws, and a duplicate round number overwrites an earlier entry.
             aOnLineRewards[curOnLine.iOnLineRound - 1] = curOnLine;
         }
 
@@ -430,8 +430,8 @@ public class DailyLoginManager
                 strText = string.Format("勇士，您已经离开游戏超过{0}分钟，获得离线奖励：", iDayTime);
             }
 
-            short num = reMsg.GetShort();
-            for (int i = 0; i < num; i++)
+            short iCount = reMsg.GetShort();
+            for (int i = 0; i < iCount; i++)
             {
                 byte bCostType = reMsg.GetByte();
                 int iCostNum = reMsg.GetInt();
@@ -448,14 +448,14 @@ public class DailyLoginManager
     //读取离线错过活动数据
     private void ReadOffLineActivityMsg(Message reMsg)
     {
-        int num = reMsg.GetShort();
-        Debuger.Log("离线活动补偿，数量：" + num);
+        int iCount = reMsg.GetShort();
+        Debuger.Log("离线活动补偿，数量：" + iCount);
 
-        aOffLineRewards = new OffLineRewards[num];
+        aOffLineRewards = new OffLineRewards[iCount];
 
-        if (num > 0)
+        if (iCount > 0)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < iCount; i++)
             {
                 aOffLineRewards[i] = new OffLineRewards();
 
@@ -568,10 +568,10 @@ public class DailyLoginManager
                             string strSpecialDay = aLoginDays[iDays - 1].strSpecialDay;
                             Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("签到成功，获得[{0}]奖励！", strSpecialDay), CommonText.textColors[0]));
 
-                            short num = reMsg.GetShort();
-                            if (num > 0)
+                            short iCount = reMsg.GetShort();
+                            if (iCount > 0)
                             {
-                                for (int i = 0; i < num; i++)
+                                for (int i = 0; i < iCount; i++)
                                 {
                                     int iCostType = reMsg.GetByte();
                                     int iCostNum = reMsg.GetInt();
@@ -689,10 +689,10 @@ public class DailyLoginManager
                             string strSpecialDay = aLoginDays[iDays - 1].strSpecialDay;
                             Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format("补签成功，获得[{0}]奖励！", strSpecialDay), CommonText.textColors[0]));
 
-                            short num = reMsg.GetShort();
-                            if (num > 0)
+                            short iCount = reMsg.GetShort();
+                            if (iCount > 0)
                             {
-                                for (int i = 0; i < num; i++)
+                                for (int i = 0; i < iCount; i++)
                                 {
                                     int iCostTypeN = reMsg.GetByte();
                                     int iCostNumN = reMsg.GetInt();
@@ -854,10 +854,10 @@ public class DailyLoginManager
                             }
                         }
 
-                        short num = reMsg.GetShort();
-                        if (num > 0)
+                        short iCount = reMsg.GetShort();
+                        if (iCount > 0)
                         {
-                            for (int i = 0; i < num; i++)
+                            for (int i = 0; i < iCount; i++)
                             {
                                 int iCostType = reMsg.GetByte();
                                 int iCostNum = reMsg.GetInt();
@@ -939,10 +939,10 @@ public class DailyLoginManager
                             }
                         }
 
-                        short num = reMsg.GetShort();
-                        if (num > 0)
+                        short iCount = reMsg.GetShort();
+                        if (iCount > 0)
                         {
-                            for (int i = 0; i < num; i++)
+                            for (int i = 0; i < iCount; i++)
                             {
                                 int iCostType = reMsg.GetByte();
                                 int iCostNum = reMsg.GetInt();
@@ -1024,10 +1024,10 @@ public class DailyLoginManager
                             }
                         }
 
-                        short num = reMsg.GetShort();
-                        if (num > 0)
+                        short iCount = reMsg.GetShort();
+                        if (iCount > 0)
                         {
-                            for (int i = 0; i < num; i++)
+                            for (int i = 0; i < iCount; i++)
                             {
                                 int iCostType = reMsg.GetByte();
                                 int iCostNum = reMsg.GetInt();
@@ -1096,7 +1096,7 @@ public class DailyLoginManager
     //返回是否有可领取的奖励
     public bool CheckAllRewardState(int iCheckType = 0)//iCheckType = 1，返回值有特殊意义
     {
-        int num = 0;
+        int iCanGetRewardNum = 0;
 
         isDailySignCanGetReward = 0;
         isOnLineCanGetReward = 0;
@@ -1205,8 +1205,8 @@ public class DailyLoginManager
         }
 
 
-        num = isDailySignCanGetReward + isOnLineCanGetReward + isSevenDayCanGetReward + isInviteCanGetReward;
-        Control.fightGUI.SetNotifyNum(BtnFunc.jiangli, 0, num);
+        iCanGetRewardNum = isDailySignCanGetReward + isOnLineCanGetReward + isSevenDayCanGetReward + isInviteCanGetReward;
+        Control.fightGUI.SetNotifyNum(BtnFunc.jiangli, 0, iCanGetRewardNum);
 
         //判断是否是自动打开程序检查奖励是否可领
         if (iCheckType == 1)
@@ -1214,7 +1214,7 @@ public class DailyLoginManager
             return isAutoOpenDailySign;
         }
 
-        if (num > 0)
+        if (iCanGetRewardNum > 0)
         {
             return true;
         }
@@ -1279,9 +1279,9 @@ public class DailyLoginManager
                         //播放获得声音
                         Control.audioManager.PlaySound("yx_ui_jianglilq");
 
-                        short num = reMsg.GetShort();
+                        short iCount = reMsg.GetShort();
 
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < iCount; i++)
                         {
                             byte bCostType = reMsg.GetByte();
                             int iCostNum = reMsg.GetInt();
@@ -1408,9 +1408,9 @@ public class DailyLoginManager
                         //播放获得声音
                         Control.audioManager.PlaySound("yx_ui_jianglilq");
 
-                        short num = reMsg.GetShort();
+                        short iCount = reMsg.GetShort();
 
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < iCount; i++)
                         {
                             byte bCostType = reMsg.GetByte();
                             int iCostNum = reMsg.GetInt();
@@ -1516,8 +1516,8 @@ public class DailyLoginManager
                     case 0://兑换成功
                         //播放获得声音
                         Control.audioManager.PlaySound("yx_ui_jianglilq");
-                        short num = reMsg.GetShort();
-                        for (int i = 0; i < num; i++)
+                        short iCount = reMsg.GetShort();
+                        for (int i = 0; i < iCount; i++)
                         {
                             byte bCostType = reMsg.GetByte();
                             int iCostNum = reMsg.GetInt();
@@ -1576,12 +1576,12 @@ public class DailyLoginManager
     }
 
     //获取奖励展示信息
-    public void GetRewardsShowInfo(bool isReq, int flag, int iRewardId, Message reMsg = null)
+    public void GetRewardsShowInfo(bool isReq, int iRewardShowType, int iRewardId, Message reMsg = null)
     {
         if (isReq)
         {
             Message sendMsg = new Message(MessageID.showRewardReq);
-            sendMsg.PutInt(flag);
+            sendMsg.PutInt(iRewardShowType);
             sendMsg.PutInt(iRewardId);
             sendMsg.Send();
         }
@@ -1940,8 +1940,8 @@ public class DailyLoginManager
                             }
                         }
 
-                        short num = reMsg.GetShort();
-                        for (int i = 0; i < num; i++)
+                        short iCount = reMsg.GetShort();
+                        for (int i = 0; i < iCount; i++)
                         {
                             byte bCostType = reMsg.GetByte();
                             int iCostNum = reMsg.GetInt();
@@ -2008,8 +2008,8 @@ public class DailyLoginManager
                             InputCodeReward.iFlag = 0;
                         }
 
-                        short num = reMsg.GetShort();
-                        for (int i = 0; i < num; i++)
+                        short iCount = reMsg.GetShort();
+                        for (int i = 0; i < iCount; i++)
                         {
                             byte bCostType = reMsg.GetByte();
                             int iCostNum = reMsg.GetInt();

@@ -2074,32 +2074,32 @@ public class FightGUI : MonoBehaviour
 	/// </summary>
 	public bool OpenModule(BtnFunc func)
 	{
-		bool flag = true;
+		bool isOpen = true;
 		if(kfs[(int)func].kaifang_dengji == -1)
 	    {
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f,"系统暂未开放！",Color.green,false));
-			flag = false;
+			isOpen = false;
 		}
 		else if(kfs[(int)func].kaifang_dengji > PlayerManager.player.iLevel)
 		{
 			Control.guiManager.OpenGUI(new TipsInfoGUI(2f,kfs[(int)func].kaifang_dengji + "级开放！",Color.green,false));
-			flag = false;
+			isOpen = false;
 		}
 		
-		if(flag)
+		if(isOpen)
 			CloseMenu_1();
 		
-		return flag;
+		return isOpen;
 	}
 	
 	public bool CheckOpenModule(BtnFunc func)
 	{
-		bool flag = true;
+		bool isOpen = true;
 		if(kfs[(int)func].kaifang_dengji == -1)
 	    {
-			flag = false;
+			isOpen = false;
 		}
-		return flag;
+		return isOpen;
 	}
 	
 	public string GetModuleDetailDes(BtnFunc func)

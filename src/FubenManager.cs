@@ -375,15 +375,15 @@ public class FubenManager
         {
             return 0;
         }
-        int num = 0;
+        int totalApp = 0;
         foreach (Checkpoint checkpoint in ch.checkpoints)
         {
             if (checkpoint != null && checkpoint.iAppraisal > 0)
             {
-                num += checkpoint.iAppraisal;
+                totalApp += checkpoint.iAppraisal;
             }
         }
-        return num;
+        return totalApp;
     }
 
     public static void OpenChapterGUI(int chapter)
@@ -701,18 +701,18 @@ public class FubenManager
                 '|'
             }));
             checkpoint.iAppraisal = reMsg.GetInt();
-            string[] array = reMsg.GetString().Split(new char[]
+            string[] regionalIds = reMsg.GetString().Split(new char[]
             {
                 '|'
             });
-            if (array == null || array.Length <= 0)
+            if (regionalIds == null || regionalIds.Length <= 0)
             {
                 checkpoint.regional = null;
             }
             else
             {
                 checkpoint.regional = new List<int>();
-                string[] array2 = array;
+                string[] array2 = regionalIds;
                 for (int j = 0; j < array2.Length; j++)
                 {
                     string s = array2[j];
@@ -751,15 +751,15 @@ public class FubenManager
             chapter.iScene = reMsg.GetInt();
             chapter.iLevel = reMsg.GetByte();
             reMsg.GetString();
-            string[] array = reMsg.GetString().Split(new char[]
+            string[] checkpointIds = reMsg.GetString().Split(new char[]
             {
                 '|'
             });
             chapter.checkpoints = new List<Checkpoint>();
-            if (array != null)
+            if (checkpointIds != null)
             {
-                int num = 0;
-                string[] array2 = array;
+                int mainIndex = 0;
+                string[] array2 = checkpointIds;
                 for (int j = 0; j < array2.Length; j++)
                 {
                     string s = array2[j];
@@ -782,10 +782,10 @@ public class FubenManager
                             // must be filled in this same order.
                             checkpoint.iChapterIndex = i;
                             checkpoint.iChapterId = chapter.iChapterID;
-                            // Only main checkpoints get an iIndex and advance num. Regional ones
+                            // Only main checkpoints get an iIndex and advance mainIndex. Regional ones
                             // are appended after their main stage and keep whatever index they
                             // had.
-                            checkpoint.iIndex = num;
+                            checkpoint.iIndex = mainIndex;
                             // A negative rating means locked. iMaxIndex follows the last chapter
                             // holding an unlocked stage until the first stage rated exactly 0
                             // (open but not yet cleared) is found. From then on only later unrated
@@ -802,7 +802,7 @@ public class FubenManager
                                     foundCurrent = true;
                                 }
                             }
-                            num++;
+                            mainIndex++;
                             // Regional checkpoints follow the main stage that lists them, so a
                             // chapter's list interleaves main and regional stages.
                             List<int> regional = checkpoint.regional;
@@ -824,10 +824,10 @@ public class FubenManager
                 }
                 // The award block is read only when the split array is non-null. The message
                 // layout expects it after every chapter's checkpoint list.
-                int num2 = reMsg.GetShort();
-                chapter.appAwards = new Chapter.AppAward[num2];
+                int awardCount = reMsg.GetShort();
+                chapter.appAwards = new Chapter.AppAward[awardCount];
                 int num3 = 0;
-                for (int k = 0; k < num2; k++)
+                for (int k = 0; k < awardCount; k++)
                 {
                     chapter.appAwards[k] = new Chapter.AppAward();
                     chapter.appAwards[k].iNeedApp = reMsg.GetInt();
@@ -835,9 +835,9 @@ public class FubenManager
                     {
                         chapter.appAwards[k].canGet = true;
                     }
-                    int num4 = reMsg.GetShort();
-                    chapter.appAwards[k].allAwards = new Reward[num4];
-                    for (int l = 0; l < num4; l++)
+                    int rewardCount = reMsg.GetShort();
+                    chapter.appAwards[k].allAwards = new Reward[rewardCount];
+                    for (int l = 0; l < rewardCount; l++)
                     {
                         chapter.appAwards[k].allAwards[l] = new Reward();
                         chapter.appAwards[k].allAwards[l].iType = reMsg.GetByte();

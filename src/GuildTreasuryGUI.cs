@@ -145,38 +145,38 @@ public class GuildTreasuryGUI : IGUI
             // Inside the BeginGroup on rects[27], coordinates start at that rect's corner, so
             // subtracting its x and y turns the window-relative row rects into group-local ones.
             // The scroll position is then added on the y axis.
-            float num = -this.guiRes.rects[27].x;
-            float num2 = this.slide.CurrSlidePos - this.guiRes.rects[27].y;
+            float offsetX = -this.guiRes.rects[27].x;
+            float offsetY = this.slide.CurrSlidePos - this.guiRes.rects[27].y;
             for (int i = 0; i < GuildManager.GuildTreasuryItems.Count; i++)
             {
-                Graphics.DrawTextureWithPixBorder(this.OffsetRect(this.guiRes.rects[9], num, num2), this.guiRes.images[9], 10);
-                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[13], num, num2), this.guiRes.images[13]);
+                Graphics.DrawTextureWithPixBorder(this.OffsetRect(this.guiRes.rects[9], offsetX, offsetY), this.guiRes.images[9], 10);
+                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[13], offsetX, offsetY), this.guiRes.images[13]);
                 // Item quality is used directly as an index into the style and background arrays,
                 // so it must stay within their length.
-                MyGUI.Label(this.OffsetRect(this.guiRes.rects[23], num, num2), GuildManager.GuildTreasuryItems[i].name, CommonText.str20middleStyles[(int)GuildManager.GuildTreasuryItems[i].quality], 1f);
-                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[22], num, num2), CommonTexture2.PropsColorBGSquare[(int)GuildManager.GuildTreasuryItems[i].quality]);
+                MyGUI.Label(this.OffsetRect(this.guiRes.rects[23], offsetX, offsetY), GuildManager.GuildTreasuryItems[i].name, CommonText.str20middleStyles[(int)GuildManager.GuildTreasuryItems[i].quality], 1f);
+                GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[22], offsetX, offsetY), CommonTexture2.PropsColorBGSquare[(int)GuildManager.GuildTreasuryItems[i].quality]);
                 if (GuildManager.GuildTreasuryItems[i].Icon)
                 {
-                    GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[22], num, num2), GuildManager.GuildTreasuryItems[i].Icon);
+                    GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[22], offsetX, offsetY), GuildManager.GuildTreasuryItems[i].Icon);
                 }
-                MyGUI.Label(this.OffsetRect(this.guiRes.rects[24], num, num2), GuildManager.GuildTreasuryItems[i].num.ToString(), CommonText.str18rightStyles[0], 1f);
+                MyGUI.Label(this.OffsetRect(this.guiRes.rects[24], offsetX, offsetY), GuildManager.GuildTreasuryItems[i].num.ToString(), CommonText.str18rightStyles[0], 1f);
                 if (GuildManager.GuildTreasuryItems[i].rare_flag == 2)
                 {
-                    GUI.Label(this.OffsetRect(this.guiRes.rects[25], num, num2), string.Format("评级：<color={0}>稀有</color>", CommonText.strTextColors[7]), CommonText.str18middleStyles[16]);
+                    GUI.Label(this.OffsetRect(this.guiRes.rects[25], offsetX, offsetY), string.Format("评级：<color={0}>稀有</color>", CommonText.strTextColors[7]), CommonText.str18middleStyles[16]);
                 }
                 else
                 {
-                    GUI.Label(this.OffsetRect(this.guiRes.rects[25], num, num2), string.Format("评级：<color={0}>普通</color>", CommonText.strTextColors[1]), CommonText.str18middleStyles[16]);
+                    GUI.Label(this.OffsetRect(this.guiRes.rects[25], offsetX, offsetY), string.Format("评级：<color={0}>普通</color>", CommonText.strTextColors[1]), CommonText.str18middleStyles[16]);
                 }
                 // IsClick is checked first so that releasing a scroll drag does not open the item
                 // view.
-                if (this.slide.IsClick && GUI.Button(this.OffsetRect(this.guiRes.rects[9], num, num2), string.Empty, CommonStyle.rectEmptyButtonStyle))
+                if (this.slide.IsClick && GUI.Button(this.OffsetRect(this.guiRes.rects[9], offsetX, offsetY), string.Empty, CommonStyle.rectEmptyButtonStyle))
                 {
                     Control.packageManager.InitSelectProps(PackageManager.EnumInitPropsType.ViewProps, true, -1L, GuildManager.GuildTreasuryItems[i].id, -1, null, new EnumMenu[0]);
                 }
                 // Each item row moves down by the row pitch in rects[26]. For example, with a
                 // pitch of 90, item 3 is drawn 270 lower than item 0.
-                num2 += this.guiRes.rects[26].height;
+                offsetY += this.guiRes.rects[26].height;
             }
             // Scroll length is recomputed every frame from the current item count.
             this.slide.MaxLength = this.guiRes.rects[26].height * GuildManager.GuildTreasuryItems.Count;
@@ -192,36 +192,36 @@ public class GuildTreasuryGUI : IGUI
         if (GuildManager.GuildTreasuryLogs.Count > 0)
         {
             GUI.BeginGroup(this.guiRes.rects[31]);
-            // num3 is the top and num4 the bottom of each log entry, both in group space with the
+            // entryTop is the top and entryBottom the bottom of each log entry, both in group space with the
             // scroll offset included. An entry is drawn only when its bottom is at or below 0 and
             // its top is within the panel height.
-            float num3 = this.slide_log.CurrSlidePos;
-            float num4 = this.slide_log.CurrSlidePos;
+            float entryTop = this.slide_log.CurrSlidePos;
+            float entryBottom = this.slide_log.CurrSlidePos;
             for (int j = 0; j < GuildManager.GuildTreasuryLogs.Count; j++)
             {
                 MessageView messageView = GuildManager.GuildTreasuryLogs[j].View(this.guiRes.rects[31].width);
-                num4 += messageView.maxHeight;
-                if (num4 >= 0f)
+                entryBottom += messageView.maxHeight;
+                if (entryBottom >= 0f)
                 {
-                    if (num3 <= this.guiRes.rects[31].height)
+                    if (entryTop <= this.guiRes.rects[31].height)
                     {
                         // This uses the item list's slide IsClick, not slide_log's.
-                        messageView.Draw(num3, num4, this.slide.IsClick);
+                        messageView.Draw(entryTop, entryBottom, this.slide.IsClick);
                     }
                 }
-                num3 += messageView.maxHeight;
+                entryTop += messageView.maxHeight;
             }
             // While MaxLength is still 0 (the log has not been measured yet) the list jumps to the
             // bottom so the newest entries show. After that only the length is updated, so the
             // player's scroll position is kept.
             if (this.slide_log.MaxLength == 0f)
             {
-                // num3 minus CurrSlidePos is the total height of all log entries.
-                this.slide_log.MoveToBottom(num3 - this.slide_log.CurrSlidePos);
+                // entryTop minus CurrSlidePos is the total height of all log entries.
+                this.slide_log.MoveToBottom(entryTop - this.slide_log.CurrSlidePos);
             }
             else
             {
-                this.slide_log.MaxLength = num3 - this.slide_log.CurrSlidePos;
+                this.slide_log.MaxLength = entryTop - this.slide_log.CurrSlidePos;
             }
             this.slide_log.DrawSlideBar(this.guiRes.rects[31], 10f, null);
             GUI.EndGroup();
@@ -233,9 +233,9 @@ public class GuildTreasuryGUI : IGUI
         //绘制抽奖部分
         GUI.Label(this.guiRes.rects[12], string.Format("抽到<color={0}>稀有物品</color>概率：", CommonText.strTextColors[7]), CommonText.str18leftStyles[10]);
         GUI.Label(this.guiRes.rects[14], string.Format("{0:0%}", GuildManager.RateToDrawRareItem), CommonText.str18middleStyles[5]);
-        // flag stays true only while draws remain and the player has enough contribution.
+        // canDraw stays true only while draws remain and the player has enough contribution.
         // Otherwise the button is drawn grey and, when clicked, gives the reason instead.
-        bool flag = true;
+        bool canDraw = true;
         GUI.Label(this.guiRes.rects[18], "剩余次数：", CommonText.str18leftStyles[10]);
         if (GuildManager.TreasuryDrawLotteryTimes > 0)
         {
@@ -244,7 +244,7 @@ public class GuildTreasuryGUI : IGUI
         else
         {
             GUI.Label(this.guiRes.rects[19], GuildManager.TreasuryDrawLotteryTimes.ToString(), CommonText.str18middleStyles[7]);
-            flag = false;
+            canDraw = false;
         }
         GUI.DrawTexture(this.guiRes.rects[1], this.guiRes.images[7]);
         GUI.DrawTexture(this.guiRes.rects[49], this.guiRes.images[49]);
@@ -253,13 +253,13 @@ public class GuildTreasuryGUI : IGUI
         if (GuildManager.DrawLotteryCostContributionValue > PlayerManager.player.iGongHuiGX)
         {
             GUI.Label(this.guiRes.rects[51], string.Format("{0}/{1}", GuildManager.DrawLotteryCostContributionValue, PlayerManager.player.iGongHuiGX), CommonText.str18middleStyles[7]);
-            flag = false;
+            canDraw = false;
         }
         else
         {
             GUI.Label(this.guiRes.rects[51], string.Format("{0}/{1}", GuildManager.DrawLotteryCostContributionValue, PlayerManager.player.iGongHuiGX), CommonText.str18middleStyles[5]);
         }
-        if (flag)
+        if (canDraw)
         {
             if (MyGUI.Button(this.guiRes.rects[20], "抽奖", CommonStyle.buttonStyle))
             {
