@@ -91,14 +91,14 @@ public class CharacterDownloader
 				
 				elementAsset.materials = new Dictionary<string, Material>();
 				UnityEngine.Object[] assets = asset.assset_bundle.LoadAll();
-				foreach (UnityEngine.Object obj in assets)
+				foreach (UnityEngine.Object loadedObject in assets)
 				{
-					if (obj is Material)
+					if (loadedObject is Material)
 					{
 						// When material names repeat inside one bundle, the first one wins.
-						if (!elementAsset.materials.ContainsKey(obj.name))
+						if (!elementAsset.materials.ContainsKey(loadedObject.name))
 						{
-							elementAsset.materials.Add(obj.name, (Material)obj);
+							elementAsset.materials.Add(loadedObject.name, (Material)loadedObject);
 						}
 					}
 				}
@@ -397,12 +397,12 @@ public class CharacterDownloader
 				if (ss.Length < 3) return;
 				// For example, "m_01_tz-2_x" splits into m, 01, tz-2 and x. That gives bundle
 				// "m_01_tz-2" and category "tz". Anything past the third segment is dropped.
-				string str1 = string.Format("{0}_{1}", ss[0], ss[1]);
-				string str2 = ss[2];
+				string prefix = string.Format("{0}_{1}", ss[0], ss[1]);
+				string thirdSegment = ss[2];
 				//分类
-				category = str2.Split(new char[]{'-'})[0];
+				category = thirdSegment.Split(new char[]{'-'})[0];
 				//bundlename
-				strMaterial = str1 + "_" + str2;
+				strMaterial = prefix + "_" + thirdSegment;
 			}
 		}
 		else
@@ -422,9 +422,9 @@ public class CharacterDownloader
 				//部件
 				string[] ss = material.Split(new char[]{'_'});
 				if (ss.Length < 3) return;
-				string str1 = string.Format("{0}_{1}", ss[0], ss[1]);
-				string str2 = ss[2];
-				strMaterial = str1 + "_" + str2;
+				string prefix = string.Format("{0}_{1}", ss[0], ss[1]);
+				string thirdSegment = ss[2];
+				strMaterial = prefix + "_" + thirdSegment;
 			}
 		}
 		CharacterElement element = new CharacterElement(category, material, strMaterial);
@@ -578,7 +578,7 @@ public class CharacterDownloader
 		
 		// 0 means nothing changed, -1 means an old part was removed, and 1 means a new model was
 		// attached. Only 1 counts as wings being present.
-		int flag = 0;
+		int partChange = 0;
 		//是否有同类部件
 		if (element.strOldAsset != null && element.strOldAsset != string.Empty)
 		{
@@ -588,7 +588,7 @@ public class CharacterDownloader
 				// first match is removed.
 				if (bone.transform.GetChild(k).name.Contains(element.strOldAsset))
 				{
-					flag = -1;
+					partChange = -1;
 					GameObject.Destroy(bone.transform.GetChild(k).gameObject);
 					break;
 				}
@@ -612,7 +612,7 @@ public class CharacterDownloader
 					model.transform.parent = bone.transform;
 					model.transform.localPosition = Vector3.zero;
 					model.transform.localRotation = Quaternion.identity;
-					flag = 1;
+					partChange = 1;
 				}
 			}
 		}
@@ -623,11 +623,11 @@ public class CharacterDownloader
 			// animation is played directly on the root.
 			if (realId > 0)
 			{
-				SceneManager.sceneCore.ModifyWingStatus(realId, flag == 1, model);
+				SceneManager.sceneCore.ModifyWingStatus(realId, partChange == 1, model);
 			}
 			else
 			{
-				Utils.PlayAniamtion(root, flag == 1 ? "cbdj" : "daiji1", WrapMode.Loop);
+				Utils.PlayAniamtion(root, partChange == 1 ? "cbdj" : "daiji1", WrapMode.Loop);
 			}
 		}
 	}

@@ -448,15 +448,15 @@ public class HordeTreasureGUI:IGUI
 	/// Updates the displayed gold or silver stock when the prop id matches one of the two currency
 	/// ids. Ids of 128 and above, and any other id, are ignored.
 	/// </summary>
-	public void SetIconNum (HordeManager.HordeTreasure.TreasureProp treasureProp, int num)
+	public void SetIconNum (HordeManager.HordeTreasure.TreasureProp treasureProp, int amount)
 	{
 		if (treasureProp.id < 128) {
 			//金币
 			if(treasureProp.id==EnumManager.iEnumEconomicValue[12]){
-				this.hordeTreasure.jinbi=num;
+				this.hordeTreasure.jinbi=amount;
 				//银币
 			}else if(treasureProp.id==EnumManager.iEnumEconomicValue[13]){
-				this.hordeTreasure.yinbi=num;
+				this.hordeTreasure.yinbi=amount;
 			}
 		}
 	}

@@ -267,13 +267,13 @@ public class ModifyPasswordGUI : IGUI
 	{
 		string text = username;
 		string password = firstpassword;
-		string[] array = new string[2];
-		array[0] = text;
-		array[1] = password;
+		string[] userAndPwd = new string[2];
+		userAndPwd[0] = text;
+		userAndPwd[1] = password;
         username = string.Empty;
         oldpassword = string.Empty;
         firstpassword = string.Empty;
         secondpassword = string.Empty;
-		return array;
+		return userAndPwd;
 	}
 }

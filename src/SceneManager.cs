@@ -2707,15 +2707,15 @@ public class SceneManager : MonoBehaviour
                 {
                     continue;
                 }
-                string[] tmp = item.Split(',');
-                if (tmp == null || tmp.Length < 2)
+                string[] parts = item.Split(',');
+                if (parts == null || parts.Length < 2)
                 {
                     continue;
                 }
                 try
                 {
-                    time.Add(int.Parse(tmp[0]));
-                    coin.Add(int.Parse(tmp[1]));
+                    time.Add(int.Parse(parts[0]));
+                    coin.Add(int.Parse(parts[1]));
                 }
                 catch (Exception)
                 {

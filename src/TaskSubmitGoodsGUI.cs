@@ -62,12 +62,12 @@ public class TaskSubmitGoodsGUI : IGUI
 	{
 		if (this.gdata != null && this.gdata.isShow && this.gdata.isFocus)
 		{
-			Vector2 vector = Control.inputManager.ScaledScreenMousePosition;
+			Vector2 mousePos = Control.inputManager.ScaledScreenMousePosition;
 			if (Control.inputManager.GetMouseButtonDown(0))
 			{
 				// A click outside the dialog's bounds counts as cancel. The rectangle is fixed in
 				// Init, so the dialog is not expected to move while it is open.
-				if (!this.rectClose.Contains(vector))
+				if (!this.rectClose.Contains(mousePos))
 				{
 					this.GUIEvent(1);
 				}

@@ -661,16 +661,16 @@ public class TeamFubenGUI : IGUI
     /// entry is the one filled. If the id is in neither list, nothing is read from the message and
     /// false is returned.
     /// </summary>
-    public static bool InitCheckpointIndetailInfoData(int data, Message reMsg)
+    public static bool InitCheckpointIndetailInfoData(int checkpointId, Message reMsg)
     {
-        CheckpointData tempData = null;
+        CheckpointData checkpointData = null;
         if (eliteFubens != null)
         {
             foreach (CheckpointData cpD in eliteFubens)
             {
-                if (cpD.iCheckPointId == data)
+                if (cpD.iCheckPointId == checkpointId)
                 {
-                    tempData = cpD;
+                    checkpointData = cpD;
                     cpD.hadGetIndetailInfo = true;
                     break;
                 }
@@ -681,70 +681,70 @@ public class TeamFubenGUI : IGUI
         {
             foreach (CheckpointData cpD in difficultyFubens)
             {
-                if (cpD.iCheckPointId == data)
+                if (cpD.iCheckPointId == checkpointId)
                 {
-                    tempData = cpD;
+                    checkpointData = cpD;
                     cpD.hadGetIndetailInfo = true;
                     break;
                 }
             }
         }
 
-        if (tempData != null)
+        if (checkpointData != null)
         {
-            tempData.iFighting = reMsg.GetInt();
-            tempData.iSpentTili = reMsg.GetShort();
-            tempData.LimitTime = reMsg.GetShort();
+            checkpointData.iFighting = reMsg.GetInt();
+            checkpointData.iSpentTili = reMsg.GetShort();
+            checkpointData.LimitTime = reMsg.GetShort();
             // A byte of 0 here means the stage can be played as a team.
-            tempData.isCanTeam = reMsg.GetByte() == 0 ? true : false;
-            tempData.iMopUpApp = reMsg.GetByte();
-            tempData.strFinish = reMsg.GetString();
-            tempData.strDes = reMsg.GetString();
-            tempData.bTyprForBuy = reMsg.GetByte();//购买一次需要的物品类型;
-            tempData.iValueForBuy = reMsg.GetInt();//购买一次需要的值;
+            checkpointData.isCanTeam = reMsg.GetByte() == 0 ? true : false;
+            checkpointData.iMopUpApp = reMsg.GetByte();
+            checkpointData.strFinish = reMsg.GetString();
+            checkpointData.strDes = reMsg.GetString();
+            checkpointData.bTyprForBuy = reMsg.GetByte();//购买一次需要的物品类型;
+            checkpointData.iValueForBuy = reMsg.GetInt();//购买一次需要的值;
             // Each reward list is read as a count followed by that many records. A count of zero
             // gives an empty array, which DrawAward treats as no rewards.
             int length = reMsg.GetShort();
-            tempData.firstFinishAward = new Reward[length];
+            checkpointData.firstFinishAward = new Reward[length];
             for (int i = 0; i < length; i++)
             {
-                tempData.firstFinishAward[i] = new Reward();
-                tempData.firstFinishAward[i].iType = reMsg.GetByte();
-                tempData.firstFinishAward[i].id = reMsg.GetInt();
-                tempData.firstFinishAward[i].iNum = reMsg.GetInt();
-                tempData.firstFinishAward[i].strName = reMsg.GetString();
-                tempData.firstFinishAward[i].strIcon = reMsg.GetString();
-                tempData.firstFinishAward[i].iQuality = reMsg.GetByte();
-                tempData.firstFinishAward[i].iPlayerLevel = reMsg.GetShort();
-                tempData.firstFinishAward[i].strDes = reMsg.GetString();
+                checkpointData.firstFinishAward[i] = new Reward();
+                checkpointData.firstFinishAward[i].iType = reMsg.GetByte();
+                checkpointData.firstFinishAward[i].id = reMsg.GetInt();
+                checkpointData.firstFinishAward[i].iNum = reMsg.GetInt();
+                checkpointData.firstFinishAward[i].strName = reMsg.GetString();
+                checkpointData.firstFinishAward[i].strIcon = reMsg.GetString();
+                checkpointData.firstFinishAward[i].iQuality = reMsg.GetByte();
+                checkpointData.firstFinishAward[i].iPlayerLevel = reMsg.GetShort();
+                checkpointData.firstFinishAward[i].strDes = reMsg.GetString();
             }
 
             length = reMsg.GetShort();
-            tempData.finishAward = new Reward[length];
+            checkpointData.finishAward = new Reward[length];
             for (int i = 0; i < length; i++)
             {
-                tempData.finishAward[i] = new Reward();
-                tempData.finishAward[i].iType = reMsg.GetByte();
-                tempData.finishAward[i].id = reMsg.GetInt();
-                tempData.finishAward[i].iNum = reMsg.GetInt();
-                tempData.finishAward[i].strName = reMsg.GetString();
-                tempData.finishAward[i].strIcon = reMsg.GetString();
-                tempData.finishAward[i].iQuality = reMsg.GetByte();
-                tempData.finishAward[i].iPlayerLevel = reMsg.GetShort();
-                tempData.finishAward[i].strDes = reMsg.GetString();
+                checkpointData.finishAward[i] = new Reward();
+                checkpointData.finishAward[i].iType = reMsg.GetByte();
+                checkpointData.finishAward[i].id = reMsg.GetInt();
+                checkpointData.finishAward[i].iNum = reMsg.GetInt();
+                checkpointData.finishAward[i].strName = reMsg.GetString();
+                checkpointData.finishAward[i].strIcon = reMsg.GetString();
+                checkpointData.finishAward[i].iQuality = reMsg.GetByte();
+                checkpointData.finishAward[i].iPlayerLevel = reMsg.GetShort();
+                checkpointData.finishAward[i].strDes = reMsg.GetString();
             }
 
-            tempData.iTotalEnterTime = reMsg.GetShort();
-            tempData.iHadEnterTime = reMsg.GetShort();//该副本进入次数;
-            tempData.iHadBuyTime = reMsg.GetByte();//该副本银子购买次数;
-            tempData.fFinishTime = reMsg.GetInt();
+            checkpointData.iTotalEnterTime = reMsg.GetShort();
+            checkpointData.iHadEnterTime = reMsg.GetShort();//该副本进入次数;
+            checkpointData.iHadBuyTime = reMsg.GetByte();//该副本银子购买次数;
+            checkpointData.fFinishTime = reMsg.GetInt();
 
             // Award icons are loaded only while the screen is registered. Otherwise
             // LoadCrossingsIcons loads them the next time InitInfo runs.
             TeamFubenGUI fubenGui = (TeamFubenGUI)Control.guiManager.FindGUI(GUIDef.GUI_TeamFubenGUI);
             if (fubenGui != null)
             {
-                fubenGui.LoadAwardIcon(tempData);
+                fubenGui.LoadAwardIcon(checkpointData);
             }
 
             return true;
@@ -1053,10 +1053,10 @@ public class TeamFubenGUI : IGUI
         total = Mathf.Max(0, total);
         //免费总次数;
         int ForFreeNum = 0;
-        VIPPermission temp = Control.vipManager.GetPermissonBuyEnum(EnumPermission.TeamFuBenFreeCount);
-        if (temp != null)
+        VIPPermission freePermission = Control.vipManager.GetPermissonBuyEnum(EnumPermission.TeamFuBenFreeCount);
+        if (freePermission != null)
         {
-            ForFreeNum = temp.iTotalCount;
+            ForFreeNum = freePermission.iTotalCount;
         }
         ForFreeNum = Mathf.Max(0, ForFreeNum);
 

@@ -297,10 +297,10 @@ public class UpdateManager : MonoBehaviour
             {
                 int begin = f.Name.IndexOf("_");
                 int end = f.Name.IndexOf('.');
-                string num = f.Name.Substring(begin + 1, end - begin - 1);
-                if (!list.Contains(num))
+                string listNum = f.Name.Substring(begin + 1, end - begin - 1);
+                if (!list.Contains(listNum))
                 {
-                    list.Add(num);
+                    list.Add(listNum);
                 }
             }
         }
@@ -309,72 +309,72 @@ public class UpdateManager : MonoBehaviour
 
     private bool CheckDir()
     {
-        bool temp = false;
+        bool anyDirMissing = false;
         if (!Directory.Exists(Resource.S_DIR))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "ef/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "ef/cm"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "ef/sk"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "au/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "au/ui"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "i/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "sc/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "sc/m"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "a/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "d/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "o/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "s/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "client/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "bt/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
         if (!Directory.Exists(Resource.S_DIR + "sk/"))
         {
-            temp = true;
+            anyDirMissing = true;
         }
-        return temp;
+        return anyDirMissing;
     }
 
     private string ReadVer(string name)
@@ -1151,9 +1151,9 @@ public class UpdateManager : MonoBehaviour
         ReadLocalFilelist(list);
         if (isResourceFullUpdate)
         {
-            List<string> temp = new List<string>();
-            temp.Add("0");
-            ReadRemoteFilelist(temp);
+            List<string> listNums = new List<string>();
+            listNums.Add("0");
+            ReadRemoteFilelist(listNums);
             isLocalFileLost = true;
         }
         else
@@ -1235,19 +1235,19 @@ public class UpdateManager : MonoBehaviour
         }
         foreach (KeyValuePair<string, string[]> kv in serverFileLists)
         {
-            List<string> temp = new List<string>();
+            List<string> lines = new List<string>();
             for (int i = 0; i < kv.Value.Length; i++)
             {
-                temp.Add(kv.Value[i]);
+                lines.Add(kv.Value[i]);
             }
             string path = Resource.S_DIR + "client/fl_" + kv.Key + ".dat";
             if (File.Exists(path))
             {
                 File.Delete(path);
             }
-            File.WriteAllLines(path, temp.ToArray());
-            temp.Clear();
-            temp = null;
+            File.WriteAllLines(path, lines.ToArray());
+            lines.Clear();
+            lines = null;
         }
     }
 

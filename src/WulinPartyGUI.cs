@@ -176,9 +176,9 @@ public class WulinPartyGUI : IGUI
             // The button styles are shared by other screens. Their font sizes are saved here and
             // restored at the end of this branch, so an early return before the restore would
             // leave them at Size16.
-            int temp0 = CommonStyle.buttonStyle35.fontSize;
-            int temp1 = CommonStyle.buttonStyle32.fontSize;
-            int temp2 = CommonStyle.buttonGrayStyle.fontSize;
+            int oldFontSize35 = CommonStyle.buttonStyle35.fontSize;
+            int oldFontSize32 = CommonStyle.buttonStyle32.fontSize;
+            int oldGrayFontSize = CommonStyle.buttonGrayStyle.fontSize;
 
             CommonStyle.buttonStyle35.fontSize = CommonFont.Size16;
             CommonStyle.buttonStyle32.fontSize = CommonFont.Size16;
@@ -329,9 +329,9 @@ public class WulinPartyGUI : IGUI
                 "酒会助兴", CommonStyle.buttonGrayStyle);
             }
 
-            CommonStyle.buttonStyle35.fontSize = temp0;
-            CommonStyle.buttonStyle32.fontSize = temp1;
-            CommonStyle.buttonGrayStyle.fontSize = temp2;
+            CommonStyle.buttonStyle35.fontSize = oldFontSize35;
+            CommonStyle.buttonStyle32.fontSize = oldFontSize32;
+            CommonStyle.buttonGrayStyle.fontSize = oldGrayFontSize;
         }
     }
 
