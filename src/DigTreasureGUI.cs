@@ -767,16 +767,16 @@ public class DigTreasureGUI : IGUI
         // Action.
         fLeftCurrRoundTime = reMsg.GetInt();    // 当前场剩余时间
 
-        int len = reMsg.GetShort();
+        int otherNoticeLen = reMsg.GetShort();
 
         if (!addToOlder)
         {
             otherDigNotice.Clear();
         }
 
-        Debuger.LogError("挖宝公告数组长度: " + len);
+        Debuger.LogError("挖宝公告数组长度: " + otherNoticeLen);
 
-        for (int i = 0; i < len; i++)           // 其他玩家的挖宝记录
+        for (int i = 0; i < otherNoticeLen; i++)           // 其他玩家的挖宝记录
         {
             DigNotice digData = new DigNotice();
 
@@ -817,14 +817,14 @@ public class DigTreasureGUI : IGUI
             otherDigNotice.Add(digData);
         }
 
-        int len1 = reMsg.GetShort(); //我自己挖宝记录
+        int selfNoticeLen = reMsg.GetShort(); //我自己挖宝记录
 
         if (!addToOlder)
         {
             selfDigNotice.Clear();
         }
 
-        for (int i = 0; i < len1; i++)
+        for (int i = 0; i < selfNoticeLen; i++)
         {
             DigNotice digData1 = new DigNotice();
 
@@ -852,12 +852,12 @@ public class DigTreasureGUI : IGUI
             selfDigNotice.Add(digData1);
         }
 
-        int len2 = reMsg.GetShort();
+        int propLen = reMsg.GetShort();
 
         // The catalogue is always rebuilt, even when addToOlder asks for notices to be appended.
         digProps.Clear();
 
-        for (int i = 0; i < len2; i++)   // 显示挖宝物品列表
+        for (int i = 0; i < propLen; i++)   // 显示挖宝物品列表
         {
             DigWuPin wupData = new DigWuPin();
 

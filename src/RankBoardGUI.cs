@@ -84,19 +84,19 @@ public class RankBoardGUI : IGUI
                 for (int i = 0; i < RankManager.AllRankBoards.Count; ++i)
                 {
                     RankBoard rb = RankManager.AllRankBoards[i];
-                    TwoLevelBtn tempinfoss = new TwoLevelBtn();
-                    tempinfoss.dicSecondLevelBtn = new Dictionary<int, string>();
+                    TwoLevelBtn btn_info = new TwoLevelBtn();
+                    btn_info.dicSecondLevelBtn = new Dictionary<int, string>();
                     for (int j = 0; j < rb.sub_rank_boards.Count; ++j)
                     {
                         // Adding a duplicate sub-board id would throw and stop the list from being
                         // built.
-                        tempinfoss.dicSecondLevelBtn.Add(rb.sub_rank_boards[j].id, rb.sub_rank_boards[j].name);
+                        btn_info.dicSecondLevelBtn.Add(rb.sub_rank_boards[j].id, rb.sub_rank_boards[j].name);
                     }
                     // The first-level id is the index into AllRankBoards, which the click handlers
                     // rely on.
-                    tempinfoss.iFirstLevelID = i;
-                    tempinfoss.strFirstLevelName = rb.name;
-                    temp_infos.Add(tempinfoss);
+                    btn_info.iFirstLevelID = i;
+                    btn_info.strFirstLevelName = rb.name;
+                    temp_infos.Add(btn_info);
                 }
                 draw_two_level_btn_list = new DrawTwoLevelBtnList(this, guiRes.rects[6], guiRes.rects[12], new RankTwoLevelBtnEvent(this), temp_infos, null, null, true);
             }
@@ -185,8 +185,8 @@ public class RankBoardGUI : IGUI
 
         int rank_index = 1;
         GUI.BeginGroup(guiRes.rects[26]);
-        float tempX = -guiRes.rects[26].x;
-        float tempY = -guiRes.rects[26].y + slide_items.CurrSlidePos;
+        float offset_x = -guiRes.rects[26].x;
+        float offset_y = -guiRes.rects[26].y + slide_items.CurrSlidePos;
 
         for (int i = 0; i < rank_datas.Count; ++i)
         {
@@ -200,36 +200,36 @@ public class RankBoardGUI : IGUI
 
             // 名次
             rank_index = i + 1;
-            Graphics.DrawTextureWithPixBorder(OffsetRect(guiRes.rects[7], tempX, tempY), guiRes.images[49], 10);
+            Graphics.DrawTextureWithPixBorder(OffsetRect(guiRes.rects[7], offset_x, offset_y), guiRes.images[49], 10);
             int color_idx = 9;
             // Top three use medal images; only first place also switches the text colour index to
             // 5.
             if (rank_index == 1)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[8], tempX, tempY), guiRes.images[8]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[8], offset_x, offset_y), guiRes.images[8]);
                 color_idx = 5;
             }
             else if (rank_index == 2)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[8], tempX, tempY), guiRes.images[30]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[8], offset_x, offset_y), guiRes.images[30]);
             }
             else if (rank_index == 3)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[8], tempX, tempY), guiRes.images[31]);
+                GUI.DrawTexture(OffsetRect(guiRes.rects[8], offset_x, offset_y), guiRes.images[31]);
             }
             else
             {
-                GUI.Label(OffsetRect(guiRes.rects[8], tempX, tempY), rank_index.ToString(), CommonText.str20middleStyles[9]);
+                GUI.Label(OffsetRect(guiRes.rects[8], offset_x, offset_y), rank_index.ToString(), CommonText.str20middleStyles[9]);
             }
 
             // 详细信息
-            DrawItem(select_rank_board.name, rank_datas[i], tempX, tempY, color_idx);
+            DrawItem(select_rank_board.name, rank_datas[i], offset_x, offset_y, color_idx);
 
-            tempY += guiRes.rects[14].height;
+            offset_y += guiRes.rects[14].height;
         }
         // Total content height; the scroll offset is subtracted back out, e.g. 20 rows of 60 px
         // gives 1200 whatever the scroll position.
-        slide_items.MaxLength = tempY - (-guiRes.rects[26].y + slide_items.CurrSlidePos);
+        slide_items.MaxLength = offset_y - (-guiRes.rects[26].y + slide_items.CurrSlidePos);
 
         GUI.EndGroup();
 

@@ -657,9 +657,9 @@ namespace ComponentEngine
         }
         public bool Dispper(int dtype = 0,int award = 0)
         {
-            FrameDeathSync angel = new FrameDeathSync(this.Entity.iRealId, (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber);
-            angel.iBigType = 5;
-            Entity.DoAction(angel, DomeSceneCore.Instance);
+            FrameDeathSync deathSync = new FrameDeathSync(this.Entity.iRealId, (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber);
+            deathSync.iBigType = 5;
+            Entity.DoAction(deathSync, DomeSceneCore.Instance);
             return true;
         }
         /// <summary>
