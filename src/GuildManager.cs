@@ -523,7 +523,7 @@ public static class GuildManager
 
             guild_id = msg.GetLong();
             string guild_name = msg.GetString();
-            short num = msg.GetShort();
+            short member_num = msg.GetShort();
 
             List<GuildMember> guild_members = null;
             // An existing list is cleared and refilled in place, not replaced, so anyone holding a
@@ -538,7 +538,7 @@ public static class GuildManager
                 guild_members = new List<GuildMember>();
                 guilds_member_cache.Add(guild_id, guild_members);
             }
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < member_num; i++)
             {
                 GuildMember member = new GuildMember();
                 member.id = msg.GetInt();
@@ -618,8 +618,8 @@ public static class GuildManager
             // present.
             guilds_ranks.Clear();
             List<GuildInfo> blue_ranks = new List<GuildInfo>();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short rank_num = msg.GetShort();
+            for (int i = 0; i < rank_num; i++)
             {
                 GuildInfo guild = new GuildInfo();
                 guild.camp = 1;
@@ -635,8 +635,8 @@ public static class GuildManager
             guilds_ranks.Add(1, blue_ranks);
 
             List<GuildInfo> red_ranks = new List<GuildInfo>();
-            num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            rank_num = msg.GetShort();
+            for (int i = 0; i < rank_num; i++)
             {
                 GuildInfo guild = new GuildInfo();
                 guild.camp = 2;
@@ -676,8 +676,8 @@ public static class GuildManager
             }
 
             guild_create_events.Clear();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short event_num = msg.GetShort();
+            for (int i = 0; i < event_num; i++)
             {
                 GuildCreateEvent guild = new GuildCreateEvent();
                 guild.id = msg.GetLong();
@@ -866,13 +866,13 @@ public static class GuildManager
                 return;
         }
 
-        byte flag = msg.GetByte();
+        byte create_result = msg.GetByte();
         long guild_id = msg.GetLong();
         string guild_name = msg.GetString();
         int creator_id = msg.GetInt();
         string creator_name = msg.GetString();
 
-        switch (flag)
+        switch (create_result)
         {
             case MessageCode.HandleGuildCreateResult_OK:
                 if (PlayerManager.player.id == creator_id)
@@ -1132,8 +1132,8 @@ public static class GuildManager
             }
 
             guild_applys.Clear();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short apply_num = msg.GetShort();
+            for (int i = 0; i < apply_num; i++)
             {
                 GuildMember member = new GuildMember();
                 member.id = msg.GetInt();
@@ -1581,8 +1581,8 @@ public static class GuildManager
             }
 
             guild_flags.Clear();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short flag_num = msg.GetShort();
+            for (int i = 0; i < flag_num; i++)
             {
                 GuildFlag flag = new GuildFlag();
 
@@ -1731,8 +1731,8 @@ public static class GuildManager
                     return;
             }
             guild_benefits.Clear();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short benefit_num = msg.GetShort();
+            for (int i = 0; i < benefit_num; i++)
             {
                 GuildBenefit benefit = new GuildBenefit();
                 benefit.type = (GuildBenefitType)(msg.GetInt());
@@ -2017,8 +2017,8 @@ public static class GuildManager
             }
 
             // A list of currency rewards, each a type byte plus an amount.
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short reward_num = msg.GetShort();
+            for (int i = 0; i < reward_num; i++)
             {
                 byte money_type = msg.GetByte();
                 int money_num = msg.GetInt();
@@ -2051,8 +2051,8 @@ public static class GuildManager
             }
 
             guild_facilities.Clear();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short facility_num = msg.GetShort();
+            for (int i = 0; i < facility_num; i++)
             {
                 GuildFacility facility = new GuildFacility();
                 facility.type = (GuildFacilityType)msg.GetInt();
@@ -2256,8 +2256,8 @@ public static class GuildManager
             }
 
             guild_activities.Clear();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short activity_num = msg.GetShort();
+            for (int i = 0; i < activity_num; i++)
             {
                 GuildActivity activity = new GuildActivity();
                 activity.type = (GuildActivityType)msg.GetInt();
@@ -2576,8 +2576,8 @@ public static class GuildManager
             // The spa count so far, compared against each boss's spa_count_req.
             current_spa_count = msg.GetShort();
             guild_spa_bosses.Clear();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short boss_num = msg.GetShort();
+            for (int i = 0; i < boss_num; i++)
             {
                 GuildHomeMonster monster = new GuildHomeMonster();
                 monster.name = msg.GetString();
@@ -2612,8 +2612,8 @@ public static class GuildManager
             }
             rober_wave_count = msg.GetByte();
             guild_home_robers.Clear();
-            short num = msg.GetShort();
-            for (int i = 0; i < num; i++)
+            short rober_num = msg.GetShort();
+            for (int i = 0; i < rober_num; i++)
             {
                 GuildHomeMonster monster = new GuildHomeMonster();
                 monster.name = msg.GetString();
@@ -2868,8 +2868,8 @@ public static class GuildManager
         log.income_type = (GuildTreasuryIncomeType)msg.GetByte();
         log.obj_id = msg.GetLong();
         log.obj_name = msg.GetString();
-        short num = msg.GetShort();
-        for (int i = 0; i < num; i++)
+        short item_num = msg.GetShort();
+        for (int i = 0; i < item_num; i++)
         {
             GuildTreasuryItem item = new GuildTreasuryItem();
             item.id = msg.GetInt();
@@ -3076,12 +3076,12 @@ public static class GuildManager
             switch (result)
             {
                 case MessageCode.stSuccess:
-                    int num = msg.GetInt();
+                    int reward_value = msg.GetInt();
                     if (dragon_tiger_match != null)
                     {
                         dragon_tiger_match.is_got_reward = true;
                     }
-                    PlayerManager.player.AddOrReduceEconomicValue(guild_base_data.bet_value_type, num, 3);
+                    PlayerManager.player.AddOrReduceEconomicValue(guild_base_data.bet_value_type, reward_value, 3);
                     break;
                 case MessageCode.stReqFailure:
                     Control.guiManager.OpenGUI(new TipsInfoGUI(2, "领取竞猜奖励失败(错误码:-1)", Color.red));
@@ -3238,8 +3238,8 @@ public static class GuildManager
                 // the update.
                 players.Clear();
 
-                short num = msg.GetShort();
-                for (int j = 0; j < num; j++)
+                short player_num = msg.GetShort();
+                for (int j = 0; j < player_num; j++)
                 {
                     BattlePlayer p = new BattlePlayer();
                     p.id = msg.GetInt();
@@ -3282,7 +3282,7 @@ public static class GuildManager
                 break;
         }
         GuildActivityType activity_type = (GuildActivityType)msg.GetByte();
-        byte flag = msg.GetByte();
+        byte team_flag = msg.GetByte();
         BattlePlayer player = new BattlePlayer();
         player.id = msg.GetInt();
         player.name = msg.GetString();
@@ -3295,7 +3295,7 @@ public static class GuildManager
         }
         // Only the player's own side is updated; enemy roster changes aren't applied here.
         activity.self_teams.RemoveAll(p => p.id == player.id);
-        switch (flag)
+        switch (team_flag)
         {
             case MessageCode.GUILDTEAM_FLAG_JOIN:
                 if (player.id == PlayerManager.player.id)

@@ -137,12 +137,12 @@ public class GuildRankGUI : IGUI
 			{
 				// The cost type indexes strEnumEconomicValue, so create_guild_value_type_req must
 				// be a valid index into that table.
-				string text = EnumManager.strEnumEconomicValue[GuildManager.GuildBaseData.create_guild_value_type_req];
-				string text2 = Utils.ValueFormatToMillion(GuildManager.GuildBaseData.create_guild_value_count_req);
-				string text3 = string.Format("需求:角色等级达到{0}级,消耗{1}{2}.\n", GuildManager.GuildBaseData.create_guild_lv_req, text2, text);
-				text3 = ViewBlock.ColorText(text3, CommonText.textColors[2]);
-				text3 += ViewBlock.ColorText(string.Format("须知:申请创建24小时内,须有{0}个玩家响应才能创建成功,否则创建失败,资金将不予退还!", GuildManager.GuildBaseData.create_need_responders_num), CommonText.textColors[7]);
-				Control.guiManager.OpenGUI(new InputBoxGUI(new InputBoxGUI.InputGUICallBack(this.OnInputNameCallBack), 12, "输入公会名称", text3, false));
+				string moneyName = EnumManager.strEnumEconomicValue[GuildManager.GuildBaseData.create_guild_value_type_req];
+				string costText = Utils.ValueFormatToMillion(GuildManager.GuildBaseData.create_guild_value_count_req);
+				string tipText = string.Format("需求:角色等级达到{0}级,消耗{1}{2}.\n", GuildManager.GuildBaseData.create_guild_lv_req, costText, moneyName);
+				tipText = ViewBlock.ColorText(tipText, CommonText.textColors[2]);
+				tipText += ViewBlock.ColorText(string.Format("须知:申请创建24小时内,须有{0}个玩家响应才能创建成功,否则创建失败,资金将不予退还!", GuildManager.GuildBaseData.create_need_responders_num), CommonText.textColors[7]);
+				Control.guiManager.OpenGUI(new InputBoxGUI(new InputBoxGUI.InputGUICallBack(this.OnInputNameCallBack), 12, "输入公会名称", tipText, false));
 			}
 		}
 		else
@@ -186,30 +186,30 @@ public class GuildRankGUI : IGUI
 				// and adding the scroll position makes row i draw at CurrSlidePos + i * rowHeight
 				// relative to the viewport group.
 				float x = -this.guiRes.rects[100].x;
-				float num = this.slide1.CurrSlidePos - this.guiRes.rects[100].y;
+				float y = this.slide1.CurrSlidePos - this.guiRes.rects[100].y;
 				GUI.BeginGroup(this.guiRes.rects[101]);
 				for (int i = 0; i < list.Count; i++)
 				{
-					GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[14], x, num), this.guiRes.images[14]);
+					GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[14], x, y), this.guiRes.images[14]);
 					// Ranks 1 to 3 get styles 5, 4 and 3; all other ranks use 9.
-					int num2 = 9;
+					int styleIndex = 9;
 					switch (i)
 					{
 					case 0:
-						num2 = 5;
+						styleIndex = 5;
 						break;
 					case 1:
-						num2 = 4;
+						styleIndex = 4;
 						break;
 					case 2:
-						num2 = 3;
+						styleIndex = 3;
 						break;
 					}
-					GUI.Label(this.OffsetRect(this.guiRes.rects[24], x, num), (i + 1).ToString(), CommonText.str20middleStyles[num2]);
-					GUI.Label(this.OffsetRect(this.guiRes.rects[29], x, num), list[i].name, CommonText.str20middleStyles[num2]);
-					GUI.Label(this.OffsetRect(this.guiRes.rects[31], x, num), string.Format("{0}级\n{1}/{2}", list[i].level, list[i].current_members_num, list[i].totle_members_num), CommonText.str16middleStyles[num2]);
-					GUI.Label(this.OffsetRect(this.guiRes.rects[32], x, num), list[i].force_value.ToString(), CommonText.str20middleStyles[num2]);
-					if (GUI.Button(this.OffsetRect(this.guiRes.rects[33], x, num), string.Empty, CommonStyle.searchButtonStyle))
+					GUI.Label(this.OffsetRect(this.guiRes.rects[24], x, y), (i + 1).ToString(), CommonText.str20middleStyles[styleIndex]);
+					GUI.Label(this.OffsetRect(this.guiRes.rects[29], x, y), list[i].name, CommonText.str20middleStyles[styleIndex]);
+					GUI.Label(this.OffsetRect(this.guiRes.rects[31], x, y), string.Format("{0}级\n{1}/{2}", list[i].level, list[i].current_members_num, list[i].totle_members_num), CommonText.str16middleStyles[styleIndex]);
+					GUI.Label(this.OffsetRect(this.guiRes.rects[32], x, y), list[i].force_value.ToString(), CommonText.str20middleStyles[styleIndex]);
+					if (GUI.Button(this.OffsetRect(this.guiRes.rects[33], x, y), string.Empty, CommonStyle.searchButtonStyle))
 					{
 						Control.guiManager.OpenGUI(new GuildViewGUI(list[i].id));
 					}
@@ -221,21 +221,21 @@ public class GuildRankGUI : IGUI
 						{
 							if (list[i].is_appled)
 							{
-								MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x, num), "已申请", CommonStyle.buttonGrayStyle, 1f);
+								MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x, y), "已申请", CommonStyle.buttonGrayStyle, 1f);
 							}
-							else if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[34], x, num), "申请", CommonStyle.buttonStyle))
+							else if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[34], x, y), "申请", CommonStyle.buttonStyle))
 							{
 								GuildManager.ApplyJoinGuild(true, list[i].id, null);
 							}
 						}
 						else
 						{
-							MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x, num), "申请", CommonStyle.buttonGrayStyle, 1f);
+							MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x, y), "申请", CommonStyle.buttonGrayStyle, 1f);
 						}
 					}
 					else if (GuildManager.PlayerGuild == null || GuildManager.PlayerGuild.id != list[i].id)
 					{
-						if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[34], x, num), this.op_btn, CommonStyle.buttonStyle))
+						if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[34], x, y), this.op_btn, CommonStyle.buttonStyle))
 						{
 							if (this.onSelect != null)
 							{
@@ -245,9 +245,9 @@ public class GuildRankGUI : IGUI
 					}
 					else
 					{
-						MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x, num), this.op_btn, CommonStyle.buttonGrayStyle, 1f);
+						MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x, y), this.op_btn, CommonStyle.buttonGrayStyle, 1f);
 					}
-					num += this.guiRes.rects[100].height;
+					y += this.guiRes.rects[100].height;
 				}
 				// The scroll range is rows times row height, e.g. 8 rows at 60 gives 480. Slide
 				// uses it on the next Action, one frame late.
@@ -266,29 +266,29 @@ public class GuildRankGUI : IGUI
 			{
 				// Same layout as faction 1, using slide2 and viewport rects[36].
 				float x2 = -this.guiRes.rects[100].x;
-				float num3 = this.slide2.CurrSlidePos - this.guiRes.rects[100].y;
+				float y2 = this.slide2.CurrSlidePos - this.guiRes.rects[100].y;
 				GUI.BeginGroup(this.guiRes.rects[36]);
 				for (int j = 0; j < list2.Count; j++)
 				{
-					GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[14], x2, num3), this.guiRes.images[14]);
-					int num4 = 9;
+					GUI.DrawTexture(this.OffsetRect(this.guiRes.rects[14], x2, y2), this.guiRes.images[14]);
+					int styleIndex2 = 9;
 					switch (j)
 					{
 					case 0:
-						num4 = 5;
+						styleIndex2 = 5;
 						break;
 					case 1:
-						num4 = 4;
+						styleIndex2 = 4;
 						break;
 					case 2:
-						num4 = 3;
+						styleIndex2 = 3;
 						break;
 					}
-					GUI.Label(this.OffsetRect(this.guiRes.rects[24], x2, num3), (j + 1).ToString(), CommonText.str20middleStyles[num4]);
-					GUI.Label(this.OffsetRect(this.guiRes.rects[29], x2, num3), list2[j].name, CommonText.str20middleStyles[num4]);
-					GUI.Label(this.OffsetRect(this.guiRes.rects[31], x2, num3), string.Format("{0}级\n{1}/{2}", list2[j].level, list2[j].current_members_num, list2[j].totle_members_num), CommonText.str16middleStyles[num4]);
-					GUI.Label(this.OffsetRect(this.guiRes.rects[32], x2, num3), list2[j].force_value.ToString(), CommonText.str20middleStyles[num4]);
-					if (GUI.Button(this.OffsetRect(this.guiRes.rects[33], x2, num3), string.Empty, CommonStyle.searchButtonStyle))
+					GUI.Label(this.OffsetRect(this.guiRes.rects[24], x2, y2), (j + 1).ToString(), CommonText.str20middleStyles[styleIndex2]);
+					GUI.Label(this.OffsetRect(this.guiRes.rects[29], x2, y2), list2[j].name, CommonText.str20middleStyles[styleIndex2]);
+					GUI.Label(this.OffsetRect(this.guiRes.rects[31], x2, y2), string.Format("{0}级\n{1}/{2}", list2[j].level, list2[j].current_members_num, list2[j].totle_members_num), CommonText.str16middleStyles[styleIndex2]);
+					GUI.Label(this.OffsetRect(this.guiRes.rects[32], x2, y2), list2[j].force_value.ToString(), CommonText.str20middleStyles[styleIndex2]);
+					if (GUI.Button(this.OffsetRect(this.guiRes.rects[33], x2, y2), string.Empty, CommonStyle.searchButtonStyle))
 					{
 						Control.guiManager.OpenGUI(new GuildViewGUI(list2[j].id));
 					}
@@ -298,21 +298,21 @@ public class GuildRankGUI : IGUI
 						{
 							if (list2[j].is_appled)
 							{
-								MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x2, num3), "已申请", CommonStyle.buttonGrayStyle, 1f);
+								MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x2, y2), "已申请", CommonStyle.buttonGrayStyle, 1f);
 							}
-							else if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[34], x2, num3), "申请", CommonStyle.buttonStyle))
+							else if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[34], x2, y2), "申请", CommonStyle.buttonStyle))
 							{
 								GuildManager.ApplyJoinGuild(true, list2[j].id, null);
 							}
 						}
 						else
 						{
-							MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x2, num3), "申请", CommonStyle.buttonGrayStyle, 1f);
+							MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x2, y2), "申请", CommonStyle.buttonGrayStyle, 1f);
 						}
 					}
 					else if (GuildManager.PlayerGuild == null || GuildManager.PlayerGuild.id != list2[j].id)
 					{
-						if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[34], x2, num3), this.op_btn, CommonStyle.buttonStyle))
+						if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[34], x2, y2), this.op_btn, CommonStyle.buttonStyle))
 						{
 							if (this.onSelect != null)
 							{
@@ -322,9 +322,9 @@ public class GuildRankGUI : IGUI
 					}
 					else
 					{
-						MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x2, num3), this.op_btn, CommonStyle.buttonGrayStyle, 1f);
+						MyGUI.Label(this.OffsetRect(this.guiRes.rects[34], x2, y2), this.op_btn, CommonStyle.buttonGrayStyle, 1f);
 					}
-					num3 += this.guiRes.rects[100].height;
+					y2 += this.guiRes.rects[100].height;
 				}
 				this.slide2.MaxLength = this.guiRes.rects[100].height * list2.Count;
 				GUI.EndGroup();

@@ -219,17 +219,17 @@ public class MonthCardGUI : IGUI
 			{
 				// Row art is laid out in window coordinates, so subtracting the rects[38] origin
 				// maps it into the scroll group; row i then moves down i row heights.
-				float num = (0f - guiRes.rects[38].x);
-				float num2 = (float)(-guiRes.rects[38].y) + i * guiRes.rects[40].height;
-				Graphics.DrawTextureWithPixBorder(new Rect(guiRes.rects[40].x + num, guiRes.rects[40].y + num2, guiRes.rects[40].width, guiRes.rects[40].height), guiRes.images[5], 10);
-				GUI.DrawTexture(new Rect(guiRes.rects[6].x + num, guiRes.rects[6].y + num2, guiRes.rects[6].width, guiRes.rects[6].height), monthCardActivity.monthCards[i].texture);
-				GUI.Label(new Rect(guiRes.rects[7].x + num, guiRes.rects[7].y + num2, guiRes.rects[7].width, guiRes.rects[7].height), string.Format("充值{0}钻石购买，连续{1}天， 每天可领取：", monthCardActivity.monthCards[i].zuanshi, monthCardActivity.monthCards[i].totalDays), CommonText.str20leftStyles[10]);
+				float offsetX = (0f - guiRes.rects[38].x);
+				float offsetY = (float)(-guiRes.rects[38].y) + i * guiRes.rects[40].height;
+				Graphics.DrawTextureWithPixBorder(new Rect(guiRes.rects[40].x + offsetX, guiRes.rects[40].y + offsetY, guiRes.rects[40].width, guiRes.rects[40].height), guiRes.images[5], 10);
+				GUI.DrawTexture(new Rect(guiRes.rects[6].x + offsetX, guiRes.rects[6].y + offsetY, guiRes.rects[6].width, guiRes.rects[6].height), monthCardActivity.monthCards[i].texture);
+				GUI.Label(new Rect(guiRes.rects[7].x + offsetX, guiRes.rects[7].y + offsetY, guiRes.rects[7].width, guiRes.rects[7].height), string.Format("充值{0}钻石购买，连续{1}天， 每天可领取：", monthCardActivity.monthCards[i].zuanshi, monthCardActivity.monthCards[i].totalDays), CommonText.str20leftStyles[10]);
 				if (monthCardActivity.monthCards[i].isBuy == 1)
 				{
-					GUI.Label(new Rect(guiRes.rects[34].x + num, guiRes.rects[34].y + num2, guiRes.rects[34].width, guiRes.rects[34].height), $"剩余领取天数：{monthCardActivity.monthCards[i].remainDays}天", CommonText.str20leftStyles[10]);
+					GUI.Label(new Rect(guiRes.rects[34].x + offsetX, guiRes.rects[34].y + offsetY, guiRes.rects[34].width, guiRes.rects[34].height), $"剩余领取天数：{monthCardActivity.monthCards[i].remainDays}天", CommonText.str20leftStyles[10]);
 					if (monthCardActivity.monthCards[i].isGet == 1)
 					{
-						if (MyGUI.Button(new Rect(guiRes.rects[36].x + num, guiRes.rects[36].y + num2, guiRes.rects[36].width, guiRes.rects[36].height), "领取", CommonStyle.buttonStyle35))
+						if (MyGUI.Button(new Rect(guiRes.rects[36].x + offsetX, guiRes.rects[36].y + offsetY, guiRes.rects[36].width, guiRes.rects[36].height), "领取", CommonStyle.buttonStyle35))
 						{
 							monthCardSelectIndex = i;
 							monthCardSelectID = monthCardActivity.monthCards[i].cardID;
@@ -238,7 +238,7 @@ public class MonthCardGUI : IGUI
 					}
 					else if (monthCardActivity.monthCards[i].isGet == 0)
 					{
-						MyGUI.Button(new Rect(guiRes.rects[36].x + num, guiRes.rects[36].y + num2, guiRes.rects[36].width, guiRes.rects[36].height), "已领取", CommonStyle.buttonGrayStyle);
+						MyGUI.Button(new Rect(guiRes.rects[36].x + offsetX, guiRes.rects[36].y + offsetY, guiRes.rects[36].width, guiRes.rects[36].height), "已领取", CommonStyle.buttonGrayStyle);
 					}
 				}
 				else if (monthCardActivity.monthCards[i].isBuy == 0)
@@ -247,29 +247,29 @@ public class MonthCardGUI : IGUI
 					// instead of buy.
 					if (!Control.monthCardManager.isHaveMonthCard)
 					{
-						if (MyGUI.Button(new Rect(guiRes.rects[36].x + num, guiRes.rects[36].y + num2, guiRes.rects[36].width, guiRes.rects[36].height), "立即购买", CommonStyle.buttonStyle24))
+						if (MyGUI.Button(new Rect(guiRes.rects[36].x + offsetX, guiRes.rects[36].y + offsetY, guiRes.rects[36].width, guiRes.rects[36].height), "立即购买", CommonStyle.buttonStyle24))
 						{
 							GUIEvent(3);
 						}
 					}
 					else
 					{
-						MyGUI.Button(new Rect(guiRes.rects[36].x + num, guiRes.rects[36].y + num2, guiRes.rects[36].width, guiRes.rects[36].height), "已有优惠", CommonStyle.buttonGrayStyle);
+						MyGUI.Button(new Rect(guiRes.rects[36].x + offsetX, guiRes.rects[36].y + offsetY, guiRes.rects[36].width, guiRes.rects[36].height), "已有优惠", CommonStyle.buttonGrayStyle);
 					}
 				}
-				GUI.BeginGroup(new Rect(guiRes.rects[4].x + num, guiRes.rects[4].y + num2, guiRes.rects[4].width, guiRes.rects[4].height));
+				GUI.BeginGroup(new Rect(guiRes.rects[4].x + offsetX, guiRes.rects[4].y + offsetY, guiRes.rects[4].width, guiRes.rects[4].height));
 				// rewards is indexed with no null check here, unlike in LoadIcon, so each card
 				// needs a non-null array.
 				for (int j = 0; j < monthCardActivity.monthCards[i].rewards.Length; j++)
 				{
 					// Reward slots sit side by side, spaced one rects[19] width apart inside the
 					// rects[4] group.
-					float num3 = (float)(-guiRes.rects[19].x) + j * guiRes.rects[19].width;
-					float num4 = (0f - guiRes.rects[19].y);
-					Rect rewardRect = new Rect(guiRes.rects[27].x + num3, guiRes.rects[27].y + num4, guiRes.rects[27].width, guiRes.rects[27].height);
+					float rewardOffsetX = (float)(-guiRes.rects[19].x) + j * guiRes.rects[19].width;
+					float rewardOffsetY = (0f - guiRes.rects[19].y);
+					Rect rewardRect = new Rect(guiRes.rects[27].x + rewardOffsetX, guiRes.rects[27].y + rewardOffsetY, guiRes.rects[27].width, guiRes.rects[27].height);
 					Graphics.DrawRewardInfo(rewardRect, monthCardActivity.monthCards[i].rewards[j]);
 					// IsClick keeps a drag on the slider from opening a reward's details.
-					if (GUI.Button(new Rect(guiRes.rects[27].x + num3, guiRes.rects[27].y + num4, guiRes.rects[27].width, guiRes.rects[27].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && monthCardSlider.IsClick)
+					if (GUI.Button(new Rect(guiRes.rects[27].x + rewardOffsetX, guiRes.rects[27].y + rewardOffsetY, guiRes.rects[27].width, guiRes.rects[27].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && monthCardSlider.IsClick)
 					{
 						curSelectReward = monthCardActivity.monthCards[i].rewards[j];
 						GUIEvent(6);
