@@ -184,7 +184,7 @@ public class MountManager
     //在人物升级，坐骑的物品数量发生变化，获得新坐骑，坐骑强化的时候调用
     public void ModifyAllPropCount()
     {
-        int num = 0;
+        int notifyNum = 0;
 
         // Before the first init reply, the count is zero and the badge is cleared.
         if (hadGetInfo)
@@ -194,18 +194,18 @@ public class MountManager
             {
                 foreach (Mount item in allMount)
                 {
-                    num += ModifyMountPropCount(item);
+                    notifyNum += ModifyMountPropCount(item);
                 }
             }
 
 
             //坐骑强化 1.表示有出售或者使用合成道具
-            int num1 = 0;
+            int strengthenNum = 0;
             // This check and the item check below together add at most one to the badge; line 209
-            // reduces num1 to 0 or 1.
+            // reduces strengthenNum to 0 or 1.
             if (iStrengthenMoney <= PlayerManager.player.iJinBi)
             {
-                num1++;
+                strengthenNum++;
             }
             if (strengthenNeed != null)
             {
@@ -214,17 +214,17 @@ public class MountManager
                 strengthenNeed.HadCount = Control.packageManager.GetPropsNumByID(strengthenNeed.iProp, (byte)EnumManager.PropType.Ignore);
                 if (strengthenNeed.HadCount > strengthenNeed.iNeedCount)
                 {
-                    num1++;
+                    strengthenNum++;
                 }
             }
-            // Example: with enough gold and enough items, num1 is 2 and becomes 1.
-            num1 = num1 > 0 ? 1 : 0;
+            // Example: with enough gold and enough items, strengthenNum is 2 and becomes 1.
+            strengthenNum = strengthenNum > 0 ? 1 : 0;
 
-            num += num1;
+            notifyNum += strengthenNum;
         }
 
         // The badge shows the evolvable forms plus at most one for strengthening.
-        Control.fightGUI.SetNotifyNum(BtnFunc.zuoqi, 0, num);
+        Control.fightGUI.SetNotifyNum(BtnFunc.zuoqi, 0, notifyNum);
     }
 
     //修改此坐骑，所有形态的物品数量
@@ -235,7 +235,7 @@ public class MountManager
             return 0;
         }
 
-        int num = 0;
+        int notifyNum = 0;
         foreach (MountVisualize item in mount.visualize)
         {
             if (item == null)
@@ -248,7 +248,7 @@ public class MountManager
                 item.foreverNeed.HadCount = Control.packageManager.GetPropsNumByID(item.foreverNeed.iProp, (byte)EnumManager.PropType.Ignore);
                 if (item.foreverNeed.HadCount >= item.foreverNeed.iNeedCount)
                 {
-                    num++;
+                    notifyNum++;
                 }
             }
             if (item.limitTimeNeed != null)
@@ -256,11 +256,11 @@ public class MountManager
                 item.limitTimeNeed.HadCount = Control.packageManager.GetPropsNumByID(item.limitTimeNeed.iProp, (byte)EnumManager.PropType.Ignore);
                 if (item.limitTimeNeed.HadCount >= item.limitTimeNeed.iNeedCount)
                 {
-                    num++;
+                    notifyNum++;
                 }
             }
         }
-        return num;
+        return notifyNum;
     }
 
     //加载坐骑及坐骑形态的icon

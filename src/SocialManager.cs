@@ -390,20 +390,20 @@ public static class SocialManager
 			short blackCount = msg.GetShort();
 			for (short i = 0; i < blackCount; i += 1)
 			{
-				SocialBody item2 = new SocialBody
+				SocialBody blackBody = new SocialBody
 				{
 					id = msg.GetInt()
 				};
-				SocialManager.blacks.Add(item2);
+				SocialManager.blacks.Add(blackBody);
 			}
 			short enemyCount = msg.GetShort();
 			for (short i = 0; i < enemyCount; i += 1)
 			{
-				SocialBody item3 = new SocialBody
+				SocialBody enemyBody = new SocialBody
 				{
 					id = msg.GetInt()
 				};
-				SocialManager.enemies.Add(item3);
+				SocialManager.enemies.Add(enemyBody);
 			}
 			SocialManager.flower_prop_id = msg.GetInt();
 			// Limits arrive as single bytes in the order Friend, Black, Enemy, Contact, Teammate.
@@ -650,14 +650,14 @@ public static class SocialManager
 	{
 		int role_id = msg.GetInt();
 		string playerName = msg.GetString();
-		bool flag = msg.GetByte() == 1;
+		bool isOnline = msg.GetByte() == 1;
 		SocialBody friend = SocialManager.friends.Find((SocialBody item) => item.id == role_id);
 		if (friend != null)
 		{
-			friend.online = flag;
+			friend.online = isOnline;
 			SocialManager.friends.Sort(new Comparison<SocialBody>(SocialManager.Comparison));
 		}
-		ChatSystemManager.HandleLoaclMessage(ChatMessage.PlayerString(role_id, playerName, 0, -1) + (flag ? "上线了" : "下线了"), ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
+		ChatSystemManager.HandleLoaclMessage(ChatMessage.PlayerString(role_id, playerName, 0, -1) + (isOnline ? "上线了" : "下线了"), ChatMessageChannel.EMSGTYPE_SYSTEM, 0);
 	}
 	/// <summary>
 	/// Requests one page of a list. The reply merges bodies by id: a known id replaces the stored
@@ -750,24 +750,24 @@ public static class SocialManager
 	/// </summary>
 	public static int Comparison(SocialBody body1, SocialBody body2)
 	{
-		int num = body2.order.CompareTo(body1.order);
-		if (num == 0)
+		int result = body2.order.CompareTo(body1.order);
+		if (result == 0)
 		{
-			num = body2.online.CompareTo(body1.online);
+			result = body2.online.CompareTo(body1.online);
 		}
-		if (num == 0)
+		if (result == 0)
 		{
-			num = body2.friendliness.CompareTo(body1.friendliness);
+			result = body2.friendliness.CompareTo(body1.friendliness);
 		}
-		if (num == 0)
+		if (result == 0)
 		{
-			num = body2.vip_level.CompareTo(body1.vip_level);
+			result = body2.vip_level.CompareTo(body1.vip_level);
 		}
-		if (num == 0)
+		if (result == 0)
 		{
-			num = body2.force.CompareTo(body1.force);
+			result = body2.force.CompareTo(body1.force);
 		}
-		return num;
+		return result;
 	}
 	/// <summary>
 	/// Reply carries six total counts, then six online counts, one byte each, in list order Friend
@@ -815,8 +815,8 @@ public static class SocialManager
 	public static void HandleAdded(Message msg)
 	{
 		int role_id = msg.GetInt();
-		string text = msg.GetString();
-		string notice = string.Format("您被{0}添加为好友", ChatMessage.PlayerString(role_id, text, 0, -1));
+		string playerName = msg.GetString();
+		string notice = string.Format("您被{0}添加为好友", ChatMessage.PlayerString(role_id, playerName, 0, -1));
 		SocialBody socialBody = SocialManager.friends.Find((SocialBody item) => item.id == role_id);
 		if (socialBody != null)
 		{
@@ -954,8 +954,8 @@ public static class SocialManager
 		}
 		// Each reward is a (type byte, amount int) pair. The claimed flag is set inside the loop,
 		// so a reply with zero rewards leaves it unchanged.
-		short num = msg.GetShort();
-		for (short i = 0; i < num; i += 1)
+		short rewardCount = msg.GetShort();
+		for (short i = 0; i < rewardCount; i += 1)
 		{
 			byte type = msg.GetByte();
 			int count = msg.GetInt();
