@@ -198,12 +198,12 @@ public class AthleticsGUI : IGUI
 
         if (gdata != null && gdata.isShow && gdata.isFocus)
         {
-            Vector2 vector = Control.inputManager.ScaledScreenMousePosition;
+            Vector2 mousePos = Control.inputManager.ScaledScreenMousePosition;
             if (Control.inputManager.GetMouseButtonDown(0) && isShowDuanWei)
             {
                 Rect rect = new Rect(guiRes.rects[93].x + gdata.x, guiRes.rects[93].y + gdata.y,
                                      guiRes.rects[93].width, guiRes.rects[93].height);
-                if (!rect.Contains(vector))
+                if (!rect.Contains(mousePos))
                 {
                     isShowDuanWei = false;
                 }
@@ -1038,12 +1038,12 @@ public class AthleticsGUI : IGUI
         myInfo.openTime = msg.GetString();
         Debuger.Log("开放时间: " + myInfo.openTime);
 
-        int num = msg.GetShort();
-        Debuger.Log("段位信息长度: " + num);
-        if (num > 0)
+        int duanweiNum = msg.GetShort();
+        Debuger.Log("段位信息长度: " + duanweiNum);
+        if (duanweiNum > 0)
         {
             Dictionary<int, DuanWei> duanweiInfos = new Dictionary<int, DuanWei>();
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < duanweiNum; i++)
             {
                 DuanWei duanwei = new DuanWei();
                 duanwei.duanwei_dengJi = msg.GetByte();

@@ -115,30 +115,30 @@ public class GuildResponseGUI : IGUI
 		{
 			GUI.BeginGroup(this.guiRes.rects[10]);
 			float x = -this.guiRes.rects[10].x;
-			float num = this.slide.CurrSlidePos - this.guiRes.rects[10].y;
+			float y = this.slide.CurrSlidePos - this.guiRes.rects[10].y;
 			for (int i = 0; i < GuildManager.GuildCreateEvents.Count; i++)
 			{
-				Graphics.DrawTextureWithPixBorder(this.OffsetRect(this.guiRes.rects[8], x, num), this.guiRes.images[8], 10);
-				GUI.Label(this.OffsetRect(this.guiRes.rects[14], x, num), GuildManager.GuildCreateEvents[i].name, CommonText.str20middleStyles[0]);
-				GUI.Label(this.OffsetRect(this.guiRes.rects[3], x, num), GuildManager.GuildCreateEvents[i].creator_name, CommonText.str20middleStyles[0]);
-				GUI.Label(this.OffsetRect(this.guiRes.rects[4], x, num), string.Format("{0}/{1}", GuildManager.GuildCreateEvents[i].current_responders_num, GuildManager.GuildCreateEvents[i].need_responders_num), CommonText.str20middleStyles[0]);
+				Graphics.DrawTextureWithPixBorder(this.OffsetRect(this.guiRes.rects[8], x, y), this.guiRes.images[8], 10);
+				GUI.Label(this.OffsetRect(this.guiRes.rects[14], x, y), GuildManager.GuildCreateEvents[i].name, CommonText.str20middleStyles[0]);
+				GUI.Label(this.OffsetRect(this.guiRes.rects[3], x, y), GuildManager.GuildCreateEvents[i].creator_name, CommonText.str20middleStyles[0]);
+				GUI.Label(this.OffsetRect(this.guiRes.rects[4], x, y), string.Format("{0}/{1}", GuildManager.GuildCreateEvents[i].current_responders_num, GuildManager.GuildCreateEvents[i].need_responders_num), CommonText.str20middleStyles[0]);
 				// Time left equals the deadline minus the seconds elapsed since the data arrived
 				// (get_data_time, measured on Time.time). For example, a deadline of 3600 fetched
 				// at 100s and shown at 160s displays 3540. It can go negative once the deadline
 				// passes.
-				GUI.Label(this.OffsetRect(this.guiRes.rects[5], x, num), Utils.TimeFormateToSMHDSimple(GuildManager.GuildCreateEvents[i].create_deadline - ((int)Time.time - GuildManager.GuildCreateEvents[i].get_data_time)), CommonText.str20middleStyles[0]);
+				GUI.Label(this.OffsetRect(this.guiRes.rects[5], x, y), Utils.TimeFormateToSMHDSimple(GuildManager.GuildCreateEvents[i].create_deadline - ((int)Time.time - GuildManager.GuildCreateEvents[i].get_data_time)), CommonText.str20middleStyles[0]);
 				// Backing a founding is allowed only with no guild and no founding already backed.
 				// The confirm text warns the choice is final.
 				if (GuildManager.ResponsedGuild == null && GuildManager.PlayerGuild == null)
 				{
-					if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[56], x, num), "响应", CommonStyle.buttonStyle))
+					if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[56], x, y), "响应", CommonStyle.buttonStyle))
 					{
 						Control.guiManager.OpenGUI(new QuestionGUI("确定响应该公会?\n(一旦响应将无法再响应其他公会)", new GuildResponseGUI.AskResponseEvent(GuildManager.GuildCreateEvents[i].id), false, -1f, true));
 					}
 				}
 				else if (GuildManager.ResponsedGuild != null && GuildManager.ResponsedGuild.id == GuildManager.GuildCreateEvents[i].id)
 				{
-					if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[56], x, num), "号召", CommonStyle.buttonStyle))
+					if (MyGUI.Button(this.OffsetRect(this.guiRes.rects[56], x, y), "号召", CommonStyle.buttonStyle))
 					{
 						ChatMainGUI.Instance.InputContent = string.Format("{0}正在申请创建公会{1},还未加入公会的玩家快来响应吧!{2}", (GuildManager.ResponsedGuild.creator_id == PlayerManager.player.id) ? "本人" : ChatSystemGUI.RegistPlayerInfo(GuildManager.ResponsedGuild.creator_id, GuildManager.ResponsedGuild.creator_name), ChatSystemGUI.RegistGuildInfo(GuildManager.ResponsedGuild.id, GuildManager.ResponsedGuild.name), ChatSystemGUI.RegistGuildRespInfo(GuildManager.ResponsedGuild.id));
 						ChatMainGUI.Instance.SetChannel(ChatMessageChannel.EMSGTYPE_CAMP);
@@ -147,9 +147,9 @@ public class GuildResponseGUI : IGUI
 				}
 				else
 				{
-					MyGUI.Label(this.OffsetRect(this.guiRes.rects[56], x, num), "响应", CommonStyle.buttonGrayStyle, 1f);
+					MyGUI.Label(this.OffsetRect(this.guiRes.rects[56], x, y), "响应", CommonStyle.buttonGrayStyle, 1f);
 				}
-				num += this.guiRes.rects[9].height;
+				y += this.guiRes.rects[9].height;
 			}
 			GUI.EndGroup();
 			// The range is set after EndGroup and uses rects[9].height, which must match the row

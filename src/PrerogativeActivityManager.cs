@@ -332,16 +332,16 @@ public class PrerogativeActivityManager
 						awards.juntuanRewards = new Reward[juntuanCount];
 						for (int k = 0; k < juntuanCount; k++)
 						{
-							Reward reward2 = new Reward();
-							reward2.iType = reMsg.GetByte();
-							reward2.id = reMsg.GetInt();
-							reward2.iNum = reMsg.GetInt();
-							reward2.strName = reMsg.GetString();
-							reward2.strIcon = reMsg.GetString();
-							reward2.iQuality = reMsg.GetByte();
-							reward2.iPlayerLevel = reMsg.GetShort();
-							reward2.strDes = reMsg.GetString();
-							awards.juntuanRewards[k] = reward2;
+							Reward juntuanReward = new Reward();
+							juntuanReward.iType = reMsg.GetByte();
+							juntuanReward.id = reMsg.GetInt();
+							juntuanReward.iNum = reMsg.GetInt();
+							juntuanReward.strName = reMsg.GetString();
+							juntuanReward.strIcon = reMsg.GetString();
+							juntuanReward.iQuality = reMsg.GetByte();
+							juntuanReward.iPlayerLevel = reMsg.GetShort();
+							juntuanReward.strDes = reMsg.GetString();
+							awards.juntuanRewards[k] = juntuanReward;
 						}
 					}
 					this.wulinPartyRecharge.awards[i] = awards;
@@ -384,40 +384,40 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		string text = null;
+		string tipText = null;
 		int result = reMsg.GetShort();
 		Debuger.Log("获取领取月卡奖励回复 result = " + result);
 		switch (result)
 		{
 		case -10:
-			text = "已领取";
+			tipText = "已领取";
 			break;
 		case -9:
-			text = "活动已过期";
+			tipText = "活动已过期";
 			break;
 		case -8:
-			text = "失收集物品未完成";
+			tipText = "失收集物品未完成";
 			break;
 		case -7:
-			text = "杀怪任务未完成";
+			tipText = "杀怪任务未完成";
 			break;
 		case -6:
-			text = "酒会间充值不足";
+			tipText = "酒会间充值不足";
 			break;
 		case -5:
-			text = "本服次数已用完";
+			tipText = "本服次数已用完";
 			break;
 		case -4:
-			text = "当日次数已用完";
+			tipText = "当日次数已用完";
 			break;
 		case -3:
-			text = "背包空间不足";
+			tipText = "背包空间不足";
 			break;
 		case -2:
-			text = "服务器错误!(错误码：-2)";
+			tipText = "服务器错误!(错误码：-2)";
 			break;
 		case -1:
-			text = "失败!(错误码：-1)";
+			tipText = "失败!(错误码：-1)";
 			break;
 		case 0:
 		{
@@ -430,15 +430,15 @@ public class PrerogativeActivityManager
 			short shuzhiCount = reMsg.GetShort();
 			if (shuzhiCount > 0)
 			{
-				WuLinPartyRecharge.ShuZhiAward[] array = new WuLinPartyRecharge.ShuZhiAward[shuzhiCount];
+				WuLinPartyRecharge.ShuZhiAward[] shuzhiAwards = new WuLinPartyRecharge.ShuZhiAward[shuzhiCount];
 				for (int i = 0; i < shuzhiCount; i++)
 				{
-					array[i] = new WuLinPartyRecharge.ShuZhiAward();
-					array[i].shuzhiType = reMsg.GetByte();
-					array[i].shuzhiCount = reMsg.GetInt();
+					shuzhiAwards[i] = new WuLinPartyRecharge.ShuZhiAward();
+					shuzhiAwards[i].shuzhiType = reMsg.GetByte();
+					shuzhiAwards[i].shuzhiCount = reMsg.GetInt();
 					// Each numeric award is applied to the player at once, before any screen is
 					// updated.
-					PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)array[i].shuzhiType, array[i].shuzhiCount, 1);
+					PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)shuzhiAwards[i].shuzhiType, shuzhiAwards[i].shuzhiCount, 1);
 				}
 			}
 			// typeReturn 0 updates the copy held by the celebrate window (1203), not
@@ -531,9 +531,9 @@ public class PrerogativeActivityManager
 			break;
 		}
 		}
-		if (text != null)
+		if (tipText != null)
 		{
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, text, CommonText.textColors[7], false));
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, tipText, CommonText.textColors[7], false));
 		}
 	}
 
@@ -555,31 +555,31 @@ public class PrerogativeActivityManager
 		{
 			return;
 		}
-		string text = null;
+		string tipText = null;
 		int result = reMsg.GetShort();
 		Debuger.Log("获取开始酒会回复 result = " + result);
 		switch (result)
 		{
 		case -7:
-			text = "次数不足！";
+			tipText = "次数不足！";
 			break;
 		case -6:
-			text = "当前酒会还未结束！";
+			tipText = "当前酒会还未结束！";
 			break;
 		case -5:
-			text = "权限不足";
+			tipText = "权限不足";
 			break;
 		case -4:
-			text = "道具不足";
+			tipText = "道具不足";
 			break;
 		case -3:
-			text = "活动已过期";
+			tipText = "活动已过期";
 			break;
 		case -2:
-			text = "服务器错误!(错误码：-2)";
+			tipText = "服务器错误!(错误码：-2)";
 			break;
 		case -1:
-			text = "失败!(错误码：-1)";
+			tipText = "失败!(错误码：-1)";
 			break;
 		case 0:
 		{
@@ -606,9 +606,9 @@ public class PrerogativeActivityManager
 			break;
 		}
 		}
-		if (text != null)
+		if (tipText != null)
 		{
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, text, CommonText.textColors[7], false));
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, tipText, CommonText.textColors[7], false));
 		}
 	}
 

@@ -427,12 +427,12 @@ public class VIPManager
 
             if (pFile.CheckFile())
             {
-                int num = pFile.GetShort();
-                // Arrays are indexed by the level byte read from each record, so they hold num + 1
-                // slots. A level above num goes out of range.
-                aVipDes = new string[num + 1];
-                aVipCost = new int[num + 1];
-                for (int i = 0; i < num; i++)
+                int recordNum = pFile.GetShort();
+                // Arrays are indexed by the level byte read from each record, so they hold recordNum + 1
+                // slots. A level above recordNum goes out of range.
+                aVipDes = new string[recordNum + 1];
+                aVipCost = new int[recordNum + 1];
+                for (int i = 0; i < recordNum; i++)
                 {
                     short col = pFile.GetByte();
                     int cost = pFile.GetInt();
