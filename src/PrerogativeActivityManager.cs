@@ -659,7 +659,7 @@ public class PrerogativeActivityManager
 		case 0:
 		{
 			byte seatPosition = reMsg.GetByte();
-			int roleID2 = reMsg.GetInt();
+			int seatRoleID = reMsg.GetInt();
 			string roleName = reMsg.GetString();
 			PayActivityMainGUI payActivityMainGUI = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 			if (payActivityMainGUI != null)
@@ -673,7 +673,7 @@ public class PrerogativeActivityManager
 					{
 						if (wulinPartyGUI.wulinParty.partySeats[i].seatPosition == seatPosition)
 						{
-							wulinPartyGUI.wulinParty.partySeats[i].roleID = roleID2;
+							wulinPartyGUI.wulinParty.partySeats[i].roleID = seatRoleID;
 							wulinPartyGUI.wulinParty.partySeats[i].roleName = roleName;
 							break;
 						}
@@ -884,21 +884,21 @@ public class PrerogativeActivityManager
 						collection.collectNeeds = new Reward[needCount];
 						for (int k = 0; k < needCount; k++)
 						{
-							Reward reward2 = new Reward();
-							reward2.iType = reMsg.GetByte();
-							reward2.id = reMsg.GetInt();
-							reward2.iNum = reMsg.GetInt();
-							reward2.strName = reMsg.GetString();
-							reward2.strIcon = reMsg.GetString();
-							reward2.iQuality = reMsg.GetByte();
-							reward2.iPlayerLevel = reMsg.GetShort();
-							reward2.strDes = reMsg.GetString();
-							if (reward2.strName.Length >= 3)
+							Reward needReward = new Reward();
+							needReward.iType = reMsg.GetByte();
+							needReward.id = reMsg.GetInt();
+							needReward.iNum = reMsg.GetInt();
+							needReward.strName = reMsg.GetString();
+							needReward.strIcon = reMsg.GetString();
+							needReward.iQuality = reMsg.GetByte();
+							needReward.iPlayerLevel = reMsg.GetShort();
+							needReward.strDes = reMsg.GetString();
+							if (needReward.strName.Length >= 3)
 							{
-								reward2.strName = reward2.strName.Substring(0, 2);
-								reward2.strName += "...";
+								needReward.strName = needReward.strName.Substring(0, 2);
+								needReward.strName += "...";
 							}
-							collection.collectNeeds[k] = reward2;
+							collection.collectNeeds[k] = needReward;
 						}
 					}
 					this.collectionActivi.collections[i] = collection;

@@ -512,10 +512,10 @@ public static class SocialManager
 					}
 					// A role cannot be both friend and blacklisted, so blacklisting removes them
 					// from friends. The online count is adjusted using the flag from the new body.
-					SocialBody socialBody2 = SocialManager.friends.Find((SocialBody item) => item.id == socialBody.id);
-					if (socialBody2 != null)
+					SocialBody oldFriend = SocialManager.friends.Find((SocialBody item) => item.id == socialBody.id);
+					if (oldFriend != null)
 					{
-						SocialManager.friends.Remove(socialBody2);
+						SocialManager.friends.Remove(oldFriend);
 						SocialManager.current_socialbody_count[SocialType.Friend]--;
 						if (socialBody.online)
 						{
@@ -535,30 +535,30 @@ public static class SocialManager
 				}
 				// Befriending removes the role from the blacklist, the enemy list and pending
 				// applications, keeping each role in at most one of these lists.
-				SocialBody socialBody5 = SocialManager.blacks.Find((SocialBody item) => item.id == socialBody.id);
-				if (socialBody5 != null)
+				SocialBody oldBlack = SocialManager.blacks.Find((SocialBody item) => item.id == socialBody.id);
+				if (oldBlack != null)
 				{
-					SocialManager.blacks.Remove(socialBody5);
+					SocialManager.blacks.Remove(oldBlack);
 					SocialManager.current_socialbody_count[SocialType.Black]--;
 					if (socialBody.online)
 					{
 						SocialManager.online_socialbody_count[SocialType.Black]--;
 					}
 				}
-				SocialBody socialBody6 = SocialManager.enemies.Find((SocialBody item) => item.id == socialBody.id);
-				if (socialBody6 != null)
+				SocialBody oldEnemy = SocialManager.enemies.Find((SocialBody item) => item.id == socialBody.id);
+				if (oldEnemy != null)
 				{
-					SocialManager.enemies.Remove(socialBody6);
+					SocialManager.enemies.Remove(oldEnemy);
 					SocialManager.current_socialbody_count[SocialType.Enemy]--;
 					if (socialBody.online)
 					{
 						SocialManager.online_socialbody_count[SocialType.Enemy]--;
 					}
 				}
-				SocialBody socialBody7 = SocialManager.applies.Find((SocialBody item) => item.id == socialBody.id);
-				if (socialBody7 != null)
+				SocialBody oldApply = SocialManager.applies.Find((SocialBody item) => item.id == socialBody.id);
+				if (oldApply != null)
 				{
-					SocialManager.applies.Remove(socialBody7);
+					SocialManager.applies.Remove(oldApply);
 					SocialManager.current_socialbody_count[SocialType.Apply]--;
 					if (socialBody.online)
 					{
@@ -1129,13 +1129,13 @@ public static class SocialManager
 				socialBody.online = true;
 				// Nearby bodies copy the list kind of a known role. Force is otherwise computed
 				// from the unit itself.
-				SocialBody socialBody2 = SocialManager.GetSocialBody(socialBody.id);
-				if (socialBody2 != null)
+				SocialBody knownBody = SocialManager.GetSocialBody(socialBody.id);
+				if (knownBody != null)
 				{
-					socialBody.social_type = socialBody2.social_type;
+					socialBody.social_type = knownBody.social_type;
 					if (socialBody.force > 0)
 					{
-						socialBody.force = socialBody2.force;
+						socialBody.force = knownBody.force;
 					}
 					else
 					{
