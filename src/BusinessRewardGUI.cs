@@ -386,11 +386,11 @@ public class BusinessRewardGUI : IGUI {
     void DrawTaskItemBtn(int i, int loopCount) {
         Task task;
         if (Control.taskManager.tasks.TryGetValue(i, out task)) {
-            string str = string.Empty;
+            string taskTitle = string.Empty;
             if (task.type == Task.TYPE_BUSINESS) {
-                str = "【商】" + task.name;
+                taskTitle = "【商】" + task.name;
             } else if (task.type == Task.TYPE_CAMP) {
-                str = "【阵】" + task.name;
+                taskTitle = "【阵】" + task.name;
             }
             if (taskIndicator != i) {
                 DrawStateIcon(new Rect(rect_4.x, rect_4.y + loopCount * item_height, rect_4.width, rect_4.height), task.state);
@@ -401,7 +401,7 @@ public class BusinessRewardGUI : IGUI {
                     tempCount = i;
                     GUIEvent((int)GUIEventType.BUTTON2);
                 }
-                GUI.Label(new Rect(rect_6.x, rect_6.y + loopCount * item_height, rect_6.width, rect_6.height), str, CommonText.str22leftStyles[10]);
+                GUI.Label(new Rect(rect_6.x, rect_6.y + loopCount * item_height, rect_6.width, rect_6.height), taskTitle, CommonText.str22leftStyles[10]);
             } else {
                 DrawStateIcon(new Rect(rect_4.x, rect_4.y + loopCount * item_height, rect_4.width, rect_4.height), task.state);
                 // The selected row uses the swapped style so it shows the pressed background.
@@ -409,7 +409,7 @@ public class BusinessRewardGUI : IGUI {
                     tempCount = i;
                     GUIEvent((int)GUIEventType.BUTTON3);
                 }
-                GUI.Label(new Rect(rect_6.x, rect_6.y + loopCount * item_height, rect_6.width, rect_6.height), str, CommonText.str22leftStyles[10]);
+                GUI.Label(new Rect(rect_6.x, rect_6.y + loopCount * item_height, rect_6.width, rect_6.height), taskTitle, CommonText.str22leftStyles[10]);
             }
         }
     }

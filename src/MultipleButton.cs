@@ -125,7 +125,7 @@ public class MultipleButton
 		int touchCount = Control.inputManager.GetTouchCount();
 		if (touchCount > 0)
 		{
-			bool flag = true;
+			bool isReleased = true;
 			for (int i = 0; i < touchCount; i++)
 			{
 				Touch touch = Control.inputManager.GetTouch(i);
@@ -139,7 +139,7 @@ public class MultipleButton
 					{
 						if (phase == TouchPhase.Ended)
 						{
-							// An ending touch over the button re-enables it, and leaves flag true,
+							// An ending touch over the button re-enables it, and leaves isReleased true,
 							// so the release branch below runs.
 							this.isEnable = true;
 						}
@@ -158,7 +158,7 @@ public class MultipleButton
 									result = true;
 								}
 							}
-							flag = false;
+							isReleased = false;
 						}
 					}
 					else
@@ -169,13 +169,13 @@ public class MultipleButton
 							result = true;
 							this.hadRecordTouchTime = false;
 						}
-						flag = false;
+						isReleased = false;
 					}
 				}
 			}
 			// Release happens when no touch is beginning or holding inside the rect. Choice
 			// buttons flip state here, once for each press.
-			if (flag && this.isClick)
+			if (isReleased && this.isClick)
 			{
 				this.isClick = false;
 				if (this.type == MultipleButton.TYPE_CHOICE)

@@ -442,11 +442,11 @@ public class RewardMainGUI : IGUI
             Control.inputManager.GetMouseButtonDown(0)
             )
         {
-            Vector2 temp = Control.inputManager.ScaledScreenMousePosition;
+            Vector2 mousePos = Control.inputManager.ScaledScreenMousePosition;
             // rectCloseWindow covers the whole window, so any click outside it acts as a close. An
             // open invite description is dismissed first, and that click is consumed without
             // closing.
-            if (rectCloseWindow.Contains(temp) == false)
+            if (rectCloseWindow.Contains(mousePos) == false)
             {
                 if (rewardInviteGUI != null && rewardInviteGUI.isShowDes == true)
                 {
