@@ -855,16 +855,16 @@ public class AthleticsGUI : IGUI
             case "转移队长":
                 {
                     TransTeamLeaderQuestion function = new TransTeamLeaderQuestion(member.id);
-                    string str = string.Format("确定将竞技队伍队长移交{0}吗？",
+                    string questionText = string.Format("确定将竞技队伍队长移交{0}吗？",
                              member.name);
-                    Control.guiManager.OpenGUI(new QuestionGUI(str, function));
+                    Control.guiManager.OpenGUI(new QuestionGUI(questionText, function));
                 }
                 break;
             case "踢出战队":
                 {
                     MoveOutTeamQuestion function = new MoveOutTeamQuestion(member.id);
-                    string str = string.Format("确定将{0}移出竞技队伍吗？", member.name);
-                    Control.guiManager.OpenGUI(new QuestionGUI(str, function));
+                    string questionText = string.Format("确定将{0}移出竞技队伍吗？", member.name);
+                    Control.guiManager.OpenGUI(new QuestionGUI(questionText, function));
                 }
                 break;
             case "复制名称":
@@ -1177,11 +1177,11 @@ public class AthleticsGUI : IGUI
         }
 
         number = Mathf.Abs(number);
-        string str = number.ToString();
+        string digits = number.ToString();
         float width = rect.width;
         float height = rect.height;
         float curX = rect.x;
-        foreach (var item in str)
+        foreach (var item in digits)
         {
             GUI.DrawTexture(new Rect(curX, rect.y, width, height), texs[int.Parse(item.ToString())]);
             curX += width;

@@ -89,8 +89,8 @@ public class HonorManager
                 honor.desc = msg.GetString();
 
                 honor.attris = new List<Attri>();
-                short akv = msg.GetShort();
-                for (short k = 0; k < akv; k++)
+                short attri_num = msg.GetShort();
+                for (short k = 0; k < attri_num; k++)
                 {
                     Attri attri = new Attri();
                     attri.type = msg.GetByte();
@@ -99,8 +99,8 @@ public class HonorManager
                 }
 
                 honor.effects = new List<string>();
-                short vw = msg.GetShort();
-                for (short k = 0; k < vw; k++)
+                short effect_num = msg.GetShort();
+                for (short k = 0; k < effect_num; k++)
                 {
                     honor.effects.Add(msg.GetString());
                 }
@@ -207,7 +207,7 @@ public class HonorManager
             honor_id = msg.GetInt();
             op = msg.GetByte();
             
-            int left = msg.GetInt();
+            int left_time = msg.GetInt();
 
             if (op == 0)
             {
@@ -385,14 +385,14 @@ public class HonorManager
             // left_time counts from this moment.
             int honor_id = msg.GetInt();
             string icon_file = msg.GetString();
-            int left = msg.GetInt();
+            int left_time = msg.GetInt();
             Honor honor = honors.Find(item => item.id == honor_id);
             if (honor == null)
             {
                 Debuger.LogWarning("未找到称号ID:" + honor_id);
                 return;
             }
-            honor.left_time = left;
+            honor.left_time = left_time;
             honor.locked = false;
             honor.start_time = (int)UnityEngine.Time.time;
             Control.guiManager.OpenGUI(new TipsInfoGUI(3f, "恭喜您获得称号:" + honor.name, UnityEngine.Color.green, false));
