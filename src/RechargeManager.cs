@@ -46,8 +46,8 @@ public class RechargeManager
 		}
 		else
 		{
-			short a = msg.GetShort();
-			if(a == 0)
+			short result = msg.GetShort();
+			if(result == 0)
 			{
 				Reset();
 
@@ -78,11 +78,11 @@ public class RechargeManager
 
 				Control.guiManager.OpenGUI(new RechargeGUI());
 			}
-			else if(a == -1)
+			else if(result == -1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2, "获取充值列表请求失败！（错误码：-1）", Color.red));
             }
-			else if(a == -2)
+			else if(result == -2)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2, "获取充值列表服务器错误！（错误码：-2）", Color.red));
             }
@@ -117,8 +117,8 @@ public class RechargeManager
 		{
 			// The order reply is read in this order: item id, amount, order id, then ext. The
 			// order id and ext are passed on to the payment call.
-			int a = msg.GetShort();
-			if(a == 0)
+			int result = msg.GetShort();
+			if(result == 0)
 			{
 				int itemid = msg.GetInt();
 				float amount = msg.GetFloat();
@@ -160,15 +160,15 @@ public class RechargeManager
                     }
                 }
 			}
-			else if(a == -1)
+			else if(result == -1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2, "请求充值订单请求失败！(错误码：-1)", Color.red));
             }
-			else if(a == -2)
+			else if(result == -2)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2, "请求充值订单服务器错误！(错误码：-2)", Color.red));
             }
-			else if(a == -3)
+			else if(result == -3)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2, "没有此充值项！(错误码：-3)", Color.red));
             }
@@ -190,8 +190,8 @@ public class RechargeManager
 		}
 		else
 		{
-			short a = msg.GetShort();
-			if(a == 0)
+			short result = msg.GetShort();
+			if(result == 0)
 			{
 				byte isrecharge = msg.GetByte();
 				int diamond = msg.GetInt();
@@ -234,15 +234,15 @@ public class RechargeManager
                 // bonus counts match the new state.
                 Control.rechargeAwardsManager.Notify(true, null);
 			}
-			else if(a == -1)
+			else if(result == -1)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2, "钻石同步失败！（错误码：-1）", Color.red));
             }
-			else if(a == -2)
+			else if(result == -2)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2, "钻石同步服务器错误！（错误码：-2）", Color.red));
             }
-			else if(a == -3)
+			else if(result == -3)
 			{
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2, "钻石同步，没有此充值项！（错误码：-3）", Color.red));
             }

@@ -82,12 +82,12 @@ public class VIPManager
                                 VIPPermission vp = new VIPPermission();
                                 vp.iEnum = (EnumPermission)reMsg.GetShort();
                                 int n = reMsg.GetByte();
-                                bool isa = false;
+                                bool isAllow = false;
                                 if (n == 1)
                                 {
-                                    isa = true;
+                                    isAllow = true;
                                 }
-                                vp.isAllow = isa;
+                                vp.isAllow = isAllow;
 
                                 vp.iTotalCount = reMsg.GetShort();
                                 vp.iLeftCount = reMsg.GetShort();
@@ -506,7 +506,7 @@ public class VIPManager
                     }
                     else
                     {
-                        string str;
+                        string tipText;
                         string tips = "方可使用该功能！";
                         if (lVipPermission[i].iPlayerLevel > 0)
                         {
@@ -519,12 +519,12 @@ public class VIPManager
                             }
                             if (lVipPermission[i].iVipLevel > 0)
                             {
-                                str = string.Format("角色等级达到{0}级，或者VIP等级达到{1}级，{2}",
+                                tipText = string.Format("角色等级达到{0}级，或者VIP等级达到{1}级，{2}",
                                     lVipPermission[i].iPlayerLevel, lVipPermission[i].iVipLevel, tips);
                             }
                             else
                             {
-                                str = string.Format("角色等级达到{0}级，{1}",
+                                tipText = string.Format("角色等级达到{0}级，{1}",
                                     lVipPermission[i].iPlayerLevel, tips);
                             }
                         }
@@ -532,15 +532,15 @@ public class VIPManager
                         {
                             if (lVipPermission[i].iVipLevel > 0)
                             {
-                                str = string.Format("VIP等级达到{0}级，{1}",
+                                tipText = string.Format("VIP等级达到{0}级，{1}",
                                     lVipPermission[i].iVipLevel, tips);
                             }
                             else
                             {
-                                str = "读取VIP特权数据出错，填表有误！";
+                                tipText = "读取VIP特权数据出错，填表有误！";
                             }
                         }
-                        Control.guiManager.OpenGUI(new TipsInfoGUI(2.0f, str, CommonText.textColors[9], false));
+                        Control.guiManager.OpenGUI(new TipsInfoGUI(2.0f, tipText, CommonText.textColors[9], false));
                     }
                     return false;
                 }
