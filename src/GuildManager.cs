@@ -1086,9 +1086,9 @@ public static class GuildManager
 
             // Marks the guild as applied-to in every camp's ranking list, so the apply button
             // changes state.
-            foreach (List<GuildInfo> temp in guilds_ranks.Values)
+            foreach (List<GuildInfo> ranks in guilds_ranks.Values)
             {
-                GuildInfo guild = temp.Find(item => item.id == guild_id);
+                GuildInfo guild = ranks.Find(item => item.id == guild_id);
                 if (guild != null)
                 {
                     guild.is_appled = true;
@@ -2065,19 +2065,19 @@ public static class GuildManager
                 short effect_num = msg.GetShort();
                 for (int j = 0; j < effect_num; j++)
                 {
-                    Attri temp = new Attri();
-                    temp.type = msg.GetByte();
-                    temp.value = msg.GetInt();
-                    switch ((ComponentEngine.EnumAttrType)temp.type)
+                    Attri attri = new Attri();
+                    attri.type = msg.GetByte();
+                    attri.value = msg.GetInt();
+                    switch ((ComponentEngine.EnumAttrType)attri.type)
                     {
                         case ComponentEngine.EnumAttrType.iMaxHp:
-                            facility.max_hp = temp.value;
+                            facility.max_hp = attri.value;
                             break;
                         case ComponentEngine.EnumAttrType.iAttack:
-                            facility.attack_value = temp.value;
+                            facility.attack_value = attri.value;
                             break;
                         case ComponentEngine.EnumAttrType.iDefense:
-                            facility.defend_value = temp.value;
+                            facility.defend_value = attri.value;
                             break;
                     }
                 }
@@ -2088,19 +2088,19 @@ public static class GuildManager
                 effect_num = msg.GetShort();
                 for (int j = 0; j < effect_num; j++)
                 {
-                    Attri temp = new Attri();
-                    temp.type = msg.GetByte();
-                    temp.value = msg.GetInt();
-                    switch ((ComponentEngine.EnumAttrType)temp.type)
+                    Attri attri = new Attri();
+                    attri.type = msg.GetByte();
+                    attri.value = msg.GetInt();
+                    switch ((ComponentEngine.EnumAttrType)attri.type)
                     {
                         case ComponentEngine.EnumAttrType.iMaxHp:
-                            facility.next_max_hp = temp.value;
+                            facility.next_max_hp = attri.value;
                             break;
                         case ComponentEngine.EnumAttrType.iAttack:
-                            facility.next_attack_value = temp.value;
+                            facility.next_attack_value = attri.value;
                             break;
                         case ComponentEngine.EnumAttrType.iDefense:
-                            facility.next_defend_value = temp.value;
+                            facility.next_defend_value = attri.value;
                             break;
                     }
                 }
@@ -2153,10 +2153,10 @@ public static class GuildManager
             short effect_num = msg.GetShort();
             for (int j = 0; j < effect_num; j++)
             {
-                Attri temp = new Attri();
-                temp.type = msg.GetByte();
-                temp.value = msg.GetInt();
-                effects.Add(temp);
+                Attri attri = new Attri();
+                attri.type = msg.GetByte();
+                attri.value = msg.GetInt();
+                effects.Add(attri);
             }
             int operator_id = msg.GetInt();
             string operator_name = msg.GetString();

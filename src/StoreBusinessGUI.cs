@@ -345,32 +345,32 @@ public partial class StoreBusinessGUI : IGUI
             // The column is i % 3 and the row is i / 3. For example, i = 4 is column 1, row 1. The
             // list-area origin is subtracted because the cells are drawn inside the group that
             // starts at rect3, while the cell rects are in window coordinates.
-            float xx = i % iPerRowCount * guiRes.rects[(int)RectName.rect26].width - guiRes.rects[(int)RectName.rect3].x;
+            float cellX = i % iPerRowCount * guiRes.rects[(int)RectName.rect26].width - guiRes.rects[(int)RectName.rect3].x;
             // (i - i % iPerRowCount) / iPerRowCount is integer division, so it gives the row
             // index: 0, 0, 0, 1, 1, 1, ...
-            float yy = (i - i % iPerRowCount) / iPerRowCount * guiRes.rects[(int)RectName.rect26].height - guiRes.rects[(int)RectName.rect3].y;
+            float cellY = (i - i % iPerRowCount) / iPerRowCount * guiRes.rects[(int)RectName.rect26].height - guiRes.rects[(int)RectName.rect3].y;
 
             // A null entry, or one without businessAttr, is skipped but still takes its grid slot,
-            // because xx and yy are computed from i before this check.
+            // because cellX and cellY are computed from i before this check.
             if (showList[i] == null || showList[i].businessAttr == null)
             {
                 continue;
             }
 
-            GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect13].x + xx, guiRes.rects[(int)RectName.rect13].y + yy, guiRes.rects[(int)RectName.rect13].width, guiRes.rects[(int)RectName.rect13].height), guiRes.images[(int)ImageName.image13]);
-            GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect1].x + xx, guiRes.rects[(int)RectName.rect1].y + yy, guiRes.rects[(int)RectName.rect1].width, guiRes.rects[(int)RectName.rect1].height), guiRes.images[(int)ImageName.image1]);
+            GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect13].x + cellX, guiRes.rects[(int)RectName.rect13].y + cellY, guiRes.rects[(int)RectName.rect13].width, guiRes.rects[(int)RectName.rect13].height), guiRes.images[(int)ImageName.image13]);
+            GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect1].x + cellX, guiRes.rects[(int)RectName.rect1].y + cellY, guiRes.rects[(int)RectName.rect1].width, guiRes.rects[(int)RectName.rect1].height), guiRes.images[(int)ImageName.image1]);
 
-            GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + xx, guiRes.rects[(int)RectName.rect17].y + yy, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), guiRes.images[(int)ImageName.image17]);
-            GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + xx, guiRes.rects[(int)RectName.rect17].y + yy, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), CommonTexture2.PropsColorBGSquare[showList[i].iQuality]);
+            GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + cellX, guiRes.rects[(int)RectName.rect17].y + cellY, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), guiRes.images[(int)ImageName.image17]);
+            GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + cellX, guiRes.rects[(int)RectName.rect17].y + cellY, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), CommonTexture2.PropsColorBGSquare[showList[i].iQuality]);
             if (showList[i].texPicture != null)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + xx, guiRes.rects[(int)RectName.rect17].y + yy, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), showList[i].texPicture);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + cellX, guiRes.rects[(int)RectName.rect17].y + cellY, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), showList[i].texPicture);
             }
             // iLeftBuyCount >= 0 marks a purchase limit; a negative value means no limit and no
             // badge.
             if (showList[i].businessAttr.iLeftBuyCount >= 0)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + xx, guiRes.rects[(int)RectName.rect17].y + yy, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texLimitBuy);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + cellX, guiRes.rects[(int)RectName.rect17].y + cellY, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texLimitBuy);
             }
             if (showList[i].businessAttr.iSellState == 1)
             {
@@ -378,110 +378,110 @@ public partial class StoreBusinessGUI : IGUI
                 // frames every quarter second.
                 if (Time.time % 0.5 < 0.25)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + xx, guiRes.rects[(int)RectName.rect17].y + yy, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texNew[0]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + cellX, guiRes.rects[(int)RectName.rect17].y + cellY, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texNew[0]);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + xx, guiRes.rects[(int)RectName.rect17].y + yy, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texNew[1]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + cellX, guiRes.rects[(int)RectName.rect17].y + cellY, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texNew[1]);
                 }
             }
             else if (showList[i].businessAttr.iSellState == 2)
             {
                 if (Time.time % 0.5 < 0.25)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + xx, guiRes.rects[(int)RectName.rect17].y + yy, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texHot[0]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + cellX, guiRes.rects[(int)RectName.rect17].y + cellY, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texHot[0]);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + xx, guiRes.rects[(int)RectName.rect17].y + yy, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texHot[1]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect17].x + cellX, guiRes.rects[(int)RectName.rect17].y + cellY, guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height), texHot[1]);
                 }
             }
-            MyGUI.Label(new Rect(guiRes.rects[(int)RectName.rect23].x + xx, guiRes.rects[(int)RectName.rect23].y + yy,
+            MyGUI.Label(new Rect(guiRes.rects[(int)RectName.rect23].x + cellX, guiRes.rects[(int)RectName.rect23].y + cellY,
                                   guiRes.rects[(int)RectName.rect23].width, guiRes.rects[(int)RectName.rect23].height),
                                   showList[i].strName + "x" + showList[i].businessAttr.iPerNum, CommonText.str20middleStyles[showList[i].iQuality], 1);
 
 
             if (showList[i].businessAttr.iMoneyType > 0 && showList[i].businessAttr.iTicketID > 0)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect83].x + xx, guiRes.rects[(int)RectName.rect83].y + yy, guiRes.rects[(int)RectName.rect83].width, guiRes.rects[(int)RectName.rect83].height), guiRes.images[(int)ImageName.image83]);
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect85].x + xx, guiRes.rects[(int)RectName.rect85].y + yy, guiRes.rects[(int)RectName.rect85].width, guiRes.rects[(int)RectName.rect85].height), guiRes.images[(int)ImageName.image85]);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect83].x + cellX, guiRes.rects[(int)RectName.rect83].y + cellY, guiRes.rects[(int)RectName.rect83].width, guiRes.rects[(int)RectName.rect83].height), guiRes.images[(int)ImageName.image83]);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect85].x + cellX, guiRes.rects[(int)RectName.rect85].y + cellY, guiRes.rects[(int)RectName.rect85].width, guiRes.rects[(int)RectName.rect85].height), guiRes.images[(int)ImageName.image85]);
 
                 int eValue = showList[i].businessAttr.iMoneyType;
                 // iMoneyType indexes the icon array, so values at or beyond its length draw no
                 // icon rather than reading out of range.
                 if (eValue > 0 && eValue < CommonTexture2.EconomicIcon.Length)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + xx, guiRes.rects[(int)RectName.rect21].y + yy, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), CommonTexture2.EconomicIcon[eValue]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + cellX, guiRes.rects[(int)RectName.rect21].y + cellY, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), CommonTexture2.EconomicIcon[eValue]);
                 }
-                GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + xx, guiRes.rects[(int)RectName.rect24].y + yy, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str24leftStyles[4]);
+                GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + cellX, guiRes.rects[(int)RectName.rect24].y + cellY, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str24leftStyles[4]);
 
-                GUI.Label(new Rect(guiRes.rects[(int)RectName.rect33].x + xx, guiRes.rects[(int)RectName.rect33].y + yy, guiRes.rects[(int)RectName.rect33].width, guiRes.rects[(int)RectName.rect33].height), "和", CommonText.str18leftStyles[9]);
+                GUI.Label(new Rect(guiRes.rects[(int)RectName.rect33].x + cellX, guiRes.rects[(int)RectName.rect33].y + cellY, guiRes.rects[(int)RectName.rect33].width, guiRes.rects[(int)RectName.rect33].height), "和", CommonText.str18leftStyles[9]);
 
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect22].x + xx, guiRes.rects[(int)RectName.rect22].y + yy, guiRes.rects[(int)RectName.rect22].width, guiRes.rects[(int)RectName.rect22].height), CommonTexture2.PropsColorBGSquare[showList[i].businessAttr.iTicketQuality]);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect22].x + cellX, guiRes.rects[(int)RectName.rect22].y + cellY, guiRes.rects[(int)RectName.rect22].width, guiRes.rects[(int)RectName.rect22].height), CommonTexture2.PropsColorBGSquare[showList[i].businessAttr.iTicketQuality]);
                 if (showList[i].businessAttr.texTicketIcon != null)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect22].x + xx, guiRes.rects[(int)RectName.rect22].y + yy, guiRes.rects[(int)RectName.rect22].width, guiRes.rects[(int)RectName.rect22].height), showList[i].businessAttr.texTicketIcon);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect22].x + cellX, guiRes.rects[(int)RectName.rect22].y + cellY, guiRes.rects[(int)RectName.rect22].width, guiRes.rects[(int)RectName.rect22].height), showList[i].businessAttr.texTicketIcon);
                 }
-                GUI.Label(new Rect(guiRes.rects[(int)RectName.rect25].x + xx, guiRes.rects[(int)RectName.rect25].y + yy, guiRes.rects[(int)RectName.rect25].width, guiRes.rects[(int)RectName.rect25].height), string.Empty + showList[i].businessAttr.iTicketPrice, CommonText.str20leftStyles[4]);
+                GUI.Label(new Rect(guiRes.rects[(int)RectName.rect25].x + cellX, guiRes.rects[(int)RectName.rect25].y + cellY, guiRes.rects[(int)RectName.rect25].width, guiRes.rects[(int)RectName.rect25].height), string.Empty + showList[i].businessAttr.iTicketPrice, CommonText.str20leftStyles[4]);
             }
             if (showList[i].businessAttr.iMoneyType > 0 && showList[i].businessAttr.iTicketID <= 0)
             {
                 int eValue = showList[i].businessAttr.iMoneyType;
                 if (showList[i].businessAttr.iOldPrice == showList[i].businessAttr.iBuyPrice)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect83].x + xx, guiRes.rects[(int)RectName.rect83].y + yy, guiRes.rects[(int)RectName.rect83].width, guiRes.rects[(int)RectName.rect83].height), guiRes.images[(int)ImageName.image83]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect83].x + cellX, guiRes.rects[(int)RectName.rect83].y + cellY, guiRes.rects[(int)RectName.rect83].width, guiRes.rects[(int)RectName.rect83].height), guiRes.images[(int)ImageName.image83]);
                     if (eValue > 0 && eValue < CommonTexture2.EconomicIcon.Length)
                     {
-                        GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + xx, guiRes.rects[(int)RectName.rect21].y + yy, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), CommonTexture2.EconomicIcon[eValue]);
+                        GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + cellX, guiRes.rects[(int)RectName.rect21].y + cellY, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), CommonTexture2.EconomicIcon[eValue]);
                     }
 
-                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + xx, guiRes.rects[(int)RectName.rect24].y + yy, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str24leftStyles[4]);
+                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + cellX, guiRes.rects[(int)RectName.rect24].y + cellY, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str24leftStyles[4]);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect83].x + xx, guiRes.rects[(int)RectName.rect83].y + yy, guiRes.rects[(int)RectName.rect83].width, guiRes.rects[(int)RectName.rect83].height), guiRes.images[(int)ImageName.image83]);
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect85].x + xx, guiRes.rects[(int)RectName.rect85].y + yy, guiRes.rects[(int)RectName.rect85].width, guiRes.rects[(int)RectName.rect85].height), guiRes.images[(int)ImageName.image85]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect83].x + cellX, guiRes.rects[(int)RectName.rect83].y + cellY, guiRes.rects[(int)RectName.rect83].width, guiRes.rects[(int)RectName.rect83].height), guiRes.images[(int)ImageName.image83]);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect85].x + cellX, guiRes.rects[(int)RectName.rect85].y + cellY, guiRes.rects[(int)RectName.rect85].width, guiRes.rects[(int)RectName.rect85].height), guiRes.images[(int)ImageName.image85]);
 
-                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect33].x + xx, guiRes.rects[(int)RectName.rect33].y + yy, guiRes.rects[(int)RectName.rect33].width, guiRes.rects[(int)RectName.rect33].height), "折后", CommonText.str16leftStyles[9]);
-
-                    if (eValue > 0 && eValue < CommonTexture2.EconomicIcon.Length)
-                    {
-                        GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + xx, guiRes.rects[(int)RectName.rect21].y + yy, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), CommonTexture2.EconomicIcon[eValue]);
-                    }
-                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + xx, guiRes.rects[(int)RectName.rect24].y + yy, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), string.Empty + showList[i].businessAttr.iOldPrice, CommonText.str24leftStyles[4]);
-
-                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + xx, guiRes.rects[(int)RectName.rect24].y + yy, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), "——", CommonText.str24leftStyles[7]);
+                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect33].x + cellX, guiRes.rects[(int)RectName.rect33].y + cellY, guiRes.rects[(int)RectName.rect33].width, guiRes.rects[(int)RectName.rect33].height), "折后", CommonText.str16leftStyles[9]);
 
                     if (eValue > 0 && eValue < CommonTexture2.EconomicIcon.Length)
                     {
-                        GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect22].x + xx, guiRes.rects[(int)RectName.rect22].y + yy, guiRes.rects[(int)RectName.rect22].width, guiRes.rects[(int)RectName.rect22].height), CommonTexture2.EconomicIcon[eValue]);
+                        GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + cellX, guiRes.rects[(int)RectName.rect21].y + cellY, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), CommonTexture2.EconomicIcon[eValue]);
                     }
-                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect25].x + xx, guiRes.rects[(int)RectName.rect25].y + yy, guiRes.rects[(int)RectName.rect25].width, guiRes.rects[(int)RectName.rect25].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str20leftStyles[4]);
+                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + cellX, guiRes.rects[(int)RectName.rect24].y + cellY, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), string.Empty + showList[i].businessAttr.iOldPrice, CommonText.str24leftStyles[4]);
+
+                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + cellX, guiRes.rects[(int)RectName.rect24].y + cellY, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), "——", CommonText.str24leftStyles[7]);
+
+                    if (eValue > 0 && eValue < CommonTexture2.EconomicIcon.Length)
+                    {
+                        GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect22].x + cellX, guiRes.rects[(int)RectName.rect22].y + cellY, guiRes.rects[(int)RectName.rect22].width, guiRes.rects[(int)RectName.rect22].height), CommonTexture2.EconomicIcon[eValue]);
+                    }
+                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect25].x + cellX, guiRes.rects[(int)RectName.rect25].y + cellY, guiRes.rects[(int)RectName.rect25].width, guiRes.rects[(int)RectName.rect25].height), string.Empty + showList[i].businessAttr.iBuyPrice, CommonText.str20leftStyles[4]);
                 }
             }
             if (showList[i].businessAttr.iMoneyType <= 0 && showList[i].businessAttr.iTicketID > 0)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect83].x + xx, guiRes.rects[(int)RectName.rect83].y + yy, guiRes.rects[(int)RectName.rect83].width, guiRes.rects[(int)RectName.rect83].height), guiRes.images[(int)ImageName.image83]);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect83].x + cellX, guiRes.rects[(int)RectName.rect83].y + cellY, guiRes.rects[(int)RectName.rect83].width, guiRes.rects[(int)RectName.rect83].height), guiRes.images[(int)ImageName.image83]);
 
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + xx, guiRes.rects[(int)RectName.rect21].y + yy, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), CommonTexture2.PropsColorBGSquare[showList[i].businessAttr.iTicketQuality]);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + cellX, guiRes.rects[(int)RectName.rect21].y + cellY, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), CommonTexture2.PropsColorBGSquare[showList[i].businessAttr.iTicketQuality]);
                 if (showList[i].businessAttr.texTicketIcon != null)
                 {
-                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + xx, guiRes.rects[(int)RectName.rect21].y + yy, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), showList[i].businessAttr.texTicketIcon);
+                    GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect21].x + cellX, guiRes.rects[(int)RectName.rect21].y + cellY, guiRes.rects[(int)RectName.rect21].width, guiRes.rects[(int)RectName.rect21].height), showList[i].businessAttr.texTicketIcon);
                 }
-                GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + xx, guiRes.rects[(int)RectName.rect24].y + yy, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), string.Empty + showList[i].businessAttr.iTicketPrice, CommonText.str24leftStyles[4]);
+                GUI.Label(new Rect(guiRes.rects[(int)RectName.rect24].x + cellX, guiRes.rects[(int)RectName.rect24].y + cellY, guiRes.rects[(int)RectName.rect24].width, guiRes.rects[(int)RectName.rect24].height), string.Empty + showList[i].businessAttr.iTicketPrice, CommonText.str24leftStyles[4]);
             }
             // iLeftNum >= 0 means stock is tracked; 0 shows sold out, and a negative value hides
             // the stock line.
             if (showList[i].businessAttr.iLeftNum >= 0)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect70].x + xx, guiRes.rects[(int)RectName.rect70].y + yy, guiRes.rects[(int)RectName.rect70].width, guiRes.rects[(int)RectName.rect70].height), guiRes.images[(int)ImageName.image70]);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect70].x + cellX, guiRes.rects[(int)RectName.rect70].y + cellY, guiRes.rects[(int)RectName.rect70].width, guiRes.rects[(int)RectName.rect70].height), guiRes.images[(int)ImageName.image70]);
                 if (showList[i].businessAttr.iLeftNum == 0)
                 {
-                    MyGUI.Label(new Rect(guiRes.rects[(int)RectName.rect71].x + xx, guiRes.rects[(int)RectName.rect71].y + yy, guiRes.rects[(int)RectName.rect71].width, guiRes.rects[(int)RectName.rect71].height), "已售完", CommonText.str16leftStyles[7], 1);
+                    MyGUI.Label(new Rect(guiRes.rects[(int)RectName.rect71].x + cellX, guiRes.rects[(int)RectName.rect71].y + cellY, guiRes.rects[(int)RectName.rect71].width, guiRes.rects[(int)RectName.rect71].height), "已售完", CommonText.str16leftStyles[7], 1);
                 }
                 else
                 {
-                    MyGUI.Label(new Rect(guiRes.rects[(int)RectName.rect71].x + xx, guiRes.rects[(int)RectName.rect71].y + yy, guiRes.rects[(int)RectName.rect71].width, guiRes.rects[(int)RectName.rect71].height), string.Format("剩余:{0}份", showList[i].businessAttr.iLeftNum), CommonText.str16leftStyles[12], 1);
+                    MyGUI.Label(new Rect(guiRes.rects[(int)RectName.rect71].x + cellX, guiRes.rects[(int)RectName.rect71].y + cellY, guiRes.rects[(int)RectName.rect71].width, guiRes.rects[(int)RectName.rect71].height), string.Format("剩余:{0}份", showList[i].businessAttr.iLeftNum), CommonText.str16leftStyles[12], 1);
                 }
             }
             // The remaining-time line appears only when the good has a time limit and a timer
@@ -491,17 +491,17 @@ public partial class StoreBusinessGUI : IGUI
                 int time = showList[i].businessAttr.businessLeftTimeEvent.GetSurplusTime();
                 if (time > 0)
                 {
-                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect72].x + xx, guiRes.rects[(int)RectName.rect72].y + yy, guiRes.rects[(int)RectName.rect72].width, guiRes.rects[(int)RectName.rect72].height), Utils.GetTime2(time), CommonText.str16leftStyles[8]);
+                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect72].x + cellX, guiRes.rects[(int)RectName.rect72].y + cellY, guiRes.rects[(int)RectName.rect72].width, guiRes.rects[(int)RectName.rect72].height), Utils.GetTime2(time), CommonText.str16leftStyles[8]);
                 }
                 else
                 {
-                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect72].x + xx, guiRes.rects[(int)RectName.rect72].y + yy, guiRes.rects[(int)RectName.rect72].width, guiRes.rects[(int)RectName.rect72].height), "已过期", CommonText.str16leftStyles[7]);
+                    GUI.Label(new Rect(guiRes.rects[(int)RectName.rect72].x + cellX, guiRes.rects[(int)RectName.rect72].y + cellY, guiRes.rects[(int)RectName.rect72].width, guiRes.rects[(int)RectName.rect72].height), "已过期", CommonText.str16leftStyles[7]);
                 }
             }
 
             // A selection counts only when the button is hit and sliderControl.IsClick is also
             // true.
-            if (GUI.Button(new Rect(guiRes.rects[(int)RectName.rect13].x + xx, guiRes.rects[(int)RectName.rect13].y + yy,
+            if (GUI.Button(new Rect(guiRes.rects[(int)RectName.rect13].x + cellX, guiRes.rects[(int)RectName.rect13].y + cellY,
                     guiRes.rects[(int)RectName.rect13].width, guiRes.rects[(int)RectName.rect13].height), string.Empty, GUIStyle.none) && sliderControl.IsClick)
             {
                 iWTSelectIndex = i;
@@ -509,15 +509,15 @@ public partial class StoreBusinessGUI : IGUI
                 // This turns the clicked cell's icon rect back into window coordinates: it adds
                 // the list-area origin and the current scroll offset. The purchase icon later
                 // flies from this rect.
-                rectIconFlyS = new Rect(guiRes.rects[(int)RectName.rect17].x + xx + guiRes.rects[(int)RectName.rect3].x,
-                                        guiRes.rects[(int)RectName.rect17].y + yy + guiRes.rects[(int)RectName.rect3].y + fSliderY,
+                rectIconFlyS = new Rect(guiRes.rects[(int)RectName.rect17].x + cellX + guiRes.rects[(int)RectName.rect3].x,
+                                        guiRes.rects[(int)RectName.rect17].y + cellY + guiRes.rects[(int)RectName.rect3].y + fSliderY,
                                         guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height);
                 GUIEvent((int)GUIEventType.WillToSelect);
             }
 
             if (i == iCurSelectIndex)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect13].x + xx, guiRes.rects[(int)RectName.rect13].y + yy, guiRes.rects[(int)RectName.rect13].width, guiRes.rects[(int)RectName.rect13].height), guiRes.images[(int)ImageName.image4]);
+                GUI.DrawTexture(new Rect(guiRes.rects[(int)RectName.rect13].x + cellX, guiRes.rects[(int)RectName.rect13].y + cellY, guiRes.rects[(int)RectName.rect13].width, guiRes.rects[(int)RectName.rect13].height), guiRes.images[(int)ImageName.image4]);
             }
         }
 
@@ -1110,12 +1110,12 @@ public partial class StoreBusinessGUI : IGUI
             iCurSelectIndex = 0;
         }
 
-        // xx and yy cancel the list-area origin added below, so the default fly start is the first
+        // cellX and cellY cancel the list-area origin added below, so the default fly start is the first
         // cell's icon at the current scroll offset.
-        float xx = -guiRes.rects[(int)RectName.rect3].x;
-        float yy = -guiRes.rects[(int)RectName.rect3].y;
-        rectIconFlyS = new Rect(guiRes.rects[(int)RectName.rect17].x + xx + guiRes.rects[(int)RectName.rect3].x,
-                                guiRes.rects[(int)RectName.rect17].y + yy + guiRes.rects[(int)RectName.rect3].y + fSliderY,
+        float cellX = -guiRes.rects[(int)RectName.rect3].x;
+        float cellY = -guiRes.rects[(int)RectName.rect3].y;
+        rectIconFlyS = new Rect(guiRes.rects[(int)RectName.rect17].x + cellX + guiRes.rects[(int)RectName.rect3].x,
+                                guiRes.rects[(int)RectName.rect17].y + cellY + guiRes.rects[(int)RectName.rect3].y + fSliderY,
                                 guiRes.rects[(int)RectName.rect17].width, guiRes.rects[(int)RectName.rect17].height);
         SetSelectInfo();
 

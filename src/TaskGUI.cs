@@ -977,16 +977,16 @@ public class TaskGUI : IGUI
                 sumHeight += height_2[i];
             }
 
-            string title2 = "任务奖励";
+            string rewardTitle = "任务奖励";
             if (showTask.type == Task.TYPE_CAMP && Control.taskManager.activeAward > 0)
             {
-                title2 = "任务奖励（阵营活跃度加成：<color=green>" + Control.taskManager.activeAwardStr + "</color>)";
+                rewardTitle = "任务奖励（阵营活跃度加成：<color=green>" + Control.taskManager.activeAwardStr + "</color>)";
             }
             if (flagCalc == true)
             {
-                this.height_3 = this.segmentTitleStyle.CalcHeight(new GUIContent(title2), contWidth);
+                this.height_3 = this.segmentTitleStyle.CalcHeight(new GUIContent(rewardTitle), contWidth);
             }
-            GUI.Label(new Rect(0, sumHeight, contWidth, height_3), title2, segmentTitleStyle);
+            GUI.Label(new Rect(0, sumHeight, contWidth, height_3), rewardTitle, segmentTitleStyle);
             sumHeight += height_3;
 
             if (flagCalc == true)
@@ -1168,12 +1168,12 @@ public class TaskGUI : IGUI
                 GUI.Label(new Rect(0, sumHeight, contWidth, height_2[i]), showTask.task_event[i].show_desc, textInfoStyle);
                 sumHeight += height_2[i];
             }
-            string title2 = "任务奖励";
+            string rewardTitle = "任务奖励";
             if (flagCalc == true)
             {
-                this.height_3 = this.segmentTitleStyle.CalcHeight(new GUIContent(title2), contWidth);
+                this.height_3 = this.segmentTitleStyle.CalcHeight(new GUIContent(rewardTitle), contWidth);
             }
-            GUI.Label(new Rect(0, sumHeight, contWidth, height_3), title2, segmentTitleStyle);
+            GUI.Label(new Rect(0, sumHeight, contWidth, height_3), rewardTitle, segmentTitleStyle);
             sumHeight += height_3;
 
             if (flagCalc == true)
