@@ -154,6 +154,23 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void TrialsWithNoTaskButAttemptsLeftGreySweepAndStart()
+	{
+		// The trials reply lists no task (its line cut after the task count) though 3 attempts are left.
+		string none = System.Text.RegularExpressions.Regex.Replace(GameRun.Replies("dungeons.txt"), "short:1 int:501 .*", "short:0");
+		using (GameRun game = World(none))
+		{
+			GameRun.Menu(BtnFunc.yongzheshilian);
+			Assert.True(game.Received("1400 GET_SHILIAN"));
+			Assert.True(game.Sees("今日可完成试练次数："));
+			Assert.DoesNotContain("Exception", GameRun.StdErr(() => { game.Click("扫荡"); game.Click("开始试炼"); }));
+			Assert.True(game.Sees("刷新"));
+			Assert.DoesNotContain("MOP_UP", game.Log);
+			Assert.DoesNotContain("START_SHILIAN", game.Log);
+		}
+	}
+
+	[Fact]
 	public void SweepingAClearedStageShowsTheRewards()
 	{
 		using (GameRun game = World())
@@ -212,6 +229,20 @@ public class DungeonTests
 			Assert.Contains("已报名", game.Texts);
 			Control.guiManager.CloseGUI(GUIDef.GUI_ArenaGUI);
 			Assert.True(game.Received("2062 EXIT_LEITAI"));
+		}
+	}
+
+	[Fact]
+	public void ArenaReportsTheLocalPlayersFightAfterAFailedInfoReply()
+	{
+		// The arena info reply fails (-1); the server then reports 测试角色 (1001) beat 路人甲 (2002).
+		string failed = GameRun.Replies("dungeons.txt").Replace("2056 -> 12056 short:0 byte:1 byte:0", "2056 -> 12056 short:-1"
+			+ "\n2056 -> 12061 short:0 int:1001 string:测试角色 byte:1 short:1 short:0 int:2002 string:路人甲 byte:1 short:0 byte:0 short:0");
+		using (GameRun game = World(failed))
+		{
+			GameRun.Menu(BtnFunc.quanminleitai);
+			Assert.True(game.Received("2056 GET_LEITAI_INFO"));
+			Assert.True(game.Sees("你在擂台比赛中取得一场胜利！"), GameRun.Drawn());
 		}
 	}
 
