@@ -105,6 +105,21 @@ public class ActivityTests
 	}
 
 	[Fact]
+	public void TeamAthleticsResultAfterAFailedInfoReplyStillCreditsTheAwards()
+	{
+		// With the window open, a failed info reply (-1) clears the cached team; a won result with
+		// 200 gold follows.
+		using (GameRun game = InWorld("int:600 short:0", Team + "\n1508 -> 11500 short:-1\n1508 -> 11511 short:0 byte:1 byte:1 long:7001 short:0 short:1 byte:12 int:200"))
+		{
+			GameRun.Menu(BtnFunc.zhanduijingji);
+			Assert.True(game.Sees("风云战队"), GameRun.Drawn());
+			game.Click("匹配");
+			Assert.True(game.Until(() => game.Texts.Exists(t => t.Contains("您的战队取得比赛胜利！获得："))), GameRun.Drawn());
+			Assert.Equal(1200, PlayerManager.player.iJinBi);
+		}
+	}
+
+	[Fact]
 	public void FactionOverviewTransfersTheFactionAndVotesForTheLeader()
 	{
 		using (GameRun game = InWorld())
