@@ -87,13 +87,18 @@ public class UpdateManager : MonoBehaviour
 
     private List<string> zipDelList = new List<string>();
 
-    private void ExtractZipFile(string name)
+    private void JoinExtractThread()
     {
         if (extractThread != null)
         {
             extractThread.Join();
             extractThread = null;
         }
+    }
+
+    private void ExtractZipFile(string name)
+    {
+        JoinExtractThread();
         zipName = Resource.S_DIR + name;
         zipDelList.Add(zipName);
         if (name.Contains(".zip") || name.Contains(".ZIP"))
@@ -843,11 +848,7 @@ public class UpdateManager : MonoBehaviour
         if (currectFileIndex >= serverFileInfoList.Count)
         {
             status = UpdateUtil.STATUS_COMPLETE;
-            if (extractThread != null)
-            {
-                extractThread.Join();
-                extractThread = null;
-            }
+            JoinExtractThread();
             SaveFileInfoList();
             Finish();
         }
