@@ -136,7 +136,7 @@ public class HordeActivityGUI : IGUI
 			GUI.BeginGroup(this.guiRes.rects[47]);
 			
 			//滑动区域开始
-			GUI.BeginGroup(new Rect(0,this.y, this.guiRes.rects[47].width, guiRes.rects[47].height + activitys.Length*guiRes.rects[48].height));
+			GUI.BeginGroup(new Rect(0,this.y, this.guiRes.rects[47].width, guiRes.rects[47].height + this.totalHeight));
 			for(int i = 0; i < activitys.Length; i++){
 				// Row rects are stored in window coordinates but drawn inside a group placed at
 				// rects[47], so its origin is subtracted. With rects[47].y=60, row height 80 and

@@ -195,7 +195,7 @@ public class HordeTreasureGUI:IGUI
 			GUI.Label(guiRes.rects[51], hordeTreasure.costRongyu + "/" + PlayerManager.player.iRongYu, CommonText.str20middleStyles[5]);
 			if(hordeTreasure.props!=null){
 				GUI.BeginGroup(guiRes.rects[27]);
-				GUI.BeginGroup(new Rect(0,y, guiRes.rects[27].width,guiRes.rects[27].height + hordeTreasure.props.Count*guiRes.rects[26].height));
+				GUI.BeginGroup(new Rect(0,y, guiRes.rects[27].width,guiRes.rects[27].height + totalHeight));
 				for(int i=0;i<hordeTreasure.props.Count;i++)
 				{
 					// Row rects are stored in window coordinates. Subtracting the list area origin

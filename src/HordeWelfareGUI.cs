@@ -170,7 +170,7 @@ public class HordeWelfareGUI : IGUI
             //滑动列表控件组
             GUI.BeginGroup(guiRes.rects[(int)Rects.R47]);
             //拖动的组
-            GUI.BeginGroup(new Rect(0, y, guiRes.rects[(int)Rects.R47].width, guiRes.rects[(int)Rects.R47].height + hordeWelfare.Length * guiRes.rects[(int)Rects.R48].height));
+            GUI.BeginGroup(new Rect(0, y, guiRes.rects[(int)Rects.R47].width, guiRes.rects[(int)Rects.R47].height + totalHeight));
             for (int i = 0; i < hordeWelfare.Length; i++)
             {
                 // Row controls use rects laid out in whole-window coordinates, so the list rect
