@@ -80,8 +80,22 @@ public class DailyFirstPayGUI : IGUI
             Control.inputManager,
             this.pam.GetGUIData());
 
-        // sideWidth is the distance the strip may scroll: every item past the first visible slot.
-        // With 4 pas entries and 3 prizes it is (4 + 3 - 1) slot widths.
+        SetSideWidth();
+        sliderW = 0f;
+        actTimeDes = string.Format("<color={0}>活动时间：</color><color={1}>{2}至{3}</color>"
+            , CommonText.strTextColors[4], CommonText.strTextColors[1], act.start_time, act.end_time);
+
+        // Offsets of rects 28 and 27 measured from the strip origin, kept relative to rects[9].
+        X_1 = guiRes.rects[28].x - guiRes.rects[9].x;
+        X_2 = guiRes.rects[27].x - guiRes.rects[9].x;
+        Y_1 = guiRes.rects[28].y - guiRes.rects[9].y;
+        Y_2 = guiRes.rects[27].y - guiRes.rects[9].y;
+	}
+
+    // sideWidth is the distance the strip may scroll: every item past the first visible slot.
+    // With 4 pas entries and 3 prizes it is (4 + 3 - 1) slot widths.
+    private void SetSideWidth()
+    {
         if (suit == null)
         {
             sideWidth = 0;
@@ -96,16 +110,7 @@ public class DailyFirstPayGUI : IGUI
         {
             sideWidth = (suit.pas.Length - 1) * guiRes.rects[18].width;
         }
-        sliderW = 0f;
-        actTimeDes = string.Format("<color={0}>活动时间：</color><color={1}>{2}至{3}</color>"
-            , CommonText.strTextColors[4], CommonText.strTextColors[1], act.start_time, act.end_time);
-
-        // Offsets of rects 28 and 27 measured from the strip origin, kept relative to rects[9].
-        X_1 = guiRes.rects[28].x - guiRes.rects[9].x;
-        X_2 = guiRes.rects[27].x - guiRes.rects[9].x;
-        Y_1 = guiRes.rects[28].y - guiRes.rects[9].y;
-        Y_2 = guiRes.rects[27].y - guiRes.rects[9].y;
-	}
+    }
 
     private void Free()
     {
@@ -338,7 +343,7 @@ public class DailyFirstPayGUI : IGUI
                 // Swapping suit changes what the strip draws, so sideWidth is recomputed
                 // here.
                 suit = act.packs[0].suits[index];
-                sideWidth = (suit.pas.Length + (suit.prizes != null ? suit.prizes.Length : 0) - 1) * guiRes.rects[18].width;
+                SetSideWidth();
             }
         }
         else if (eventType == GuiEventType.View)//查看物品

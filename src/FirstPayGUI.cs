@@ -83,15 +83,7 @@ public class FirstPayGUI : IGUI
         sliderControl = new SliderControl(new Rect(guiRes.rects[9].x + TEMP_X, guiRes.rects[9].y + TEMP_Y, guiRes.rects[9].width, guiRes.rects[9].height), 
             Control.inputManager, pam.GetGUIData());
 
-        // pas[0] is drawn apart from the strip, so the strip holds pas.Length - 1 + prizes.Length
-        // cells. The scroll range is that count minus one visible cell, times the cell width.
-        // Example: 4 rewards and 2 prizes give 5 cells, so 4 cell widths of scroll.
-        if (suit == null)
-            sideWidth = 0;
-        else if (suit.prizes != null)
-            sideWidth = (suit.pas.Length + suit.prizes.Length - 1) * guiRes.rects[18].width;
-        else
-            sideWidth = (suit.pas.Length - 1) * guiRes.rects[18].width;
+        SetSideWidth();
 
         sliderW = 0;
 
@@ -104,6 +96,19 @@ public class FirstPayGUI : IGUI
         Y_2 = guiRes.rects[27].y - guiRes.rects[9].y;
     }
 
+
+    // pas[0] is drawn apart from the strip, so the strip holds pas.Length - 1 + prizes.Length
+    // cells. The scroll range is that count minus one visible cell, times the cell width.
+    // Example: 4 rewards and 2 prizes give 5 cells, so 4 cell widths of scroll.
+    private void SetSideWidth()
+    {
+        if (suit == null)
+            sideWidth = 0;
+        else if (suit.prizes != null)
+            sideWidth = (suit.pas.Length + suit.prizes.Length - 1) * guiRes.rects[18].width;
+        else
+            sideWidth = (suit.pas.Length - 1) * guiRes.rects[18].width;
+    }
 
     private void Free()
     {
@@ -295,10 +300,7 @@ public class FirstPayGUI : IGUI
             {
                 suitId = newSuitId;
                 suit = act.packs[0].suits[newSuitId];
-                if (suit.prizes != null)
-                    sideWidth = (suit.pas.Length + suit.prizes.Length - 1) * guiRes.rects[18].width;
-                else
-                    sideWidth = (suit.pas.Length - 1) * guiRes.rects[18].width;
+                SetSideWidth();
                 sliderW = 0;
             }
         }
