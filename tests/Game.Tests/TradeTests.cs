@@ -34,16 +34,24 @@ public class TradeTests
 		game.Frames(2);
 	}
 
+	/// <summary>
+	/// The HUD's task list, with the task's line on screen. The list came before the scene, so in a
+	/// fresh client the panel starts slid out and its tab slides it in.
+	/// </summary>
+	static void HudTask(GameRun game, string task)
+	{
+		if (!Control.fightGUI.isMenuStatus_2) Host.Click(35, 279);
+		Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == task && d.Rect.x >= 0)), GameRun.Drawn());
+	}
+
 	[Fact]
 	public void J35_TasksAreFinishedAcceptedAndTheGoodsHandedIn()
 	{
 		using (GameRun game = World())
 		{
 			// The tasks the server pushed on entering (11420).
-			// The HUD's task list tracks a task: this one's guide is a hint. The list came before the
-			// scene, so in a fresh client the panel starts slid out and its tab slides it in.
-			if (!Control.fightGUI.isMenuStatus_2) Host.Click(35, 279);
-			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "【主】剿灭山贼" && d.Rect.x >= 0)), GameRun.Drawn());
+			// The HUD's task list tracks a task: this one's guide is a hint.
+			HudTask(game, "【主】剿灭山贼");
 			game.Click("【主】剿灭山贼");
 			Assert.True(game.Sees("山贼就在村外的树林里"), GameRun.Drawn());
 			TipsGone(game);
@@ -87,8 +95,7 @@ public class TradeTests
 		{
 			game.EnterWorld();
 			// A task whose steps are all done opens the task screen on it.
-			if (!Control.fightGUI.isMenuStatus_2) Host.Click(35, 279);
-			Assert.True(game.Until(() => Host.LastFrame.Any(d => d.Text == "【支】采集药草" && d.Rect.x >= 0)), GameRun.Drawn());
+			HudTask(game, "【支】采集药草");
 			game.Click("【支】采集药草");
 			Assert.True(game.Sees("交给药师两株止血草"), GameRun.Drawn());
 			game.Click("提交");
