@@ -79,6 +79,7 @@ public class UpdateManager : MonoBehaviour
     private string zipName;
     private Thread processThread;
     private Thread extractThread;
+    private bool isExtractError;
 
     private byte[] fileBuffer = new byte[UpdateUtil.MAX_BYTE];
 
@@ -148,6 +149,7 @@ public class UpdateManager : MonoBehaviour
         }
         catch (Exception)
         {
+            isExtractError = true;
         }
     }
 
@@ -849,6 +851,11 @@ public class UpdateManager : MonoBehaviour
         {
             status = UpdateUtil.STATUS_COMPLETE;
             JoinExtractThread();
+            if (isExtractError)
+            {
+                statusCode = UpdateUtil.STATUS_CODE_FILE_ERROR;
+                return;
+            }
             SaveFileInfoList();
             Finish();
         }

@@ -385,6 +385,29 @@ public class AccountTests : IDisposable
 	}
 
 	[Fact]
+	public void AnUpdateWhoseZipCannotBeUnpackedShowsTheStorageFailureAndKeepsTheOldResourceVersion()
+	{
+		byte[] notZip = Encoding.UTF8.GetBytes("not a zip archive");
+		Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+		string url;
+		using (HttpListener http = FileServer(files, out url))
+		{
+			files["client/android/1/version(1.0.0).txt"] = Encoding.UTF8.GetBytes("{\"client_ver\":\"1.0.0\",\"res_ver\":\"1.1\",\"file_name\":\"moling.apk\",\"file_size\":\"0\",\"md5\":\"\",\"download_url\":\"" + url + "\",\"res_dir\":\"res\",\"sections\":\"0\"}");
+			files["res/android/fl_zip.txt"] = Encoding.UTF8.GetBytes("1\n" + notZip.Length + "\nres.zip\n-\n" + notZip.Length + "\n");
+			files["res/android/res.zip"] = notZip;
+			StartOn(OwnData("enableInstall=false\nenableUpdate=true\nupdate_url=" + url));
+			Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_CHECKVER));
+			Assert.True(Sees("发现新版本资源，请更新！"));
+			Host.Click("确定");
+			Assert.True(Sees("更新失败！手机容量不足或者储存卡错误！"), GameRun.Drawn());
+			Assert.Equal(Control.STATUS_UPDATEVER, Control.gameStatus);
+			Assert.NotEqual("1.1", PlayerPrefs.GetString("resourceVer"));
+			Host.Click("确定");
+			Assert.True(GameRun.RunUntil(() => PlayerLoop.QuitRequested));
+		}
+	}
+
+	[Fact]
 	public void AnUnreachableUpdateServerShowsTheCheckFailureAndItsOKQuitsTheGame()
 	{
 		string url;
