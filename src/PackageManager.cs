@@ -911,6 +911,11 @@ public class PackageManager
                     PackageChangeCombinTheSame(false, changedProps);
                 }
             }
+            // The old item's expiry timer goes with it; the new entry brought its own when read.
+            if (container[iWeiZhi].limitTimeEvent != null)
+            {
+                global::Control.eventTimerManager.Del(container[iWeiZhi].limitTimeEvent);
+            }
             container[iWeiZhi] = null;
             // The slot is replaced only after the diff, because the comparisons above read the old
             // contents.
@@ -2049,9 +2054,10 @@ public class PackageManager
                     }
                     else
                     {
-                        string changeValue = "您的物品" + ChatMessage.PropString(p.id, p.strName, p.iPropsId, p.iQuality) + "x" + p.iCurStack + "已过期.";
+                        // No item with this guid is in the package or warehouse (a worn item, or a
+                        // guid of -1), so the notice cannot name it and there is no limit to reset.
+                        string changeValue = "您的物品已过期.";
                         ChatSystemManager.HandleLoaclMessage(changeValue, ChatMessageChannel.EMSGTYPE_SYSTEM, false);
-                        p.iLimitTime = 0;
                     }
                     break;
                 case 1://消耗的时候会告知下一次失效时间
@@ -2244,6 +2250,10 @@ public class PackageManager
                     {
                         Resource.FreeIcon(pps[i].strPictureName);
                         pps[i].texPicture = null;
+                    }
+                    if (pps[i].limitTimeEvent != null)
+                    {
+                        global::Control.eventTimerManager.Del(pps[i].limitTimeEvent);
                     }
                     // A cleared slot gets a blank Props with its 1-based position, so the array
                     // never holds null.

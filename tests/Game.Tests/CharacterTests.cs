@@ -8,9 +8,9 @@ using Xunit;
 /// </summary>
 public class CharacterTests
 {
-	static GameRun World(string world = null)
+	static GameRun World(string world = null, string character = null)
 	{
-		GameRun game = new GameRun((world ?? GameRun.Replies("world.txt")) + GameRun.Replies("character.txt"));
+		GameRun game = new GameRun((world ?? GameRun.Replies("world.txt")) + (character ?? GameRun.Replies("character.txt")));
 		// The bag and the worn equipment live in static fields; an earlier test's role lets go of
 		// them as the game does when a role is left (ActorManager.FreeData).
 		Control.packageManager.Reset();
@@ -74,7 +74,13 @@ public class CharacterTests
 	[Fact]
 	public void J23_UsingStackedBoxesAsksHowManyAndTheBagShowsWhatIsLeft()
 	{
-		using (GameRun game = World())
+		// The boxes expire 3 s after they are read (with the bag, and again with the change after
+		// using them); the server answers an expiry with 0 and guid -1, no item of the bag.
+		string character = GameRun.Replies("character.txt")
+			.Replace("short:5 short:99 int:10 int:0 short:0 int:-1", "short:5 short:99 int:10 int:0 short:0 int:3")
+			.Replace("short:3 short:99 int:10 int:0 short:0 int:-1", "short:3 short:99 int:10 int:0 short:0 int:3")
+			+ "\n1207 -> 11207 short:0 long:-1 int:0\n";
+		using (GameRun game = World(null, character))
 		{
 			OpenBag(game);
 			Assert.Equal(1, Count("5"));
@@ -85,13 +91,24 @@ public class CharacterTests
 			game.Click("确定");
 			Assert.True(game.Received("1205 USE_TREASURE_BOX long:1002 short:2"), game.Log);
 			Assert.True(game.Until(() => Count("5") == 0 && Count("3") == 2), GameRun.Drawn());
+
+			// The change's entry took the place of the boxes read with the bag, timer and all: the
+			// expiry is asked once, and the answer that names no bag item still tells of it.
+			Props boxes = PackageManager.PackageProps[1];
+			Assert.True(game.Until(() => boxes.limitTimeEvent.GetSurplusTime() == 0), game.Log);
+			game.Frames(30);
+			Assert.True(game.Until(() => Shows("您的物品已过期.")), GameRun.Drawn());
+			Assert.True(1 == game.Log.Split("1207 PROPS_TIME_OUT long:1002").Length - 1, game.Log);
 		}
 	}
 
 	[Fact]
 	public void J23_SplitThrowAwayAndSellSendTheChosenItems()
 	{
-		using (GameRun game = World())
+		// The token expires 3 s after it is read with the bag.
+		string character = GameRun.Replies("character.txt")
+			.Replace("byte:4 short:1 short:1 int:0 int:0 short:0 int:-1", "byte:4 short:1 short:1 int:0 int:0 short:0 int:3");
+		using (GameRun game = World(null, character))
 		{
 			OpenBag(game);
 			ClickBagSlot(game, 1, "铜宝箱");
@@ -106,6 +123,7 @@ public class CharacterTests
 			Assert.True(game.Received("1302 SPLIT_PROPS byte:1 short:2 short:2"), game.Log);
 			Assert.True(game.Until(() => Count("2") == 1 && Count("3") == 2), GameRun.Drawn());
 
+			PropsLimitTimeEvent token = PackageManager.PackageProps[3].limitTimeEvent;
 			ClickBagSlot(game, 3, "师门信物");
 			game.Click("销毁");
 			Assert.True(game.Sees("确定"), GameRun.Drawn());
@@ -118,6 +136,11 @@ public class CharacterTests
 			game.Click("确定");
 			Assert.True(game.Received("3302 PROPS_SELL short:1 hex:00000000000003ED"), game.Log);
 			Assert.True(game.Sees("出售成功，获得120银币！"), GameRun.Drawn());
+
+			// The thrown token's timer went with it: its time running out asks the server nothing.
+			Assert.True(game.Until(() => token.GetSurplusTime() == 0), GameRun.Drawn());
+			game.Frames(30);
+			Assert.DoesNotContain("1207 PROPS_TIME_OUT", game.Log);
 		}
 	}
 
