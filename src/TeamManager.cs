@@ -839,6 +839,10 @@ public class TeamManager
                 }
                 ChatSystemManager.HandleLoaclMessage(name + "被任命为队长", null, ChatMessageChannel.EMSGTYPE_TEAM);
                 break;
+            case 4:
+                DissolveGroup(false);
+                ChatSystemManager.HandleLoaclMessage("队伍已解散", null, ChatMessageChannel.EMSGTYPE_TEAM);
+                break;
             default:
                 break;
         }

@@ -105,7 +105,9 @@ public class SocialTests
 	public void ATeamInvitationAcceptedOpensThePartyAndLeavingDissolvesIt()
 	{
 		string invite = "507 -> 12023 short:0 int:2002 string:\"路人甲\" int:101 string:\"幽暗森林\"\n";
-		using (GameRun game = new GameRun(Replies() + invite))
+		// After the invitation is sent, the server dissolves the team (12506: event 4, the leader's record).
+		string dissolved = "2023 -> 12506 short:4 int:1001 string:\"测试角色\" byte:10 int:1 int:500 byte:0\n";
+		using (GameRun game = new GameRun(Replies() + invite + dissolved))
 		{
 			game.EnterWorld();
 			Assert.True(Drawn(game, "路人甲邀请你进入幽暗森林,是否同意?"), GameRun.Drawn());
@@ -128,6 +130,8 @@ public class SocialTests
 			game.Frames(3);
 			game.Click("路人甲");
 			Assert.True(game.Received("2023 TEAM_INVITE int:2002 int:101"), game.Log);
+			Assert.True(game.Until(() => !TeamManager.isInATeam));
+			Assert.True(game.Sees("[队伍]队伍已解散"), GameRun.Drawn());
 		}
 	}
 
