@@ -96,8 +96,8 @@ public class ChatBubbleGUI
                     border_size.x + view.maxWidth,
                     border_size.y + view.maxHeight), string.Empty, bubble_bg);
 
-            // Links are handled on every event, not only Repaint, so clicks reach
-            // HandleLinkClicked. Null entries are skipped.
+            // Each link is an invisible button over its rect, drawn on every event, not only
+            // Repaint, so a tap on it reaches HandleLinkClicked. Null entries are skipped.
             for (int i = 0; i < view.hyperlinks.Count; i++)
             {
                 if (view.hyperlinks[i] == null)
@@ -110,7 +110,10 @@ public class ChatBubbleGUI
                 message_rect.width = view.hyperlinks[i].rect.width;
                 message_rect.height = view.hyperlinks[i].rect.height;
 
-                ChatSystemGUI.HandleLinkClicked(view.hyperlinks[i]);
+                if (GUI.Button(message_rect, string.Empty, GUIStyle.none))
+                {
+                    ChatSystemGUI.HandleLinkClicked(view.hyperlinks[i]);
+                }
             }
 
             if (isRepaint)

@@ -1,3 +1,6 @@
+using System;
+using FlatBuffers;
+using flatmsg.sharemsg;
 using UnityEngine;
 using Xunit;
 
@@ -132,6 +135,53 @@ public class SocialTests
 			Assert.True(game.Received("2023 TEAM_INVITE int:2002 int:101"), game.Log);
 			Assert.True(game.Until(() => !TeamManager.isInATeam));
 			Assert.True(game.Sees("[队伍]队伍已解散"), GameRun.Drawn());
+		}
+	}
+
+	/// <summary>
+	/// field.txt's entry to stage 102, in team 5, with the stage frame (12201) that brings 路人甲
+	/// (unit 2001, role 2002, model 1, team 5: a teammate, so his team lines show in a bubble) at
+	/// (12,12); the answer to a team line is 路人甲's team line (13004: channel 2) showing an item
+	/// link (guid 9001, 玄铁剑, item 2001, quality 2).
+	/// </summary>
+	static string TeammateInAStage()
+	{
+		FlatBufferBuilder b = new FlatBufferBuilder(256);
+		StringOffset name = b.CreateString("路人甲");
+		flatmsg.battlemsg.FrameUpdateResUnit.StartFrameUpdateResUnit(b);
+		flatmsg.battlemsg.FrameUpdateResUnit.AddUnitRefid(b, 2001);
+		flatmsg.battlemsg.FrameUpdateResUnit.AddUnitName(b, name);
+		flatmsg.battlemsg.FrameUpdateResUnit.AddUnitData(b, FrameUpdateResUnitData.CreateFrameUpdateResUnitData(b, 2002, 1, 0, 1, 12, 5, 1, 0, 1, 0, 0, 0, 12000, 12000, 0, 1000, 1f, false, false));
+		VectorOffset units = flatmsg.battlemsg.FrameUpdateRes.CreateUnitsVector(b, new[] { flatmsg.battlemsg.FrameUpdateResUnit.EndFrameUpdateResUnit(b) });
+		flatmsg.battlemsg.FrameUpdateRes.StartFrameUpdateRes(b);
+		flatmsg.battlemsg.FrameUpdateRes.AddUnits(b, units);
+		b.Finish(flatmsg.battlemsg.FrameUpdateRes.EndFrameUpdateRes(b).Value);
+		byte[] body = b.SizedByteArray();
+		string link = ChatMessage.PropString(9001, "玄铁剑", 2001, 2);
+		return GameRun.Replies("field.txt").Replace("int:102 long:2 long:0 short:1", "int:102 long:2 long:5 short:1")
+			+ "2001 -> 12201 int:" + body.Length + " hex:" + Convert.ToHexString(body) + "\n"
+			+ "3003 -> 13004 short:2 long:-1 long:2002 string:\"路人甲\" byte:1 int:0 string:\"" + link + "\"\n";
+	}
+
+	[Fact]
+	public void ATeammatesItemLinkInAStageBubbleAsksForTheItemOnlyWhenTapped()
+	{
+		using (GameRun game = new GameRun(Replies() + TeammateInAStage()))
+		{
+			game.EnterWorld();
+			FubenManager.HandleLoginCheckpoint(true, 102);
+			Assert.True(game.Until(() => !PlayerManager.isInScene && SceneManager.isReady && SceneManager.sceneCore.GetUnit(2001) != null), game.Log);
+			game.Frames(5);
+			ChatSystemManager.SendChatMessage(true, "在吗", ChatMessageChannel.EMSGTYPE_TEAM, -1, string.Empty, null, null);
+			Assert.True(game.Received("3003 POST_CHATMESSAGE short:2"), game.Log);
+			// The bubble beside the teammate's slot shows the link; it asks for nothing by itself.
+			Assert.True(game.Sees("[玄铁剑]"), GameRun.Drawn());
+			game.Frames(10);
+			Assert.DoesNotContain("GET_PROPS", game.Log);
+			// A tap on it asks for the item's details.
+			Vector2 c = Host.LastFrame.Find(d => d.Kind == "Label" && d.Text == "[玄铁剑]").Rect.center;
+			Host.Click(c.x, c.y);
+			Assert.True(game.Received("1200 GET_PROPS long:9001 int:2001 int:-1"), game.Log);
 		}
 	}
 
