@@ -191,9 +191,9 @@ public class WorldTests
 			Match last = sent[sent.Count - 1];
 			Assert.True(int.Parse(last.Groups[1].Value) > 10000 && last.Groups[2].Value == "10000", last.Value);
 			Assert.True(game.Sees("路人甲"), GameRun.Drawn());
-			game.Frames(10);
-			Vector3 passerby = SceneManager.sceneCore.GetUnit(2001).GameObject.transform.position;
-			Assert.True(Mathf.Abs(passerby.x - 16f) < 0.5f && Mathf.Abs(passerby.z - 12f) < 0.5f, passerby.ToString());
+			// The passerby walks in real time, so how far it is after a count of frames depends on the machine.
+			Transform passerby = SceneManager.sceneCore.GetUnit(2001).GameObject.transform;
+			Assert.True(game.Until(() => Mathf.Abs(passerby.position.x - 16f) < 0.5f && Mathf.Abs(passerby.position.z - 12f) < 0.5f), passerby.position.ToString());
 		}
 	}
 
