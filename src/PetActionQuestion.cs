@@ -56,8 +56,9 @@ public class PetActionQuestion : IGUIEvent
                     break;
             }
         }
-        // Runs on every path, so the dialog closes even after a tip or a store opens.
-        Control.guiManager.CloseGUI();
+        // Runs on every path and closes the dialog by its id, so a tip or a store opened above it
+        // stays open (after EGotoShop the dialog is already closed and nothing is found).
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
     public void ProcessCancel()
     {

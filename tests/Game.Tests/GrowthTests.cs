@@ -93,6 +93,13 @@ public class GrowthTests
 			game.Click("培\n养");
 			Assert.True(game.Sees("攻击资质丹"), GameRun.Drawn());
 			Assert.Contains("攻击资质:", game.Texts);
+			// Without the refining item the question offers the pet store, which stays open.
+			game.Click("属\n性");
+			game.Click("洗练");
+			Assert.True(game.Sees("确定"), GameRun.Drawn());
+			game.Click("确定");
+			game.Frames(2);
+			Assert.NotNull(Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI));
 		}
 	}
 
