@@ -428,9 +428,16 @@ public class MountManager
 
         foreach (Mount item in allMount)
         {
-            // Only the shown model is destroyed here.
+            // The shown model and the form clones SetModelShow made from it are destroyed here.
             UnityEngine.Object.Destroy(item.modelShow);
             item.modelShow = null;
+            if (item.visualizeModel != null)
+            {
+                for (int i = 0; i < item.visualizeModel.Length; i++)
+                {
+                    UnityEngine.Object.Destroy(item.visualizeModel[i]);
+                }
+            }
         }
     }
 
@@ -501,15 +508,14 @@ public class MountManager
         //更换模型
         foreach (Transform item in allVisualTrans)
         {
-            // Here a transform is switched on when its name is in hideVisuals. SetModelVisualize
-            // below does the opposite.
+            // A transform whose name is in hideVisuals is switched off, as in SetModelVisualize below.
             if (mv.hideVisuals.Contains(item.name))
             {
-                item.gameObject.SetActive(true); 
+                item.gameObject.SetActive(false);
             }
             else
             {
-                item.gameObject.SetActive(false);
+                item.gameObject.SetActive(true);
             }
         }
     }
@@ -1301,9 +1307,8 @@ public class MountManager
                             int needLen = reMsg.GetShort();
                             for (int z = 0; z < needLen; z++)
                             {
-                                // Unlike the init message, there is no branch for other
-                                // requirement types. A type other than 0 or 1 reads no fields, and
-                                // the reads after it shift.
+                                // As in the init message, a type other than 0 or 1 is read into
+                                // nothing so the fields that follow still line up.
                                 int type = reMsg.GetInt();
 
                                 if (type == 0)    //永久所需道具
@@ -1321,6 +1326,13 @@ public class MountManager
                                     mount.visualize[j].limitTimeNeed.strName = reMsg.GetString();
                                     mount.visualize[j].limitTimeNeed.strIcon = reMsg.GetString();
                                     mount.visualize[j].limitTimeNeed.iNeedCount = reMsg.GetInt();
+                                }
+                                else
+                                {
+                                    reMsg.GetInt();
+                                    reMsg.GetString();
+                                    reMsg.GetString();
+                                    reMsg.GetInt();
                                 }
                             }
                         }

@@ -64,7 +64,10 @@ public class GrowthTests
 	[Fact]
 	public void MountButtonShowsTheMountAndStrengthensItWithGold()
 	{
-		using (GameRun game = InWorld())
+		const string train = "4201 -> 14201 short:0 int:500 int:2 int:10 int:200 short:2 byte:4 float:120 float:140 byte:5 float:12 float:14";
+		// A summon card (4204): max level 10, mount 2 with 1 form needing an item of type 2, 1 bonus: 50 HP.
+		const string card = "4204 -> 14204 short:0 int:10 int:2 string:\"赤兔\" string:zq_wuzhui string:\"\" float:1.5 string:\"\" byte:0 int:-1 byte:0 short:1 byte:1 byte:1 string:\"\" float:-1 string:\"\" string:\"\" short:0 short:1 int:2 int:6001 string:\"坐骑强化丹\" string:\"\" int:1 short:1 byte:4 float:50";
+		using (GameRun game = InWorld(train, train + "\n" + card))
 		{
 			GameRun.Menu(BtnFunc.zuoqi);
 			Assert.True(game.Received("4200 MOUNT_INIT_DATA"), game.Log);
@@ -74,6 +77,19 @@ public class GrowthTests
 			game.Click("金币强化");
 			Assert.True(game.Received("4201 MOUNT_TRAIN"), game.Log);
 			Assert.True(game.Sees("2/10"), GameRun.Drawn());
+			// Closing the window destroys the form previews cloned from the mount's model.
+			Assert.True(game.Until(() => PlayerManager.mountManager.allMount[0].visualizeModel != null));
+			GameObject[] forms = PlayerManager.mountManager.allMount[0].visualizeModel;
+			Control.guiManager.CloseGUI(GUIDef.GUI_MountGUI);
+			game.Frames(2);
+			Assert.Single(forms);
+			Assert.True(forms[0] == null);
+			// A requirement of another type is skipped whole, so the card's HP bonus is still read.
+			float hp = PlayerManager.mountManager.fTemporaryHP;
+			PlayerManager.mountManager.HandleUseCard(true, 1L, null);
+			Assert.True(game.Received("4204 MOUNT_USE_EGG long:1"), game.Log);
+			Assert.True(game.Sees("获得新坐骑赤兔"), GameRun.Drawn());
+			Assert.Equal(hp + 50, PlayerManager.mountManager.fTemporaryHP);
 		}
 	}
 
