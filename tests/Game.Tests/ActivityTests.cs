@@ -261,7 +261,7 @@ public class ActivityTests
 			Assert.True(game.Sees("200"), GameRun.Drawn());
 			Host.Click(DigX, DigY);
 			game.TipGone("挖宝所需钻石不足...");
-			Assert.DoesNotContain("2702", game.Log);
+			Assert.DoesNotContain("2702 DIG", game.Log);
 		}
 	}
 

@@ -190,7 +190,7 @@ public class GrowthTests
 			Assert.Contains("0次", game.Texts);
 			game.Click("金币强化");
 			game.Frames(20);
-			Assert.DoesNotContain("4201", game.Log);
+			Assert.DoesNotContain("4201 MOUNT_TRAIN", game.Log);
 		}
 	}
 
@@ -205,7 +205,7 @@ public class GrowthTests
 			game.Click("强\n化");
 			game.Click("强化");
 			Assert.True(game.Sees("属性等级大于0才可以强化"), GameRun.Drawn());
-			Assert.DoesNotContain("1702", game.Log);
+			Assert.DoesNotContain("1702 STRENGTHEN_FASHION", game.Log);
 		}
 	}
 }

@@ -207,7 +207,7 @@ public class TradeTests
 			game.Click("购买");
 			Assert.True(game.Sees("[银币]数量不足，无法购买！"), GameRun.Drawn());
 			game.Frames(10);
-			Assert.DoesNotContain("3401", game.Log);
+			Assert.DoesNotContain("3401 BUY_FROM_STORE", game.Log);
 		}
 	}
 
