@@ -324,6 +324,7 @@ public class AccountTests : IDisposable
 	static void StartOn(string dir)
 	{
 		PlayerLoop.Setup(Path.Combine(dir, "Resources"), Path.Combine(dir, "run"));
+		GameRun.FreshClient();
 		new GameObject("Control").AddComponent<Control>();
 		// Control's Start sets the first status (the static still holds the last run's).
 		Host.Frames(1);

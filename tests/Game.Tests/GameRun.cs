@@ -122,10 +122,14 @@ public sealed partial class GameRun : IDisposable
 	/// process, so Dispose frees the run's role data the way leaving a role does, and here what a
 	/// fresh client has (no awaited reply, no remembered accounts, no role lists) is put back.
 	/// </summary>
-	static void FreshClient()
+	internal static void FreshClient()
 	{
 		typeof(MessageHandler).GetField("reqState", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, -2);
 		NetworkReqGUI.isShow = false;
+		// No scene yet (a run may end in a stage), and the chat's mini box shown (a run may end with the chat window over it).
+		SceneManager.sceneCore = null;
+		ChatMiniGUI.isJustCloseNPCTalkGUI = false;
+		ChatMiniGUI.Instance.Open();
 		PlayerManager.userNameAndPwdList.Clear();
 		PlayerManager.AlreadyCreateRoleList = null;
 		PlayerManager.CanCreateRoleList = null;
