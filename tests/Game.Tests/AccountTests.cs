@@ -354,6 +354,26 @@ public class AccountTests : IDisposable
 		return http;
 	}
 
+	/// <summary>
+	/// Starts on an update server whose resources 1.1 are the one archive res.zip, and takes the
+	/// update the check offers; the server runs until the result is disposed.
+	/// </summary>
+	static HttpListener AcceptedResourceUpdate(byte[] resZip)
+	{
+		Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+		string url;
+		HttpListener http = FileServer(files, out url);
+		files["client/android/1/version(1.0.0).txt"] = Encoding.UTF8.GetBytes("{\"client_ver\":\"1.0.0\",\"res_ver\":\"1.1\",\"file_name\":\"moling.apk\",\"file_size\":\"0\",\"md5\":\"\",\"download_url\":\"" + url + "\",\"res_dir\":\"res\",\"sections\":\"0\"}");
+		files["res/android/fl_zip.txt"] = Encoding.UTF8.GetBytes("1\n" + resZip.Length + "\nres.zip\n-\n" + resZip.Length + "\n");
+		files["res/android/res.zip"] = resZip;
+		// Not installed first: an install records only list 0, and 1.0 → 1.1 changes section 1.
+		StartOn(OwnData("enableInstall=false\nenableUpdate=true\nupdate_url=" + url));
+		Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_CHECKVER));
+		Assert.True(Sees("发现新版本资源，请更新！"));
+		Host.Click("确定");
+		return http;
+	}
+
 	[Fact]
 	public void UpdateCheckDownloadsTheNewerResourcesAndUnzipsThemIntoTheDataFolder()
 	{
@@ -363,19 +383,8 @@ public class AccountTests : IDisposable
 		{
 			using (Stream e = archive.CreateEntry("d/ti_update_test.dat").Open()) e.Write(table, 0, table.Length);
 		}
-		byte[] zipBytes = zip.ToArray();
-		Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
-		string url;
-		using (HttpListener http = FileServer(files, out url))
+		using (AcceptedResourceUpdate(zip.ToArray()))
 		{
-			files["client/android/1/version(1.0.0).txt"] = Encoding.UTF8.GetBytes("{\"client_ver\":\"1.0.0\",\"res_ver\":\"1.1\",\"file_name\":\"moling.apk\",\"file_size\":\"0\",\"md5\":\"\",\"download_url\":\"" + url + "\",\"res_dir\":\"res\",\"sections\":\"0\"}");
-			files["res/android/fl_zip.txt"] = Encoding.UTF8.GetBytes("1\n" + zipBytes.Length + "\nres.zip\n-\n" + zipBytes.Length + "\n");
-			files["res/android/res.zip"] = zipBytes;
-			// Not installed first: an install records only list 0, and 1.0 → 1.1 changes section 1.
-			StartOn(OwnData("enableInstall=false\nenableUpdate=true\nupdate_url=" + url));
-			Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_CHECKVER));
-			Assert.True(Sees("发现新版本资源，请更新！"));
-			Host.Click("确定");
 			Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_LOGO), GameRun.Drawn());
 			string downloaded = Resource.S_DIR + "d/ti_update_test.dat";
 			Assert.True(GameRun.RunUntil(() => File.Exists(downloaded) && !File.Exists(Resource.S_DIR + "res.zip")));
@@ -388,18 +397,8 @@ public class AccountTests : IDisposable
 	[Fact]
 	public void AnUpdateWhoseZipCannotBeUnpackedShowsTheStorageFailureAndKeepsTheOldResourceVersion()
 	{
-		byte[] notZip = Encoding.UTF8.GetBytes("not a zip archive");
-		Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
-		string url;
-		using (HttpListener http = FileServer(files, out url))
+		using (AcceptedResourceUpdate(Encoding.UTF8.GetBytes("not a zip archive")))
 		{
-			files["client/android/1/version(1.0.0).txt"] = Encoding.UTF8.GetBytes("{\"client_ver\":\"1.0.0\",\"res_ver\":\"1.1\",\"file_name\":\"moling.apk\",\"file_size\":\"0\",\"md5\":\"\",\"download_url\":\"" + url + "\",\"res_dir\":\"res\",\"sections\":\"0\"}");
-			files["res/android/fl_zip.txt"] = Encoding.UTF8.GetBytes("1\n" + notZip.Length + "\nres.zip\n-\n" + notZip.Length + "\n");
-			files["res/android/res.zip"] = notZip;
-			StartOn(OwnData("enableInstall=false\nenableUpdate=true\nupdate_url=" + url));
-			Assert.True(GameRun.RunUntil(() => Control.gameStatus == Control.STATUS_CHECKVER));
-			Assert.True(Sees("发现新版本资源，请更新！"));
-			Host.Click("确定");
 			Assert.True(Sees("更新失败！手机容量不足或者储存卡错误！"), GameRun.Drawn());
 			Assert.Equal(Control.STATUS_UPDATEVER, Control.gameStatus);
 			Assert.NotEqual("1.1", PlayerPrefs.GetString("resourceVer"));
